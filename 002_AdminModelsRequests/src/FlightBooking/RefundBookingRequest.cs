@@ -1,0 +1,12 @@
+/*
+ * Refunds a flight booking identified by nullable ids, with a reason and an optional amount.
+ */
+namespace Admin.Models.Requests.FlightBooking;
+
+public sealed class RefundBookingRequest
+{
+    public long? TransactionId { get; set; }
+    public long? TransactionTypeDetailId { get; set; }
+    public string? Reason { get; set; }
+    public decimal? RefundAmount { get; set; }
+}

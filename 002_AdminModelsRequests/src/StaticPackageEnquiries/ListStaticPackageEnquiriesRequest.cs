@@ -1,0 +1,10 @@
+/*
+ * Optional date window. Either bound may be null, and no order between them is enforced.
+ */
+namespace Admin.Models.Requests.StaticPackageEnquiries;
+
+public sealed class ListStaticPackageEnquiriesRequest
+{
+    public DateTime? ValidFrom { get; set; }
+    public DateTime? ValidTo { get; set; }
+}

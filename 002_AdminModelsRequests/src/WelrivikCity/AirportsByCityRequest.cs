@@ -1,0 +1,9 @@
+/*
+ * Carries the city whose airports are listed.
+ */
+namespace Admin.Models.Requests.WelrivikCity;
+
+public sealed class AirportsByCityRequest
+{
+    public string? City { get; set; }
+}
