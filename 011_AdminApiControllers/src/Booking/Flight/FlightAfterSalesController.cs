@@ -460,7 +460,7 @@ public class FlightAfterSalesController : ControllerBase
         // body?.PayloadKindOverride, which rules out a null body. Enum.TryParse also accepts
         // numeric text.
         if (!string.IsNullOrWhiteSpace(body?.PayloadKindOverride) &&
-            System.Enum.TryParse<Admin.Services.Traacs.TraacsPayloadKind>(body!.PayloadKindOverride, ignoreCase: true, out var parsedKind))
+            global::System.Enum.TryParse<Admin.Services.Traacs.TraacsPayloadKind>(body!.PayloadKindOverride, ignoreCase: true, out var parsedKind))
         {
             payloadKindOverride = parsedKind;
         }
@@ -871,7 +871,7 @@ public class FlightAfterSalesController : ControllerBase
 
         // A null list becomes an empty array, so a missing body, a missing field and an empty
         // array all fail with NO_PASSENGERS_SELECTED before any supplier call.
-        var paxIdsToSplit = body?.PassengerIdsToSplit ?? System.Array.Empty<long>();
+        var paxIdsToSplit = body?.PassengerIdsToSplit ?? global::System.Array.Empty<long>();
         if (paxIdsToSplit.Length == 0)
             return Ok(Envelope.Fail(
                 "Select at least one passenger to split off into a new PNR.",

@@ -23,17 +23,17 @@ namespace AdminApi.Controllers.PartnersUsers.Users
         }
 
         [HttpPost("list")]
-        public async Task<ActionResult<ApiResponse<System.Collections.Generic.IReadOnlyList<CorporateUserListItemDTO>>>> List([FromBody] ListCorporateUsersRequest body)
+        public async Task<ActionResult<ApiResponse<global::System.Collections.Generic.IReadOnlyList<CorporateUserListItemDTO>>>> List([FromBody] ListCorporateUsersRequest body)
         {
             var users = await _service.ListUsers(body?.CorporateId, body?.UserId);
-            return Ok(Envelope.Ok<System.Collections.Generic.IReadOnlyList<CorporateUserListItemDTO>>(users));
+            return Ok(Envelope.Ok<global::System.Collections.Generic.IReadOnlyList<CorporateUserListItemDTO>>(users));
         }
 
         [HttpPost("corporates")]
-        public async Task<ActionResult<ApiResponse<System.Collections.Generic.IReadOnlyList<CorporateOptionDTO>>>> ListCorporates()
+        public async Task<ActionResult<ApiResponse<global::System.Collections.Generic.IReadOnlyList<CorporateOptionDTO>>>> ListCorporates()
         {
             var corporates = await _service.ListCorporates();
-            return Ok(Envelope.Ok<System.Collections.Generic.IReadOnlyList<CorporateOptionDTO>>(corporates));
+            return Ok(Envelope.Ok<global::System.Collections.Generic.IReadOnlyList<CorporateOptionDTO>>(corporates));
         }
 
         [HttpPost("corporates/save")]

@@ -44,7 +44,7 @@ public class AgencyTopupController : ControllerBase
     /// List agency topup transactions with optional filtering.
     /// </summary>
     [HttpPost("list")]
-    public async Task<ActionResult<ApiResponse<System.Collections.Generic.IReadOnlyList<AgencyTopupListItem>>>> List([FromBody] ListAgencyTopupRequest body)
+    public async Task<ActionResult<ApiResponse<global::System.Collections.Generic.IReadOnlyList<AgencyTopupListItem>>>> List([FromBody] ListAgencyTopupRequest body)
     {
         var fromDate = body?.FromDate ?? DateTime.Today.AddMonths(-1);
         var toDate = body?.ToDate ?? DateTime.Today.AddDays(1);

@@ -57,7 +57,7 @@ public class TaxDefinitionController : ControllerBase
         // Reuses GetAll and filters in memory rather than asking the service by type. Matching
         // ignores case, so a taxType of "vat" matches a Tax_Type of "VAT". An unknown type yields
         // an empty successful list rather than a failure.
-        var filtered = rows.Where(r => string.Equals(r.Tax_Type, taxType, System.StringComparison.OrdinalIgnoreCase)).ToList();
+        var filtered = rows.Where(r => string.Equals(r.Tax_Type, taxType, global::System.StringComparison.OrdinalIgnoreCase)).ToList();
         return Ok(Envelope.Ok((IReadOnlyList<TaxDefinitionRow>)filtered));
     }
 

@@ -8,8 +8,8 @@
  */
 namespace AdminApi.Controllers.System.Settings;
 
-using System.Collections.Generic;
-using System.Threading.Tasks;
+using global::System.Collections.Generic;
+using global::System.Threading.Tasks;
 using AdminApi.Auth;
 using Admin.DTO;
 using Admin.Models.Common;
