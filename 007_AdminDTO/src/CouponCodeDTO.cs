@@ -54,3 +54,27 @@ public class CouponCodeSaveRequest
     public string? TermsAndConditionsEn { get; set; }
     public string? TermsAndConditionsAr { get; set; }
 }
+
+/// <summary>
+/// One coupon in the list, read from SelectCouponCodeDetails. Beside the header fields it carries
+/// the coupon id, the property type's text, the creating user and the creation date as a string.
+/// </summary>
+public class CouponCodeListItemDTO
+{
+    public long CouponHeaderId { get; set; }
+    public long CouponId { get; set; }
+    public string? CouponHeaderCode { get; set; }
+    public int CouponHeaderPropertyType { get; set; }
+    public string? CouponHeaderPropertyTypeText { get; set; }
+    public string? FromDate { get; set; }
+    public string? ToDate { get; set; }
+    public double Discount { get; set; }
+    public bool IsPercentage { get; set; }
+    public int ReusableTime { get; set; }
+    public bool IsActive { get; set; }
+    public bool IsAvailableInDisplayList { get; set; }
+    public string? DescriptionEnglish { get; set; }
+    public string? DescriptionArabic { get; set; }
+    public string? UserName { get; set; }
+    public string? CreatedDate { get; set; }
+}

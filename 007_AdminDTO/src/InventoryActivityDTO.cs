@@ -1,7 +1,8 @@
 /*
  * Holds an activity's main inventory record, the filter used to search such records, the save
- * result, and small lookups for activities, vehicles and enum options. The record carries its
- * contract, supplier, scheduling and descriptive fields, many in a plain and an Ar-suffixed pair.
+ * result, small lookups for activities, vehicles and enum options, and the activity form's
+ * bootstrap lookups (InventoryActivityLookupsDTO). The record carries its contract, supplier,
+ * scheduling and descriptive fields, many in a plain and an Ar-suffixed pair.
  * Child records such as prices and images are separate types keyed by the same IActivityMasterId.
  */
 using System;
@@ -113,5 +114,23 @@ namespace Admin.DTO
         /// </summary>
         public int Value { get; set; }
         public string? Label { get; set; }
+    }
+
+    public class InventoryActivityLookupsDTO
+    {
+        public int CurrentUserIATABranchId { get; set; }
+        public List<BranchDTO> Branches { get; set; } = new();
+        public List<SupplierOptionDTO> Suppliers { get; set; } = new();
+        public List<CurrencyOptionDTO> Currencies { get; set; } = new();
+        public List<ActivityMasterLookup> TourThemes { get; set; } = new();
+        public List<ActivityMasterLookup> TourTypes { get; set; } = new();
+        public List<ActivityMasterLookup> Features { get; set; } = new();
+        public List<ActivityEnumOption> PackageTypes { get; set; } = new();
+        public List<ActivityEnumOption> SalesChannels { get; set; } = new();
+        public List<ActivityEnumOption> TicketTypes { get; set; } = new();
+        public List<ActivityEnumOption> ServiceTypes { get; set; } = new();
+        public List<ActivityEnumOption> RateTypes { get; set; } = new();
+        public List<ActivityEnumOption> WeekDays { get; set; } = new();
+        public List<ActivityEnumOption> TimeTypes { get; set; } = new();
     }
 }

@@ -15,7 +15,7 @@ using System.Data.Common;
 using System.Globalization;
 using System.Linq;
 using Admin.DataTypes.Constants;
-using Admin.DataTypes.Enums;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;

@@ -38,7 +38,7 @@ internal sealed class CachedRoleRepository : IRoleRepository
             tags: new[] { "tag:role:v1" });
     }
 
-    public async Task<RoleDetailsDTO> GetRoleById(int id)
+    public async Task<RoleDetailsDTO?> GetRoleById(int id)
     {
         // This uses the Detail duration. Any role write clears the entry, not only an edit to this
         // id, because invalidation is by tag.
@@ -60,23 +60,23 @@ internal sealed class CachedRoleRepository : IRoleRepository
             tags: new[] { "tag:role:v1" });
     }
 
-    public async Task<List<RoleDetailsDTO>> GetCaxAccessibleRolesByCustomerTypeId(int? customerTypeId)
+    public async Task<List<RoleDetailsDTO>> GetGalvazoAccessibleRolesByCustomerTypeId(int? customerTypeId)
     {
         // A null customerTypeId is forwarded unchanged to both the key builder and the repository.
         return await _cache.GetOrCreateAsync(
             CacheKeys.RoleByCustomerType(customerTypeId),
-            async _ => await _inner.GetCaxAccessibleRolesByCustomerTypeId(customerTypeId),
+            async _ => await _inner.GetGalvazoAccessibleRolesByCustomerTypeId(customerTypeId),
             options: CacheDurations.Lookups,
             tags: new[] { "tag:role:v1" });
     }
 
-    public async Task<List<RoleDetailsDTO>> GetCaxRolesByAgencyType(int? agencyType)
+    public async Task<List<RoleDetailsDTO>> GetGalvazoRolesByAgencyType(int? agencyType)
     {
         // A null agencyType follows the same path as the customer-type lookup. The result lives
         // until Lookups expiry or the next role-tag flush.
         return await _cache.GetOrCreateAsync(
             CacheKeys.RoleByAgencyType(agencyType),
-            async _ => await _inner.GetCaxRolesByAgencyType(agencyType),
+            async _ => await _inner.GetGalvazoRolesByAgencyType(agencyType),
             options: CacheDurations.Lookups,
             tags: new[] { "tag:role:v1" });
     }

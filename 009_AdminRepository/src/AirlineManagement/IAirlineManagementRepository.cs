@@ -11,7 +11,7 @@ public interface IAirlineManagementRepository
     /// <summary>
     /// Returns the page of items together with the total count of matches for paging controls.
     /// </summary>
-    Task<(List<AirlineItemDTO> items, int totalCount)> ListPaged(string codePrefix, int page, int pageSize);
+    Task<(List<AirlineItemDTO> Rows, int Total)> ListPaged(string codePrefix, int page, int pageSize);
     Task<AirlineItemDTO?> GetByCode(string code);
     Task<bool> ExistsByCode(string code);
     Task<int> Save(AirlineSaveRequest req);

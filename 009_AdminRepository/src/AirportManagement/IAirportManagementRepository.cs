@@ -7,7 +7,7 @@ namespace Admin.Repository.AirportManagement;
 
 public interface IAirportManagementRepository
 {
-    Task<(List<AirportItemDTO> items, int totalCount)> ListPaged(string codePrefix, int page, int pageSize);
+    Task<(List<AirportItemDTO> Items, int Total)> ListPaged(string codePrefix, int page, int pageSize);
     Task<AirportItemDTO?> GetById(long id);
     /// <summary>
     /// Also takes the updating user's name.

@@ -66,7 +66,7 @@ public class CashOnDeliverySettingsRepository : ICashOnDeliverySettingsRepositor
     /// Keeps only rows with a positive APIId and then the first row per APIId, in first-seen order.
     /// For example, rows (3,A), (0,X), (3,B), (5,C) become (3,A), (5,C).
     /// </summary>
-    public async Task<List<CODSupplierOptionDTO>> GetActiveSuppliers()
+    public async Task<List<ApiOptionDTO>> GetActiveSuppliers()
     {
         try
         {
@@ -76,10 +76,10 @@ public class CashOnDeliverySettingsRepository : ICashOnDeliverySettingsRepositor
             p.Add("@TransactionType", 1, DbType.Int32);
             var rows = await conn.QueryAsync("SelectAPINameByType", p, commandType: CommandType.StoredProcedure);
             return rows.Cast<IDictionary<string, object?>>()
-                .Select(d => new CODSupplierOptionDTO { APIId = RowAccess.GetInt(d, "APIId"), APIName = RowAccess.GetString(d, "APIName") })
+                .Select(d => new ApiOptionDTO { APIId = RowAccess.GetInt(d, "APIId"), APIName = RowAccess.GetString(d, "APIName") })
                 .Where(x => x.APIId > 0).GroupBy(x => x.APIId).Select(g => g.First()).ToList();
         }
-        catch (Exception ex) { _logger.LogWarning(ex, "SelectAPINameByType (CashOnDelivery suppliers) failed"); return new List<CODSupplierOptionDTO>(); }
+        catch (Exception ex) { _logger.LogWarning(ex, "SelectAPINameByType (CashOnDelivery suppliers) failed"); return new List<ApiOptionDTO>(); }
     }
 
     /// <summary>

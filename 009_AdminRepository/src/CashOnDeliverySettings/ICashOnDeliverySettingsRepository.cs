@@ -12,7 +12,7 @@ public interface ICashOnDeliverySettingsRepository
 {
     // Tab A — Airline master
     Task<List<CODAirlineRowDTO>> GetAllAirlineDetails();
-    Task<List<CODSupplierOptionDTO>> GetActiveSuppliers();
+    Task<List<ApiOptionDTO>> GetActiveSuppliers();
     /// <summary>
     /// Takes apiId as a string and isFirstTime as an int, and there is no update or delete for
     /// airline rows.

@@ -19,6 +19,6 @@ namespace Admin.Repository.LoyaltyPoints
         Task<long> Save(SaveLoyaltyPointsRequest request);
 
         /// <summary>DeleteLoyalityPoint — hard delete or disable a loyalty rule.</summary>
-        Task<int> DeleteOrDisable(long loyaltyId, bool disableOnly);
+        Task<int> DeleteOrDisable(long loyaltyId, bool disable);
     }
 }

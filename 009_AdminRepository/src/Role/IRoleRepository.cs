@@ -20,8 +20,8 @@ public interface IRoleRepository
 
     // Permission operations
     Task<List<PermissionItemDTO>> GetAllPermissions(int? id = null, int? parentId = null);
-    Task<List<RoleDetailsDTO>> GetCaxAccessibleRolesByCustomerTypeId(int? customerTypeId);
-    Task<List<RoleDetailsDTO>> GetCaxRolesByAgencyType(int? agencyType);
+    Task<List<RoleDetailsDTO>> GetGalvazoAccessibleRolesByCustomerTypeId(int? customerTypeId);
+    Task<List<RoleDetailsDTO>> GetGalvazoRolesByAgencyType(int? agencyType);
     /// <summary>
     /// All of a role's permissions are passed as one string, not as a list.
     /// </summary>

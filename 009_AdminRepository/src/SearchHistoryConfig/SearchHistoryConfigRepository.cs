@@ -7,7 +7,7 @@
  * exception as a warning and returns an empty list or 0.
  */
 using Admin.DataTypes.Constants;
-using Admin.DataTypes.Enums;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;

@@ -17,7 +17,7 @@ public interface ITaxConfigurationRepository
 
     Task<TaxConfigurationRow> GetById(int taxId);
 
-    Task<int> Save(SaveTaxConfigurationRequest req, string userName, bool disable);
+    Task<int> Save(SaveTaxConfigurationRequest req, string userName, bool isToggleOnly);
 
     Task<int> Delete(int taxId);
 }

@@ -13,7 +13,7 @@ using System.Data;
 using System.Threading.Tasks;
 using System.Linq;
 using Admin.DataTypes.Constants;
-using Admin.DataTypes.Enums;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;

@@ -173,7 +173,7 @@ namespace Admin.Services.Agency
                 imageOriginalName,
                 "agency",
                 "agency",
-                _agencyRepository.UpdateLogo);
+                _agencyRepository.UpdateAgencyLogo);
         }
 
         public async Task<AgencyLogoSaveResult> SaveInvoiceLogo(int agencyId, Stream imageStream, string imageOriginalName)

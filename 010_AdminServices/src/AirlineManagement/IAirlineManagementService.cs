@@ -25,7 +25,7 @@ public interface IAirlineManagementService
     /// <summary>
     /// Save airline — create or edit. Returns (success, errorMessage).
     /// </summary>
-    Task<(bool Success, string Error)> Save(AirlineSaveRequest req, long currentUserId);
+    Task<(bool IsSuccess, string? Message)> Save(AirlineSaveRequest req, long currentUserId);
 
     Task<bool> Delete(string code, long currentUserId);
 }

@@ -13,7 +13,7 @@ public interface IAirportManagementService
 {
     Task<PagedResponse<AirportItemDTO>> ListPaged(string? codePrefix, int page, int pageSize);
     Task<AirportItemDTO?> GetById(long id);
-    Task<(bool Success, string Error)> Save(AirportSaveRequest req, long currentUserId, string username);
+    Task<(bool IsSuccess, string? Message)> Save(AirportSaveRequest req, long currentUserId, string username);
     Task<bool> Delete(long id, long currentUserId);
     /// <summary>Re-index airports in Elasticsearch after Save.</summary>
     bool UpdateElastic(long currentUserId);

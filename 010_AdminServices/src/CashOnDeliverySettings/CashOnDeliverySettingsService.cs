@@ -19,7 +19,7 @@ public class CashOnDeliverySettingsService : ICashOnDeliverySettingsService
     public async Task<List<CODAirlineRowDTO>> GetAirlineRows()
         => await _repo.GetAllAirlineDetails();
 
-    public async Task<List<CODSupplierOptionDTO>> GetSupplierOptions()
+    public async Task<List<ApiOptionDTO>> GetSupplierOptions()
         => await _repo.GetActiveSuppliers();
 
     public async Task<bool> SaveAirlineSettings(CODAirlineSaveItemDTO body, long currentUserId)

@@ -11,7 +11,7 @@ public interface ICashOnDeliverySettingsService
 {
     // Airline Token COD Setting
     Task<List<CODAirlineRowDTO>> GetAirlineRows();
-    Task<List<CODSupplierOptionDTO>> GetSupplierOptions();
+    Task<List<ApiOptionDTO>> GetSupplierOptions();
     Task<bool> SaveAirlineSettings(CODAirlineSaveItemDTO body, long currentUserId);
 
     // Airline Time Slot

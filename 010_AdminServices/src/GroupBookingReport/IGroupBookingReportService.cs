@@ -10,11 +10,6 @@ using Admin.DTO;
 
 namespace Admin.Services.GroupBookingReport
 {
-    public interface IGroupBookingReportService
-    {
-        Task<List<GroupBookingReportDTO>> GetAll(DateTime? bookedFrom, DateTime? bookedTo);
-    }
-
     public class GroupBookingReportService : IGroupBookingReportService
     {
         private readonly Admin.Repository.GroupBookingReport.IGroupBookingReportRepository _repository;

@@ -14,16 +14,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Admin.Services.InventorySupplier;
 
-public interface IInventorySupplierService
-{
-    Task<List<InventorySupplierDTO>> GetList(InventorySupplierFilter filter, int? contractCreatorFilter);
-    Task<InventorySupplierDTO> GetById(long supplierManagementId, int currentUserId);
-    Task<InventorySupplierSaveResult> Save(SaveInventorySupplierRequest req, int currentUserId);
-    Task<bool> Toggle(long supplierManagementId);
-    Task<bool> Delete(long supplierManagementId);
-    Task<InventorySupplierLookupsDTO> GetBootstrapLookups();
-}
-
 public class InventorySupplierService(
     IInventorySupplierRepository inventorySupplierRepository,
     ILookupRepository lookupRepository,
@@ -48,7 +38,7 @@ public class InventorySupplierService(
             return [];
         }
     }
-    public async Task<InventorySupplierDTO> GetById(long supplierManagementId, int currentUserId)
+    public async Task<InventorySupplierDTO?> GetById(long supplierManagementId, int currentUserId)
     {
         // The repository is always called with -1 as its second argument, whatever currentUserId
         // holds.

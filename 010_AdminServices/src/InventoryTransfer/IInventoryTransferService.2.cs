@@ -7,6 +7,10 @@ using Admin.DTO;
 
 namespace Admin.Services.InventoryTransfer;
 
+/// <summary>
+/// Contract operations and screen lookups; the implementation in IInventoryTransferService.cs
+/// reports failures as sentinel values or failed results rather than exceptions.
+/// </summary>
 public interface IInventoryTransferService
 {
     Task<List<InventoryTransferDTO>> GetList(InventoryTransferFilter f);

@@ -22,22 +22,6 @@ using Microsoft.Extensions.Logging;
 namespace Admin.Services.InventoryTransfer;
 
 /// <summary>
-/// Contract operations and screen lookups; the implementation below reports failures as sentinel
-/// values or failed results rather than exceptions.
-/// </summary>
-public interface IInventoryTransferService
-{
-    Task<List<InventoryTransferDTO>> GetList(InventoryTransferFilter f);
-    Task<InventoryTransferDTO> GetById(long id);
-    Task<InventoryTransferSaveResult> Save(InventoryTransferDTO dto, int? userId, int? iataBranchId);
-    Task<bool> Toggle(long id);
-    Task<bool> Delete(long id);
-    Task<long> Duplicate(long id);
-
-    Task<InventoryTransferLookupsDTO> GetBootstrapLookups(int? userIataBranchId, bool isSuperAdmin);
-}
-
-/// <summary>
 /// Each constructor parameter is copied into a readonly field, and nothing else is stored between
 /// calls.
 /// </summary>
@@ -64,7 +48,7 @@ public class InventoryTransferService(
         catch (System.Exception ex) { _logger.LogError(ex, "Transfer list"); return []; }
     }
 
-    public async Task<InventoryTransferDTO> GetById(long id)
+    public async Task<InventoryTransferDTO?> GetById(long id)
     {
         // Null comes back both when the repository throws and when it returns null itself, so
         // callers must null-check the result.

@@ -1,6 +1,6 @@
 /*
  * Declares listing, lookup, save and delete for plain key/value settings addressed by their key
- * string.
+ * string. List takes an optional filter, and the value may be null on save.
  */
 using Admin.DTO;
 

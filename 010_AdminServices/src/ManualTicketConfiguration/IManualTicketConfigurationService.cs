@@ -11,14 +11,6 @@ using Admin.DTO;
 
 namespace Admin.Services.ManualTicketConfiguration
 {
-    public interface IManualTicketConfigurationService
-    {
-        Task<List<ManualTicketConfigurationDTO>> List();
-        Task<ManualTicketConfigurationSaveResult> Save(ManualTicketConfigurationSaveRequest req);
-        Task<ManualTicketConfigurationSaveResult> Delete(long manualTicketId);
-        Task<ManualTicketConfigurationSaveResult> Toggle(long manualTicketId);
-    }
-
     public class ManualTicketConfigurationService : IManualTicketConfigurationService
     {
         private readonly Admin.Repository.ManualTicketConfiguration.IManualTicketConfigurationRepository _repository;

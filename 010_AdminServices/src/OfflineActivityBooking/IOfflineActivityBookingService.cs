@@ -13,12 +13,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Admin.Services.OfflineActivityBooking
 {
-    public interface IOfflineActivityBookingService
-    {
-        Task<List<OfflineBookingListRow>> ListOfflineBookings(DateTime fromDate, DateTime toDate, string employee, int iataBranchId, int agencyId);
-        Task<OfflineBookingSaveResult> SaveHeader(OfflineActivityBookingSaveRequest req, long currentUserId, string currentUserName);
-    }
-
     public class OfflineActivityBookingService : IOfflineActivityBookingService
     {
         private readonly Admin.Repository.OfflineActivityBooking.IOfflineActivityBookingRepository _repository;

@@ -14,14 +14,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Admin.Services.OfflineFlightBooking
 {
-    public interface IOfflineFlightBookingService
-    {
-        Task<List<OfflineBookingListRow>> ListOfflineBookings(DateTime fromDate, DateTime toDate, string employee, int iataBranchId, int agencyId);
-        Task<OfflineBookingSaveResult> SaveHeader(OfflineFlightBookingSaveRequest req, long currentUserId, string currentUserName);
-        Task<OfflineBookingSaveResult> SavePassengers(OfflineBookingPassengersSaveRequest req, long currentUserId);
-        Task<OfflineBookingSaveResult> SaveItinerary(OfflineFlightItinerarySaveRequest req, long currentUserId);
-    }
-
     public class OfflineFlightBookingService : IOfflineFlightBookingService
     {
         private readonly Admin.Repository.OfflineFlightBooking.IOfflineFlightBookingRepository _repository;

@@ -11,15 +11,6 @@ using Admin.DTO;
 
 namespace Admin.Services.OfflineFlightSeatBlockOut
 {
-    public interface IOfflineFlightSeatBlockOutService
-    {
-        Task<List<OfflineFlightSeatBlockOutDTO>> GetAll();
-        Task<OfflineFlightSeatBlockOutDTO> GetById(long dealId);
-        Task<OfflineFlightSeatBlockOutSaveResult> Save(OfflineFlightSeatBlockOutSaveRequest req);
-        Task<OfflineFlightSeatBlockOutSaveResult> Delete(long dealId);
-        Task<OfflineFlightSeatBlockOutSaveResult> Toggle(long dealId);
-    }
-
     public class OfflineFlightSeatBlockOutService : IOfflineFlightSeatBlockOutService
     {
         private readonly Admin.Repository.OfflineFlightSeatBlockOut.IOfflineFlightSeatBlockOutRepository _repository;

@@ -14,13 +14,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Admin.Services.OfflineHotelBooking
 {
-    public interface IOfflineHotelBookingService
-    {
-        Task<List<OfflineBookingListRow>> ListOfflineBookings(DateTime fromDate, DateTime toDate, string employee, int iataBranchId, int agencyId);
-        Task<OfflineBookingSaveResult> SaveHeader(OfflineHotelBookingSaveRequest req, long currentUserId, string currentUserName);
-        Task<OfflineBookingSaveResult> SavePassengers(OfflineBookingPassengersSaveRequest req, long currentUserId);
-    }
-
     public class OfflineHotelBookingService : IOfflineHotelBookingService
     {
         private readonly Admin.Repository.OfflineHotelBooking.IOfflineHotelBookingRepository _repository;

@@ -14,12 +14,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Admin.Services.OfflinePackageBooking
 {
-    public interface IOfflinePackageBookingService
-    {
-        Task<List<OfflineBookingListRow>> ListOfflineBookings(DateTime fromDate, DateTime toDate, string employee, int iataBranchId, int agencyId);
-        Task<OfflineBookingSaveResult> SaveHeader(OfflinePackageBookingSaveRequest req, long currentUserId, string currentUserName);
-    }
-
     public class OfflinePackageBookingService : IOfflinePackageBookingService
     {
         private readonly Admin.Repository.OfflinePackageBooking.IOfflinePackageBookingRepository _repository;

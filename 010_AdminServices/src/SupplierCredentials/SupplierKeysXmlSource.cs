@@ -8,11 +8,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Admin.Services.SupplierCredentials;
 
-public interface ISupplierKeysSource
-{
-    Dictionary<int, List<SupplierApiKeyOption>> Load();
-}
-
 public class SupplierKeysXmlSource : ISupplierKeysSource
 {
     private readonly string _xmlPath;

@@ -66,7 +66,7 @@ namespace Admin.Services.Users
                 return new List<AgencyListItemDTO>();
             }
 
-            return await agencyRepository.List(iataBranchId, typeId: 0, nameLike: null, listingSize: 500);
+            return await agencyRepository.List(iataBranchId, agencyId: 0, agencyNameLike: null, maxRows: 500);
         }
 
         public async Task<List<UserRoleOptionDTO>> RolesForAgency(int agencyId)
@@ -131,7 +131,7 @@ namespace Admin.Services.Users
                     return Fail("Password is required");
                 }
 
-                var existing = await userRepository.CheckUserExists(user.UserName);
+                var existing = await userRepository.CheckUserExists(user.UserName, null, 101);
                 if (existing > 0)
                 {
                     return Fail("User " + user.UserName + " already exists");

@@ -90,7 +90,7 @@ public static class ServiceCollectionExtensions
 
         // `Keys.xml` source — the supplier-credential source, read from `<contentRoot>/Content/`.
         services.AddSingleton<ISupplierKeysSource>(sp => new SupplierKeysXmlSource(
-            path: Path.Combine(env.ContentRootPath, "Content", "Keys.xml"),
+            xmlPath: Path.Combine(env.ContentRootPath, "Content", "Keys.xml"),
             logger: sp.GetRequiredService<Microsoft.Extensions.Logging.ILogger<SupplierKeysXmlSource>>()));
 
         // `Keyvalue.xml` location for the key-management storage options.

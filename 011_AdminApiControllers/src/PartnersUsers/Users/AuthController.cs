@@ -58,11 +58,11 @@ namespace AdminApi.Controllers.PartnersUsers.Users
             };
             var result = await _service.Login(request);
 
-            // Only Success and RequireGoogleOtpVerify are legit "the call worked" outcomes. Both
+            // Only Success and LoginWithOtp are legit "the call worked" outcomes. Both
             // keep the HTTP 200 shape and surface the discriminator in `status`.
             // Anything else is a failure — return a simple 401 with a message for the user.
             if (result.Status != LoginStatus.Success
-                && result.Status != LoginStatus.RequireGoogleOtpVerify)
+                && result.Status != LoginStatus.LoginWithOtp)
             {
                 var (message, code) = MapFailure(result.Status);
                 return Unauthorized(Admin.Models.Common.Envelope.Fail(message, code));
@@ -115,10 +115,10 @@ namespace AdminApi.Controllers.PartnersUsers.Users
 
         private static (string Message, string Code) MapFailure(LoginStatus status) => status switch
         {
-            LoginStatus.InvalidCredentails => ("Invalid user name or password.", "INVALID_CREDENTIALS"),
+            LoginStatus.Invalid => ("Invalid user name or password.", "INVALID_CREDENTIALS"),
             LoginStatus.IncorrectPassword => ("Incorrect password.", "INCORRECT_PASSWORD"),
             LoginStatus.UserDeactivated => ("This account has been deactivated.", "USER_DEACTIVATED"),
-            LoginStatus.InvalidGOTP => ("Invalid Google authenticator code.", "INVALID_G_OTP"),
+            LoginStatus.InvalidGoogleOtp => ("Invalid Google authenticator code.", "INVALID_G_OTP"),
             _ => ("Sign in failed.", "LOGIN_FAILED"),
         };
     }

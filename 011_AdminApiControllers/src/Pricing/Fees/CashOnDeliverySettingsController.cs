@@ -44,10 +44,10 @@ namespace AdminApi.Controllers.Pricing.Fees
         }
 
         [HttpPost("airlines/suppliers")]
-        public async Task<ActionResult<ApiResponse<IReadOnlyList<CODSupplierOptionDTO>>>> SupplierOptions()
+        public async Task<ActionResult<ApiResponse<IReadOnlyList<ApiOptionDTO>>>> SupplierOptions()
         {
             var data = await _service.GetSupplierOptions();
-            return Ok(Envelope.Ok<IReadOnlyList<CODSupplierOptionDTO>>(data));
+            return Ok(Envelope.Ok<IReadOnlyList<ApiOptionDTO>>(data));
         }
 
         [HttpPost("airlines")]

@@ -143,7 +143,7 @@ public class AuthenticationService : IAuthenticationService
 
         try
         {
-            await _userRepository.InsertCaxLoginSession(new Admin.DTO.LoginSessionDTO
+            await _userRepository.InsertGalvazoLoginSession(new Admin.DTO.LoginSessionDTO
             {
                 UserName = user.UserName,
                 Event = "Login",

@@ -1,0 +1,50 @@
+/*
+ * Starts the real, unchanged AdminApi Program (content root 011_AdminApiControllers) on 127.0.0.1
+ * with IDbConnectionFactory replaced by the SQL Server stand-in. The replacement is added through the
+ * "HostBuilding" event that the hosting layer raises, so that it runs after Program's own registrations.
+ * Arguments are handed on to Program (e.g. --urls http://127.0.0.1:5080); extra seed files through STANDIN_SEED.
+ */
+using System.Diagnostics;
+using System.Reflection;
+using Admin.Repository.Connection;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using SqlServerStandIn;
+
+var database = new StandInDatabase();
+var contentRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../011_AdminApiControllers"));
+if (!File.Exists(Path.Combine(contentRoot, "appsettings.json")))
+{
+    contentRoot = Path.GetFullPath(Path.Combine(Directory.GetCurrentDirectory(), "011_AdminApiControllers"));
+}
+
+DiagnosticListener.AllListeners.Subscribe(new HostHook(database));
+
+var programArgs = new List<string> { "--contentRoot", contentRoot, "--applicationName", "AdminApi" };
+if (!args.Any(a => a.StartsWith("--urls", StringComparison.OrdinalIgnoreCase))) programArgs.AddRange(new[] { "--urls", "http://127.0.0.1:5080" });
+programArgs.AddRange(args);
+Console.WriteLine($"SQL Server stand-in in use; content root {contentRoot}");
+typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { programArgs.ToArray() });
+
+sealed class HostHook : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object?>>
+{
+    private readonly StandInDatabase _database;
+
+    public HostHook(StandInDatabase database) => _database = database;
+
+    public void OnNext(DiagnosticListener listener)
+    {
+        if (listener.Name == "Microsoft.Extensions.Hosting") listener.Subscribe(this);
+    }
+
+    public void OnNext(KeyValuePair<string, object?> e)
+    {
+        if (e.Key == "HostBuilding" && e.Value is IHostBuilder builder)
+        {
+            builder.ConfigureServices(s => s.AddSingleton<IDbConnectionFactory>(new StandInConnectionFactory(_database)));
+        }
+    }
+
+    public void OnCompleted() { }
+    public void OnError(Exception error) { }
+}
