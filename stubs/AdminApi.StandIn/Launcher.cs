@@ -24,7 +24,7 @@ var programArgs = new List<string> { "--contentRoot", contentRoot, "--applicatio
 if (!args.Any(a => a.StartsWith("--urls", StringComparison.OrdinalIgnoreCase))) programArgs.AddRange(new[] { "--urls", "http://127.0.0.1:5080" });
 programArgs.AddRange(args);
 Console.WriteLine($"SQL Server stand-in in use; content root {contentRoot}");
-typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { programArgs.ToArray() });
+typeof(IDbConnectionFactory).Assembly.GetType("Program")!.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { programArgs.ToArray() });
 
 sealed class HostHook : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object?>>
 {

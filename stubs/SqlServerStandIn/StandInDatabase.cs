@@ -227,12 +227,12 @@ public sealed class StandInDatabase : IDisposable
         RegexOptions.Compiled);
 
     /// <summary>
-    /// The table key of a name: without a usp_/sp_ prefix, verbs, a leading All, and trailing By..., Details,
+    /// The table key of a name: without a usp_/sp_ prefix, verbs, a leading All, and trailing By.../With..., Details,
     /// List, New and plural s, lower-cased. Tables whose names come to the same key are one table.
     /// </summary>
     internal static string TableKey(string name, out string verb)
     {
-        var rest = Regex.Replace(name, @"^(usp|sp|proc)_", "", RegexOptions.IgnoreCase);
+        var rest = Regex.Replace(name, @"^(usp_?|sp_|proc_)", "", RegexOptions.IgnoreCase);
         rest = char.ToUpperInvariant(rest[0]) + rest[1..];
         verb = "";
         for (Match m; (m = VerbPattern.Match(rest)).Success;)
@@ -243,8 +243,8 @@ public sealed class StandInDatabase : IDisposable
             rest = char.ToUpperInvariant(rest[0]) + rest[1..];
         }
         rest = Regex.Replace(rest, @"^All(?=[A-Z_])", "", RegexOptions.IgnoreCase);
-        for (string before; (before = rest) != (rest = Regex.Replace(rest, @"(?<=.)(By[A-Z0-9]\w*|Details?|List|New|_)$", "")) ;) { }
-        if (rest.Length > 3 && rest.EndsWith('s')) rest = rest[..^1];
+        for (string before; (before = rest) != (rest = Regex.Replace(rest, @"(?<=.)((By|With)[A-Z0-9]\w*|Details?|List|New|_)$", "")) ;) { }
+        rest = Regex.Replace(rest, @"(?<=.{3})((?<=ch|sh|x|ss)es|s)$", "");
         return rest.ToLowerInvariant();
     }
 

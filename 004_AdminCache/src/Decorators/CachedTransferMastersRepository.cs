@@ -194,8 +194,8 @@ internal sealed class CachedTransferMastersRepository : ITransferMastersReposito
         // The two removals run one after the other. If the first throws, the second key stays
         // cached, and the exception reaches the caller after the inner write has already reported
         // success.
-        await _cache.RemoveAsync(CacheKeys.TransferCities(true));
-        await _cache.RemoveAsync(CacheKeys.TransferCities(false));
+        await _cache.RemoveAsync(CacheKeys.TransferCities(true, null, null, null));
+        await _cache.RemoveAsync(CacheKeys.TransferCities(false, null, null, null));
     }
 
     private async Task InvalidateVehicles()

@@ -15,5 +15,5 @@ public interface ICacheManagementRepository
     Task<long> SaveHeader(CacheManagementDTO dto, bool isDisable);
 
     /// <summary>Insert child row into Tbl_Cache_SupplierTimeout_Management_L1 or L2.</summary>
-    Task<int> InsertSupplierTimeout(CacheSupplierTimeoutDTO dto, bool editFlag, bool isL1Cache);
+    Task<int> InsertSupplierTimeout(CacheSupplierTimeoutDTO dto, bool isFirst, bool isL1);
 }

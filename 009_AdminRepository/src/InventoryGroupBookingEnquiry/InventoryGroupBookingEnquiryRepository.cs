@@ -11,7 +11,7 @@ using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
 using Microsoft.Extensions.Logging;
-using static Admin.Repository.RowAccess;
+using static Admin.Repository.InventoryGroupBookingEnquiry.RowAccess;
 
 namespace Admin.Repository.InventoryGroupBookingEnquiry
 {

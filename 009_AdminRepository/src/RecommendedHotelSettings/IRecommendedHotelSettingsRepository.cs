@@ -13,5 +13,5 @@ public interface IRecommendedHotelSettingsRepository
     Task<List<RecommendedHotelSettingsItemDTO>> List(int type, long recommendedHotelId, bool onlyActive);
     Task<RecommendedHotelSettingsItemDTO?> GetById(long recommendedHotelId);
     Task<bool> Save(RecommendedHotelSettingsSaveRequest req);
-    Task<bool> Delete(long recommendedHotelId, bool onlyDisable);
+    Task<bool> Delete(long recommendedHotelId, bool disableOnly);
 }

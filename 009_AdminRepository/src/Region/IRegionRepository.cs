@@ -1,6 +1,6 @@
 /*
  * Contract for regions: list with an optional region id that defaults to zero, save a region, and
- * delete with an isOnlyDisable flag.
+ * delete with a disableOnly flag.
  */
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -12,5 +12,5 @@ public interface IRegionRepository
 {
     Task<List<RegionNameDTO>> GetRegions(long regionId = 0);
     Task<int> SaveRegion(RegionNameDTO region);
-    Task<bool> DeleteRegion(long regionId, bool isOnlyDisable);
+    Task<bool> DeleteRegion(long regionId, bool disableOnly);
 }

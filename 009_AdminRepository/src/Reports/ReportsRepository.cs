@@ -9,6 +9,7 @@
  */
 using Admin.Repository.Connection;
 using Admin.DTO;
+using Admin.DataTypes.DataKinds;
 using Dapper;
 using System.Data;
 

@@ -1,6 +1,6 @@
 /*
  * Lists tour guides, optionally only active ones, fetches one by long id, saves from a request
- * returning a long, and deletes with an onlyDisable switch.
+ * returning a long, and deletes with a disableOnly switch.
  */
 using Admin.DTO;
 
@@ -11,5 +11,5 @@ public interface ITourGuideManagementRepository
     Task<List<TourGuideManagementDTO>> GetList(bool onlyActive);
     Task<TourGuideManagementDTO?> GetById(long id);
     Task<long> Save(SaveTourGuideManagementRequest req);
-    Task<int> Delete(long id, bool onlyDisable);
+    Task<int> Delete(long id, bool disableOnly);
 }

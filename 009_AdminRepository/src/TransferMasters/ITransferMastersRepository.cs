@@ -17,28 +17,28 @@ public interface ITransferMastersRepository
     /// </summary>
     Task<long> SaveCity(TransfersCityMasterDTO dto);
     /// <summary>
-    /// onlyDisable selects between the implementation's two delete modes, and every master below
+    /// disableOnly selects between the implementation's two delete modes, and every master below
     /// takes the same switch.
     /// </summary>
-    Task<int> DeleteCity(long id, bool onlyDisable);
+    Task<int> DeleteCity(long id, bool disableOnly);
 
     // ---- Vehicle ----
     Task<List<TransfersVehicleMasterDTO>> GetVehicles(bool onlyActive);
     Task<long> SaveVehicle(TransfersVehicleMasterDTO dto);
-    Task<int> DeleteVehicle(long id, bool onlyDisable);
+    Task<int> DeleteVehicle(long id, bool disableOnly);
 
     // ---- Vehicle Type ----
     Task<List<TransfersVehicleTypeMasterDTO>> GetVehicleTypes(bool onlyActive);
     Task<long> SaveVehicleType(TransfersVehicleTypeMasterDTO dto);
-    Task<int> DeleteVehicleType(long id, bool onlyDisable);
+    Task<int> DeleteVehicleType(long id, bool disableOnly);
 
     // ---- Service Type ----
     Task<List<TransfersServiceTypeMasterDTO>> GetServiceTypes(bool onlyActive);
     Task<long> SaveServiceType(TransfersServiceTypeMasterDTO dto);
-    Task<int> DeleteServiceType(long id, bool onlyDisable);
+    Task<int> DeleteServiceType(long id, bool disableOnly);
 
     // ---- Product Type ----
     Task<List<TransfersProductTypeMasterDTO>> GetProductTypes(bool onlyActive);
     Task<long> SaveProductType(TransfersProductTypeMasterDTO dto);
-    Task<int> DeleteProductType(long id, bool onlyDisable);
+    Task<int> DeleteProductType(long id, bool disableOnly);
 }

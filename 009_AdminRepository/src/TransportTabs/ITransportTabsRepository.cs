@@ -11,19 +11,19 @@ public interface ITransportTabsRepository
 {
     Task<List<TransportCancellationDTO>> GetCancellations(long transportMasterId, bool onlyActive);
     Task<long> SaveCancellation(TransportCancellationDTO dto);
-    Task<int> DeleteCancellation(long id, bool onlyDisable);
+    Task<int> DeleteCancellation(long id, bool isActivateOnly);
 
     Task<List<TransportModalityDTO>> GetModalities(long transportMasterId, bool onlyActive);
     Task<long> SaveModality(TransportModalityDTO dto);
-    Task<int> DeleteModality(long id, bool onlyDisable);
+    Task<int> DeleteModality(long id, bool isActivateOnly);
 
     Task<List<TransportStopSalesDTO>> GetStopSales(long transportMasterId, bool onlyActive);
     Task<long> SaveStopSales(TransportStopSalesDTO dto);
-    Task<int> DeleteStopSales(long id, bool onlyDisable);
+    Task<int> DeleteStopSales(long id, bool isActivateOnly);
 
     Task<List<TransportPriceDTO>> GetPrices(long transportMasterId, bool onlyActive);
     Task<long> SavePrice(TransportPriceDTO dto);
-    Task<int> DeletePrice(long id, bool onlyDisable);
+    Task<int> DeletePrice(long id, bool isActivateOnly);
 
     Task<List<TransportItineraryDTO>> GetItineraries(long transportMasterId, bool onlyActive);
     /// <summary>
@@ -32,5 +32,5 @@ public interface ITransportTabsRepository
     /// </summary>
     Task<List<TransportItineraryDetailDTO>> GetItineraryDetails(long transportIternaryId);
     Task<long> SaveItinerary(TransportItineraryDTO dto);
-    Task<int> DeleteItinerary(long id, bool onlyDisable);
+    Task<int> DeleteItinerary(long id, bool isActivateOnly);
 }

@@ -14,10 +14,10 @@ public interface IXMLOutCommissionSettingsRepository
 
     Task<List<BookingRangeCommissionDTO>> GetBookingRanges(long commissionId);
 
-    Task<long> SaveHeader(XMLOutCommissionSettingsDTO dto, bool isDisable);
+    Task<long> SaveHeader(XMLOutCommissionSettingsDTO dto, bool isEditMode);
 
     /// <summary>
-    /// Each range insert carries its own editFlag.
+    /// Each range insert carries its own isFirst flag.
     /// </summary>
-    Task<int> InsertBookingRange(BookingRangeCommissionDTO dto, bool editFlag);
+    Task<int> InsertBookingRange(BookingRangeCommissionDTO dto, bool isFirst);
 }

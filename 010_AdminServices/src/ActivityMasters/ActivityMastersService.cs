@@ -62,18 +62,18 @@ namespace Admin.Services.ActivityMasters
         }
 
         /// <summary>
-        /// Toggle and delete call the same repository method and differ only in the isDelete flag.
-        /// Either reports success only when at least one row was affected, so an unknown id gives
-        /// false.
+        /// Toggle and delete call the same repository method and differ only in the onlyDisable
+        /// flag. Either reports success only when at least one row was affected, so an unknown id
+        /// gives false.
         /// </summary>
         public async Task<bool> ToggleFeature(long id)
         {
-            try { var rows = await _repository.DeleteFeature(id, isDelete: true); return rows > 0; }
+            try { var rows = await _repository.DeleteFeature(id, onlyDisable: true); return rows > 0; }
             catch (Exception ex) { _logger.LogError(ex, "Toggle feature"); return false; }
         }
         public async Task<bool> DeleteFeature(long id)
         {
-            try { var rows = await _repository.DeleteFeature(id, isDelete: false); return rows > 0; }
+            try { var rows = await _repository.DeleteFeature(id, onlyDisable: false); return rows > 0; }
             catch (Exception ex) { _logger.LogError(ex, "Delete feature"); return false; }
         }
 
@@ -124,10 +124,10 @@ namespace Admin.Services.ActivityMasters
         }
         /// <summary>
         /// The one-line toggle and delete follow the feature pattern: the same repository method
-        /// with the other isDelete flag, true only when rows were affected.
+        /// with the other onlyDisable flag, true only when rows were affected.
         /// </summary>
-        public async Task<bool> ToggleTourCategory(long id) { try { return await _repository.DeleteTourCategory(id, isDelete: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
-        public async Task<bool> DeleteTourCategory(long id) { try { return await _repository.DeleteTourCategory(id, isDelete: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
+        public async Task<bool> ToggleTourCategory(long id) { try { return await _repository.DeleteTourCategory(id, onlyDisable: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
+        public async Task<bool> DeleteTourCategory(long id) { try { return await _repository.DeleteTourCategory(id, onlyDisable: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
 
         // Tour Type
         public async Task<List<TourTypeMasterDTO>> GetTourTypes(bool active)
@@ -149,8 +149,8 @@ namespace Admin.Services.ActivityMasters
             }
             catch (Exception ex) { _logger.LogError(ex, "Save tour type failed"); return Fail("Error saving"); }
         }
-        public async Task<bool> ToggleTourType(long id) { try { return await _repository.DeleteTourType(id, isDelete: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
-        public async Task<bool> DeleteTourType(long id) { try { return await _repository.DeleteTourType(id, isDelete: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
+        public async Task<bool> ToggleTourType(long id) { try { return await _repository.DeleteTourType(id, onlyDisable: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
+        public async Task<bool> DeleteTourType(long id) { try { return await _repository.DeleteTourType(id, onlyDisable: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
 
         // Tour Theme
         public async Task<List<TourThemeMasterDTO>> GetTourThemes(bool active)
@@ -174,8 +174,8 @@ namespace Admin.Services.ActivityMasters
             }
             catch (Exception ex) { _logger.LogError(ex, "Save tour theme failed"); return Fail("Error saving"); }
         }
-        public async Task<bool> ToggleTourTheme(long id) { try { return await _repository.DeleteTourTheme(id, isDelete: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
-        public async Task<bool> DeleteTourTheme(long id) { try { return await _repository.DeleteTourTheme(id, isDelete: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
+        public async Task<bool> ToggleTourTheme(long id) { try { return await _repository.DeleteTourTheme(id, onlyDisable: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
+        public async Task<bool> DeleteTourTheme(long id) { try { return await _repository.DeleteTourTheme(id, onlyDisable: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
 
         // Tour City
         public async Task<List<TourCityMasterDTO>> GetTourCities(bool active)
@@ -196,8 +196,8 @@ namespace Admin.Services.ActivityMasters
             }
             catch (Exception ex) { _logger.LogError(ex, "Save tour city failed"); return Fail("Error saving"); }
         }
-        public async Task<bool> ToggleTourCity(long id) { try { return await _repository.DeleteTourCity(id, isDelete: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
-        public async Task<bool> DeleteTourCity(long id) { try { return await _repository.DeleteTourCity(id, isDelete: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
+        public async Task<bool> ToggleTourCity(long id) { try { return await _repository.DeleteTourCity(id, onlyDisable: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
+        public async Task<bool> DeleteTourCity(long id) { try { return await _repository.DeleteTourCity(id, onlyDisable: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
 
         // Tour Region
         public async Task<List<TourRegionMasterDTO>> GetTourRegions(bool active)
@@ -217,8 +217,8 @@ namespace Admin.Services.ActivityMasters
             }
             catch (Exception ex) { _logger.LogError(ex, "Save tour region failed"); return Fail("Error saving"); }
         }
-        public async Task<bool> ToggleTourRegion(long id) { try { return await _repository.DeleteTourRegion(id, isDelete: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
-        public async Task<bool> DeleteTourRegion(long id) { try { return await _repository.DeleteTourRegion(id, isDelete: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
+        public async Task<bool> ToggleTourRegion(long id) { try { return await _repository.DeleteTourRegion(id, onlyDisable: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
+        public async Task<bool> DeleteTourRegion(long id) { try { return await _repository.DeleteTourRegion(id, onlyDisable: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
 
         // Theme Category
         public async Task<List<ThemeCategoryMasterDTO>> GetThemeCategories(bool active)
@@ -240,8 +240,8 @@ namespace Admin.Services.ActivityMasters
             }
             catch (Exception ex) { _logger.LogError(ex, "Save theme category failed"); return Fail("Error saving"); }
         }
-        public async Task<bool> ToggleThemeCategory(long id) { try { return await _repository.DeleteThemeCategory(id, isDelete: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
-        public async Task<bool> DeleteThemeCategory(long id) { try { return await _repository.DeleteThemeCategory(id, isDelete: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
+        public async Task<bool> ToggleThemeCategory(long id) { try { return await _repository.DeleteThemeCategory(id, onlyDisable: true) > 0; } catch (Exception ex) { _logger.LogError(ex, "Toggle"); return false; } }
+        public async Task<bool> DeleteThemeCategory(long id) { try { return await _repository.DeleteThemeCategory(id, onlyDisable: false) > 0; } catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; } }
 
         /// <summary>
         /// Ok carries the id and message back to the screen. Fail leaves Id at its default, so

@@ -117,11 +117,11 @@ public sealed class FlightCancelBookingResult
     /// Code is optional, so Failure("Not found") yields Success false, the message, Code null and
     /// every other field null.
     /// </summary>
-    public static FlightCancelBookingResult Failure(string message, string code = null) => new()
+    public static FlightCancelBookingResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -175,11 +175,11 @@ public sealed class FlightVoidTicketResult
         Message = message
     };
     
-    public static FlightVoidTicketResult Failure(string message, string code = null) => new()
+    public static FlightVoidTicketResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -216,23 +216,23 @@ public sealed class FlightRetrieveBookingResult
     public DateTime? RefreshedAt { get; init; }
     
     /// <summary>
-    /// Both referenceId and refreshedAt are optional, so Ok("Refreshed") gives a success with
+    /// Both gdsReferenceId and retrievedAt are optional, so Ok("Refreshed") gives a success with
     /// GdsReferenceId and RefreshedAt both null. The time is not stamped here; it is only passed
     /// through from the caller.
     /// </summary>
-    public static FlightRetrieveBookingResult Ok(string message, string referenceId = null, DateTime? refreshedAt = null) => new()
+    public static FlightRetrieveBookingResult Ok(string message, string gdsReferenceId = null, DateTime? retrievedAt = null) => new()
     {
         Success = true,
         Message = message,
-        GdsReferenceId = referenceId,
-        RefreshedAt = refreshedAt
+        GdsReferenceId = gdsReferenceId,
+        RefreshedAt = retrievedAt
     };
     
-    public static FlightRetrieveBookingResult Failure(string message, string code = null) => new()
+    public static FlightRetrieveBookingResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -279,22 +279,22 @@ public sealed class FlightRefundBookingResult
     /// while Failure leaves it null. For example, Ok("Done", 0m, "USD", …) reports 0, not null;
     /// refundSuccess stays nullable even on success.
     /// </summary>
-    public static FlightRefundBookingResult Ok(string message, decimal refundedAmount, string refundedCurrency, string refundReferenceId, bool? refundSuccess, string refundMessage) => new()
+    public static FlightRefundBookingResult Ok(string message, decimal refundAmount, string currency, string referenceId = null, bool? refundSuccess = null, string refundMessage = null) => new()
     {
         Success = true,
         Message = message,
-        RefundedAmount = refundedAmount,
-        RefundedCurrency = refundedCurrency,
-        RefundReferenceId = refundReferenceId,
+        RefundedAmount = refundAmount,
+        RefundedCurrency = currency,
+        RefundReferenceId = referenceId,
         RefundSuccess = refundSuccess,
         RefundMessage = refundMessage
     };
     
-    public static FlightRefundBookingResult Failure(string message, string code = null) => new()
+    public static FlightRefundBookingResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -386,22 +386,22 @@ public sealed class FlightRefundOfflineResult
     /// FlightActionQuery.CurrentStatus. The amount is non-nullable, so every success carries a
     /// RefundedAmount.
     /// </summary>
-    public static FlightRefundOfflineResult Ok(string message, decimal refundedAmount, string currency, 
+    public static FlightRefundOfflineResult Ok(string message, decimal refundAmount, string currency, 
         int passengersProcessed, string finalStatus) => new()
     {
         Success = true,
         Message = message,
-        RefundedAmount = refundedAmount,
+        RefundedAmount = refundAmount,
         RefundedCurrency = currency,
         PassengersProcessed = passengersProcessed,
         FinalStatus = finalStatus
     };
     
-    public static FlightRefundOfflineResult Failure(string message, string code = null) => new()
+    public static FlightRefundOfflineResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -441,30 +441,30 @@ public sealed class FlightRefundToCustomerResult
     public string RefundedCurrency { get; init; }
     /// <summary>
     /// CreditPath and the two reference ids are set only through Ok. Ok takes both
-    /// refundReferenceId and walletReferenceId, so either one, both or neither may be null,
+    /// referenceId and walletReferenceId, so either one, both or neither may be null,
     /// depending on what the caller passes.
     /// </summary>
     public string CreditPath { get; init; }
     public string RefundReferenceId { get; init; }
     public string WalletReferenceId { get; init; }
     
-    public static FlightRefundToCustomerResult Ok(string message, decimal amount, string currency, 
-        string creditPath, string refundReferenceId, string walletReferenceId) => new()
+    public static FlightRefundToCustomerResult Ok(string message, decimal refundAmount, string currency, 
+        string creditPath, string referenceId = null, string walletReferenceId = null) => new()
     {
         Success = true,
         Message = message,
-        RefundedAmount = amount,
+        RefundedAmount = refundAmount,
         RefundedCurrency = currency,
         CreditPath = creditPath,
-        RefundReferenceId = refundReferenceId,
+        RefundReferenceId = referenceId,
         WalletReferenceId = walletReferenceId
     };
     
-    public static FlightRefundToCustomerResult Failure(string message, string code = null) => new()
+    public static FlightRefundToCustomerResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -521,23 +521,23 @@ public sealed class FlightRefundAmountResult
     /// This follows the offline refund result's Ok and adds walletReferenceId. The amount is
     /// non-nullable, so every success carries a RefundedAmount.
     /// </summary>
-    public static FlightRefundAmountResult Ok(string message, decimal amount, string currency, 
-        int passengersProcessed, string finalStatus, string walletReferenceId) => new()
+    public static FlightRefundAmountResult Ok(string message, decimal refundAmount, string currency, 
+        int passengersProcessed, string finalStatus, string walletReferenceId = null) => new()
     {
         Success = true,
         Message = message,
-        RefundedAmount = amount,
+        RefundedAmount = refundAmount,
         RefundedCurrency = currency,
         PassengersProcessed = passengersProcessed,
         FinalStatus = finalStatus,
         WalletReferenceId = walletReferenceId
     };
     
-    public static FlightRefundAmountResult Failure(string message, string code = null) => new()
+    public static FlightRefundAmountResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 /// <summary>
@@ -587,11 +587,11 @@ public sealed class FlightAmendRequestResult
         GdsMessage = gdsMessage
     };
     
-    public static FlightAmendRequestResult Failure(string message, string code = null) => new()
+    public static FlightAmendRequestResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }/// <summary>
 /// Request DTO for pushing flight booking to TRAACS.
@@ -632,23 +632,23 @@ public sealed class FlightPushToTraacsResult
     public string PayloadKind { get; init; }
     
     /// <summary>
-    /// pushedAt is non-nullable, so every success carries a PushedAt value, while Failure leaves it
+    /// requestedAt is non-nullable, so every success carries a PushedAt value, while Failure leaves it
     /// null.
     /// </summary>
-    public static FlightPushToTraacsResult Ok(string message, string traacsReferenceId, DateTime pushedAt, string payloadKind) => new()
+    public static FlightPushToTraacsResult Ok(string message, string traacsReferenceId, DateTime requestedAt, string payloadKind) => new()
     {
         Success = true,
         Message = message,
         TraacsReferenceId = traacsReferenceId,
-        PushedAt = pushedAt,
+        PushedAt = requestedAt,
         PayloadKind = payloadKind
     };
     
-    public static FlightPushToTraacsResult Failure(string message, string code = null) => new()
+    public static FlightPushToTraacsResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }
 
@@ -712,30 +712,30 @@ public sealed class FlightSplitPnrResult
     public string GdsMessage { get; init; }
     
     /// <summary>
-    /// newFlightBookingId and gdsMessage are optional, so Ok(msg, "ABC123", refId, 2, now) yields
-    /// PassengersSplit 2 with NewFlightBookingId null. On success only splitAt is always set, along
+    /// newTransactionId and gdsMessage are optional, so Ok(msg, "ABC123", refId, 2, now) yields
+    /// PassengersSplit 2 with NewFlightBookingId null. On success only timestamp is always set, along
     /// with the PNR, reference and count passed in.
     /// </summary>
     public static FlightSplitPnrResult Ok(string message, string newSupplierPnr, string gdsReferenceId, 
-        int passengersSplit, DateTime splitAt, long? newFlightBookingId = null, string gdsMessage = null) => new()
+        int passengersSplit, DateTime timestamp, long? newTransactionId = null, string gdsMessage = null) => new()
     {
         Success = true,
         Message = message,
         NewSupplierPnr = newSupplierPnr,
         GdsReferenceId = gdsReferenceId,
         PassengersSplit = passengersSplit,
-        SplitAt = splitAt,
-        NewFlightBookingId = newFlightBookingId,
+        SplitAt = timestamp,
+        NewFlightBookingId = newTransactionId,
         GdsMessage = gdsMessage
     };
     
     /// <summary>
     /// Failure leaves PassengersSplit at 0 and NewFlightBookingId and SplitAt null.
     /// </summary>
-    public static FlightSplitPnrResult Failure(string message, string code = null) => new()
+    public static FlightSplitPnrResult Failure(string message, string errorCode = null) => new()
     {
         Success = false,
         Message = message,
-        Code = code
+        Code = errorCode
     };
 }

@@ -188,7 +188,7 @@ public class InventoryTransferService(
         // Vehicles
         try
         {
-            var vehicles = await _mastersRepo.GetVehicles(active: true);
+            var vehicles = await _mastersRepo.GetVehicles(onlyActive: true);
             dto.Vehicles = [.. vehicles.Select(v => new TransferVehicleLookup
             {
                 Id = v.TransferVehicleMasterId,
@@ -201,7 +201,7 @@ public class InventoryTransferService(
         // Vehicle types
         try
         {
-            var types = await _mastersRepo.GetVehicleTypes(active: true);
+            var types = await _mastersRepo.GetVehicleTypes(onlyActive: true);
             dto.VehicleTypes = [.. types.Select(v => new TransferLookupOption
             {
                 Id = v.VehicleTypeMasterId,
@@ -213,7 +213,7 @@ public class InventoryTransferService(
         // Product types
         try
         {
-            var types = await _mastersRepo.GetProductTypes(active: true);
+            var types = await _mastersRepo.GetProductTypes(onlyActive: true);
             dto.ProductTypes = [.. types.Select(p => new TransferLookupOption
             {
                 Id = p.IProductTypeId,
@@ -225,7 +225,7 @@ public class InventoryTransferService(
         // Service types
         try
         {
-            var svcTypes = await _mastersRepo.GetServiceTypes(active: true);
+            var svcTypes = await _mastersRepo.GetServiceTypes(onlyActive: true);
             dto.ServiceTypes = [.. svcTypes.Select(s => new TransferLookupOption
             {
                 Id = s.IServiceTypeId,

@@ -103,13 +103,13 @@ public class S3ImageStorage : IImageStorage
     }
 
     /// <summary>
-    /// Sends a null content type. On failure it logs and throws InvalidOperationException with the
-    /// service's error text. On success it returns the object URL, or an empty string if none came
-    /// back.
+    /// Sends a null bucket, so the configured default bucket is used. On failure it logs and throws
+    /// InvalidOperationException with the service's error text. On success it returns the object
+    /// URL, or an empty string if none came back.
     /// </summary>
     public async Task<string> SaveAsync(Stream content, string fileName, string folder, CancellationToken ct = default)
     {
-        var result = await _service.UploadAsync(content, folder, fileName, contentType: null, ct).ConfigureAwait(false);
+        var result = await _service.UploadAsync(content, folder, fileName, bucket: null, ct).ConfigureAwait(false);
         if (!result.Success)
         {
             _logger.LogError("S3 upload failed for folder={Folder} file={File}: {Error}", folder, fileName, result.Error);

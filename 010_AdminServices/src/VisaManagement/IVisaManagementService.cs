@@ -12,7 +12,7 @@ public interface IVisaManagementService
     /// <summary>
     /// Declared non-nullable, unlike several other GetById methods in this layer.
     /// </summary>
-    Task<VisaManagementDTO>          GetById(long id, long currentUserId);
+    Task<VisaManagementDTO?>         GetById(long id, long currentUserId);
     Task<VisaManagementSaveResult>   Save(SaveVisaManagementRequest req, long currentUserId);
     Task<bool>                       Toggle(long id, long currentUserId);
     Task<bool>                       Delete(long id, long currentUserId);

@@ -9,5 +9,5 @@ namespace Admin.Services.WalletDeduction;
 public interface IWalletDeductionService
 {
     Task<WalletDeductionSaveResult> SaveDeduction(WalletDeductionSaveRequest req, long currentUserId, string userName);
-    Task<AgencyWalletBalance>       GetBalance(int agencyId);
+    Task<AgencyWalletBalance?>      GetBalance(int agencyId);
 }

@@ -118,7 +118,7 @@ public class FlightBookingController : ControllerBase
     [HttpPost("{flightBookingId:long}/actions/printticket")]
     public async Task<ActionResult<ApiResponse<Admin.Models.Responses.FlightBooking.TicketUrlResult>>>
         PrintTicket(long flightBookingId, [FromBody] FlightTicketActionRequest body)
-        => await TicketUrlEndpoint(flightBookingId, body, _actions.BuildPrintTicketUrl);
+        => await TicketUrlEndpoint(flightBookingId, body, _actions.GetPrintTicketUrl);
 
     /// <summary>
     /// POST /api/flightbookings/{id}/actions/viewticket → { url } for the popup window.
@@ -126,7 +126,7 @@ public class FlightBookingController : ControllerBase
     [HttpPost("{flightBookingId:long}/actions/viewticket")]
     public async Task<ActionResult<ApiResponse<Admin.Models.Responses.FlightBooking.TicketUrlResult>>>
         ViewTicket(long flightBookingId, [FromBody] FlightTicketActionRequest body)
-        => await TicketUrlEndpoint(flightBookingId, body, _actions.BuildViewTicketUrl);
+        => await TicketUrlEndpoint(flightBookingId, body, _actions.GetViewTicketUrl);
 
     /// <summary>
     /// Shared body for PrintTicket/ViewTicket: ownership check, build context, resolve URL,

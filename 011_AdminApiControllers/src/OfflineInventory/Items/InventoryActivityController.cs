@@ -37,8 +37,9 @@ public class InventoryActivityController : ControllerBase
     {
         var current = _current.Current();
         // A caller counts as a client only when a current user exists and its customer types
-        // contain Client. With no user, isClient is false and the branch id passed on is null.
-        var isClient = current is not null && current.CustomerType.Contains(Admin.Permissions.CustomerType.Client);
+        // contain SuperAdmin (0). With no user, isClient is false and the branch id passed on is
+        // null.
+        var isClient = current is not null && current.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
         var data = await _service.GetBootstrapLookups(current?.IATABranchId, isClient);
         return Ok(Envelope.Ok(data));
     }

@@ -36,7 +36,7 @@ public class InventoryHotelController : ControllerBase
     {
         var current = _current.Current();
         // isClient is false and the branch id is null when no current user is resolved.
-        var isClient = current is not null && current.CustomerType.Contains(Admin.Permissions.CustomerType.Client);
+        var isClient = current is not null && current.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
         var data = await _service.GetBootstrapLookups(current?.IATABranchId, isClient);
         return Ok(Envelope.Ok(data));
     }

@@ -37,8 +37,8 @@ namespace AdminApi.Controllers.OfflineInventory.Transport
         {
             var u = _current.Current();
             // The comparison with true turns a missing user into false, so only a present user
-            // whose CustomerType includes HO gets the wider lookups.
-            var isHo = u?.CustomerType.Contains((int)Admin.DTO.CustomerTypeEnum.HO) == true;
+            // whose CustomerType includes SuperAdmin (0), the head office, gets the wider lookups.
+            var isHo = u?.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin) == true;
             return Ok(Envelope.Ok(await _service.GetBootstrapLookups(u?.IATABranchId, isHo)));
         }
 
