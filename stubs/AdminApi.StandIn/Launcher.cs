@@ -12,11 +12,10 @@ using Microsoft.Extensions.Hosting;
 using SqlServerStandIn;
 
 var database = new StandInDatabase();
-var contentRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../011_AdminApiControllers"));
-if (!File.Exists(Path.Combine(contentRoot, "appsettings.json")))
-{
-    contentRoot = Path.GetFullPath(Path.Combine(Directory.GetCurrentDirectory(), "011_AdminApiControllers"));
-}
+// The checkout is the first folder above the build output, else above the working directory, that holds 011_AdminApiControllers.
+var contentRoot = new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() }
+    .SelectMany(d => Enumerable.Range(0, 8).Select(up => Path.GetFullPath(Path.Combine(d, string.Concat(Enumerable.Repeat("../", up)), "011_AdminApiControllers"))))
+    .First(d => File.Exists(Path.Combine(d, "appsettings.json")));
 
 DiagnosticListener.AllListeners.Subscribe(new HostHook(database));
 

@@ -25,7 +25,9 @@ public class AdminApiFactory : WebApplicationFactory<Program>
 
     public AdminApiFactory()
     {
-        var source = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../011_AdminApiControllers"));
+        var source = new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() }
+            .SelectMany(d => Enumerable.Range(0, 8).Select(up => Path.GetFullPath(Path.Combine(d, string.Concat(Enumerable.Repeat("../", up)), "011_AdminApiControllers"))))
+            .First(d => File.Exists(Path.Combine(d, "appsettings.json")));
         foreach (var file in new[] { "appsettings.json" }.Concat(
             Directory.GetFiles(Path.Combine(source, "Content")).Select(f => Path.GetRelativePath(source, f))))
         {
@@ -34,6 +36,8 @@ public class AdminApiFactory : WebApplicationFactory<Program>
         }
         Directory.CreateDirectory(Path.Combine(ContentRoot, "wwwroot"));
     }
+
+    private static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;
 
     protected override void ConfigureWebHost(IWebHostBuilder builder)
     {
