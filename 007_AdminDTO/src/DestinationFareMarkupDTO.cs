@@ -158,9 +158,10 @@ public class SaveDestinationMarkupRequest
     /// </summary>
     public int      DiscountId                      { get; set; }
     /// <summary>
-    /// Same null! pattern as in the detail: the value is null until assigned.
+    /// Null until assigned, and nullable so that a request without a name binds: the service
+    /// decides whether a name is required.
     /// </summary>
-    public string   Name                            { get; set; } = null!;
+    public string?  Name                            { get; set; }
     public int      IATABranchId                    { get; set; }
     public int      AgencyId                        { get; set; }
     public int      APIId                           { get; set; }

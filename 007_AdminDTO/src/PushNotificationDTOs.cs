@@ -8,8 +8,8 @@ public class PushNotificationItemDTO
 {
     public long NotificationId { get; set; }
     public int Property { get; set; }
-    public string Culture { get; set; }
-    public string NotificationContent { get; set; }
+    public string? Culture { get; set; }
+    public string? NotificationContent { get; set; }
     public int Hour { get; set; }
     public int Minute { get; set; }
     public bool IsActive { get; set; }

@@ -8,7 +8,7 @@ public class SMSSettingItemDTO
     public int Id { get; set; }
     public double SMSCharge { get; set; }
     public double ReminderSMSChrage { get; set; }
-    public string Currency { get; set; }
+    public string? Currency { get; set; }
     public int SchedulerHours { get; set; }
     public bool IsMultiCity { get; set; }
 }

@@ -1,14 +1,8 @@
 /*
- * Rows behind the supplier activation grid: a sales channel (a grid column), a supplier credential
- * set for a transaction type (a grid row), and one stored supplier-to-channel activation entry.
+ * Rows behind the supplier activation grid: a supplier credential set for a transaction type (a grid
+ * row) and one stored supplier-to-channel activation entry. The grid's columns are SalesChannelDTO.
  */
 namespace Admin.DTO;
-
-public class SalesChannelOption
-{
-    public int SalesChanelID { get; set; }
-    public string? Chanel { get; set; }
-}
 
 public class SupplierProductOption
 {

@@ -63,8 +63,10 @@ public class SupplierMarkupDetail
     public string? PerPersonMarkup { get; set; }
     /// <summary>
     /// Markup is its own property, separate from MarkUp above; the two names differ only in letter
-    /// case and each holds its own value.
+    /// case and each holds its own value. It stays out of the JSON reply, whose property names
+    /// ignore case and would collide with MarkUp.
     /// </summary>
+    [System.Text.Json.Serialization.JsonIgnore]
     public string? Markup { get; set; }
     public bool IsGeneralMarkupExcluded { get; set; }
     public bool IsDestinationWiseMarkupExcluded { get; set; }
@@ -77,10 +79,9 @@ public class SaveSupplierMarkupRequest
     public string? UniqueId { get; set; }
     public string? MarkupIds { get; set; }
     /// <summary>
-    /// Name is declared non-nullable but starts as null, because null! only silences the compiler
-    /// warning; a caller must set it before it is read.
+    /// Name starts as null and may be left out: the repository then sends an empty name.
     /// </summary>
-    public string Name { get; set; } = null!;
+    public string? Name { get; set; }
     public int IATABranchId { get; set; }
     public long AgencyId { get; set; }
     public int TransactionTypeId { get; set; }
@@ -105,13 +106,13 @@ public class SaveSupplierMarkupRequest
     /// Each tax code text starts as its own code (JN, WO, YQ) and sits just before the amount and
     /// percentage flag for that code.
     /// </summary>
-    public string TaxTypeJNTxt { get; set; } = "JN";
+    public string? TaxTypeJNTxt { get; set; } = "JN";
     public double JN { get; set; }
     public bool JNIsPercentage { get; set; } = true;
-    public string TaxTypeWOTxt { get; set; } = "WO";
+    public string? TaxTypeWOTxt { get; set; } = "WO";
     public double WO { get; set; }
     public bool WOIsPercentage { get; set; } = true;
-    public string TaxTypeYQTxt { get; set; } = "YQ";
+    public string? TaxTypeYQTxt { get; set; } = "YQ";
     public double YQ { get; set; }
     public bool YQIsPercentage { get; set; } = true;
     public bool IsGeneralMarkupExcluded { get; set; }

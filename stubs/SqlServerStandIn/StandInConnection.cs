@@ -184,7 +184,7 @@ public sealed class StandInParameterCollection : DbParameterCollection
     public override int Count => Items.Count;
     public override object SyncRoot => Items;
 
-    private static string Bare(string name) => name.TrimStart('@', ':', '$');
+    private static string Bare(string name) => name.Trim().TrimStart('@', ':', '$');
 
     public override int Add(object value)
     {

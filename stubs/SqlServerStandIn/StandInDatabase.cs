@@ -84,6 +84,16 @@ public sealed class StandInDatabase : IDisposable
         Result result;
         if (!isProcedure)
         {
+            // IF [NOT] EXISTS (query) BEGIN a END [ELSE BEGIN b END]: the query decides which part runs.
+            var branch = Regex.Match(text, @"^IF\s+(NOT\s+)?EXISTS\s*\((?<q>.*?)\)\s*BEGIN\s+(?<a>.*?)\s+END\s*(?:ELSE\s+BEGIN\s+(?<b>.*?)\s+END\s*)?;?$",
+                RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (branch.Success)
+            {
+                var exists = Convert.ToInt64(RunSql(connection, transaction, RewriteTSql($"SELECT EXISTS ({branch.Groups["q"].Value})"), parameters)
+                    .Tables[0].Rows[0][0], CultureInfo.InvariantCulture) != 0;
+                text = exists != branch.Groups[1].Success ? branch.Groups["a"].Value
+                    : branch.Groups["b"].Success ? branch.Groups["b"].Value : "SELECT 1 WHERE 0";
+            }
             result = RunSql(connection, transaction, RewriteTSql(text), parameters);
         }
         else
@@ -106,6 +116,7 @@ public sealed class StandInDatabase : IDisposable
     {
         sql = Regex.Replace(sql, @"\[dbo\]\.|\bdbo\.", "", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"SCOPE_IDENTITY\(\)", "last_insert_rowid()", RegexOptions.IgnoreCase);
+        sql = Regex.Replace(sql, @"\bGETDATE\(\)", "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"\bAS\s+bit\)", "AS INTEGER)", RegexOptions.IgnoreCase);
         // SELECT TOP n ... -> SELECT ... LIMIT n, at the end of that statement.
         return string.Join(";", sql.Split(';').Select(statement =>
@@ -122,17 +133,15 @@ public sealed class StandInDatabase : IDisposable
         using var cmd = connection.CreateCommand();
         cmd.Transaction = transaction;
         cmd.CommandText = sql;
-        var given = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        foreach (var p in parameters)
-        {
-            var name = Bare(p.ParameterName);
-            if (!given.Add(name)) continue;
-            cmd.Parameters.AddWithValue("@" + name, ToSqlite(p.Value));
-        }
-        // A parameter that the SQL names and the call doesn't give is NULL, as a defaulted procedure argument.
+        // Each parameter that the SQL names takes the call's value, names compared as SQL Server compares
+        // them (case and trailing blanks aside); one the call doesn't give is NULL, as a defaulted argument.
+        var bound = new HashSet<string>(StringComparer.Ordinal);
         foreach (Match m in Regex.Matches(sql, @"(?<![@\w])@(\w+)"))
         {
-            if (given.Add(m.Groups[1].Value)) cmd.Parameters.AddWithValue("@" + m.Groups[1].Value, DBNull.Value);
+            var name = m.Groups[1].Value;
+            if (!bound.Add(name)) continue;
+            var given = parameters.FirstOrDefault(p => string.Equals(Bare(p.ParameterName), name, StringComparison.OrdinalIgnoreCase));
+            cmd.Parameters.AddWithValue("@" + name, ToSqlite(given?.Value));
         }
         var result = new Result();
         using var reader = cmd.ExecuteReader();
@@ -173,7 +182,7 @@ public sealed class StandInDatabase : IDisposable
         return table;
     }
 
-    private static string Bare(string name) => name.TrimStart('@', ':', '$');
+    private static string Bare(string name) => name.Trim().TrimStart('@', ':', '$');
 
     private static object ToSqlite(object? value) => value switch
     {
@@ -315,7 +324,7 @@ public sealed class StandInDatabase : IDisposable
 
     private Result Upsert(SqliteConnection connection, SqliteTransaction? transaction, string table, bool create, List<StandInParameter> inputs)
     {
-        if (create) RunSql(connection, transaction, $"CREATE TABLE IF NOT EXISTS [{table}] (Id INTEGER PRIMARY KEY)", Array.Empty<StandInParameter>());
+        if (create) RunSql(connection, transaction, $"CREATE TABLE IF NOT EXISTS [{table}] (Id INTEGER PRIMARY KEY AUTOINCREMENT)", Array.Empty<StandInParameter>());
         var columns = Columns(connection, transaction, table);
         foreach (var p in inputs.Where(p => !columns.Contains(Bare(p.ParameterName), StringComparer.OrdinalIgnoreCase)))
         {

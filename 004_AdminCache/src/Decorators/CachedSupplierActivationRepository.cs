@@ -26,7 +26,7 @@ internal sealed class CachedSupplierActivationRepository : ISupplierActivationRe
         _cache = cache;
     }
 
-    public async Task<List<SalesChannelOption>> GetSalesChannels()
+    public async Task<List<SalesChannelDTO>> GetSalesChannels()
     {
         return await _cache.GetOrCreateAsync(
             "supplier:sales-channels:v1",

@@ -8,7 +8,7 @@ namespace Admin.Repository.SupplierActivation;
 
 public interface ISupplierActivationRepository
 {
-    Task<List<SalesChannelOption>> GetSalesChannels();
+    Task<List<SalesChannelDTO>> GetSalesChannels();
 
     Task<List<SupplierProductOption>> GetSuppliers(int transactionTypeId, int branchId);
 

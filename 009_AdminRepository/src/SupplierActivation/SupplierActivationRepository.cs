@@ -26,7 +26,7 @@ public class SupplierActivationRepository : ISupplierActivationRepository
         _logger = logger;
     }
 
-    public async Task<List<SalesChannelOption>> GetSalesChannels()
+    public async Task<List<SalesChannelDTO>> GetSalesChannels()
     {
         try
         {
@@ -35,10 +35,11 @@ public class SupplierActivationRepository : ISupplierActivationRepository
             // Only channels with a positive id are kept, and id 4 is always dropped even when the
             // procedure returns it.
             return rows.Cast<IDictionary<string, object>>()
-                .Select(d => new SalesChannelOption
+                .Select(d => new SalesChannelDTO
                 {
                     SalesChanelID = RowAccess.GetInt(d, "SalesChanelID"),
-                    Chanel = RowAccess.GetString(d, "Chanel")
+                    Chanel = RowAccess.GetString(d, "Chanel"),
+                    IsActive = RowAccess.GetBool(d, "IsActive")
                 })
                 .Where(x => x.SalesChanelID > 0 && x.SalesChanelID != 4)
                 .ToList();

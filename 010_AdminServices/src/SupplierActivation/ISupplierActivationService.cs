@@ -8,7 +8,7 @@ namespace Admin.Services.SupplierActivation;
 
 public interface ISupplierActivationService
 {
-    Task<List<SalesChannelOption>> GetSalesChannels();
+    Task<List<SalesChannelDTO>> GetSalesChannels();
     Task<SupplierActivationGrid> LoadGrid(int propertyType, int branchId);
     /// <summary>Persists the supplier mappings in <paramref name="rows"/> for the given branch.</summary>
     Task<int> Save(int propertyType, int branchId, IEnumerable<SupplierActivationRowInput> rows);

@@ -9,7 +9,7 @@ namespace Admin.Services.SupplierActivation;
 
 public class SupplierActivationGrid
 {
-    public List<SalesChannelOption> Channels { get; set; } = new();
+    public List<SalesChannelDTO> Channels { get; set; } = new();
     public List<SupplierActivationRowDTO> Rows { get; set; } = new();
 }
 

@@ -20,7 +20,7 @@ public class SupplierActivationService : ISupplierActivationService
         _repository = repository;
     }
 
-    public async Task<List<SalesChannelOption>> GetSalesChannels()
+    public async Task<List<SalesChannelDTO>> GetSalesChannels()
         => await _repository.GetSalesChannels();
 
     public async Task<SupplierActivationGrid> LoadGrid(int propertyType, int branchId)

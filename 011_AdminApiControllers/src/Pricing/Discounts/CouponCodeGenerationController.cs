@@ -33,7 +33,7 @@ public class CouponCodeGenerationController : ControllerBase
     public async Task<ActionResult<ApiResponse<string>>> Generate()
     {
         var code = await _service.GenerateCode();
-        return Ok(Envelope.Ok(code));
+        return Ok(Envelope.Ok<string>(code));
     }
 
     [HttpPost("{couponHeaderId:long}")]

@@ -31,7 +31,7 @@ public class InventoryGroupBookingEnquiriesController : ControllerBase
     }
 
     [HttpPost("list")]
-    public async Task<ActionResult<ApiResponse<IReadOnlyList<InventoryGroupBookingEnquiryDTO>>>> List([FromBody] ListInventoryGroupBookingEnquiriesRequest body)
+    public async Task<ActionResult<ApiResponse<IReadOnlyList<InventoryGroupBookingEnquiryDTO>>>> List([FromBody] ListInventoryGroupBookingEnquiriesRequest? body)
     {
         // A missing body, or missing Status and Priority, becomes 0 for each; Email stays null.
         // For example, posting {} calls GetAll(0, 0, null).

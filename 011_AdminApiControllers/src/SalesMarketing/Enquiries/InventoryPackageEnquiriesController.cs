@@ -43,7 +43,7 @@ public class InventoryPackageEnquiriesController : ControllerBase
     }
 
     [HttpPost("list")]
-    public async Task<ActionResult<ApiResponse<IReadOnlyList<InventoryPackageEnquiryDTO>>>> List([FromBody] ListInventoryPackageEnquiriesRequest body)
+    public async Task<ActionResult<ApiResponse<IReadOnlyList<InventoryPackageEnquiryDTO>>>> List([FromBody] ListInventoryPackageEnquiriesRequest? body)
     {
         // ContractNo and Email pass through as null when absent, while Status and Priority default
         // to 0.

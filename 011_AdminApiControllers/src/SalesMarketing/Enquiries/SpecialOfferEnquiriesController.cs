@@ -24,7 +24,7 @@ public class SpecialOfferEnquiriesController : ControllerBase
     public SpecialOfferEnquiriesController(ISpecialOfferEnquiryService service) { _service = service; }
 
     [HttpPost("list")]
-    public async Task<ActionResult<ApiResponse<IReadOnlyList<SpecialOfferEnquiryDTO>>>> List([FromBody] ListSpecialOfferEnquiriesRequest body)
+    public async Task<ActionResult<ApiResponse<IReadOnlyList<SpecialOfferEnquiryDTO>>>> List([FromBody] ListSpecialOfferEnquiriesRequest? body)
     {
         // With no body, both bounds are null and the service receives GetAll(null, null).
         var r = await _service.GetAll(body?.ValidFrom, body?.ValidTo);

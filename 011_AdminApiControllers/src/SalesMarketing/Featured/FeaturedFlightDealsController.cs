@@ -35,7 +35,7 @@ public class FeaturedFlightDealsController : ControllerBase
 
     [HttpPost("list")]
     public async Task<ActionResult<ApiResponse<IReadOnlyList<FeaturedFlightDealDTO>>>> List(
-        [FromBody] ListFeaturedFlightDealsRequest body)
+        [FromBody] ListFeaturedFlightDealsRequest? body)
     {
         // When no user is found the branch id stays null instead of falling back to a number,
         // unlike the coupon-offer operator id. How null is handled is up to the service.

@@ -35,7 +35,7 @@ namespace AdminApi.Controllers.SalesMarketing.Featured {
         }
 
         [HttpPost("list")]
-        public async Task<ActionResult<ApiResponse<IReadOnlyList<FeaturedHotelDealDTO>>>> List([FromBody] ListFeaturedHotelDealsRequest body) {
+        public async Task<ActionResult<ApiResponse<IReadOnlyList<FeaturedHotelDealDTO>>>> List([FromBody] ListFeaturedHotelDealsRequest? body) {
             var rows = await _service.GetAll(body?.Region, _current.Current()?.IATABranchId);
             return Ok(Envelope.Ok<IReadOnlyList<FeaturedHotelDealDTO>>(rows));
         }

@@ -43,7 +43,7 @@ namespace AdminApi.Controllers.SalesMarketing.Featured {
         }
 
         [HttpPost("hotelsearch")]
-        public async Task<ActionResult<ApiResponse<IReadOnlyList<CrossSellingHotelOption>>>> HotelSearch([FromBody] HotelSearchRequest body) {
+        public async Task<ActionResult<ApiResponse<IReadOnlyList<CrossSellingHotelOption>>>> HotelSearch([FromBody] HotelSearchRequest? body) {
             // A missing body or a missing city code becomes an empty string, so the service never
             // receives null as its city code.
             var rows = await _service.SearchHotels(body?.CityCode ?? string.Empty);

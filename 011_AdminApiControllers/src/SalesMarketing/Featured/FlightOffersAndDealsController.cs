@@ -25,7 +25,7 @@ namespace AdminApi.Controllers.SalesMarketing.Featured {
         }
 
         [HttpPost("list")]
-        public async Task<ActionResult<ApiResponse<IReadOnlyList<FlightOfferDealDTO>>>> List([FromBody] ListFlightOffersAndDealsRequest body) {
+        public async Task<ActionResult<ApiResponse<IReadOnlyList<FlightOfferDealDTO>>>> List([FromBody] ListFlightOffersAndDealsRequest? body) {
             // SubDomineId is the only list filter, and a missing body passes null to the service.
             var rows = await _service.GetAll(body?.SubDomineId);
             return Ok(Envelope.Ok<IReadOnlyList<FlightOfferDealDTO>>(rows));

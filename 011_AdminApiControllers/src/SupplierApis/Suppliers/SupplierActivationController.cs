@@ -33,10 +33,10 @@ public class SupplierActivationController : ControllerBase
 
     [HttpPost("channels")]
     [RequirePermission("View PGSettings")]
-    public async Task<ActionResult<ApiResponse<IReadOnlyList<SalesChannelOption>>>> Channels()
+    public async Task<ActionResult<ApiResponse<IReadOnlyList<SalesChannelDTO>>>> Channels()
     {
         var data = await _service.GetSalesChannels();
-        return Ok(Envelope.Ok<IReadOnlyList<SalesChannelOption>>(data));
+        return Ok(Envelope.Ok<IReadOnlyList<SalesChannelDTO>>(data));
     }
 
     [HttpPost("load")]

@@ -1,0 +1,30 @@
+-- SQL Server stand-in: the reads of 009 ActivityBooking. Bookings are made by the sites (seed them):
+-- one ActivityTransaction row per transaction holds the header (DataKind 1), event (2) and fare
+-- (4) columns, ActivityPassenger the passengers (3). The payment, GST and VAT reads are shared and
+-- written in FlightBooking.sql.
+CREATE TABLE IF NOT EXISTS ActivityTransaction (
+    TransactionId INTEGER PRIMARY KEY, UserTransactionId, TransactionStatus, TransactionName, APIName, ActivityName,
+    ActivityCode, BookingRefrence, CleintRefrence, ActivityCountry, Destination, AgencyId, IATABranchId, AgencyName,
+    Accountnumber, Email, MobileCountryCode, PhoneNumber, SecMobileCountryCode, SecMobileNumber, TransactionDate,
+    CancellationDate, LastFreeCancellationDate, Device, ClientIPAddress, InventorySupplierName, ServiceTypeName,
+    CustomerRemark, SpecialRequest, TotalAmount, Currency, BookedBy, ActivityDate, Description, ImageURL,
+    SearchDateFrom, SearchDateTo, OpDatefrom, OpDateTo, CancellationAmount, BookedCurrency, CancellationPolicy, Extras,
+    BaseFare, Tax, SupplierTotal, CompanyCommission, CompanyDiscount, AgentServiceCharge, AgentDiscount,
+    AgencyCommission, TransactionCharge, GstVatAmount, PromoCodeAmount, CouponCode, RedeemPointAmount,
+    BookedConvertionRate, PGReferenceNumber);
+CREATE TABLE IF NOT EXISTS ActivityPassenger (
+    PassengerId INTEGER PRIMARY KEY, TransactionId, Title, GuestName, Nationality, PassengerType, Age, PaxCount,
+    TicketStatus);
+
+-- procedure: sp_ActivityTransactionManagement
+-- One result set whatever the kind: the transaction row for kinds 1, 2 and 4, its passengers for 3.
+SELECT t.*, p.PassengerId, p.Title, p.GuestName, p.Nationality, p.PassengerType, p.Age, p.PaxCount, p.TicketStatus
+FROM (SELECT 1) x
+LEFT JOIN ActivityTransaction t ON @DataKind IN (1, 2, 4) AND t.TransactionId = @TransactionID
+LEFT JOIN ActivityPassenger p ON @DataKind = 3 AND p.TransactionId = @TransactionID
+WHERE t.TransactionId IS NOT NULL OR p.PassengerId IS NOT NULL
+ORDER BY p.PassengerId;
+
+-- procedure: SelectActivityPaymentgatewayDeatail
+-- The caller sends the id as text.
+SELECT * FROM PaymentGatewayDetails WHERE TransactionId = CAST(@TransactionId AS INTEGER) ORDER BY Id;

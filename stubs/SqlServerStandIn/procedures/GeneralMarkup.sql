@@ -1,0 +1,40 @@
+-- SQL Server stand-in: the procedures of 009 GeneralMarkup. Markups live in MarkupDetails, keyed by
+-- MarkupId; the save inserts (@EditFlag 0) or updates (@EditFlag 1) and returns the id. Reads give the
+-- net markup (@PersonMarkup) as PerPersonMarkup and the sub-transaction as SubPropertyId. The list filters
+-- on the ids that are set (0 = any) and on a part of the name; @Mode and @CompanyID are not used here.
+CREATE TABLE IF NOT EXISTS MarkupDetails (MarkupId INTEGER PRIMARY KEY, Name, APIId, Markup, Date, IsDomestic, IsActive,
+  IATABranchId, TransactionTypeId, BookingClass, CabinType, AgencyId, IsMetaSearch, HapId, PersonMarkup, MetaType,
+  ApplyTotalAmount, Disable, SubTransaction, SearchType, UserName, IsDelete DEFAULT 0);
+
+-- procedure: SelectMarkupHistoryCommon
+SELECT MarkupId AS MarkupIdText, m.*, PersonMarkup AS PerPersonMarkup, SubTransaction AS SubPropertyId FROM MarkupDetails m
+WHERE IsDelete = 0 AND (@AgencyId = 0 OR AgencyId = @AgencyId) AND (@IATABranchId = 0 OR IATABranchId = @IATABranchId)
+  AND (@APIId = 0 OR APIId = @APIId) AND (@TransactionTypeId = 0 OR TransactionTypeId = @TransactionTypeId)
+  AND (@filterName IS NULL OR Name LIKE '%' || @filterName || '%')
+ORDER BY MarkupId;
+
+-- procedure: SelectMarkupById
+SELECT m.*, PersonMarkup AS PerPersonMarkup, SubTransaction AS SubPropertyId FROM MarkupDetails m
+WHERE MarkupId = @MarkupId AND IsDelete = 0;
+
+-- procedure: InsertMarkupDetails
+UPDATE MarkupDetails SET Name = @Name, APIId = @APIId, Markup = @Markup, Date = @Date, IsDomestic = @IsDomestic,
+  IsActive = @IsActive, IATABranchId = @IATABranchId, TransactionTypeId = @TransactionTypeId, BookingClass = @BookingClass,
+  CabinType = @CabinType, AgencyId = @AgencyId, IsMetaSearch = @IsMetaSearch, HapId = @HapId, PersonMarkup = @PersonMarkup,
+  MetaType = @MetaType, ApplyTotalAmount = @ApplyTotalAmount, Disable = @Disable, SubTransaction = @SubTransaction,
+  SearchType = @SearchType, UserName = @UserName, IsDelete = @IsDelete
+WHERE MarkupId = @MarkupId AND @EditFlag = 1;
+INSERT INTO MarkupDetails (Name, APIId, Markup, Date, IsDomestic, IsActive, IATABranchId, TransactionTypeId, BookingClass,
+  CabinType, AgencyId, IsMetaSearch, HapId, PersonMarkup, MetaType, ApplyTotalAmount, Disable, SubTransaction, SearchType,
+  UserName, IsDelete)
+SELECT @Name, @APIId, @Markup, @Date, @IsDomestic, @IsActive, @IATABranchId, @TransactionTypeId, @BookingClass, @CabinType,
+  @AgencyId, @IsMetaSearch, @HapId, @PersonMarkup, @MetaType, @ApplyTotalAmount, @Disable, @SubTransaction, @SearchType,
+  @UserName, @IsDelete
+WHERE @EditFlag = 0;
+SELECT MarkupId FROM MarkupDetails WHERE MarkupId = CASE WHEN @EditFlag = 1 THEN @MarkupId ELSE last_insert_rowid() END;
+
+-- procedure: SetGeneralMarkupActive
+UPDATE MarkupDetails SET IsActive = @IsActive WHERE MarkupId = @id AND IsDelete = 0;
+
+-- procedure: DeleteMarkupByMarkupId
+DELETE FROM MarkupDetails WHERE MarkupId = @MarkupId;

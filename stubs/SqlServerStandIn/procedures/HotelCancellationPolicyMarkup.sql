@@ -1,0 +1,30 @@
+-- SQL Server stand-in: the procedures of 009 HotelCancellationPolicyMarkup. Markups live in
+-- HotelCancellationPolicyMarkup, keyed by MarkupId. The read gives every markup for @MarkupId 0, else
+-- that one, with the branch as BranchId and the markup as text (value and %/$) in MarkupString; the save
+-- returns the id; the toggle flips IsActive; the delete returns the count of rows it removed.
+CREATE TABLE IF NOT EXISTS HotelCancellationPolicyMarkup (MarkupId INTEGER PRIMARY KEY, IATABranchID, AgencyID, ApiID,
+  Markup, IsPercentage, IsActive, CreatedBy, CreatedOn, ModifiedBy, SalesChannel);
+
+-- procedure: GetAllHotelCancellationPolicyMarkups
+SELECT MarkupId, IATABranchID AS BranchId, AgencyID AS AgencyId, ApiID AS ApiId, Markup, IsPercentage,
+  printf('%g', Markup) || CASE WHEN IsPercentage THEN '%' ELSE '$' END AS MarkupString, SalesChannel, IsActive, CreatedBy,
+  CreatedOn
+FROM HotelCancellationPolicyMarkup WHERE @MarkupId = 0 OR MarkupId = @MarkupId ORDER BY MarkupId;
+
+-- procedure: SaveHotelCancellationPolicyMarkup
+UPDATE HotelCancellationPolicyMarkup SET IATABranchID = @IATABranchID, AgencyID = @AgencyID, ApiID = @ApiID, Markup = @Markup,
+  IsPercentage = @IsPercentage, IsActive = @IsActive, ModifiedBy = @ModifiedBy, SalesChannel = @SalesChannel
+WHERE MarkupId = @MarkupId AND @MarkupId > 0;
+INSERT INTO HotelCancellationPolicyMarkup (IATABranchID, AgencyID, ApiID, Markup, IsPercentage, IsActive, CreatedBy, CreatedOn,
+  ModifiedBy, SalesChannel)
+SELECT @IATABranchID, @AgencyID, @ApiID, @Markup, @IsPercentage, @IsActive, @CreatedBy, @CreatedOn, @ModifiedBy, @SalesChannel
+WHERE @MarkupId <= 0;
+SELECT MarkupId FROM HotelCancellationPolicyMarkup
+WHERE MarkupId = CASE WHEN @MarkupId > 0 THEN @MarkupId ELSE last_insert_rowid() END;
+
+-- procedure: ToggleHotelCancellationPolicyMarkupActive
+UPDATE HotelCancellationPolicyMarkup SET IsActive = CASE WHEN IsActive THEN 0 ELSE 1 END WHERE MarkupId = @id;
+
+-- procedure: DeleteHotelCancellationPolicyMarkup
+DELETE FROM HotelCancellationPolicyMarkup WHERE MarkupId = @MarkupId;
+SELECT changes();

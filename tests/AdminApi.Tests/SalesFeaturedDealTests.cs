@@ -1,0 +1,251 @@
+/*
+ * Sales and marketing featured deals: flight deals and their content screen, hotel deals, sports
+ * deals (old and new), flight-hotel cross-selling and flight offers and deals, each saved, read,
+ * switched and deleted through the API, and the save rules, scope checks and branch scoping they
+ * rest on.
+ */
+using System.Text.Json;
+
+namespace AdminApi.Tests;
+
+public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
+{
+    private readonly AdminApiFactory _factory;
+
+    public SalesFeaturedDealTests(AdminApiFactory factory) => _factory = factory;
+
+    private static async Task<JsonElement> Delete(HttpClient client, string url)
+    {
+        var response = await client.DeleteAsync(url);
+        var text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
+        return JsonDocument.Parse(text).RootElement.GetProperty("data");
+    }
+
+    private static List<JsonElement> Rows(JsonElement json) => json.GetProperty("data").EnumerateArray().ToList();
+
+    private static string? Message(JsonElement json) => json.GetProperty("data").GetProperty("message").GetString();
+
+    /// <summary>A featured flight deal request with every field the request model requires.</summary>
+    private static object FlightDeal(string source, string destination, int branch = 1, long dealId = 0, string region = "", string airline = "KU") => new
+    {
+        dealID = dealId, iataBranchId = branch, salesGroup = 2, source, destination, sourceArabic = "ك", destinationArabic = "د",
+        priority = 3, onward = 7, backward = 14, airline, imageUrl = "deal.jpg", subDomineID = 4, salesChanel = "B2C", region,
+        searchType = "OneWay"
+    };
+
+    [Fact]
+    public async Task Featured_flight_deal_is_saved_listed_updated_toggled_and_deleted()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/cms/featuredflightdeals";
+        var saved = await client.Post($"{b}/save", FlightDeal("KWI", "DXB"));
+        Assert.Equal("Deal created.", Message(saved));
+        var deal = Rows(await client.Post($"{b}/list")).Single(d => d.GetProperty("destination").GetString() == "DXB");
+        var id = deal.GetProperty("dealID").GetInt64();
+        Assert.Equal("FeauturedFlightDeals", deal.GetProperty("region").GetString());
+        Assert.Equal(4, deal.GetProperty("subDomineID").GetInt32());
+        Assert.True(deal.GetProperty("isPreferredAirline").GetBoolean());
+        Assert.Equal("ك", deal.GetProperty("sourceArabic").GetString());
+
+        Assert.Equal("Deal updated.", Message(await client.Post($"{b}/save", FlightDeal("KWI", "DXB", dealId: id, airline: ""))));
+        var one = (await client.Post($"{b}/{id}")).GetProperty("data");
+        Assert.False(one.GetProperty("isPreferredAirline").GetBoolean());
+
+        Assert.Equal("Status toggled.", Message(await client.Post($"{b}/{id}/toggle")));
+        Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
+        Assert.Equal("Deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
+        Assert.Equal(JsonValueKind.Null, (await client.Post($"{b}/{id}")).GetProperty("data").ValueKind);
+    }
+
+    [Fact]
+    public async Task Featured_flight_deal_content_is_saved_as_cms_listed_toggled_and_deleted()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/cms/featuredflightdealscontent";
+        await client.Post($"{b}/save", FlightDeal("KWI", "CAI"));
+        var deal = Assert.Single(Rows(await client.Post($"{b}/list")));
+        var id = deal.GetProperty("dealID").GetInt64();
+        Assert.True(deal.GetProperty("iscms").GetBoolean());
+        Assert.Equal("CAI", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("destination").GetString());
+
+        await client.Post($"{b}/{id}/toggle");
+        Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
+        await Delete(client, $"{b}/{id}");
+        Assert.Empty(Rows(await client.Post($"{b}/list")));
+    }
+
+    [Fact]
+    public async Task Flight_deal_saves_check_fields_and_scope_and_lowest_price_deals_are_round_trips()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/cms/featuredflightdeals";
+        Assert.Equal("Source is required.", Message(await client.Post($"{b}/save", FlightDeal(" ", "AMM"))));
+        Assert.Equal("Main Branch is required.", Message(await client.Post($"{b}/save", FlightDeal("KWI", "AMM", branch: 0))));
+
+        await client.Post($"{b}/save", FlightDeal("KWI", "AMM", region: "LowestPriceFlight"));
+        var clash = await client.Post($"{b}/save", FlightDeal("KWI", "AMM", region: "LowestPriceFlight", airline: "RJ"));
+        Assert.Equal("A deal already exists for this Source/Destination combination.", Message(clash));
+        var deal = Assert.Single(Rows(await client.Post($"{b}/list", new { region = "LowestPriceFlight" })));
+        Assert.Equal("RoundTrip", deal.GetProperty("searchType").GetString());
+    }
+
+    [Fact]
+    public async Task Flight_and_hotel_deal_lists_show_only_the_signed_in_users_branch()
+    {
+        var client = await _factory.SignIn();
+        await client.Post("/api/cms/featuredflightdeals/save", FlightDeal("KWI", "MCT", branch: 2));
+        Assert.DoesNotContain(Rows(await client.Post("/api/cms/featuredflightdeals/list")), d => d.GetProperty("destination").GetString() == "MCT");
+        await client.Post("/api/cms/featuredhoteldeals/save", new { iataBranchId = 2, city = "Muscat", searchStarRating = "4", preferedHotelName = "", imageUrl = "" });
+        Assert.DoesNotContain(Rows(await client.Post("/api/cms/featuredhoteldeals/list")), d => d.GetProperty("city").GetString() == "Muscat");
+    }
+
+    [Fact]
+    public async Task Featured_deal_regions_are_those_of_each_deal_type()
+    {
+        _factory.Database.RunScript("""
+            INSERT INTO FeaturedDealsRegion (Name, Description, TransactionType) VALUES
+              ('FeauturedFlightDeals', 'Featured flights', 1), ('LowestPriceFlight', 'Lowest price', 1), ('FeaturedHotelDeals', 'Featured hotels', 3);
+            """);
+        var client = await _factory.SignIn();
+        Assert.Equal(new[] { "FeauturedFlightDeals", "LowestPriceFlight" },
+            Rows(await client.Post("/api/cms/featuredflightdeals/regions")).Select(r => r.GetProperty("name").GetString()));
+        Assert.Equal("Featured hotels", Assert.Single(Rows(await client.Post("/api/cms/featuredhoteldeals/regions"))).GetProperty("description").GetString());
+    }
+
+    [Fact]
+    public async Task Featured_hotel_deal_is_saved_listed_updated_toggled_and_deleted()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/cms/featuredhoteldeals";
+        var body = new { dealID = 0L, iataBranchId = 1, city = "Dubai", cityArabic = "دبي", checkin = 10, checkOut = 3, region = "", priority = 2, searchStarRating = "5", preferedHotelName = "Atlantis", imageUrl = "a.jpg", subDomineID = 3 };
+        Assert.Equal("Deal created.", Message(await client.Post($"{b}/save", body)));
+        Assert.Equal("A deal already exists for this City/Region combination.", Message(await client.Post($"{b}/save", body)));
+        var deal = Rows(await client.Post($"{b}/list", new { region = "FeaturedHotelDeals" })).Single(d => d.GetProperty("city").GetString() == "Dubai");
+        var id = deal.GetProperty("dealID").GetInt64();
+        Assert.Equal(10, deal.GetProperty("checkin").GetInt32());
+        Assert.Equal("Atlantis", deal.GetProperty("preferedHotelName").GetString());
+        Assert.Equal(3, deal.GetProperty("subDomineID").GetInt32());
+
+        Assert.Equal("Deal updated.", Message(await client.Post($"{b}/save", body with { dealID = id, preferedHotelName = "Burj" })));
+        Assert.Equal("Burj", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("hotelName").GetString());
+        await client.Post($"{b}/{id}/toggle");
+        Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
+        await Delete(client, $"{b}/{id}");
+        Assert.Equal(JsonValueKind.Null, (await client.Post($"{b}/{id}")).GetProperty("data").ValueKind);
+        Assert.Equal("City is required.", Message(await client.Post($"{b}/save", body with { city = "" })));
+    }
+
+    [Fact]
+    public async Task Featured_sports_deals_are_listed_toggled_and_deleted()
+    {
+        _factory.Database.RunScript("""
+            INSERT INTO FeaturedSportsDeals (DealId, EventName, EventDate, Eventtime, Price, Currency, IsActive, IsTicketAvailable)
+              VALUES (61, 'Derby', '2030-09-01', '20:00', 99.5, 'KWD', 1, 1);
+            """);
+        var client = await _factory.SignIn();
+        const string b = "/api/cms/featuredsportsdeals";
+        var deal = Assert.Single(Rows(await client.Post($"{b}/list")));
+        Assert.Equal(99.5m, deal.GetProperty("price").GetDecimal());
+        Assert.Equal("2030-09-01T00:00:00", deal.GetProperty("eventDate").GetString());
+
+        await client.Post($"{b}/61/toggle");
+        Assert.False(Rows(await client.Post($"{b}/list"))[0].GetProperty("isActive").GetBoolean());
+        await client.Post($"{b}/61/toggle");
+        Assert.True(Rows(await client.Post($"{b}/list"))[0].GetProperty("isActive").GetBoolean());
+        Assert.Equal("Deleted.", (await Delete(client, $"{b}/61")).GetProperty("message").GetString());
+        Assert.Empty(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Invalid id.", Message(await client.Post($"{b}/0/toggle")));
+    }
+
+    [Fact]
+    public async Task Featured_sports_deal_new_is_saved_checked_updated_toggled_and_deleted()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/cms/featuredsportsdealsnew";
+        var body = new { dealId = 0L, iataBranchId = 1, entity = "Real Madrid", location = "Madrid", onward = 3, backward = 5, imageUrl = "rm.jpg", subDomineID = 2, priority = 1, sportsId = "S1", locId = "MAD" };
+        Assert.Equal("Deal created.", Message(await client.Post($"{b}/save", body)));
+        Assert.Equal("A deal already exists for this Entity/Location/window.", Message(await client.Post($"{b}/save", body)));
+        var deal = Assert.Single(Rows(await client.Post($"{b}/list")));
+        var id = deal.GetProperty("dealId").GetInt64();
+        Assert.Equal(2, deal.GetProperty("subDomineID").GetInt32());
+        Assert.Equal("MAD", deal.GetProperty("locId").GetString());
+
+        Assert.Equal("Deal updated.", Message(await client.Post($"{b}/save", body with { dealId = id, backward = 6 })));
+        Assert.Equal(6, (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("backward").GetInt32());
+        await client.Post($"{b}/{id}/toggle");
+        Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
+        await Delete(client, $"{b}/{id}");
+        Assert.Empty(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Team / Match is required.", Message(await client.Post($"{b}/save", body with { entity = " " })));
+    }
+
+    [Fact]
+    public async Task Flight_hotel_cross_selling_searches_hotels_saves_lists_toggles_and_deletes()
+    {
+        _factory.Database.RunScript("""
+            INSERT INTO CrossSellingHotels (CaxHotelId, Name, images, CityCode) VALUES (901, 'Grand Kuwait', 'gk.jpg', '5001'), (902, 'Sea View', 'sv.jpg', '5001');
+            """);
+        var client = await _factory.SignIn();
+        const string b = "/api/offers/flighthotelcrossselling";
+        Assert.Equal(new[] { "Grand Kuwait", "Sea View" }, Rows(await client.Post($"{b}/hotelsearch", new { cityCode = "5001" })).Select(h => h.GetProperty("hotelName").GetString()));
+        Assert.Equal("Saved.", Message(await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 5001, hotelId = "901,902", hotelName = "Grand Kuwait,Sea View", hotelPrice = "45" })));
+        var entry = Assert.Single(Rows(await client.Post($"{b}/list")));
+        var id = entry.GetProperty("paxHotelId").GetInt32();
+        Assert.Equal("Grand Kuwait, Sea View", entry.GetProperty("hotelNames").GetString());
+        Assert.Equal("45", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("hotelPrice").GetString());
+
+        await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 5001, hotelId = "902", hotelPrice = "50" });
+        Assert.Equal("Sea View", Assert.Single(Rows(await client.Post($"{b}/list"))).GetProperty("hotelNames").GetString());
+        await client.Post($"{b}/{id}/toggle");
+        Assert.False(Rows(await client.Post($"{b}/list"))[0].GetProperty("isActive").GetBoolean());
+        await Delete(client, $"{b}/{id}");
+        Assert.Empty(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("City is required.", Message(await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 0, hotelId = "902" })));
+    }
+
+    [Fact]
+    public async Task Flight_offer_deal_is_saved_with_its_legs_listed_updated_and_deleted()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/offers/flightoffersanddeals";
+        var saved = (await client.Post($"{b}/save", new
+        {
+            dealTitle = "Summer to Europe", fareAmount = 120.5, travelEndDate = "2030-04-01T00:00:00", subDomineId = 2, status = "multidestination",
+            details = new object[]
+            {
+                new { flyingFrom = "KWI", flyingTo = "LHR", actualFare = 200, offerFare = 150, onwardDate = "2030-03-05T00:00:00", flag = 1 },
+                new { flyingFrom = "KWI", flyingTo = "CDG", actualFare = 220, offerFare = 170, flag = 1 }
+            }
+        })).GetProperty("data");
+        Assert.Equal("Created.", saved.GetProperty("message").GetString());
+        var id = saved.GetProperty("dealId").GetInt64();
+        var deal = Assert.Single(Rows(await client.Post($"{b}/list", new { subDomineId = 2 })));
+        Assert.Equal(id, deal.GetProperty("dealId").GetInt64());
+        Assert.Equal("2030-04-01T00:00:00", deal.GetProperty("travelEndDate").GetString());
+        Assert.Equal(new[] { "LHR", "CDG" }, deal.GetProperty("details").EnumerateArray().Select(d => d.GetProperty("flyingTo").GetString()));
+        Assert.Empty(Rows(await client.Post($"{b}/list", new { subDomineId = 3 })));
+
+        var fareId = deal.GetProperty("details")[1].GetProperty("dealFareId").GetInt64();
+        var updated = await client.Post($"{b}/save", new { dealId = id, dealTitle = "Summer Europe", details = new[] { new { dealFareId = fareId, flyingFrom = "KWI", flyingTo = "FCO", flag = 2 } } });
+        Assert.Equal("Updated.", Message(updated));
+        var one = (await client.Post($"{b}/{id}")).GetProperty("data");
+        Assert.Equal("Summer Europe", one.GetProperty("dealTitle").GetString());
+        Assert.Equal(new[] { "LHR", "FCO" }, one.GetProperty("details").EnumerateArray().Select(d => d.GetProperty("flyingTo").GetString()));
+
+        Assert.Equal("Deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
+        Assert.Empty(Rows(await client.Post($"{b}/list")));
+    }
+
+    [Fact]
+    public async Task Flight_offer_deal_saves_need_a_title_a_leg_and_a_known_deal()
+    {
+        var client = await _factory.SignIn();
+        const string b = "/api/offers/flightoffersanddeals";
+        var leg = new[] { new { flyingFrom = "KWI", flyingTo = "LHR", flag = 1 } };
+        Assert.Equal("Deal Title is required.", Message(await client.Post($"{b}/save", new { dealTitle = "", details = leg })));
+        Assert.Equal("At least one Flight leg is required.", Message(await client.Post($"{b}/save", new { dealTitle = "x", details = Array.Empty<object>() })));
+        Assert.Equal("Header save failed.", Message(await client.Post($"{b}/save", new { dealId = 999, dealTitle = "x", details = leg })));
+        Assert.Equal("Invalid id.", (await Delete(client, $"{b}/0")).GetProperty("message").GetString());
+    }
+}
