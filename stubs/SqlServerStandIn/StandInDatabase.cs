@@ -84,16 +84,6 @@ public sealed class StandInDatabase : IDisposable
         Result result;
         if (!isProcedure)
         {
-            // IF [NOT] EXISTS (query) BEGIN a END [ELSE BEGIN b END]: the query decides which part runs.
-            var branch = Regex.Match(text, @"^IF\s+(NOT\s+)?EXISTS\s*\((?<q>.*?)\)\s*BEGIN\s+(?<a>.*?)\s+END\s*(?:ELSE\s+BEGIN\s+(?<b>.*?)\s+END\s*)?;?$",
-                RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            if (branch.Success)
-            {
-                var exists = Convert.ToInt64(RunSql(connection, transaction, RewriteTSql($"SELECT EXISTS ({branch.Groups["q"].Value})"), parameters)
-                    .Tables[0].Rows[0][0], CultureInfo.InvariantCulture) != 0;
-                text = exists != branch.Groups[1].Success ? branch.Groups["a"].Value
-                    : branch.Groups["b"].Success ? branch.Groups["b"].Value : "SELECT 1 WHERE 0";
-            }
             result = RunSql(connection, transaction, RewriteTSql(text), parameters);
         }
         else
@@ -130,6 +120,17 @@ public sealed class StandInDatabase : IDisposable
 
     private static Result RunSql(SqliteConnection connection, SqliteTransaction? transaction, string sql, IReadOnlyList<StandInParameter> parameters)
     {
+        // IF [NOT] EXISTS (query) BEGIN a END [ELSE BEGIN b END]: the query decides which part runs. As on
+        // SQL Server, a part that changes no table reports -1 rows.
+        var branch = Regex.Match(Regex.Replace(sql, @"^(\s*--[^\n]*\n)*", "").Trim(), @"^IF\s+(NOT\s+)?EXISTS\s*\((?<q>.*?)\)\s*BEGIN\s+(?<a>.*?)\s+END\s*(?:ELSE\s+BEGIN\s+(?<b>.*?)\s+END\s*)?;?$",
+            RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        if (branch.Success)
+        {
+            var exists = Convert.ToInt64(RunSql(connection, transaction, $"SELECT EXISTS ({branch.Groups["q"].Value})", parameters)
+                .Tables[0].Rows[0][0], CultureInfo.InvariantCulture) != 0;
+            return RunSql(connection, transaction, exists != branch.Groups[1].Success ? branch.Groups["a"].Value
+                : branch.Groups["b"].Success ? branch.Groups["b"].Value : "SELECT 1 WHERE 0", parameters);
+        }
         using var cmd = connection.CreateCommand();
         cmd.Transaction = transaction;
         cmd.CommandText = sql;

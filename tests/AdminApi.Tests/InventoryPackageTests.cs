@@ -115,6 +115,8 @@ public class InventoryPackageTests : IClassFixture<AdminApiFactory>
         (await client.PostForm("/api/packagestyle/save", new() { ["name"] = "Budget" }, "image")).Fails("Arabic name is required");
         (await client.PostForm("/api/packagecountry/save", new() { ["countryName"] = "Georgia" })).Fails("Please choose an image");
         (await client.Post("/api/packagetheme/save", new { name = "" })).Fails("Theme name is required");
+        await client.PostForm("/api/region/save", new() { ["name"] = "Oceania", ["arabicName"] = "أوقيانوسيا" }, "image");
+        (await client.PostForm("/api/region/save", new() { ["name"] = "oceania", ["arabicName"] = "ا" }, "image")).Fails("Region name already exists");
     }
 
     [Fact]

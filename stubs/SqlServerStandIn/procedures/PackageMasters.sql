@@ -12,10 +12,14 @@ CREATE TABLE IF NOT EXISTS StaticPackageThemes (StaticPackageThemeId INTEGER PRI
 SELECT * FROM CategoryNames WHERE IFNULL(@CategoryNameID, 0) = 0 OR CategoryID = @CategoryNameID ORDER BY Name;
 
 -- procedure: InsertCategoryName
+IF EXISTS (SELECT 1 FROM CategoryNames WHERE Name = @name COLLATE NOCASE AND CategoryID <> IFNULL(@CategoryID, 0))
+BEGIN SELECT 1 WHERE 0 END
+ELSE BEGIN
 INSERT INTO CategoryNames (CategoryID, Name, ArabicName, ImageUrl, IataBranchID, IsActive)
 VALUES (NULLIF(@CategoryID, 0), @name, @ArabicName, @imageUrl, @IataBranchID, @IsActive)
 ON CONFLICT (CategoryID) DO UPDATE SET Name = excluded.Name, ArabicName = excluded.ArabicName, ImageUrl = excluded.ImageUrl,
   IataBranchID = excluded.IataBranchID, IsActive = excluded.IsActive;
+END
 
 -- procedure: GetPackgeCities
 SELECT CAST(CityId AS TEXT) AS CityId, CityName, CityNameArabic, ImageUrl, IataBranchID, IsActive FROM PackageCity ORDER BY CityName;
@@ -39,12 +43,16 @@ WHERE (IFNULL(@StyleId, 0) = 0 OR StaticPackageStyleId = @StyleId) AND (IFNULL(@
 ORDER BY StaticPackageStyleName;
 
 -- procedure: SaveStaticPackageStyles
+IF EXISTS (SELECT 1 FROM StaticPackageStyles WHERE StaticPackageStyleName = @StaticPackStyleName COLLATE NOCASE AND StaticPackageStyleId <> IFNULL(@StaticPackStyleId, 0))
+BEGIN SELECT 1 WHERE 0 END
+ELSE BEGIN
 INSERT INTO StaticPackageStyles (StaticPackageStyleId, StaticPackageStyleCategoryId, StaticPackageStyleName,
   StaticPackageStyleNameAr, ImageUrl)
 VALUES (NULLIF(@StaticPackStyleId, 0), @StaticPackStyleCatId, @StaticPackStyleName, @StaticPackStyleNameAr, @ImageUrl)
 ON CONFLICT (StaticPackageStyleId) DO UPDATE SET StaticPackageStyleCategoryId = excluded.StaticPackageStyleCategoryId,
   StaticPackageStyleName = excluded.StaticPackageStyleName, StaticPackageStyleNameAr = excluded.StaticPackageStyleNameAr,
   ImageUrl = excluded.ImageUrl;
+END
 
 -- procedure: DeleteStaticPackageStyle
 UPDATE StaticPackageStyles SET IsActive = CASE WHEN IsActive = 1 THEN 0 ELSE 1 END
@@ -58,10 +66,14 @@ WHERE (IFNULL(@StaticPackageThemeId, 0) = 0 OR StaticPackageThemeId = @StaticPac
 ORDER BY StaticPackThemeName;
 
 -- procedure: SaveStaticPackageThemes
+IF EXISTS (SELECT 1 FROM StaticPackageThemes WHERE StaticPackThemeName = @ThemeName COLLATE NOCASE AND StaticPackageThemeId <> IFNULL(@ThemeId, 0))
+BEGIN SELECT 1 WHERE 0 END
+ELSE BEGIN
 INSERT INTO StaticPackageThemes (StaticPackageThemeId, StaticPackThemeName, StaticPackThemeArabicName)
 VALUES (NULLIF(@ThemeId, 0), @ThemeName, @ThemeArabicName)
 ON CONFLICT (StaticPackageThemeId) DO UPDATE SET StaticPackThemeName = excluded.StaticPackThemeName,
   StaticPackThemeArabicName = excluded.StaticPackThemeArabicName;
+END
 
 -- procedure: DeleteStaticPackageTheme
 UPDATE StaticPackageThemes SET IsActive = CASE WHEN IsActive = 1 THEN 0 ELSE 1 END

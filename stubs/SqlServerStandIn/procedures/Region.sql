@@ -9,10 +9,15 @@ WHERE (IFNULL(@RegionNameID, 0) = 0 OR RegionID = @RegionNameID) AND IsActive = 
 ORDER BY RegionName;
 
 -- procedure: SaveStaticPackageRegions
+-- A name that another region holds changes nothing, which the caller reads as -1 rows: a duplicate.
+IF EXISTS (SELECT 1 FROM StaticPackageRegions WHERE RegionName = @RegionName COLLATE NOCASE AND RegionID <> IFNULL(@RegionID, 0))
+BEGIN SELECT 1 WHERE 0 END
+ELSE BEGIN
 INSERT INTO StaticPackageRegions (RegionID, RegionName, ArabicName, ImageUrl)
 VALUES (NULLIF(@RegionID, 0), @RegionName, @ArabicName, @ImageUrl)
 ON CONFLICT (RegionID) DO UPDATE SET RegionName = excluded.RegionName, ArabicName = excluded.ArabicName,
   ImageUrl = excluded.ImageUrl;
+END
 
 -- procedure: DeleteStaticPackageRegions
 UPDATE StaticPackageRegions SET IsActive = CASE WHEN IsActive = 1 THEN 0 ELSE 1 END
