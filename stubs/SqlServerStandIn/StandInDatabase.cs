@@ -52,7 +52,10 @@ public sealed class StandInDatabase : IDisposable
         cmd.ExecuteNonQuery();
     }
 
-    /// <summary>A file holds schema SQL, then blocks that each start with a line "-- procedure: Name".</summary>
+    /// <summary>
+    /// A file holds schema SQL, then blocks that each start with a line "-- procedure: Name" (or
+    /// "-- procedure: Name1, Name2" for procedures that share their SQL).
+    /// </summary>
     private void LoadProcedures(string text)
     {
         var parts = Regex.Split(text, @"^--\s*procedure:\s*", RegexOptions.Multiline);
@@ -60,8 +63,8 @@ public sealed class StandInDatabase : IDisposable
         foreach (var part in parts.Skip(1))
         {
             var newline = part.IndexOf('\n');
-            var name = (newline < 0 ? part : part[..newline]).Trim();
-            _procedures[name] = newline < 0 ? "" : part[(newline + 1)..];
+            var names = (newline < 0 ? part : part[..newline]).Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
+            foreach (var name in names) _procedures[name] = newline < 0 ? "" : part[(newline + 1)..];
         }
     }
 
