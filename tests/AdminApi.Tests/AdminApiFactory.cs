@@ -3,6 +3,7 @@
  * content root (appsettings.json, Content/, wwwroot/) so that uploads and key files stay out of
  * the checkout. Api signs in as the seeded admin.
  */
+using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Admin.Repository.Connection;
@@ -63,14 +64,76 @@ public class AdminApiFactory : WebApplicationFactory<Program>
     }
 }
 
+/// <summary>The calls and envelope readers that the test classes share.</summary>
 public static class Http
 {
     /// <summary>POSTs the body as JSON and returns the envelope's JSON.</summary>
     public static async Task<JsonElement> Post(this HttpClient client, string url, object? body = null)
+        => await Read(url, await client.PostAsJsonAsync(url, body ?? new { }));
+
+    /// <summary>DELETEs and returns the envelope's JSON.</summary>
+    public static async Task<JsonElement> Delete(this HttpClient client, string url) => await Read(url, await client.DeleteAsync(url));
+
+    /// <summary>POSTs a multipart form (text fields and an optional file) and returns the envelope's JSON.</summary>
+    public static async Task<JsonElement> PostForm(this HttpClient client, string url, Dictionary<string, string> fields,
+        string? fileField = null, string fileName = "a.png", byte[]? content = null)
     {
-        var response = await client.PostAsJsonAsync(url, body ?? new { });
+        using var form = new MultipartFormDataContent();
+        foreach (var (k, v) in fields) form.Add(new StringContent(v), k);
+        if (fileField != null)
+        {
+            var file = new ByteArrayContent(content ?? Png);
+            file.Headers.ContentType = new MediaTypeHeaderValue("image/png");
+            form.Add(file, fileField, fileName);
+        }
+        return await Read(url, await client.PostAsync(url, form));
+    }
+
+    /// <summary>Asserts a success status and returns the body's JSON.</summary>
+    private static async Task<JsonElement> Read(string url, HttpResponseMessage response)
+    {
         var text = await response.Content.ReadAsStringAsync();
         Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
         return JsonDocument.Parse(text).RootElement;
+    }
+
+    /// <summary>A 1x1 PNG.</summary>
+    public static readonly byte[] Png = Convert.FromBase64String(
+        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
+
+    public static JsonElement Data(this JsonElement json) => json.GetProperty("data");
+    public static List<JsonElement> Rows(this JsonElement json) => json.Data().EnumerateArray().ToList();
+    public static string? Str(this JsonElement e, string name) => e.GetProperty(name).GetString();
+    public static long Id(this JsonElement json) => json.Data().GetProperty("id").GetInt64();
+    public static bool Success(this JsonElement json) => json.GetProperty("success").GetBoolean();
+
+    /// <summary>The envelope's own (top-level) message.</summary>
+    public static string? Message(this JsonElement json) => json.Str("message");
+
+    /// <summary>The message of the { success, message } result that the envelope carries as its data.</summary>
+    public static string? DataMessage(this JsonElement json) => json.Data().Str("message");
+
+    /// <summary>Asserts a successful envelope and returns it.</summary>
+    public static JsonElement Succeeded(this JsonElement json)
+    {
+        Assert.True(json.Success(), json.ToString());
+        return json;
+    }
+
+    /// <summary>Asserts a failed envelope and gives its message (or another member).</summary>
+    public static string? Failure(this JsonElement json, string member = "message")
+    {
+        Assert.False(json.Success(), json.ToString());
+        return json.Str(member);
+    }
+
+    /// <summary>Asserts a failed envelope with the given message.</summary>
+    public static void Fails(this JsonElement json, string message) => Assert.Equal(message, json.Failure());
+
+    /// <summary>Asserts the { success, message } result that the envelope carries as its data.</summary>
+    public static void Result(this JsonElement json, bool success, string message)
+    {
+        Assert.Equal(success, json.Data().Success());
+        Assert.Equal(message, json.DataMessage());
     }
 }

@@ -14,8 +14,6 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
 
     public BookingAdminTests(AdminApiFactory factory) => _factory = factory;
 
-    private static JsonElement Data(JsonElement envelope) => envelope.GetProperty("data");
-
     [Fact]
     public async Task QCC_rule_save_list_update_toggle_and_delete()
     {
@@ -29,7 +27,7 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
         });
         Assert.True(saved.GetProperty("success").GetBoolean());
 
-        var row = Data(await client.Post("/api/qccmanagement/list")).EnumerateArray().Single();
+        var row = (await client.Post("/api/qccmanagement/list")).Data().EnumerateArray().Single();
         var id = row.GetProperty("qctId").GetInt32();
         Assert.Equal("DXB,JED", row.GetProperty("lstOriginCity").GetString());
         Assert.True(row.GetProperty("destinationAll").GetBoolean());
@@ -42,15 +40,15 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
             qctId = id, lstOriginCity = "KWI", destinationAll = true, supplierAll = true, validFrom = "2026-01-01",
             validTo = "2026-12-31", pcc = "P2", queueidentifier = "Q9", all = true, iataBranchId = 1, agencyId = 2
         });
-        var updated = Data(await client.Post($"/api/qccmanagement/{id}"));
+        var updated = (await client.Post($"/api/qccmanagement/{id}")).Data();
         Assert.Equal("P2", updated.GetProperty("pcc").GetString());
         Assert.Equal("All", updated.GetProperty("type").GetString());
 
         Assert.True((await client.Post($"/api/qccmanagement/{id}/toggle")).GetProperty("success").GetBoolean());
-        Assert.False(Data(await client.Post($"/api/qccmanagement/{id}")).GetProperty("active").GetBoolean());
+        Assert.False((await client.Post($"/api/qccmanagement/{id}")).Data().GetProperty("active").GetBoolean());
 
         Assert.True((await client.Post($"/api/qccmanagement/{id}/delete")).GetProperty("success").GetBoolean());
-        Assert.Empty(Data(await client.Post("/api/qccmanagement/list")).EnumerateArray());
+        Assert.Empty((await client.Post("/api/qccmanagement/list")).Data().EnumerateArray());
         Assert.Equal("Delete failed", (await client.Post($"/api/qccmanagement/{id}/delete")).GetProperty("message").GetString());
     }
 
@@ -70,8 +68,8 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
             var broken = new Dictionary<string, object?>(rule) { [key] = value };
             Assert.Equal("Save failed", (await client.Post("/api/qccmanagement/save", broken)).GetProperty("message").GetString());
         }
-        Assert.Empty(Data(await client.Post("/api/qccmanagement/list")).EnumerateArray());
-        Assert.Equal(JsonValueKind.Null, Data(await client.Post("/api/qccmanagement/0")).ValueKind);
+        Assert.Empty((await client.Post("/api/qccmanagement/list")).Data().EnumerateArray());
+        Assert.Equal(JsonValueKind.Null, (await client.Post("/api/qccmanagement/0")).Data().ValueKind);
         Assert.Equal("Toggle failed", (await client.Post("/api/qccmanagement/0/toggle")).GetProperty("message").GetString());
     }
 
@@ -80,13 +78,13 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string root = "/api/admin/manualticketconfiguration";
-        var created = Data(await client.Post($"{root}/save", new
+        var created = (await client.Post($"{root}/save", new
         {
             airlineCode = "EK", sourceCode = "DXB", destinationCode = "KWI", apiId = 5, isActive = true, isIncludeSource = true
-        }));
+        })).Data();
         Assert.Equal("Created.", created.GetProperty("message").GetString());
 
-        var row = Data(await client.Post($"{root}/list")).EnumerateArray().Single();
+        var row = (await client.Post($"{root}/list")).Data().EnumerateArray().Single();
         var id = row.GetProperty("manualTicketId").GetInt64();
         Assert.Equal("EK", row.GetProperty("airlineCode").GetString());
         Assert.Equal("-1", row.GetProperty("cabinCode").GetString());
@@ -94,21 +92,21 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
         Assert.True(row.GetProperty("isIncludeSource").GetBoolean());
         Assert.False(row.GetProperty("isIncludeDestination").GetBoolean());
 
-        var updated = Data(await client.Post($"{root}/save", new
+        var updated = (await client.Post($"{root}/save", new
         {
             manualTicketId = id, airlineCode = "QR", sourceCode = "DOH", destinationCode = "KWI", cabinCode = "Y", apiId = 5, isActive = true
-        }));
+        })).Data();
         Assert.Equal("Updated.", updated.GetProperty("message").GetString());
-        row = Data(await client.Post($"{root}/list")).EnumerateArray().Single();
+        row = (await client.Post($"{root}/list")).Data().EnumerateArray().Single();
         Assert.Equal("QR", row.GetProperty("airlineCode").GetString());
         Assert.Equal("Y", row.GetProperty("cabinCode").GetString());
 
-        Assert.Equal("Status toggled.", Data(await client.Post($"{root}/{id}/toggle")).GetProperty("message").GetString());
-        Assert.False(Data(await client.Post($"{root}/list")).EnumerateArray().Single().GetProperty("isActive").GetBoolean());
+        Assert.Equal("Status toggled.", (await client.Post($"{root}/{id}/toggle")).DataMessage());
+        Assert.False((await client.Post($"{root}/list")).Data().EnumerateArray().Single().GetProperty("isActive").GetBoolean());
 
         var deleted = await client.DeleteFromJsonAsync<JsonElement>($"{root}/{id}");
-        Assert.Equal("Deleted.", Data(deleted).GetProperty("message").GetString());
-        Assert.Empty(Data(await client.Post($"{root}/list")).EnumerateArray());
+        Assert.Equal("Deleted.", deleted.DataMessage());
+        Assert.Empty((await client.Post($"{root}/list")).Data().EnumerateArray());
     }
 
     [Fact]
@@ -116,11 +114,11 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string root = "/api/admin/manualticketconfiguration";
-        Assert.Equal("API is required.", Data(await client.Post($"{root}/save", new { airlineCode = "EK", sourceCode = "DXB", destinationCode = "KWI" })).GetProperty("message").GetString());
-        Assert.Equal("At least one source code is required.", Data(await client.Post($"{root}/save", new { airlineCode = "EK", destinationCode = "KWI", apiId = 1 })).GetProperty("message").GetString());
-        Assert.Equal("Row not found.", Data(await client.Post($"{root}/404/toggle")).GetProperty("message").GetString());
-        Assert.Equal("Invalid id.", Data(await client.Post($"{root}/0/toggle")).GetProperty("message").GetString());
-        Assert.Equal("Nothing deleted.", Data(await client.DeleteFromJsonAsync<JsonElement>($"{root}/404")).GetProperty("message").GetString());
+        Assert.Equal("API is required.", (await client.Post($"{root}/save", new { airlineCode = "EK", sourceCode = "DXB", destinationCode = "KWI" })).DataMessage());
+        Assert.Equal("At least one source code is required.", (await client.Post($"{root}/save", new { airlineCode = "EK", destinationCode = "KWI", apiId = 1 })).DataMessage());
+        Assert.Equal("Row not found.", (await client.Post($"{root}/404/toggle")).DataMessage());
+        Assert.Equal("Invalid id.", (await client.Post($"{root}/0/toggle")).DataMessage());
+        Assert.Equal("Nothing deleted.", (await client.DeleteFromJsonAsync<JsonElement>($"{root}/404")).DataMessage());
     }
 
     [Fact]
@@ -131,14 +129,14 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
         await client.Post($"{root}/save", new { propertyId = 1, transactionStatus = 8, transactionStatusNewName = "Cancelled by admin" });
         await client.Post($"{root}/save", new { propertyId = 3, transactionStatus = 8, transactionStatusNewName = "Hotel cancelled" });
 
-        var list = Data(await client.Post($"{root}/list", new { propertyId = 1 })).EnumerateArray().ToList();
+        var list = (await client.Post($"{root}/list", new { propertyId = 1 })).Data().EnumerateArray().ToList();
         Assert.Equal("Cancelled by admin", Assert.Single(list).GetProperty("transactionStatusNewName").GetString());
 
-        var edit = Data(await client.Post($"{root}/edit", new { transactionStatus = 8, propertyId = 3 }));
+        var edit = (await client.Post($"{root}/edit", new { transactionStatus = 8, propertyId = 3 })).Data();
         Assert.Equal("Hotel cancelled", edit.GetProperty("transactionStatusNewName").GetString());
 
         await client.Post($"{root}/save", new { propertyId = 1, transactionStatus = 8, transactionStatusNewName = "Voided" });
-        list = Data(await client.Post($"{root}/list", new { propertyId = 1 })).EnumerateArray().ToList();
+        list = (await client.Post($"{root}/list", new { propertyId = 1 })).Data().EnumerateArray().ToList();
         Assert.Equal("Voided", Assert.Single(list).GetProperty("transactionStatusNewName").GetString());
 
         var refused = await client.Post($"{root}/save", new { propertyId = 0, transactionStatus = 8, transactionStatusNewName = "x" });
@@ -151,17 +149,17 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         _factory.Database.RunScript("INSERT INTO TransactionType (TransactionTypeId, TransactionType) VALUES (1, 'Flight'), (3, 'Hotel')");
-        var properties = Data(await client.Post("/api/cms/blankbooking/properties")).EnumerateArray().ToList();
+        var properties = (await client.Post("/api/cms/blankbooking/properties")).Data().EnumerateArray().ToList();
         Assert.Equal(new[] { "Flight", "Hotel" }, properties.Select(p => p.GetProperty("transactionType").GetString()));
 
-        var first = Data(await client.Post("/api/cms/blankbooking", new { propertyType = 3 }));
-        var second = Data(await client.Post("/api/cms/blankbooking", new { propertyType = 3 }));
+        var first = (await client.Post("/api/cms/blankbooking", new { propertyType = 3 })).Data();
+        var second = (await client.Post("/api/cms/blankbooking", new { propertyType = 3 })).Data();
         var id = first.GetProperty("transactionId").GetInt64();
         Assert.True(id > 0);
         Assert.Equal($"Created transaction #{id}.", first.GetProperty("message").GetString());
         Assert.Equal(id + 1, second.GetProperty("transactionId").GetInt64());
 
-        var refused = Data(await client.Post("/api/cms/blankbooking", new { propertyType = 0 }));
+        var refused = (await client.Post("/api/cms/blankbooking", new { propertyType = 0 })).Data();
         Assert.False(refused.GetProperty("success").GetBoolean());
         Assert.Equal("Property is required.", refused.GetProperty("message").GetString());
     }
@@ -175,12 +173,12 @@ public class BookingAdminTests : IClassFixture<AdminApiFactory>
             VALUES (1, '2026-03-01 10:00:00', '2026-04-01', '2026-04-10', 'KWI', 'DXB', 'Sara', 'Ali', 's@x.com'),
                    (2, '2026-05-01 23:30:00', '2026-06-01', '2026-06-05', 'KWI', 'CAI', 'Omar', 'Haddad', 'o@x.com');
             """);
-        var all = Data(await client.Post("/api/bookinghandler/groupbooking/list", new { })).EnumerateArray().ToList();
+        var all = (await client.Post("/api/bookinghandler/groupbooking/list", new { })).Data().EnumerateArray().ToList();
         Assert.Equal(new[] { "CAI", "DXB" }, all.Select(r => r.GetProperty("toCity").GetString()));
         Assert.Equal("2026-04-01T00:00:00", all[1].GetProperty("fromDate").GetString());
 
         // The bounds compare whole days: a request booked late on the last day is in.
-        var window = Data(await client.Post("/api/bookinghandler/groupbooking/list", new { bookedFromDate = "2026-04-01", bookedToDate = "2026-05-01" }))
+        var window = (await client.Post("/api/bookinghandler/groupbooking/list", new { bookedFromDate = "2026-04-01", bookedToDate = "2026-05-01" })).Data()
             .EnumerateArray().ToList();
         Assert.Equal("Omar", Assert.Single(window).GetProperty("firstName").GetString());
     }

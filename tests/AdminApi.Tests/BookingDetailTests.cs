@@ -4,7 +4,6 @@
  * ported yet, and the branch scope that hides another branch's booking.
  */
 using System.Net.Http.Json;
-using System.Text.Json;
 
 namespace AdminApi.Tests;
 
@@ -13,8 +12,6 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
     private readonly AdminApiFactory _factory;
 
     public BookingDetailTests(AdminApiFactory factory) => _factory = factory;
-
-    private static JsonElement Data(JsonElement envelope) => envelope.GetProperty("data");
 
     [Fact]
     public async Task Activity_booking_detail_reads_every_section()
@@ -29,7 +26,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             INSERT INTO GSTDetails (TransactionId, TransactionTypeId, PassengerName, GSTNumber, GSTAmount) VALUES (500, 15, 'Ali Hassan', 'GST1', 5);
             INSERT INTO VATDetails (TransactionId, TotalInputVAT, TotalOutputVAT) VALUES (500, 1.5, 2.5);
             """);
-        var detail = Data(await client.Post("/api/activitybookings/500", new { transactionTypeDetailId = 77 }));
+        var detail = (await client.Post("/api/activitybookings/500", new { transactionTypeDetailId = 77 })).Data();
         var header = detail.GetProperty("header");
         Assert.Equal("ACT-500", header.GetProperty("userTransactionId").GetString());
         Assert.Equal(77, header.GetProperty("transactionTypeDetailId").GetInt64());
@@ -58,7 +55,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             INSERT INTO HotelPassengerDetails (TransactionId, RoomNumber, Title, FirstName, LastName, IsLeadPassenger) VALUES (601, 1, 'Mr', 'Jean', 'Luc', 1);
             INSERT INTO ExtrasItineraryDetails (TransactionId, ItemName, Amount, Currency) VALUES (601, 'Breakfast', 20, 'EUR');
             """);
-        var detail = Data(await client.Post("/api/hotelbookings/600", new { transactionId = 601 }));
+        var detail = (await client.Post("/api/hotelbookings/600", new { transactionId = 601 })).Data();
         Assert.Equal("Ritz", detail.GetProperty("header").GetProperty("hotelName").GetString());
         Assert.Equal(2, detail.GetProperty("rooms").GetArrayLength());
         Assert.True(detail.GetProperty("guests")[0].GetProperty("isLead").GetBoolean());
@@ -80,7 +77,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             VALUES (700, 'INS-700', 3, 'Issued', 'Gold', 'POL-1', 40, '38.5', 42, 'KWD', 7, 2);
             INSERT INTO InsurancePassenger (TransactionId, Title, FirstName, LastName, PassportNumber) VALUES (700, 'Mr', 'Sam', 'Fox', 'P123');
             """);
-        var detail = Data(await client.Post("/api/insurancebookings/700", new { }));
+        var detail = (await client.Post("/api/insurancebookings/700", new { })).Data();
         Assert.Equal("Issued", detail.GetProperty("header").GetProperty("transactionStatusName").GetString());
         Assert.Equal("Gold", detail.GetProperty("header").GetProperty("planName").GetString());
         Assert.Equal(38.5m, detail.GetProperty("fareSummary").GetProperty("netAmount").GetDecimal());
@@ -98,7 +95,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             INSERT INTO TrainItinerary (TrainBookingId, SegmentNumber, TrainNumber, Origin, Destination) VALUES (80, 1, 'ICE 9', 'Paris', 'Berlin');
             INSERT INTO TrainPassenger (TransactionId, Title, FirstName, LastName) VALUES (800, 'Ms', 'Eva', 'Klein');
             """);
-        var detail = Data(await client.Post("/api/trainbookings/800", new { transactionTypeDetailId = 801 }));
+        var detail = (await client.Post("/api/trainbookings/800", new { transactionTypeDetailId = 801 })).Data();
         var header = detail.GetProperty("header");
         Assert.Equal("Berlin", header.GetProperty("destination").GetString());
         // StartDate is stored day first.
@@ -119,7 +116,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             INSERT INTO TransferItinerary (TransactionId, SegmentNumber, VehicleName, PickUpPoint, DropOffPoint, Amount) VALUES (900, 1, 'Limo', 'JFK', 'Manhattan', 80);
             INSERT INTO TransferPassenger (TransactionId, Title, FirstName, LastName, IsLeadPassenger) VALUES (900, 'Mr', 'Tom', 'Hill', 1);
             """);
-        var detail = Data(await client.Post("/api/transferbookings/900", new { }));
+        var detail = (await client.Post("/api/transferbookings/900", new { })).Data();
         Assert.Equal("JFK", detail.GetProperty("header").GetProperty("pickUpPoint").GetString());
         Assert.Equal("Limo", detail.GetProperty("itinerary")[0].GetProperty("vehicleName").GetString());
         Assert.Equal("Tom", detail.GetProperty("passengers")[0].GetProperty("firstName").GetString());
@@ -135,8 +132,6 @@ public class BookingScopeTests : IClassFixture<AdminApiFactory>
     private readonly AdminApiFactory _factory;
 
     public BookingScopeTests(AdminApiFactory factory) => _factory = factory;
-
-    private static JsonElement Data(JsonElement envelope) => envelope.GetProperty("data");
 
     [Fact]
     public async Task A_booking_of_another_branch_is_answered_as_not_found()
@@ -155,10 +150,10 @@ public class BookingScopeTests : IClassFixture<AdminApiFactory>
         Assert.Equal("404", hidden.GetProperty("code").GetString());
         Assert.Equal("Booking 950 not found", hidden.GetProperty("message").GetString());
 
-        var own = Data(await clerk.Post("/api/transferbookings/951", new { }));
+        var own = (await clerk.Post("/api/transferbookings/951", new { })).Data();
         Assert.Equal("Taxi", own.GetProperty("header").GetProperty("vehicleName").GetString());
         // The admin's role has no scope permission, so it sees every branch.
         var admin = await _factory.SignIn();
-        Assert.Equal("Bus", Data(await admin.Post("/api/transferbookings/950", new { })).GetProperty("header").GetProperty("vehicleName").GetString());
+        Assert.Equal("Bus", (await admin.Post("/api/transferbookings/950", new { })).Data().GetProperty("header").GetProperty("vehicleName").GetString());
     }
 }

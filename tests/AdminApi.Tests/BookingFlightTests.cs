@@ -24,8 +24,6 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
 
     public BookingFlightTests(BookingFlightFactory factory) => _factory = factory;
 
-    private static JsonElement Data(JsonElement envelope) => envelope.GetProperty("data");
-
     /// <summary>A ticketed booking: FlightBookingId id, TransactionId id*10, TransactionTypeDetailId id*10+1, two passengers.</summary>
     private void SeedBooking(int id, int status = 3, int api = 0)
     {
@@ -42,7 +40,7 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
     }
 
     private async Task<JsonElement> Detail(HttpClient client, int id) =>
-        Data(await client.Post($"/api/flightbookings/{id}", new { transactionId = id * 10 }));
+        (await client.Post($"/api/flightbookings/{id}", new { transactionId = id * 10 })).Data();
 
     private async Task<JsonElement> Act(HttpClient client, int id, string action, object? extra = null)
     {
@@ -69,13 +67,13 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
         Assert.Equal(200, detail.GetProperty("fareSummary").GetProperty("baseFare").GetDecimal());
 
         // Ticketed, with the admin's permissions: split PNR (Reissue) and amend request.
-        var actions = Data(await client.GetFromJsonAsync<JsonElement>("/api/flightbookings/10/actions?transactionId=100"));
+        var actions = (await client.GetFromJsonAsync<JsonElement>("/api/flightbookings/10/actions?transactionId=100")).Data();
         Assert.Equal(new[] { 118, 47 }, actions.EnumerateArray().Select(a => a.GetProperty("id").GetInt32()));
 
-        var print = Data(await client.Post("/api/flightbookings/10/actions/printticket", new { transactionId = 100, transactionTypeDetailId = 101 }));
+        var print = (await client.Post("/api/flightbookings/10/actions/printticket", new { transactionId = 100, transactionTypeDetailId = 101 })).Data();
         Assert.Equal("https://b2b.test/External/GetTicket?TransactionID=100&TransactionDetailID=101&TransactionTypeID=1&Culture=en&HidePrice=false"
             + "&IsFixedPackage=false&Isb2bTicket=true&ViewPrint=true&IsFlightCombinationFlow=false", print.GetProperty("url").GetString());
-        var view = Data(await client.Post("/api/flightbookings/10/actions/viewticket", new { transactionId = 100, transactionTypeDetailId = 101, hidePrice = true }));
+        var view = (await client.Post("/api/flightbookings/10/actions/viewticket", new { transactionId = 100, transactionTypeDetailId = 101, hidePrice = true })).Data();
         Assert.EndsWith("HidePrice=true&IsFixedPackage=false&Isb2bTicket=true&amountStatus=false", view.GetProperty("url").GetString());
 
         Assert.Equal("NOT_PORTED", (await client.Post("/api/flightbookings/10/actions/reprice", new { })).GetProperty("code").GetString());
@@ -88,8 +86,8 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
         var client = await _factory.SignIn();
         var cancelled = await Act(client, 20, "cancel", new { reason = "customer asked" });
         Assert.Equal("Booking Cancelled successfully", cancelled.GetProperty("message").GetString());
-        Assert.StartsWith("STUB-", Data(cancelled).GetProperty("refundReferenceId").GetString());
-        Assert.StartsWith("PNR cancelled (stub)", Data(cancelled).GetProperty("gdsMessage").GetString());
+        Assert.StartsWith("STUB-", cancelled.Data().GetProperty("refundReferenceId").GetString());
+        Assert.StartsWith("PNR cancelled (stub)", cancelled.Data().GetProperty("gdsMessage").GetString());
 
         var detail = await Detail(client, 20);
         Assert.Equal(8, detail.GetProperty("header").GetProperty("transactionStatus").GetInt32());
@@ -111,24 +109,24 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
         SeedBooking(30);
         var voided = await Act(client, 30, "void", new { reason = "duplicate" });
         Assert.Equal("Ticket Voided Successfully", voided.GetProperty("message").GetString());
-        Assert.StartsWith("STUB-GV-", Data(voided).GetProperty("voidReferenceId").GetString());
+        Assert.StartsWith("STUB-GV-", voided.Data().GetProperty("voidReferenceId").GetString());
         Assert.Equal(104, await Status(30));
 
         SeedBooking(31);
         var refund = await Act(client, 31, "refund", new { refundAmount = 100 });
-        Assert.Equal(100, Data(refund).GetProperty("refundedAmount").GetDecimal());
+        Assert.Equal(100, refund.Data().GetProperty("refundedAmount").GetDecimal());
         Assert.Equal(19, await Status(31));
 
         SeedBooking(32);
         var offline = await Act(client, 32, "refundoffline", new { totalRefundAmount = 50 });
-        Assert.Equal("PartialRefund", Data(offline).GetProperty("finalStatus").GetString());
+        Assert.Equal("PartialRefund", offline.Data().GetProperty("finalStatus").GetString());
         Assert.Equal(123, await Status(32));
 
         SeedBooking(33, status: 4);
         var toCustomer = await Act(client, 33, "refundtocustomer", new { refundAmount = 40 });
         // With no payment mode on the booking the refund goes to the wallet.
-        Assert.Equal("wallet", Data(toCustomer).GetProperty("creditPath").GetString());
-        Assert.NotNull(Data(toCustomer).GetProperty("walletReferenceId").GetString());
+        Assert.Equal("wallet", toCustomer.Data().GetProperty("creditPath").GetString());
+        Assert.NotNull(toCustomer.Data().GetProperty("walletReferenceId").GetString());
         Assert.Equal(7, await Status(33));
         var amount = await Act(client, 33, "refundamount", new { totalRefundAmount = 30 });
         Assert.Equal("Already Refunded To Customer", amount.GetProperty("message").GetString());
@@ -141,11 +139,11 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
 
         SeedBooking(35);
         var retrieved = await Act(client, 35, "retrievebooking");
-        Assert.StartsWith("STUB-GR-", Data(retrieved).GetProperty("gdsReferenceId").GetString());
+        Assert.StartsWith("STUB-GR-", retrieved.Data().GetProperty("gdsReferenceId").GetString());
         var pushed = await Act(client, 35, "pushtotraacs");
-        Assert.Equal("BookingPush", Data(pushed).GetProperty("payloadKind").GetString());
+        Assert.Equal("BookingPush", pushed.Data().GetProperty("payloadKind").GetString());
         var split = await Act(client, 35, "splitpnr", new { passengerIdsToSplit = new[] { (await Detail(client, 35)).GetProperty("passengers")[1].GetProperty("passengerId").GetInt64() } });
-        Assert.Equal(1, Data(split).GetProperty("passengersSplit").GetInt32());
+        Assert.Equal(1, split.Data().GetProperty("passengersSplit").GetInt32());
         Assert.Equal(3, await Status(35));
     }
 
@@ -173,7 +171,7 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
     {
         var client = await _factory.SignIn();
         async Task<int[]> Actions(int id) =>
-            Data(await client.GetFromJsonAsync<JsonElement>($"/api/flightbookings/{id}/actions?transactionId={id * 10}"))
+            (await client.GetFromJsonAsync<JsonElement>($"/api/flightbookings/{id}/actions?transactionId={id * 10}")).Data()
                 .EnumerateArray().Select(a => a.GetProperty("id").GetInt32()).ToArray();
 
         // Booked: the admin may cancel. Cancelled: refunds need a permission the admin lacks.

@@ -13,14 +13,12 @@ public class DashboardTests : IClassFixture<AdminApiFactory>
 
     public DashboardTests(AdminApiFactory factory) => _factory = factory;
 
-    private static JsonElement Data(JsonElement envelope) => envelope.GetProperty("data");
-
     [Fact]
     public async Task Summary_counts_search_and_list_by_status()
     {
         var client = await _factory.SignIn();
-        Assert.Equal("admin", Data(await client.Post("/api/dashboard/summary")).GetProperty("user").GetProperty("userName").GetString());
-        var before = Data(await client.Post("/api/dashboard/transactioncounts", new { }));
+        Assert.Equal("admin", (await client.Post("/api/dashboard/summary")).Data().GetProperty("user").GetProperty("userName").GetString());
+        var before = (await client.Post("/api/dashboard/transactioncounts", new { })).Data();
 
         _factory.Database.RunScript("""
             INSERT INTO APIMaster (APIId, APIName, TransactionTypeId) VALUES (71, 'Amadeus', 1);
@@ -30,14 +28,14 @@ public class DashboardTests : IClassFixture<AdminApiFactory>
               (7702, 'T7702', 3, 1, '2025-03-02 10:00', 8, 'Desert Tours', 1, 0, NULL, 'Bob Roe', NULL, 'Dubai', 200, 0, NULL),
               (7703, 'T7703', 1, 8, '2025-03-03 10:00', 7, 'Blue Sky', 1, 71, 'PNR7703', 'Cy Dee', 'KWI', 'LHR', 50, 0, NULL);
             """);
-        var after = Data(await client.Post("/api/dashboard/transactioncounts", new { }));
+        var after = (await client.Post("/api/dashboard/transactioncounts", new { })).Data();
         int Added(string count) => after.GetProperty(count).GetInt32() - before.GetProperty(count).GetInt32();
         Assert.Equal([2, 1, 1, 1, 1], new[] { "flightAll", "flightTicketed", "flightCancelled", "hotelAll", "hotelBooked" }.Select(Added));
-        var hotelsOnly = Data(await client.Post("/api/dashboard/transactioncounts", new { transactionTypeId = 3 }));
+        var hotelsOnly = (await client.Post("/api/dashboard/transactioncounts", new { transactionTypeId = 3 })).Data();
         Assert.Equal(0, hotelsOnly.GetProperty("flightAll").GetInt32());
 
         // The search text is trimmed; the row carries the names that the repository fills in.
-        var found = Data(await client.Post("/api/dashboard/bookings/search", new { q = " PNR7701 " })).EnumerateArray().Single();
+        var found = (await client.Post("/api/dashboard/bookings/search", new { q = " PNR7701 " })).Data().EnumerateArray().Single();
         Assert.Equal("T7701", found.GetProperty("userTransactionId").GetString());
         Assert.Equal("Flight", found.GetProperty("transaction").GetString());
         Assert.Equal("Ticketed", found.GetProperty("transactionStatusName").GetString());
@@ -46,7 +44,7 @@ public class DashboardTests : IClassFixture<AdminApiFactory>
         Assert.Equal(120m, found.GetProperty("totalAmount").GetDecimal());
         Assert.Equal("09-03-2025", found.GetProperty("releaseDate").GetString());
 
-        var cancelled = Data(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "1_8" })).EnumerateArray().ToList();
+        var cancelled = (await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "1_8" })).Data().EnumerateArray().ToList();
         Assert.Equal([7703L], cancelled.Select(b => b.GetProperty("transactionId").GetInt64()));
         Assert.Equal("Cancelled Booking", cancelled[0].GetProperty("transactionStatusName").GetString());
     }
@@ -59,11 +57,11 @@ public class DashboardTests : IClassFixture<AdminApiFactory>
             INSERT INTO ReportBookings (TransactionId, UserTransactionId, TransactionTypeId, TransactionStatus, BookingDate)
             VALUES (7801, 'T7801', 15, 1, datetime('now', '-1 hour')), (7802, 'T7802', 15, 1, datetime('now', '-30 days'));
             """);
-        Assert.Empty(Data(await client.Post("/api/dashboard/bookings/search", new { q = "  " })).EnumerateArray());
-        Assert.Empty(Data(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "15" })).EnumerateArray());
-        Assert.Empty(Data(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "a_1" })).EnumerateArray());
+        Assert.Empty((await client.Post("/api/dashboard/bookings/search", new { q = "  " })).Data().EnumerateArray());
+        Assert.Empty((await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "15" })).Data().EnumerateArray());
+        Assert.Empty((await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "a_1" })).Data().EnumerateArray());
 
-        List<string?> Listed(JsonElement e) => Data(e).EnumerateArray().Select(b => b.GetProperty("userTransactionId").GetString()).ToList();
+        List<string?> Listed(JsonElement e) => e.Data().EnumerateArray().Select(b => b.GetProperty("userTransactionId").GetString()).ToList();
         Assert.Equal(["T7801", "T7802"], Listed(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "15_1" })));
         Assert.Equal(["T7801"], Listed(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "15_1", initialLoadDays = 7 })));
     }

@@ -17,7 +17,7 @@ public class InventoryPackageTests : IClassFixture<AdminApiFactory>
     private static async Task ServesPng(HttpClient client, string? url)
     {
         Assert.StartsWith("/uploads/", url);
-        Assert.Equal(InventoryHttp.Png, await client.GetByteArrayAsync(url));
+        Assert.Equal(Http.Png, await client.GetByteArrayAsync(url));
     }
 
     [Fact]

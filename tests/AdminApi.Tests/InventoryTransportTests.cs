@@ -2,60 +2,13 @@
  * Offline inventory, transport: suppliers, bus stops, transport companies, transport contracts and
  * their tabs (modalities, stop sales, prices, itineraries, cancellations), each saved, read,
  * switched and deleted through the API, and the save rules they rest on. InventoryHttp holds the
- * calls the Inventory*Tests classes share.
+ * supplier set-up the Inventory*Tests classes share.
  */
-using System.Net.Http.Headers;
-using System.Text.Json;
 
 namespace AdminApi.Tests;
 
 public static class InventoryHttp
 {
-    /// <summary>DELETEs and returns the envelope's JSON.</summary>
-    public static async Task<JsonElement> Delete(this HttpClient client, string url)
-    {
-        var response = await client.DeleteAsync(url);
-        var text = await response.Content.ReadAsStringAsync();
-        Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
-        return JsonDocument.Parse(text).RootElement;
-    }
-
-    /// <summary>POSTs a multipart form (text fields and an optional file) and returns the envelope's JSON.</summary>
-    public static async Task<JsonElement> PostForm(this HttpClient client, string url, Dictionary<string, string> fields,
-        string? fileField = null, string fileName = "a.png", byte[]? content = null)
-    {
-        using var form = new MultipartFormDataContent();
-        foreach (var (k, v) in fields) form.Add(new StringContent(v), k);
-        if (fileField != null)
-        {
-            var file = new ByteArrayContent(content ?? Png);
-            file.Headers.ContentType = new MediaTypeHeaderValue("image/png");
-            form.Add(file, fileField, fileName);
-        }
-        var response = await client.PostAsync(url, form);
-        var text = await response.Content.ReadAsStringAsync();
-        Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
-        return JsonDocument.Parse(text).RootElement;
-    }
-
-    /// <summary>A 1x1 PNG.</summary>
-    public static readonly byte[] Png = Convert.FromBase64String(
-        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
-
-    public static List<JsonElement> Rows(this JsonElement json) => json.GetProperty("data").EnumerateArray().ToList();
-    public static JsonElement Data(this JsonElement json) => json.GetProperty("data");
-    public static string? Str(this JsonElement e, string name) => e.GetProperty(name).GetString();
-    public static long Id(this JsonElement json) => json.GetProperty("data").GetProperty("id").GetInt64();
-    public static bool Success(this JsonElement json) => json.GetProperty("success").GetBoolean();
-    public static string? Message(this JsonElement json) => json.GetProperty("message").GetString();
-
-    /// <summary>Asserts a failed envelope with the given message.</summary>
-    public static void Fails(this JsonElement json, string message)
-    {
-        Assert.False(json.Success(), json.ToString());
-        Assert.Equal(message, json.Message());
-    }
-
     /// <summary>A supplier with every field the supplier save requires.</summary>
     public static object Supplier(string name, string products = "1,3") => new
     {

@@ -3,7 +3,6 @@
  * saved, read, switched and deleted through the API, and the required fields, active filters and
  * id guards they rest on.
  */
-using static AdminApi.Tests.MarketingHttp;
 
 namespace AdminApi.Tests;
 
@@ -18,27 +17,27 @@ public class MarketingChannelsTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string b = "/api/offers/advertisements";
-        var saved = Data(await client.Post($"{b}/save", new
+        var saved = (await client.Post($"{b}/save", new
         {
             advertiseTitle = "Summer", advertiseImageUrl = "s.png", transactionTypeId = 2, isitineraryPageImg = true,
             offerStartDate = "2025-06-01T00:00:00", offerEndDate = "2025-08-31T00:00:00"
-        }));
-        Assert.Equal("Created.", Str(saved, "message"));
+        })).Data();
+        Assert.Equal("Created.", saved.Str("message"));
         var id = saved.GetProperty("adId").GetInt64();
-        var row = Assert.Single(Rows(await client.Post($"{b}/list")), r => r.GetProperty("adId").GetInt64() == id);
-        Assert.Equal("s.png", Str(row, "advertiseImageUrl"));
+        var row = Assert.Single((await client.Post($"{b}/list")).Rows(), r => r.GetProperty("adId").GetInt64() == id);
+        Assert.Equal("s.png", row.Str("advertiseImageUrl"));
         Assert.Equal(2, row.GetProperty("transactionTypeId").GetInt32());
         Assert.Equal(new DateTime(2025, 8, 31), row.GetProperty("offerEndDate").GetDateTime());
 
-        var updated = Data(await client.Post($"{b}/save", new { adId = id, advertiseTitle = "Summer 2", transactionTypeId = 3, isResultPageImg = true }));
-        Assert.Equal(("Updated.", id), (Str(updated, "message"), updated.GetProperty("adId").GetInt64()));
-        var read = Data(await client.Post($"{b}/{id}"));
-        Assert.Equal("Summer 2", Str(read, "advertiseTitle"));
+        var updated = (await client.Post($"{b}/save", new { adId = id, advertiseTitle = "Summer 2", transactionTypeId = 3, isResultPageImg = true })).Data();
+        Assert.Equal(("Updated.", id), (updated.Str("message"), updated.GetProperty("adId").GetInt64()));
+        var read = (await client.Post($"{b}/{id}")).Data();
+        Assert.Equal("Summer 2", read.Str("advertiseTitle"));
         Assert.True(read.GetProperty("isResultPageImg").GetBoolean());
 
-        Assert.Equal("Deleted.", Str(await Delete(client, $"{b}/{id}"), "message"));
-        Assert.DoesNotContain(Rows(await client.Post($"{b}/list")), r => r.GetProperty("adId").GetInt64() == id);
-        Assert.Equal("Nothing deleted.", Str(await Delete(client, $"{b}/{id}"), "message"));
+        Assert.Equal("Deleted.", (await client.Delete($"{b}/{id}")).DataMessage());
+        Assert.DoesNotContain((await client.Post($"{b}/list")).Rows(), r => r.GetProperty("adId").GetInt64() == id);
+        Assert.Equal("Nothing deleted.", (await client.Delete($"{b}/{id}")).DataMessage());
     }
 
     [Fact]
@@ -46,37 +45,37 @@ public class MarketingChannelsTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string b = "/api/offers/marketinglinks";
-        var saved = Data(await client.Post($"{b}/save", new
+        var saved = (await client.Post($"{b}/save", new
         {
             transactionTypeId = 2, countryCode = "AE", cityName = "Dubai", cityId = 5, hotelName = "Hilton", hotelId = 77,
             checkin = "2025-01-01", checkout = "2025-01-03", shareLink = "https://example.com/h/77"
-        }));
+        })).Data();
         var id = saved.GetProperty("id").GetInt64();
         await client.Post($"{b}/save", new { transactionTypeId = 1, fromLocation = "DXB", toLocation = "LHR", airline = "EK" });
 
-        var hotel = Assert.Single(Rows(await client.Post($"{b}/list", new { transactionTypeId = 2 })));
+        var hotel = Assert.Single((await client.Post($"{b}/list", new { transactionTypeId = 2 })).Rows());
         Assert.Equal(id, hotel.GetProperty("id").GetInt64());
-        Assert.Equal("https://example.com/h/77", Str(hotel, "shareLink"));
+        Assert.Equal("https://example.com/h/77", hotel.Str("shareLink"));
         Assert.Equal(77, hotel.GetProperty("hotelId").GetInt64());
-        Assert.Equal("2025-01-03", Str(hotel, "checkout"));
-        var flight = Assert.Single(Rows(await client.Post($"{b}/list", new { transactionTypeId = 1 })));
-        Assert.Equal("LHR", Str(flight, "toLocation"));
-        Assert.Equal("", Str(flight, "shareLink"));
+        Assert.Equal("2025-01-03", hotel.Str("checkout"));
+        var flight = Assert.Single((await client.Post($"{b}/list", new { transactionTypeId = 1 })).Rows());
+        Assert.Equal("LHR", flight.Str("toLocation"));
+        Assert.Equal("", flight.Str("shareLink"));
 
-        Assert.Equal("Deleted.", Str(await Delete(client, $"{b}/{id}"), "message"));
-        Assert.Empty(Rows(await client.Post($"{b}/list", new { transactionTypeId = 2 })));
+        Assert.Equal("Deleted.", (await client.Delete($"{b}/{id}")).DataMessage());
+        Assert.Empty((await client.Post($"{b}/list", new { transactionTypeId = 2 })).Rows());
     }
 
     [Fact]
     public async Task Advertisement_and_marketing_link_need_their_type_and_a_real_id()
     {
         var client = await _factory.SignIn();
-        Assert.Equal("Deal Title is required.", Message(await client.Post("/api/offers/advertisements/save", new { transactionTypeId = 1 })));
-        Assert.Equal("Deal Type is required.", Message(await client.Post("/api/offers/advertisements/save", new { advertiseTitle = "Winter" })));
-        Assert.Equal("Invalid id.", Str(await Delete(client, "/api/offers/advertisements/0"), "message"));
-        Assert.Equal("Property type is required.", Message(await client.Post("/api/offers/marketinglinks/save", new { hotelName = "Hilton" })));
-        Assert.Equal("Invalid id.", Str(await Delete(client, "/api/offers/marketinglinks/0"), "message"));
-        Assert.Equal("Nothing deleted.", Str(await Delete(client, "/api/offers/marketinglinks/999"), "message"));
+        Assert.Equal("Deal Title is required.", (await client.Post("/api/offers/advertisements/save", new { transactionTypeId = 1 })).DataMessage());
+        Assert.Equal("Deal Type is required.", (await client.Post("/api/offers/advertisements/save", new { advertiseTitle = "Winter" })).DataMessage());
+        Assert.Equal("Invalid id.", (await client.Delete("/api/offers/advertisements/0")).DataMessage());
+        Assert.Equal("Property type is required.", (await client.Post("/api/offers/marketinglinks/save", new { hotelName = "Hilton" })).DataMessage());
+        Assert.Equal("Invalid id.", (await client.Delete("/api/offers/marketinglinks/0")).DataMessage());
+        Assert.Equal("Nothing deleted.", (await client.Delete("/api/offers/marketinglinks/999")).DataMessage());
     }
 
     [Fact]
@@ -89,20 +88,20 @@ public class MarketingChannelsTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         var body = new { offerId = 0L, offerName = "10% off " + b, homeImageUrl = "h.png", isActive = true, numberOfDays = 5, propertyType = 2, description = "desc", culture = "ar", url = "https://o" };
-        Assert.Equal("Created.", Message(await client.Post($"{b}/save", body)));
-        var row = Assert.Single(Rows(await client.Post($"{b}/list")), r => Str(r, "offerName") == body.offerName);
+        Assert.Equal("Created.", (await client.Post($"{b}/save", body)).DataMessage());
+        var row = Assert.Single((await client.Post($"{b}/list")).Rows(), r => r.Str("offerName") == body.offerName);
         var id = row.GetProperty("offerId").GetInt64();
-        Assert.Equal(("ar", 5, "https://o"), (Str(row, "culture"), row.GetProperty("numberOfDays").GetInt32(), Str(row, "url")));
+        Assert.Equal(("ar", 5, "https://o"), (row.Str("culture"), row.GetProperty("numberOfDays").GetInt32(), row.Str("url")));
 
-        Assert.Equal("Updated.", Message(await client.Post($"{b}/save", body with { offerId = id, description = "desc 2" })));
-        Assert.Equal("desc 2", Str(Data(await client.Post($"{b}/{id}")), "description"));
-        Assert.Equal("Status toggled.", Message(await client.Post($"{b}/{id}/toggle")));
-        Assert.False(Data(await client.Post($"{b}/{id}")).GetProperty("isActive").GetBoolean());
-        Assert.DoesNotContain(Rows(await client.Post($"{b}/list", new { onlyActive = true })), r => r.GetProperty("offerId").GetInt64() == id);
-        Assert.Contains(Rows(await client.Post($"{b}/list", new { onlyActive = false })), r => r.GetProperty("offerId").GetInt64() == id);
+        Assert.Equal("Updated.", (await client.Post($"{b}/save", body with { offerId = id, description = "desc 2" })).DataMessage());
+        Assert.Equal("desc 2", (await client.Post($"{b}/{id}")).Data().Str("description"));
+        Assert.Equal("Status toggled.", (await client.Post($"{b}/{id}/toggle")).DataMessage());
+        Assert.False((await client.Post($"{b}/{id}")).Data().GetProperty("isActive").GetBoolean());
+        Assert.DoesNotContain((await client.Post($"{b}/list", new { onlyActive = true })).Rows(), r => r.GetProperty("offerId").GetInt64() == id);
+        Assert.Contains((await client.Post($"{b}/list", new { onlyActive = false })).Rows(), r => r.GetProperty("offerId").GetInt64() == id);
 
-        Assert.Equal("Deleted.", Str(await Delete(client, $"{b}/{id}"), "message"));
-        Assert.Equal(System.Text.Json.JsonValueKind.Null, Data(await client.Post($"{b}/{id}")).ValueKind);
+        Assert.Equal("Deleted.", (await client.Delete($"{b}/{id}")).DataMessage());
+        Assert.Equal(System.Text.Json.JsonValueKind.Null, (await client.Post($"{b}/{id}")).Data().ValueKind);
     }
 
     [Fact]
@@ -110,10 +109,10 @@ public class MarketingChannelsTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string b = "/api/offers/androidoffers";
-        Assert.Equal("Offer Name is required.", Message(await client.Post($"{b}/save", new { description = "d" })));
-        Assert.Equal("Description is required.", Message(await client.Post($"{b}/save", new { offerName = "Sale", description = " " })));
-        Assert.Equal("Invalid id.", Message(await client.Post($"{b}/0/toggle")));
-        Assert.Equal("Nothing toggled.", Message(await client.Post("/api/offers/iphoneoffers/999/toggle")));
-        Assert.Equal("Nothing deleted.", Str(await Delete(client, "/api/offers/iphoneoffers/999"), "message"));
+        Assert.Equal("Offer Name is required.", (await client.Post($"{b}/save", new { description = "d" })).DataMessage());
+        Assert.Equal("Description is required.", (await client.Post($"{b}/save", new { offerName = "Sale", description = " " })).DataMessage());
+        Assert.Equal("Invalid id.", (await client.Post($"{b}/0/toggle")).DataMessage());
+        Assert.Equal("Nothing toggled.", (await client.Post("/api/offers/iphoneoffers/999/toggle")).DataMessage());
+        Assert.Equal("Nothing deleted.", (await client.Delete("/api/offers/iphoneoffers/999")).DataMessage());
     }
 }

@@ -77,8 +77,7 @@ public class S3UploadTests : IClassFixture<MotoS3>, IClassFixture<S3AdminApiFact
             { new StringContent("0"), "RegionId" },
             { new StringContent("Gulf"), "Name" },
             { new StringContent("الخليج"), "ArabicName" },
-            { new ByteArrayContent(Convert.FromBase64String(
-                "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC")), "Image", "gulf.png" },
+            { new ByteArrayContent(Http.Png), "Image", "gulf.png" },
         };
         var response = await client.PostAsync("/api/region/save", form);
         var text = await response.Content.ReadAsStringAsync();

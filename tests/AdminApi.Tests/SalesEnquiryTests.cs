@@ -13,14 +13,6 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
 
     public SalesEnquiryTests(AdminApiFactory factory) => _factory = factory;
 
-    private static async Task<JsonElement> Delete(HttpClient client, string url)
-    {
-        var response = await client.DeleteAsync(url);
-        var text = await response.Content.ReadAsStringAsync();
-        Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
-        return JsonDocument.Parse(text).RootElement;
-    }
-
     private static List<long> Ids(JsonElement json, string name) =>
         json.GetProperty("data").EnumerateArray().Select(e => e.GetProperty(name).GetInt64()).ToList();
 
@@ -53,7 +45,7 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
         Assert.Equal("1,2", one.GetProperty("groupEnquiryAddons").GetString());
 
         await client.Post($"{b}/7/approve");
-        await Delete(client, $"{b}/7");
+        await client.Delete($"{b}/7");
         Assert.Equal(5, (await client.Post($"{b}/7")).GetProperty("data").GetProperty("groupEnquiryStatus").GetInt32());
         var history = (await client.Post($"{b}/7/history")).GetProperty("data").EnumerateArray().ToList();
         Assert.Equal(new[] { 5, 2, 3 }, history.Select(h => h.GetProperty("groupEnquiryStatus").GetInt32()));
@@ -85,7 +77,7 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
         Assert.Equal("quoted", one.GetProperty("remarks").GetString());
         Assert.Equal(950.5, one.GetProperty("enquiryTotal").GetDouble());
 
-        await Delete(client, $"{b}/11");
+        await client.Delete($"{b}/11");
         Assert.Equal(new long[] { 11 }, Ids(await client.Post($"{b}/list", new { status = 5 }), "packageEnquiryId"));
         var history = (await client.Post($"{b}/11/history")).GetProperty("data").EnumerateArray().ToList();
         Assert.Equal(new[] { 5, 2, 3 }, history.Select(h => h.GetProperty("packageEnquiryStatus").GetInt32()));
@@ -108,7 +100,7 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
         Assert.Equal("2030-07-01T00:00:00", row.GetProperty("travelDate").GetString());
 
         await client.Post($"{b}/21/approve");
-        await Delete(client, $"{b}/21");
+        await client.Delete($"{b}/21");
         var one = (await client.Post($"{b}/21")).GetProperty("data");
         Assert.Equal(5, one.GetProperty("visaEnquiryStatus").GetInt32());
         Assert.Equal("visa q", one.GetProperty("remarks").GetString());
@@ -158,9 +150,9 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
         Assert.Equal(new long[] { 32 }, Ids(await client.Post($"{b}/list", new { validFrom = "2000-01-01", validTo = "2002-01-01" }), "idEnquiry"));
         Assert.Equal("Summer", (await client.Post($"{b}/list")).GetProperty("data")[0].GetProperty("offerName").GetString());
 
-        Assert.True((await Delete(client, $"{b}/31")).GetProperty("data").GetProperty("success").GetBoolean());
+        Assert.True((await client.Delete($"{b}/31")).GetProperty("data").GetProperty("success").GetBoolean());
         Assert.Empty((await client.Post($"{b}/list")).GetProperty("data").EnumerateArray());
-        Assert.Equal("Nothing deleted.", (await Delete(client, $"{b}/31")).GetProperty("data").GetProperty("message").GetString());
+        Assert.Equal("Nothing deleted.", (await client.Delete($"{b}/31")).GetProperty("data").GetProperty("message").GetString());
     }
 
     [Fact]
@@ -177,7 +169,7 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
         Assert.Equal("2030-08-01", row.GetProperty("fixedPackageDate").GetString());
         Assert.Equal(2, row.GetProperty("adultCount").GetInt32());
 
-        var deleted = (await Delete(client, $"{b}/41")).GetProperty("data");
+        var deleted = (await client.Delete($"{b}/41")).GetProperty("data");
         Assert.Equal(41, deleted.GetProperty("idEnquiry").GetInt64());
         Assert.Empty((await client.Post($"{b}/list")).GetProperty("data").EnumerateArray());
     }
@@ -199,7 +191,7 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
 
         Assert.Equal("Approved.", (await client.Post($"{b}/51/approve")).GetProperty("data").GetProperty("message").GetString());
         Assert.Equal(2, (await client.Post($"{b}/list")).GetProperty("data")[0].GetProperty("status").GetInt32());
-        Assert.Equal("Deleted.", (await Delete(client, $"{b}/51")).GetProperty("data").GetProperty("message").GetString());
+        Assert.Equal("Deleted.", (await client.Delete($"{b}/51")).GetProperty("data").GetProperty("message").GetString());
         Assert.Empty((await client.Post($"{b}/list")).GetProperty("data").EnumerateArray());
         Assert.Equal("Approve failed.", (await client.Post($"{b}/51/approve")).GetProperty("data").GetProperty("message").GetString());
     }
@@ -208,8 +200,8 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
     public async Task Enquiry_deletes_and_approves_refuse_id_zero()
     {
         var client = await _factory.SignIn();
-        Assert.Equal("Invalid id.", (await Delete(client, "/api/offers/specialofferenquiries/0")).GetProperty("data").GetProperty("message").GetString());
-        Assert.Equal("Invalid id.", (await Delete(client, "/api/enquiries/staticpackage/0")).GetProperty("data").GetProperty("message").GetString());
+        Assert.Equal("Invalid id.", (await client.Delete("/api/offers/specialofferenquiries/0")).GetProperty("data").GetProperty("message").GetString());
+        Assert.Equal("Invalid id.", (await client.Delete("/api/enquiries/staticpackage/0")).GetProperty("data").GetProperty("message").GetString());
         Assert.Equal("Invalid id.", (await client.Post("/api/cms/welrivikpackageenquiries/0/approve")).GetProperty("data").GetProperty("message").GetString());
     }
 }

@@ -14,18 +14,6 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
 
     public SalesFeaturedDealTests(AdminApiFactory factory) => _factory = factory;
 
-    private static async Task<JsonElement> Delete(HttpClient client, string url)
-    {
-        var response = await client.DeleteAsync(url);
-        var text = await response.Content.ReadAsStringAsync();
-        Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
-        return JsonDocument.Parse(text).RootElement.GetProperty("data");
-    }
-
-    private static List<JsonElement> Rows(JsonElement json) => json.GetProperty("data").EnumerateArray().ToList();
-
-    private static string? Message(JsonElement json) => json.GetProperty("data").GetProperty("message").GetString();
-
     /// <summary>A featured flight deal request with every field the request model requires.</summary>
     private static object FlightDeal(string source, string destination, int branch = 1, long dealId = 0, string region = "", string airline = "KU") => new
     {
@@ -40,21 +28,21 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         const string b = "/api/cms/featuredflightdeals";
         var saved = await client.Post($"{b}/save", FlightDeal("KWI", "DXB"));
-        Assert.Equal("Deal created.", Message(saved));
-        var deal = Rows(await client.Post($"{b}/list")).Single(d => d.GetProperty("destination").GetString() == "DXB");
+        Assert.Equal("Deal created.", saved.DataMessage());
+        var deal = (await client.Post($"{b}/list")).Rows().Single(d => d.GetProperty("destination").GetString() == "DXB");
         var id = deal.GetProperty("dealID").GetInt64();
         Assert.Equal("FeauturedFlightDeals", deal.GetProperty("region").GetString());
         Assert.Equal(4, deal.GetProperty("subDomineID").GetInt32());
         Assert.True(deal.GetProperty("isPreferredAirline").GetBoolean());
         Assert.Equal("ك", deal.GetProperty("sourceArabic").GetString());
 
-        Assert.Equal("Deal updated.", Message(await client.Post($"{b}/save", FlightDeal("KWI", "DXB", dealId: id, airline: ""))));
+        Assert.Equal("Deal updated.", (await client.Post($"{b}/save", FlightDeal("KWI", "DXB", dealId: id, airline: ""))).DataMessage());
         var one = (await client.Post($"{b}/{id}")).GetProperty("data");
         Assert.False(one.GetProperty("isPreferredAirline").GetBoolean());
 
-        Assert.Equal("Status toggled.", Message(await client.Post($"{b}/{id}/toggle")));
+        Assert.Equal("Status toggled.", (await client.Post($"{b}/{id}/toggle")).DataMessage());
         Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
+        Assert.Equal("Deleted.", ((await client.Delete($"{b}/{id}")).Data()).GetProperty("message").GetString());
         Assert.Equal(JsonValueKind.Null, (await client.Post($"{b}/{id}")).GetProperty("data").ValueKind);
     }
 
@@ -64,15 +52,15 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         const string b = "/api/cms/featuredflightdealscontent";
         await client.Post($"{b}/save", FlightDeal("KWI", "CAI"));
-        var deal = Assert.Single(Rows(await client.Post($"{b}/list")));
+        var deal = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = deal.GetProperty("dealID").GetInt64();
         Assert.True(deal.GetProperty("iscms").GetBoolean());
         Assert.Equal("CAI", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("destination").GetString());
 
         await client.Post($"{b}/{id}/toggle");
         Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
-        await Delete(client, $"{b}/{id}");
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
+        await client.Delete($"{b}/{id}");
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
     }
 
     [Fact]
@@ -80,13 +68,13 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string b = "/api/cms/featuredflightdeals";
-        Assert.Equal("Source is required.", Message(await client.Post($"{b}/save", FlightDeal(" ", "AMM"))));
-        Assert.Equal("Main Branch is required.", Message(await client.Post($"{b}/save", FlightDeal("KWI", "AMM", branch: 0))));
+        Assert.Equal("Source is required.", (await client.Post($"{b}/save", FlightDeal(" ", "AMM"))).DataMessage());
+        Assert.Equal("Main Branch is required.", (await client.Post($"{b}/save", FlightDeal("KWI", "AMM", branch: 0))).DataMessage());
 
         await client.Post($"{b}/save", FlightDeal("KWI", "AMM", region: "LowestPriceFlight"));
         var clash = await client.Post($"{b}/save", FlightDeal("KWI", "AMM", region: "LowestPriceFlight", airline: "RJ"));
-        Assert.Equal("A deal already exists for this Source/Destination combination.", Message(clash));
-        var deal = Assert.Single(Rows(await client.Post($"{b}/list", new { region = "LowestPriceFlight" })));
+        Assert.Equal("A deal already exists for this Source/Destination combination.", clash.DataMessage());
+        var deal = Assert.Single((await client.Post($"{b}/list", new { region = "LowestPriceFlight" })).Rows());
         Assert.Equal("RoundTrip", deal.GetProperty("searchType").GetString());
     }
 
@@ -95,9 +83,9 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         await client.Post("/api/cms/featuredflightdeals/save", FlightDeal("KWI", "MCT", branch: 2));
-        Assert.DoesNotContain(Rows(await client.Post("/api/cms/featuredflightdeals/list")), d => d.GetProperty("destination").GetString() == "MCT");
+        Assert.DoesNotContain((await client.Post("/api/cms/featuredflightdeals/list")).Rows(), d => d.GetProperty("destination").GetString() == "MCT");
         await client.Post("/api/cms/featuredhoteldeals/save", new { iataBranchId = 2, city = "Muscat", searchStarRating = "4", preferedHotelName = "", imageUrl = "" });
-        Assert.DoesNotContain(Rows(await client.Post("/api/cms/featuredhoteldeals/list")), d => d.GetProperty("city").GetString() == "Muscat");
+        Assert.DoesNotContain((await client.Post("/api/cms/featuredhoteldeals/list")).Rows(), d => d.GetProperty("city").GetString() == "Muscat");
     }
 
     [Fact]
@@ -109,8 +97,8 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
             """);
         var client = await _factory.SignIn();
         Assert.Equal(new[] { "FeauturedFlightDeals", "LowestPriceFlight" },
-            Rows(await client.Post("/api/cms/featuredflightdeals/regions")).Select(r => r.GetProperty("name").GetString()));
-        Assert.Equal("Featured hotels", Assert.Single(Rows(await client.Post("/api/cms/featuredhoteldeals/regions"))).GetProperty("description").GetString());
+            (await client.Post("/api/cms/featuredflightdeals/regions")).Rows().Select(r => r.GetProperty("name").GetString()));
+        Assert.Equal("Featured hotels", Assert.Single((await client.Post("/api/cms/featuredhoteldeals/regions")).Rows()).GetProperty("description").GetString());
     }
 
     [Fact]
@@ -119,21 +107,21 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         const string b = "/api/cms/featuredhoteldeals";
         var body = new { dealID = 0L, iataBranchId = 1, city = "Dubai", cityArabic = "دبي", checkin = 10, checkOut = 3, region = "", priority = 2, searchStarRating = "5", preferedHotelName = "Atlantis", imageUrl = "a.jpg", subDomineID = 3 };
-        Assert.Equal("Deal created.", Message(await client.Post($"{b}/save", body)));
-        Assert.Equal("A deal already exists for this City/Region combination.", Message(await client.Post($"{b}/save", body)));
-        var deal = Rows(await client.Post($"{b}/list", new { region = "FeaturedHotelDeals" })).Single(d => d.GetProperty("city").GetString() == "Dubai");
+        Assert.Equal("Deal created.", (await client.Post($"{b}/save", body)).DataMessage());
+        Assert.Equal("A deal already exists for this City/Region combination.", (await client.Post($"{b}/save", body)).DataMessage());
+        var deal = (await client.Post($"{b}/list", new { region = "FeaturedHotelDeals" })).Rows().Single(d => d.GetProperty("city").GetString() == "Dubai");
         var id = deal.GetProperty("dealID").GetInt64();
         Assert.Equal(10, deal.GetProperty("checkin").GetInt32());
         Assert.Equal("Atlantis", deal.GetProperty("preferedHotelName").GetString());
         Assert.Equal(3, deal.GetProperty("subDomineID").GetInt32());
 
-        Assert.Equal("Deal updated.", Message(await client.Post($"{b}/save", body with { dealID = id, preferedHotelName = "Burj" })));
+        Assert.Equal("Deal updated.", (await client.Post($"{b}/save", body with { dealID = id, preferedHotelName = "Burj" })).DataMessage());
         Assert.Equal("Burj", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("hotelName").GetString());
         await client.Post($"{b}/{id}/toggle");
         Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
-        await Delete(client, $"{b}/{id}");
+        await client.Delete($"{b}/{id}");
         Assert.Equal(JsonValueKind.Null, (await client.Post($"{b}/{id}")).GetProperty("data").ValueKind);
-        Assert.Equal("City is required.", Message(await client.Post($"{b}/save", body with { city = "" })));
+        Assert.Equal("City is required.", (await client.Post($"{b}/save", body with { city = "" })).DataMessage());
     }
 
     [Fact]
@@ -145,17 +133,17 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
             """);
         var client = await _factory.SignIn();
         const string b = "/api/cms/featuredsportsdeals";
-        var deal = Assert.Single(Rows(await client.Post($"{b}/list")));
+        var deal = Assert.Single((await client.Post($"{b}/list")).Rows());
         Assert.Equal(99.5m, deal.GetProperty("price").GetDecimal());
         Assert.Equal("2030-09-01T00:00:00", deal.GetProperty("eventDate").GetString());
 
         await client.Post($"{b}/61/toggle");
-        Assert.False(Rows(await client.Post($"{b}/list"))[0].GetProperty("isActive").GetBoolean());
+        Assert.False((await client.Post($"{b}/list")).Rows()[0].GetProperty("isActive").GetBoolean());
         await client.Post($"{b}/61/toggle");
-        Assert.True(Rows(await client.Post($"{b}/list"))[0].GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted.", (await Delete(client, $"{b}/61")).GetProperty("message").GetString());
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
-        Assert.Equal("Invalid id.", Message(await client.Post($"{b}/0/toggle")));
+        Assert.True((await client.Post($"{b}/list")).Rows()[0].GetProperty("isActive").GetBoolean());
+        Assert.Equal("Deleted.", ((await client.Delete($"{b}/61")).Data()).GetProperty("message").GetString());
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
+        Assert.Equal("Invalid id.", (await client.Post($"{b}/0/toggle")).DataMessage());
     }
 
     [Fact]
@@ -164,20 +152,20 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         const string b = "/api/cms/featuredsportsdealsnew";
         var body = new { dealId = 0L, iataBranchId = 1, entity = "Real Madrid", location = "Madrid", onward = 3, backward = 5, imageUrl = "rm.jpg", subDomineID = 2, priority = 1, sportsId = "S1", locId = "MAD" };
-        Assert.Equal("Deal created.", Message(await client.Post($"{b}/save", body)));
-        Assert.Equal("A deal already exists for this Entity/Location/window.", Message(await client.Post($"{b}/save", body)));
-        var deal = Assert.Single(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Deal created.", (await client.Post($"{b}/save", body)).DataMessage());
+        Assert.Equal("A deal already exists for this Entity/Location/window.", (await client.Post($"{b}/save", body)).DataMessage());
+        var deal = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = deal.GetProperty("dealId").GetInt64();
         Assert.Equal(2, deal.GetProperty("subDomineID").GetInt32());
         Assert.Equal("MAD", deal.GetProperty("locId").GetString());
 
-        Assert.Equal("Deal updated.", Message(await client.Post($"{b}/save", body with { dealId = id, backward = 6 })));
+        Assert.Equal("Deal updated.", (await client.Post($"{b}/save", body with { dealId = id, backward = 6 })).DataMessage());
         Assert.Equal(6, (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("backward").GetInt32());
         await client.Post($"{b}/{id}/toggle");
         Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
-        await Delete(client, $"{b}/{id}");
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
-        Assert.Equal("Team / Match is required.", Message(await client.Post($"{b}/save", body with { entity = " " })));
+        await client.Delete($"{b}/{id}");
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
+        Assert.Equal("Team / Match is required.", (await client.Post($"{b}/save", body with { entity = " " })).DataMessage());
     }
 
     [Fact]
@@ -188,20 +176,20 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
             """);
         var client = await _factory.SignIn();
         const string b = "/api/offers/flighthotelcrossselling";
-        Assert.Equal(new[] { "Grand Kuwait", "Sea View" }, Rows(await client.Post($"{b}/hotelsearch", new { cityCode = "5001" })).Select(h => h.GetProperty("hotelName").GetString()));
-        Assert.Equal("Saved.", Message(await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 5001, hotelId = "901,902", hotelName = "Grand Kuwait,Sea View", hotelPrice = "45" })));
-        var entry = Assert.Single(Rows(await client.Post($"{b}/list")));
+        Assert.Equal(new[] { "Grand Kuwait", "Sea View" }, (await client.Post($"{b}/hotelsearch", new { cityCode = "5001" })).Rows().Select(h => h.GetProperty("hotelName").GetString()));
+        Assert.Equal("Saved.", (await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 5001, hotelId = "901,902", hotelName = "Grand Kuwait,Sea View", hotelPrice = "45" })).DataMessage());
+        var entry = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = entry.GetProperty("paxHotelId").GetInt32();
         Assert.Equal("Grand Kuwait, Sea View", entry.GetProperty("hotelNames").GetString());
         Assert.Equal("45", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("hotelPrice").GetString());
 
         await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 5001, hotelId = "902", hotelPrice = "50" });
-        Assert.Equal("Sea View", Assert.Single(Rows(await client.Post($"{b}/list"))).GetProperty("hotelNames").GetString());
+        Assert.Equal("Sea View", Assert.Single((await client.Post($"{b}/list")).Rows()).GetProperty("hotelNames").GetString());
         await client.Post($"{b}/{id}/toggle");
-        Assert.False(Rows(await client.Post($"{b}/list"))[0].GetProperty("isActive").GetBoolean());
-        await Delete(client, $"{b}/{id}");
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
-        Assert.Equal("City is required.", Message(await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 0, hotelId = "902" })));
+        Assert.False((await client.Post($"{b}/list")).Rows()[0].GetProperty("isActive").GetBoolean());
+        await client.Delete($"{b}/{id}");
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
+        Assert.Equal("City is required.", (await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 0, hotelId = "902" })).DataMessage());
     }
 
     [Fact]
@@ -220,21 +208,21 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         })).GetProperty("data");
         Assert.Equal("Created.", saved.GetProperty("message").GetString());
         var id = saved.GetProperty("dealId").GetInt64();
-        var deal = Assert.Single(Rows(await client.Post($"{b}/list", new { subDomineId = 2 })));
+        var deal = Assert.Single((await client.Post($"{b}/list", new { subDomineId = 2 })).Rows());
         Assert.Equal(id, deal.GetProperty("dealId").GetInt64());
         Assert.Equal("2030-04-01T00:00:00", deal.GetProperty("travelEndDate").GetString());
         Assert.Equal(new[] { "LHR", "CDG" }, deal.GetProperty("details").EnumerateArray().Select(d => d.GetProperty("flyingTo").GetString()));
-        Assert.Empty(Rows(await client.Post($"{b}/list", new { subDomineId = 3 })));
+        Assert.Empty((await client.Post($"{b}/list", new { subDomineId = 3 })).Rows());
 
         var fareId = deal.GetProperty("details")[1].GetProperty("dealFareId").GetInt64();
         var updated = await client.Post($"{b}/save", new { dealId = id, dealTitle = "Summer Europe", details = new[] { new { dealFareId = fareId, flyingFrom = "KWI", flyingTo = "FCO", flag = 2 } } });
-        Assert.Equal("Updated.", Message(updated));
+        Assert.Equal("Updated.", updated.DataMessage());
         var one = (await client.Post($"{b}/{id}")).GetProperty("data");
         Assert.Equal("Summer Europe", one.GetProperty("dealTitle").GetString());
         Assert.Equal(new[] { "LHR", "FCO" }, one.GetProperty("details").EnumerateArray().Select(d => d.GetProperty("flyingTo").GetString()));
 
-        Assert.Equal("Deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Deleted.", ((await client.Delete($"{b}/{id}")).Data()).GetProperty("message").GetString());
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
     }
 
     [Fact]
@@ -243,9 +231,9 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         const string b = "/api/offers/flightoffersanddeals";
         var leg = new[] { new { flyingFrom = "KWI", flyingTo = "LHR", flag = 1 } };
-        Assert.Equal("Deal Title is required.", Message(await client.Post($"{b}/save", new { dealTitle = "", details = leg })));
-        Assert.Equal("At least one Flight leg is required.", Message(await client.Post($"{b}/save", new { dealTitle = "x", details = Array.Empty<object>() })));
-        Assert.Equal("Header save failed.", Message(await client.Post($"{b}/save", new { dealId = 999, dealTitle = "x", details = leg })));
-        Assert.Equal("Invalid id.", (await Delete(client, $"{b}/0")).GetProperty("message").GetString());
+        Assert.Equal("Deal Title is required.", (await client.Post($"{b}/save", new { dealTitle = "", details = leg })).DataMessage());
+        Assert.Equal("At least one Flight leg is required.", (await client.Post($"{b}/save", new { dealTitle = "x", details = Array.Empty<object>() })).DataMessage());
+        Assert.Equal("Header save failed.", (await client.Post($"{b}/save", new { dealId = 999, dealTitle = "x", details = leg })).DataMessage());
+        Assert.Equal("Invalid id.", ((await client.Delete($"{b}/0")).Data()).GetProperty("message").GetString());
     }
 }

@@ -3,7 +3,6 @@
  * deleted through the API, and the name, coupon, property and terms checks and id guards they rest
  * on.
  */
-using System.Text.Json;
 
 namespace AdminApi.Tests;
 
@@ -12,18 +11,6 @@ public class SalesSpecialOfferTests : IClassFixture<AdminApiFactory>
     private readonly AdminApiFactory _factory;
 
     public SalesSpecialOfferTests(AdminApiFactory factory) => _factory = factory;
-
-    private static async Task<JsonElement> Delete(HttpClient client, string url)
-    {
-        var response = await client.DeleteAsync(url);
-        var text = await response.Content.ReadAsStringAsync();
-        Assert.True(response.IsSuccessStatusCode, $"{url}: {(int)response.StatusCode} {text}");
-        return JsonDocument.Parse(text).RootElement.GetProperty("data");
-    }
-
-    private static List<JsonElement> Rows(JsonElement json) => json.GetProperty("data").EnumerateArray().ToList();
-
-    private static string? Message(JsonElement json) => json.GetProperty("data").GetProperty("message").GetString();
 
     [Fact]
     public async Task Special_offer_is_saved_listed_updated_toggled_and_deleted()
@@ -35,20 +22,20 @@ public class SalesSpecialOfferTests : IClassFixture<AdminApiFactory>
             offerId = 0L, offerName = "Eid Sale", offerNameArabic = "عيد", offerDescription = "10% off", homeImageUrl = "h.jpg", appImageUrl = "a.jpg",
             isActive = true, specialOffer = true, culture = " en ", inclusionNExclusion = "inc", isHomeOffer = true
         };
-        Assert.Equal("Created.", Message(await client.Post($"{b}/save", body)));
-        var offer = Assert.Single(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Created.", (await client.Post($"{b}/save", body)).DataMessage());
+        var offer = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = offer.GetProperty("offerId").GetInt64();
         Assert.Equal("en", offer.GetProperty("culture").GetString());
         Assert.True(offer.GetProperty("specialOffer").GetBoolean());
         Assert.Equal("a.jpg", offer.GetProperty("appImageUrl").GetString());
 
-        Assert.Equal("Updated.", Message(await client.Post($"{b}/save", body with { offerId = id, offerName = "Eid Mega Sale" })));
+        Assert.Equal("Updated.", (await client.Post($"{b}/save", body with { offerId = id, offerName = "Eid Mega Sale" })).DataMessage());
         Assert.Equal("Eid Mega Sale", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("offerName").GetString());
-        Assert.Equal("Status toggled.", Message(await client.Post($"{b}/{id}/toggle")));
+        Assert.Equal("Status toggled.", (await client.Post($"{b}/{id}/toggle")).DataMessage());
         Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
-        Assert.Equal("Nothing deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
+        Assert.Equal("Deleted.", ((await client.Delete($"{b}/{id}")).Data()).GetProperty("message").GetString());
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
+        Assert.Equal("Nothing deleted.", ((await client.Delete($"{b}/{id}")).Data()).GetProperty("message").GetString());
     }
 
     [Fact]
@@ -56,9 +43,9 @@ public class SalesSpecialOfferTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string b = "/api/offers/specialoffers";
-        Assert.Equal("Offer Name is required.", Message(await client.Post($"{b}/save", new { offerName = " " })));
-        Assert.Equal("Offer Name (Arabic) is required.", Message(await client.Post($"{b}/save", new { offerName = "Sale", culture = "ar" })));
-        Assert.Equal("Invalid id.", Message(await client.Post($"{b}/0/toggle")));
+        Assert.Equal("Offer Name is required.", (await client.Post($"{b}/save", new { offerName = " " })).DataMessage());
+        Assert.Equal("Offer Name (Arabic) is required.", (await client.Post($"{b}/save", new { offerName = "Sale", culture = "ar" })).DataMessage());
+        Assert.Equal("Invalid id.", (await client.Post($"{b}/0/toggle")).DataMessage());
     }
 
     [Fact]
@@ -73,23 +60,23 @@ public class SalesSpecialOfferTests : IClassFixture<AdminApiFactory>
             offerDescription = "desc", validFrom = "2030-01-01T00:00:00", validTo = "2030-02-01T00:00:00", isActive = true,
             termsNconditionsJsonString = "[\"t1\"]", origin = "KWI", destination = "DXB", advertisementTitle = "ad"
         };
-        Assert.Equal("Created.", Message(await client.Post($"{b}/save", body)));
-        var offer = Assert.Single(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Created.", (await client.Post($"{b}/save", body)).DataMessage());
+        var offer = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = offer.GetProperty("offerId").GetInt64();
         Assert.Equal("Flight", offer.GetProperty("propertyType").GetString());
         Assert.Equal("desc", offer.GetProperty("offerDescription").GetString());
         Assert.Equal("[\"t1\"]", offer.GetProperty("termsNconditionsJsonString").GetString());
         Assert.Equal("2030-02-01T00:00:00", offer.GetProperty("validTo").GetString());
 
-        Assert.Equal("Updated.", Message(await client.Post($"{b}/save", body with { offerId = id, propertyId = 3, couponCode = "EID20", culture = " AR " })));
+        Assert.Equal("Updated.", (await client.Post($"{b}/save", body with { offerId = id, propertyId = 3, couponCode = "EID20", culture = " AR " })).DataMessage());
         var one = (await client.Post($"{b}/{id}")).GetProperty("data");
         Assert.Equal("EID20", one.GetProperty("couponCode").GetString());
         Assert.Equal("Hotel", one.GetProperty("propertyType").GetString());
         Assert.Equal("ar", one.GetProperty("culture").GetString());
         await client.Post($"{b}/{id}/toggle");
         Assert.False((await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted.", (await Delete(client, $"{b}/{id}")).GetProperty("message").GetString());
-        Assert.Empty(Rows(await client.Post($"{b}/list")));
+        Assert.Equal("Deleted.", ((await client.Delete($"{b}/{id}")).Data()).GetProperty("message").GetString());
+        Assert.Empty((await client.Post($"{b}/list")).Rows());
     }
 
     [Fact]
@@ -97,9 +84,9 @@ public class SalesSpecialOfferTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         const string b = "/api/offers/specialofferscouponcode";
-        Assert.Equal("Coupon Code is required.", Message(await client.Post($"{b}/save", new { offerName = "Sale", propertyId = 1, termsNconditionsJsonString = "[]" })));
-        Assert.Equal("Property Type is required.", Message(await client.Post($"{b}/save", new { offerName = "Sale", couponCode = "C", termsNconditionsJsonString = "[]" })));
-        Assert.Equal("Please fill up Terms and Conditions.", Message(await client.Post($"{b}/save", new { offerName = "Sale", couponCode = "C", propertyId = 1 })));
-        Assert.Equal("Invalid id.", (await Delete(client, $"{b}/0")).GetProperty("message").GetString());
+        Assert.Equal("Coupon Code is required.", (await client.Post($"{b}/save", new { offerName = "Sale", propertyId = 1, termsNconditionsJsonString = "[]" })).DataMessage());
+        Assert.Equal("Property Type is required.", (await client.Post($"{b}/save", new { offerName = "Sale", couponCode = "C", termsNconditionsJsonString = "[]" })).DataMessage());
+        Assert.Equal("Please fill up Terms and Conditions.", (await client.Post($"{b}/save", new { offerName = "Sale", couponCode = "C", propertyId = 1 })).DataMessage());
+        Assert.Equal("Invalid id.", ((await client.Delete($"{b}/0")).Data()).GetProperty("message").GetString());
     }
 }

@@ -25,69 +25,58 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
             """);
     }
 
-    private static JsonElement Data(JsonElement e) => e.GetProperty("data");
-    private static List<JsonElement> List(JsonElement e) => e.GetProperty("data").EnumerateArray().ToList();
-    private static string? Message(JsonElement e) => e.GetProperty("message").GetString();
-
-    /// <summary>The message of a failure envelope.</summary>
-    private static string? Fails(JsonElement e)
-    {
-        Assert.False(e.GetProperty("success").GetBoolean());
-        return Message(e);
-    }
-
     [Fact]
     public async Task Api_access_key_save_list_update_and_toggle()
     {
         var admin = await _factory.SignIn();
-        Assert.Equal("Saved", Message(await admin.Post("/api/apiaccessconfiguration/save",
-            new { branchId = 1, agencyId = 5, userId = 1, apiKey = "KEY-1", ipList = "10.0.0.1", loginType = 9 })));
-        var row = List(await admin.Post("/api/apiaccessconfiguration/list")).Single(r => r.GetProperty("apiKey").GetString() == "KEY-1");
+        Assert.Equal("Saved", (await admin.Post("/api/apiaccessconfiguration/save",
+            new { branchId = 1, agencyId = 5, userId = 1, apiKey = "KEY-1", ipList = "10.0.0.1", loginType = 9 })).Message());
+        var row = (await admin.Post("/api/apiaccessconfiguration/list")).Rows().Single(r => r.GetProperty("apiKey").GetString() == "KEY-1");
         Assert.Equal(2, row.GetProperty("loginType").GetInt32());
         Assert.True(row.GetProperty("isActive").GetBoolean());
         Assert.Equal("admin", row.GetProperty("userName").GetString());
         var id = row.GetProperty("apiAccessId").GetInt64();
 
         await admin.Post("/api/apiaccessconfiguration/save", new { apiAccessId = id, branchId = 1, agencyId = 6, userId = 1, apiKey = "KEY-1", ipList = "10.0.0.2", isActive = true });
-        Assert.Equal("10.0.0.2", Data(await admin.Post($"/api/apiaccessconfiguration/{id}")).GetProperty("ipList").GetString());
-        Assert.Equal("Toggled", Message(await admin.Post($"/api/apiaccessconfiguration/{id}/toggle")));
-        Assert.False(Data(await admin.Post($"/api/apiaccessconfiguration/{id}")).GetProperty("isActive").GetBoolean());
+        Assert.Equal("10.0.0.2", (await admin.Post($"/api/apiaccessconfiguration/{id}")).Data().GetProperty("ipList").GetString());
+        Assert.Equal("Toggled", (await admin.Post($"/api/apiaccessconfiguration/{id}/toggle")).Message());
+        Assert.False((await admin.Post($"/api/apiaccessconfiguration/{id}")).Data().GetProperty("isActive").GetBoolean());
 
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/apiaccessconfiguration/save", new { apiKey = "  " })));
-        Assert.Equal("Toggle failed", Fails(await admin.Post("/api/apiaccessconfiguration/999/toggle")));
+        Assert.Equal("Save failed", (await admin.Post("/api/apiaccessconfiguration/save", new { apiKey = "  " })).Failure());
+        Assert.Equal("Toggle failed", (await admin.Post("/api/apiaccessconfiguration/999/toggle")).Failure());
     }
 
     [Fact]
     public async Task Balance_check_lists_flight_apis_and_answers_without_a_supplier()
     {
         var admin = await _factory.SignIn();
-        var apis = List(await admin.Post("/api/apibalancecheck/apis")).Select(a => a.GetProperty("apiName").GetString()).ToList();
+        var apis = (await admin.Post("/api/apibalancecheck/apis")).Rows().Select(a => a.GetProperty("apiName").GetString()).ToList();
         Assert.Equal(new[] { "Amadeus", "Sabre" }, apis);
-        var check = Data(await admin.Post("/api/apibalancecheck/check", new { apiId = 3 }));
+        var check = (await admin.Post("/api/apibalancecheck/check", new { apiId = 3 })).Data();
         Assert.Equal(3, check.GetProperty("apiId").GetInt32());
         Assert.False(check.GetProperty("supported").GetBoolean());
         Assert.Equal("KWD", check.GetProperty("currency").GetString());
-        Assert.Equal("Pick an API to check.", Data(await admin.Post("/api/apibalancecheck/check", new { })).GetProperty("message").GetString());
+        Assert.Equal("Pick an API to check.", (await admin.Post("/api/apibalancecheck/check", new { })).DataMessage());
     }
 
     [Fact]
     public async Task Api_credential_set_save_read_update_and_toggle()
     {
         var admin = await _factory.SignIn();
-        var hap = Data(await admin.Post("/api/apimanagement/save", new
+        var hap = (await admin.Post("/api/apimanagement/save", new
         {
             apiId = 1, companyId = 4, credentialName = "AMA-MGMT",
             keyValues = new[] { new { id = 0, key = "UserName", value = "u1" }, new { id = 0, key = "Password", value = "p1" } },
             branchIds = "3,5,,"
-        })).GetProperty("id").GetInt32();
-        var item = List(await admin.Post("/api/apimanagement/list", new { apiTypeId = 1, propertyId = 1 })).Single(r => r.GetProperty("hapId").GetInt32() == hap);
+        })).Data().GetProperty("id").GetInt32();
+        var item = (await admin.Post("/api/apimanagement/list", new { apiTypeId = 1, propertyId = 1 })).Rows().Single(r => r.GetProperty("hapId").GetInt32() == hap);
         Assert.Equal("AMA-MGMT", item.GetProperty("credentialName").GetString());
         Assert.Equal("Amadeus", item.GetProperty("apiName").GetString());
         Assert.Equal("Flight", item.GetProperty("propertyName").GetString());
         Assert.Equal(4, item.GetProperty("companyId").GetInt32());
         Assert.Equal("3, 5", item.GetProperty("branches").GetString());
 
-        var edit = Data(await admin.Post($"/api/apimanagement/{hap}"));
+        var edit = (await admin.Post($"/api/apimanagement/{hap}")).Data();
         Assert.Equal(new[] { 3, 5 }, edit.GetProperty("branchIds").EnumerateArray().Select(b => b.GetInt32()));
         var userRow = edit.GetProperty("keyValues").EnumerateArray().Single(k => k.GetProperty("key").GetString() == "UserName");
         await admin.Post("/api/apimanagement/save", new
@@ -96,16 +85,16 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
             keyValues = new[] { new { id = userRow.GetProperty("id").GetInt32(), key = "UserName", value = "u2" } },
             branchIds = "7"
         });
-        edit = Data(await admin.Post($"/api/apimanagement/{hap}"));
+        edit = (await admin.Post($"/api/apimanagement/{hap}")).Data();
         Assert.Equal(6, edit.GetProperty("companyId").GetInt32());
         Assert.Equal("AMA-MGMT2", edit.GetProperty("credentialName").GetString());
         Assert.Equal(new[] { "u2", "p1" }, edit.GetProperty("keyValues").EnumerateArray().Select(k => k.GetProperty("value").GetString()));
         Assert.Equal(new[] { 7 }, edit.GetProperty("branchIds").EnumerateArray().Select(b => b.GetInt32()));
 
-        Assert.Equal("Status toggled", Message(await admin.Post($"/api/apimanagement/{hap}/toggle")));
-        Assert.False(List(await admin.Post("/api/apimanagement/list", new { hapId = hap })).Single().GetProperty("active").GetBoolean());
-        Assert.Empty(List(await admin.Post("/api/apimanagement/list", new { apiTypeId = 2, hapId = hap })));
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/apimanagement/save", new { apiId = 1, companyId = 0, credentialName = "x" })));
+        Assert.Equal("Status toggled", (await admin.Post($"/api/apimanagement/{hap}/toggle")).Message());
+        Assert.False((await admin.Post("/api/apimanagement/list", new { hapId = hap })).Rows().Single().GetProperty("active").GetBoolean());
+        Assert.Empty((await admin.Post("/api/apimanagement/list", new { apiTypeId = 2, hapId = hap })).Rows());
+        Assert.Equal("Save failed", (await admin.Post("/api/apimanagement/save", new { apiId = 1, companyId = 0, credentialName = "x" })).Failure());
     }
 
     [Fact]
@@ -118,20 +107,20 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
             l1CacheSuppliers = new[] { new { supplierId = 1, cacheTimeOut = 30 }, new { supplierId = 3, cacheTimeOut = 15 } },
             l2CacheSuppliers = new[] { new { supplierId = 2, cacheTimeOut = 5 } }
         });
-        var id = List(await admin.Post("/api/cachemanagement/list")).Single(r => r.GetProperty("agencyId").GetInt32() == 42).GetProperty("cacheManagementId").GetInt64();
-        var read = Data(await admin.Post($"/api/cachemanagement/{id}"));
+        var id = (await admin.Post("/api/cachemanagement/list")).Rows().Single(r => r.GetProperty("agencyId").GetInt32() == 42).GetProperty("cacheManagementId").GetInt64();
+        var read = (await admin.Post($"/api/cachemanagement/{id}")).Data();
         Assert.True(read.GetProperty("isActive").GetBoolean());
         Assert.Equal("1", read.GetProperty("createdBy").GetString());
         Assert.Equal(new[] { 30, 15 }, read.GetProperty("l1CacheSuppliers").EnumerateArray().Select(s => s.GetProperty("cacheTimeOut").GetInt32()));
         // L2 is off, so its list holds only the placeholder row of supplier 0.
         Assert.Equal(0, read.GetProperty("l2CacheSuppliers").EnumerateArray().Single().GetProperty("supplierId").GetInt32());
 
-        Assert.Equal("Toggled", Message(await admin.Post($"/api/cachemanagement/{id}/toggle")));
-        read = Data(await admin.Post($"/api/cachemanagement/{id}"));
+        Assert.Equal("Toggled", (await admin.Post($"/api/cachemanagement/{id}/toggle")).Message());
+        read = (await admin.Post($"/api/cachemanagement/{id}")).Data();
         Assert.False(read.GetProperty("isActive").GetBoolean());
         Assert.Equal(2, read.GetProperty("l1CacheSuppliers").GetArrayLength());
-        Assert.Equal("Cache cleared", Message(await admin.Post("/api/cachemanagement/clearall")));
-        Assert.Equal("Toggle failed", Fails(await admin.Post("/api/cachemanagement/999/toggle")));
+        Assert.Equal("Cache cleared", (await admin.Post("/api/cachemanagement/clearall")).Message());
+        Assert.Equal("Toggle failed", (await admin.Post("/api/cachemanagement/999/toggle")).Failure());
     }
 
     [Fact]
@@ -140,44 +129,44 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         await admin.Post("/api/dmcsupplierconfiguration/save", new { iataBranchId = 8, transactionTypeId = 2, dmcAgencyId = 9, hapIds = "1,2" });
         await admin.Post("/api/dmcsupplierconfiguration/save", new { iataBranchId = 8, transactionTypeId = 2, dmcAgencyId = 9, hapIds = "2" });
-        var row = List(await admin.Post("/api/dmcsupplierconfiguration/list")).Single(r => r.GetProperty("iataBranchId").GetInt32() == 8);
+        var row = (await admin.Post("/api/dmcsupplierconfiguration/list")).Rows().Single(r => r.GetProperty("iataBranchId").GetInt32() == 8);
         Assert.Equal("Hotel", row.GetProperty("transactionTypeName").GetString());
         Assert.Equal("9", row.GetProperty("agencyIds").GetString());
         Assert.Equal("2", row.GetProperty("hapIds").GetString());
         var id = row.GetProperty("dmcId").GetInt32();
-        var read = Data(await admin.Post($"/api/dmcsupplierconfiguration/{id}"));
+        var read = (await admin.Post($"/api/dmcsupplierconfiguration/{id}")).Data();
         Assert.Equal(2, read.GetProperty("transactionTypeId").GetInt32());
         Assert.Equal(9, read.GetProperty("dmcAgencyId").GetInt32());
 
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/dmcsupplierconfiguration/{id}/delete")));
-        Assert.DoesNotContain(List(await admin.Post("/api/dmcsupplierconfiguration/list")), r => r.GetProperty("iataBranchId").GetInt32() == 8);
-        Assert.Equal("Delete failed", Fails(await admin.Post($"/api/dmcsupplierconfiguration/{id}/delete")));
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/dmcsupplierconfiguration/save", new { iataBranchId = 8, transactionTypeId = 2, dmcAgencyId = 0 })));
+        Assert.Equal("Deleted", (await admin.Post($"/api/dmcsupplierconfiguration/{id}/delete")).Message());
+        Assert.DoesNotContain((await admin.Post("/api/dmcsupplierconfiguration/list")).Rows(), r => r.GetProperty("iataBranchId").GetInt32() == 8);
+        Assert.Equal("Delete failed", (await admin.Post($"/api/dmcsupplierconfiguration/{id}/delete")).Failure());
+        Assert.Equal("Save failed", (await admin.Post("/api/dmcsupplierconfiguration/save", new { iataBranchId = 8, transactionTypeId = 2, dmcAgencyId = 0 })).Failure());
     }
 
     [Fact]
     public async Task Dynamic_destination_save_filter_disable_and_delete()
     {
         var admin = await _factory.SignIn();
-        var id = Data(await admin.Post("/api/dynamicdestinationconfiguration/save", new
+        var id = (await admin.Post("/api/dynamicdestinationconfiguration/save", new
         {
             cityName = "Paris", countryCode = "FR", countryName = "France", ranking = 2,
             airportCodesText = "CDG:Charles de Gaulle|ORY:Orly|", hotelCityIdsText = "12:Paris"
-        })).GetProperty("id").GetInt32();
-        var row = List(await admin.Post("/api/dynamicdestinationconfiguration/list", new { cityNameFilter = "pari" })).Single();
+        })).Data().GetProperty("id").GetInt32();
+        var row = (await admin.Post("/api/dynamicdestinationconfiguration/list", new { cityNameFilter = "pari" })).Rows().Single();
         Assert.Equal("Paris , France", row.GetProperty("displayName").GetString());
         Assert.Equal("CDG,ORY", row.GetProperty("airportCodes").GetString());
         Assert.Equal("12", row.GetProperty("hotelCityIds").GetString());
 
-        Assert.Equal(id, Data(await admin.Post("/api/dynamicdestinationconfiguration/save",
-            new { dynamicDestinationConfigurationId = id, cityName = "Lyon", countryCode = "FR", countryName = "France" })).GetProperty("id").GetInt32());
-        Assert.Equal("Lyon", Data(await admin.Post($"/api/dynamicdestinationconfiguration/{id}")).GetProperty("cityName").GetString());
-        Assert.Equal("Status toggled", Message(await admin.Post($"/api/dynamicdestinationconfiguration/{id}/disable")));
-        Assert.Empty(List(await admin.Post("/api/dynamicdestinationconfiguration/list", new { cityNameFilter = "lyon", onlyActive = true })));
-        Assert.False(Data(await admin.Post($"/api/dynamicdestinationconfiguration/{id}")).GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/dynamicdestinationconfiguration/{id}/delete")));
-        Assert.Empty(List(await admin.Post("/api/dynamicdestinationconfiguration/list", new { cityNameFilter = "lyon" })));
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/dynamicdestinationconfiguration/save", new { cityName = "Rome", countryCode = " " })));
+        Assert.Equal(id, (await admin.Post("/api/dynamicdestinationconfiguration/save",
+            new { dynamicDestinationConfigurationId = id, cityName = "Lyon", countryCode = "FR", countryName = "France" })).Data().GetProperty("id").GetInt32());
+        Assert.Equal("Lyon", (await admin.Post($"/api/dynamicdestinationconfiguration/{id}")).Data().GetProperty("cityName").GetString());
+        Assert.Equal("Status toggled", (await admin.Post($"/api/dynamicdestinationconfiguration/{id}/disable")).Message());
+        Assert.Empty((await admin.Post("/api/dynamicdestinationconfiguration/list", new { cityNameFilter = "lyon", onlyActive = true })).Rows());
+        Assert.False((await admin.Post($"/api/dynamicdestinationconfiguration/{id}")).Data().GetProperty("isActive").GetBoolean());
+        Assert.Equal("Deleted", (await admin.Post($"/api/dynamicdestinationconfiguration/{id}/delete")).Message());
+        Assert.Empty((await admin.Post("/api/dynamicdestinationconfiguration/list", new { cityNameFilter = "lyon" })).Rows());
+        Assert.Equal("Save failed", (await admin.Post("/api/dynamicdestinationconfiguration/save", new { cityName = "Rome", countryCode = " " })).Failure());
     }
 
     [Fact]
@@ -185,21 +174,21 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
     {
         var admin = await _factory.SignIn();
         await admin.Post("/api/supplierairportmanagement/save", new { apiId = 3, supplierAirportsRoute = "KWI-DXB", isAirportsList = false, isActive = true });
-        var row = List(await admin.Post("/api/supplierairportmanagement/list")).Single(r => r.GetProperty("supplierAirportsRoute").GetString() == "KWI-DXB");
+        var row = (await admin.Post("/api/supplierairportmanagement/list")).Rows().Single(r => r.GetProperty("supplierAirportsRoute").GetString() == "KWI-DXB");
         Assert.Equal("Sabre", row.GetProperty("apiName").GetString());
         Assert.Equal("All", row.GetProperty("cabinClass").GetString());
         var id = row.GetProperty("supplierAirPortID").GetInt64();
 
         await admin.Post("/api/supplierairportmanagement/save", new { supplierAirPortID = id, apiId = 3, supplierAirportsList = "KWI,DXB", isAirportsList = true, cabinClass = "Economy" });
-        var read = Data(await admin.Post($"/api/supplierairportmanagement/{id}"));
+        var read = (await admin.Post($"/api/supplierairportmanagement/{id}")).Data();
         Assert.Equal("KWI,DXB", read.GetProperty("supplierAirportsList").GetString());
         Assert.Equal("", read.GetProperty("supplierAirportsRoute").GetString());
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/supplierairportmanagement/{id}/delete")));
-        Assert.Equal(JsonValueKind.Null, Data(await admin.Post($"/api/supplierairportmanagement/{id}")).ValueKind);
+        Assert.Equal("Deleted", (await admin.Post($"/api/supplierairportmanagement/{id}/delete")).Message());
+        Assert.Equal(JsonValueKind.Null, (await admin.Post($"/api/supplierairportmanagement/{id}")).Data().ValueKind);
 
         const string oneOf = "Save failed (supply exactly one of AirportsList / AirportsRoute)";
-        Assert.Equal(oneOf, Fails(await admin.Post("/api/supplierairportmanagement/save", new { apiId = 3, supplierAirportsList = "A", supplierAirportsRoute = "B" })));
-        Assert.Equal(oneOf, Fails(await admin.Post("/api/supplierairportmanagement/save", new { apiId = 3, supplierAirportsList = " " })));
+        Assert.Equal(oneOf, (await admin.Post("/api/supplierairportmanagement/save", new { apiId = 3, supplierAirportsList = "A", supplierAirportsRoute = "B" })).Failure());
+        Assert.Equal(oneOf, (await admin.Post("/api/supplierairportmanagement/save", new { apiId = 3, supplierAirportsList = " " })).Failure());
     }
 
     [Fact]
@@ -212,8 +201,8 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
             penaltyAmount = 12.5, enableBookingCharge = true, bookingBillingCycle = 7,
             commissionBookingRange = new[] { new { bookingStartRange = 1, bookingEndRange = 10, commissionAmount = 1.5 }, new { bookingStartRange = 11, bookingEndRange = 20, commissionAmount = 1.25 } }
         });
-        var id = List(await admin.Post("/api/xmloutcommissionsettings/list")).Single(r => r.GetProperty("agencyId").GetInt32() == 77).GetProperty("commissionId").GetInt64();
-        var read = Data(await admin.Post($"/api/xmloutcommissionsettings/{id}"));
+        var id = (await admin.Post("/api/xmloutcommissionsettings/list")).Rows().Single(r => r.GetProperty("agencyId").GetInt32() == 77).GetProperty("commissionId").GetInt64();
+        var read = (await admin.Post($"/api/xmloutcommissionsettings/{id}")).Data();
         Assert.Equal(12.5, read.GetProperty("penaltyAmount").GetDouble());
         Assert.Equal(new[] { 1.5, 1.25 }, read.GetProperty("commissionBookingRange").EnumerateArray().Select(r => r.GetProperty("commissionAmount").GetDouble()));
 
@@ -224,48 +213,48 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
             enableBookingCharge = false, bookingBillingCycle = 7, isActive = true,
             commissionBookingRange = new[] { new { bookingStartRange = 1, bookingEndRange = 10, commissionAmount = 1.5 } }
         });
-        read = Data(await admin.Post($"/api/xmloutcommissionsettings/{id}"));
+        read = (await admin.Post($"/api/xmloutcommissionsettings/{id}")).Data();
         Assert.Equal(0, read.GetProperty("searchBillingCycle").GetInt32());
         Assert.Equal(0, read.GetProperty("penaltyAmount").GetDouble());
         Assert.Equal(0, read.GetProperty("bookingBillingCycle").GetInt32());
         Assert.Equal(0, read.GetProperty("commissionBookingRange").EnumerateArray().Single().GetProperty("bookingEndRange").GetInt32());
 
-        Assert.Equal("Toggled", Message(await admin.Post($"/api/xmloutcommissionsettings/{id}/toggle")));
-        Assert.False(Data(await admin.Post($"/api/xmloutcommissionsettings/{id}")).GetProperty("isActive").GetBoolean());
-        Assert.Equal("Toggle failed", Fails(await admin.Post("/api/xmloutcommissionsettings/0/toggle")));
+        Assert.Equal("Toggled", (await admin.Post($"/api/xmloutcommissionsettings/{id}/toggle")).Message());
+        Assert.False((await admin.Post($"/api/xmloutcommissionsettings/{id}")).Data().GetProperty("isActive").GetBoolean());
+        Assert.Equal("Toggle failed", (await admin.Post("/api/xmloutcommissionsettings/0/toggle")).Failure());
     }
 
     [Fact]
     public async Task Insurance_plan_codes_save_per_country_read_and_delete()
     {
         var admin = await _factory.SignIn();
-        Assert.Equal("Saved", Message(await admin.Post("/api/insuranceplanconfiguration/save", new { country = "KW", lstInsuranceCode = new[] { "A1", "B2" }, isActive = true })));
-        var rows = List(await admin.Post("/api/insuranceplanconfiguration/list")).Where(r => r.GetProperty("country").GetString() == "KW").ToList();
+        Assert.Equal("Saved", (await admin.Post("/api/insuranceplanconfiguration/save", new { country = "KW", lstInsuranceCode = new[] { "A1", "B2" }, isActive = true })).Message());
+        var rows = (await admin.Post("/api/insuranceplanconfiguration/list")).Rows().Where(r => r.GetProperty("country").GetString() == "KW").ToList();
         Assert.Equal(new[] { "A1", "B2" }, rows.Select(r => r.GetProperty("insuranceCode").GetString()));
         Assert.All(rows, r => Assert.Equal("admin", r.GetProperty("createdBy").GetString()));
         var first = rows[0].GetProperty("id").GetInt32();
-        Assert.Equal(2, List(await admin.Post($"/api/insuranceplanconfiguration/{first}")).Count);
+        Assert.Equal(2, (await admin.Post($"/api/insuranceplanconfiguration/{first}")).Rows().Count);
 
         await admin.Post("/api/insuranceplanconfiguration/save", new { id = first, country = "KW", lstInsuranceCode = new[] { "C3" }, isActive = false });
-        var edited = List(await admin.Post($"/api/insuranceplanconfiguration/{first}")).Single(r => r.GetProperty("id").GetInt32() == first);
+        var edited = (await admin.Post($"/api/insuranceplanconfiguration/{first}")).Rows().Single(r => r.GetProperty("id").GetInt32() == first);
         Assert.Equal("C3", edited.GetProperty("insuranceCode").GetString());
         Assert.False(edited.GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/insuranceplanconfiguration/{first}/delete")));
-        Assert.Equal(new[] { "B2" }, List(await admin.Post("/api/insuranceplanconfiguration/list")).Where(r => r.GetProperty("country").GetString() == "KW").Select(r => r.GetProperty("insuranceCode").GetString()));
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/insuranceplanconfiguration/save", new { country = " ", lstInsuranceCode = new[] { "X" } })));
-        Assert.Equal("Delete failed", Fails(await admin.Post("/api/insuranceplanconfiguration/0/delete")));
+        Assert.Equal("Deleted", (await admin.Post($"/api/insuranceplanconfiguration/{first}/delete")).Message());
+        Assert.Equal(new[] { "B2" }, (await admin.Post("/api/insuranceplanconfiguration/list")).Rows().Where(r => r.GetProperty("country").GetString() == "KW").Select(r => r.GetProperty("insuranceCode").GetString()));
+        Assert.Equal("Save failed", (await admin.Post("/api/insuranceplanconfiguration/save", new { country = " ", lstInsuranceCode = new[] { "X" } })).Failure());
+        Assert.Equal("Delete failed", (await admin.Post("/api/insuranceplanconfiguration/0/delete")).Failure());
     }
 
     [Fact]
     public async Task Transit_visa_notice_save_read_disable_and_delete()
     {
         var admin = await _factory.SignIn();
-        var id = Data(await admin.Post("/api/transitvisaconfigsettings/save", new
+        var id = (await admin.Post("/api/transitvisaconfigsettings/save", new
         {
             apiId = 1, transactionTypeId = 1, originCode = "KWI", destinationCode = "LHR", iataBranchId = 0, airlineCode = "KU",
             sourceCountry = "KW", destCountry = "GB", allAirport = true, fromDate = "2026-01-01", toDate = "2026-12-31", transitMessageEn = "Visa needed"
-        })).GetProperty("id").GetInt64();
-        var row = Data(await admin.Post($"/api/transitvisaconfigsettings/{id}"));
+        })).Data().GetProperty("id").GetInt64();
+        var row = (await admin.Post($"/api/transitvisaconfigsettings/{id}")).Data();
         Assert.Equal("Amadeus", row.GetProperty("apiName").GetString());
         Assert.Equal("Flight", row.GetProperty("transactionType").GetString());
         Assert.Equal("All", row.GetProperty("branchName").GetString());
@@ -274,13 +263,13 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         Assert.Equal(new DateTime(2026, 12, 31), row.GetProperty("toDate").GetDateTime());
 
         await admin.Post("/api/transitvisaconfigsettings/save", new { id, apiId = 1, originCode = "KWI", destinationCode = "CDG", transitMessageEn = "Changed" });
-        Assert.Equal("CDG", Data(await admin.Post($"/api/transitvisaconfigsettings/{id}")).GetProperty("destinationCode").GetString());
-        Assert.Equal("Status toggled", Message(await admin.Post($"/api/transitvisaconfigsettings/{id}/disable")));
-        Assert.DoesNotContain(List(await admin.Post("/api/transitvisaconfigsettings/list", new { onlyActive = true })), r => r.GetProperty("id").GetInt64() == id);
-        Assert.Contains(List(await admin.Post("/api/transitvisaconfigsettings/list", new { })), r => r.GetProperty("id").GetInt64() == id);
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/transitvisaconfigsettings/{id}/delete")));
-        Assert.Equal(JsonValueKind.Null, Data(await admin.Post($"/api/transitvisaconfigsettings/{id}")).ValueKind);
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/transitvisaconfigsettings/save", new { iataBranchId = -1 })));
+        Assert.Equal("CDG", (await admin.Post($"/api/transitvisaconfigsettings/{id}")).Data().GetProperty("destinationCode").GetString());
+        Assert.Equal("Status toggled", (await admin.Post($"/api/transitvisaconfigsettings/{id}/disable")).Message());
+        Assert.DoesNotContain((await admin.Post("/api/transitvisaconfigsettings/list", new { onlyActive = true })).Rows(), r => r.GetProperty("id").GetInt64() == id);
+        Assert.Contains((await admin.Post("/api/transitvisaconfigsettings/list", new { })).Rows(), r => r.GetProperty("id").GetInt64() == id);
+        Assert.Equal("Deleted", (await admin.Post($"/api/transitvisaconfigsettings/{id}/delete")).Message());
+        Assert.Equal(JsonValueKind.Null, (await admin.Post($"/api/transitvisaconfigsettings/{id}")).Data().ValueKind);
+        Assert.Equal("Save failed", (await admin.Post("/api/transitvisaconfigsettings/save", new { iataBranchId = -1 })).Failure());
     }
 
     [Fact]
@@ -288,41 +277,41 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
     {
         var admin = await _factory.SignIn();
         await admin.Post("/api/flightcombinationflowsettings/save", new { isGDSGDSEnabled = true, isLCCNDCEnabled = true, resultCountPerGroup = 5, salesChannel = "B2C-FC" });
-        var row = List(await admin.Post("/api/flightcombinationflowsettings/list", new { })).Single(r => r.GetProperty("salesChannel").GetString() == "B2C-FC");
+        var row = (await admin.Post("/api/flightcombinationflowsettings/list", new { })).Rows().Single(r => r.GetProperty("salesChannel").GetString() == "B2C-FC");
         Assert.True(row.GetProperty("isLCCNDCEnabled").GetBoolean());
         Assert.False(row.GetProperty("isNDCLCCEnabled").GetBoolean());
         var id = row.GetProperty("idCombination").GetInt64();
 
         await admin.Post("/api/flightcombinationflowsettings/save", new { idCombination = id, isNDCLCCEnabled = true, resultCountPerGroup = 7, salesChannel = "B2C-FC" });
-        var read = Data(await admin.Post($"/api/flightcombinationflowsettings/{id}"));
+        var read = (await admin.Post($"/api/flightcombinationflowsettings/{id}")).Data();
         Assert.Equal(7, read.GetProperty("resultCountPerGroup").GetInt32());
         Assert.False(read.GetProperty("isGDSGDSEnabled").GetBoolean());
-        Assert.Equal("Status toggled", Message(await admin.Post($"/api/flightcombinationflowsettings/{id}/disable")));
-        Assert.DoesNotContain(List(await admin.Post("/api/flightcombinationflowsettings/list", new { onlyActive = true })), r => r.GetProperty("idCombination").GetInt64() == id);
-        Assert.Equal("Disable failed", Fails(await admin.Post("/api/flightcombinationflowsettings/0/disable")));
+        Assert.Equal("Status toggled", (await admin.Post($"/api/flightcombinationflowsettings/{id}/disable")).Message());
+        Assert.DoesNotContain((await admin.Post("/api/flightcombinationflowsettings/list", new { onlyActive = true })).Rows(), r => r.GetProperty("idCombination").GetInt64() == id);
+        Assert.Equal("Disable failed", (await admin.Post("/api/flightcombinationflowsettings/0/disable")).Failure());
     }
 
     [Fact]
     public async Task Passive_segment_rule_tidies_lists_filters_by_type_and_deletes()
     {
         var admin = await _factory.SignIn();
-        Assert.Equal("Saved", Message(await admin.Post("/api/passivesegmentrule/save", new
+        Assert.Equal("Saved", (await admin.Post("/api/passivesegmentrule/save", new
         {
             tittle = "PS-1", transactionTypeId = 1, supplier = 3, passiveSegmentGDS = 1, airlines = " KU, ,EK ,,", salesChanelIDs = "1, 2"
-        })));
-        var row = List(await admin.Post("/api/passivesegmentrule/list", new { transactionTypeId = 1 })).Single(r => r.GetProperty("tittle").GetString() == "PS-1");
+        })).Message());
+        var row = (await admin.Post("/api/passivesegmentrule/list", new { transactionTypeId = 1 })).Rows().Single(r => r.GetProperty("tittle").GetString() == "PS-1");
         Assert.Equal("KU,EK", row.GetProperty("airlines").GetString());
         Assert.Equal("1,2", row.GetProperty("salesChanelIDs").GetString());
         Assert.Equal("Sabre", row.GetProperty("supplierApi").GetString());
         Assert.Equal("Amadeus", row.GetProperty("passiveSegmentGDSApi").GetString());
-        Assert.DoesNotContain(List(await admin.Post("/api/passivesegmentrule/list", new { transactionTypeId = 2 })), r => r.GetProperty("tittle").GetString() == "PS-1");
+        Assert.DoesNotContain((await admin.Post("/api/passivesegmentrule/list", new { transactionTypeId = 2 })).Rows(), r => r.GetProperty("tittle").GetString() == "PS-1");
         var id = row.GetProperty("passiveSegmentRuleId").GetInt64();
 
         await admin.Post("/api/passivesegmentrule/save", new { passiveSegmentRuleId = id, tittle = "PS-1b", transactionTypeId = 1, supplier = 1, passiveSegmentGDS = 3 });
-        Assert.Equal("PS-1b", Data(await admin.Post($"/api/passivesegmentrule/{id}")).GetProperty("tittle").GetString());
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/passivesegmentrule/{id}/delete")));
-        Assert.Equal(JsonValueKind.Null, Data(await admin.Post($"/api/passivesegmentrule/{id}")).ValueKind);
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/passivesegmentrule/save", new { tittle = "x", transactionTypeId = 1, supplier = 0, passiveSegmentGDS = 1 })));
+        Assert.Equal("PS-1b", (await admin.Post($"/api/passivesegmentrule/{id}")).Data().GetProperty("tittle").GetString());
+        Assert.Equal("Deleted", (await admin.Post($"/api/passivesegmentrule/{id}/delete")).Message());
+        Assert.Equal(JsonValueKind.Null, (await admin.Post($"/api/passivesegmentrule/{id}")).Data().ValueKind);
+        Assert.Equal("Save failed", (await admin.Post("/api/passivesegmentrule/save", new { tittle = "x", transactionTypeId = 1, supplier = 0, passiveSegmentGDS = 1 })).Failure());
     }
 
     [Fact]
@@ -331,66 +320,66 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         // The airline route stores an airline-wise row whatever the body says; meta type 1000 is stored as 0.
         await admin.Post("/api/posmanagementairline/save", new { metaTypeId = 1000, apiId = 1, hapId = 0, countryCode = "KW", isDefaultHap = 1, airlineCode = "KU-POS", salesChanelID = 2, isIpWise = true });
-        var row = List(await admin.Post("/api/posmanagementairline/list")).Single(r => r.GetProperty("airlineCode").GetString() == "KU-POS");
+        var row = (await admin.Post("/api/posmanagementairline/list")).Rows().Single(r => r.GetProperty("airlineCode").GetString() == "KU-POS");
         Assert.False(row.GetProperty("isIpWise").GetBoolean());
         Assert.Equal(0, row.GetProperty("metaTypeId").GetInt32());
         Assert.Equal("Amadeus", row.GetProperty("apiName").GetString());
-        Assert.DoesNotContain(List(await admin.Post("/api/posmanagementip/list")), r => r.GetProperty("airlineCode").GetString() == "KU-POS");
+        Assert.DoesNotContain((await admin.Post("/api/posmanagementip/list")).Rows(), r => r.GetProperty("airlineCode").GetString() == "KU-POS");
         var id = row.GetProperty("posId").GetInt32();
 
         await admin.Post("/api/posmanagementairline/save", new { posId = id, metaTypeId = 2, apiId = 3, countryCode = "SA", airlineCode = "KU-POS" });
-        Assert.Equal("SA", Data(await admin.Post($"/api/posmanagementairline/{id}")).GetProperty("countryCode").GetString());
-        Assert.Equal("Toggled", Message(await admin.Post("/api/posmanagementairline/togglefeature")));
-        Assert.False(Data(await admin.Post($"/api/posmanagementairline/{id}")).GetProperty("isActive").GetBoolean());
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/posmanagementairline/{id}/delete")));
-        Assert.Equal("Delete failed", Fails(await admin.Post($"/api/posmanagementairline/{id}/delete")));
+        Assert.Equal("SA", (await admin.Post($"/api/posmanagementairline/{id}")).Data().GetProperty("countryCode").GetString());
+        Assert.Equal("Toggled", (await admin.Post("/api/posmanagementairline/togglefeature")).Message());
+        Assert.False((await admin.Post($"/api/posmanagementairline/{id}")).Data().GetProperty("isActive").GetBoolean());
+        Assert.Equal("Deleted", (await admin.Post($"/api/posmanagementairline/{id}/delete")).Message());
+        Assert.Equal("Delete failed", (await admin.Post($"/api/posmanagementairline/{id}/delete")).Failure());
     }
 
     [Fact]
     public async Task Pos_ip_wise_needs_an_api_unless_default_hap()
     {
         var admin = await _factory.SignIn();
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/posmanagementip/save", new { metaTypeId = 3, apiId = 0, isDefaultHap = 0, countryCode = "QA" })));
+        Assert.Equal("Save failed", (await admin.Post("/api/posmanagementip/save", new { metaTypeId = 3, apiId = 0, isDefaultHap = 0, countryCode = "QA" })).Failure());
         await admin.Post("/api/posmanagementip/save", new { metaTypeId = 3, apiId = 0, isDefaultHap = 1, countryCode = "QA" });
         await admin.Post("/api/posmanagementip/save", new { metaTypeId = 3, apiId = 3, isDefaultHap = 0, countryCode = "BH" });
-        var rows = List(await admin.Post("/api/posmanagementip/list"));
+        var rows = (await admin.Post("/api/posmanagementip/list")).Rows();
         Assert.Equal(new[] { "QA", "BH" }, rows.Select(r => r.GetProperty("countryCode").GetString()));
         Assert.All(rows, r => Assert.True(r.GetProperty("isIpWise").GetBoolean()));
 
-        Assert.Equal("Toggled", Message(await admin.Post("/api/posmanagementip/togglefeature")));
-        Assert.All(List(await admin.Post("/api/posmanagementip/list")), r => Assert.False(r.GetProperty("isActive").GetBoolean()));
+        Assert.Equal("Toggled", (await admin.Post("/api/posmanagementip/togglefeature")).Message());
+        Assert.All((await admin.Post("/api/posmanagementip/list")).Rows(), r => Assert.False(r.GetProperty("isActive").GetBoolean()));
         var id = rows[0].GetProperty("posId").GetInt32();
-        Assert.Equal("Deleted", Message(await admin.Post($"/api/posmanagementip/{id}/delete")));
-        Assert.Single(List(await admin.Post("/api/posmanagementip/list")));
+        Assert.Equal("Deleted", (await admin.Post($"/api/posmanagementip/{id}/delete")).Message());
+        Assert.Single((await admin.Post("/api/posmanagementip/list")).Rows());
     }
 
     [Fact]
     public async Task Supplier_credentials_key_picker_save_read_pccs_and_toggle()
     {
         var admin = await _factory.SignIn();
-        Assert.Equal(new[] { "UserName", "Password", "Url" }, List(await admin.Post("/api/suppliercredentials/keys/1")).Select(k => k.GetProperty("value").GetString()));
-        Assert.Empty(List(await admin.Post("/api/suppliercredentials/keys/99")));
+        Assert.Equal(new[] { "UserName", "Password", "Url" }, (await admin.Post("/api/suppliercredentials/keys/1")).Rows().Select(k => k.GetProperty("value").GetString()));
+        Assert.Empty((await admin.Post("/api/suppliercredentials/keys/99")).Rows());
 
-        var hap = Data(await admin.Post("/api/suppliercredentials/save", new
+        var hap = (await admin.Post("/api/suppliercredentials/save", new
         {
             apiId = 3, companyId = 2, credentialName = "SAB-CRED", branches = new[] { 1, 2, 1 },
             keyValues = new[] { new { id = 0, key = "UserName", value = "s1", flag = 0 }, new { id = 0, key = "token", value = "t", flag = 0 } }
-        })).GetProperty("id").GetInt32();
-        var item = List(await admin.Post("/api/suppliercredentials/list", new { })).Single(r => r.GetProperty("hapId").GetInt32() == hap);
+        })).Data().GetProperty("id").GetInt32();
+        var item = (await admin.Post("/api/suppliercredentials/list", new { })).Rows().Single(r => r.GetProperty("hapId").GetInt32() == hap);
         Assert.Equal("SAB-CRED", item.GetProperty("credentialName").GetString());
         Assert.Equal("Flight", item.GetProperty("transactionType").GetString());
         Assert.Equal("1, 2", item.GetProperty("branchName").GetString());
 
-        var detail = Data(await admin.Post($"/api/suppliercredentials/{hap}"));
+        var detail = (await admin.Post($"/api/suppliercredentials/{hap}")).Data();
         Assert.Equal(2, detail.GetProperty("companyId").GetInt32());
         // The token key is kept out of the editable list.
         Assert.Equal("UserName", detail.GetProperty("keyValues").EnumerateArray().Single().GetProperty("key").GetString());
         Assert.Equal(new[] { 1, 2 }, detail.GetProperty("branches").EnumerateArray().Select(b => b.GetProperty("branchId").GetInt32()));
-        Assert.Contains(List(await admin.Post("/api/suppliercredentials/pccs", new { transactionTypeId = 1, apiId = 3 })), p => p.GetProperty("pccName").GetString() == "SAB-CRED");
-        Assert.Empty(List(await admin.Post("/api/suppliercredentials/pccs", new { transactionTypeId = 2, apiId = 3 })));
+        Assert.Contains((await admin.Post("/api/suppliercredentials/pccs", new { transactionTypeId = 1, apiId = 3 })).Rows(), p => p.GetProperty("pccName").GetString() == "SAB-CRED");
+        Assert.Empty((await admin.Post("/api/suppliercredentials/pccs", new { transactionTypeId = 2, apiId = 3 })).Rows());
 
-        Assert.Equal("Status toggled", Message(await admin.Post($"/api/suppliercredentials/{hap}/toggleactive")));
-        Assert.False(List(await admin.Post("/api/suppliercredentials/list", new { transactionTypeId = 1, hapId = hap })).Single().GetProperty("isActive").GetBoolean());
+        Assert.Equal("Status toggled", (await admin.Post($"/api/suppliercredentials/{hap}/toggleactive")).Message());
+        Assert.False((await admin.Post("/api/suppliercredentials/list", new { transactionTypeId = 1, hapId = hap })).Rows().Single().GetProperty("isActive").GetBoolean());
     }
 
     [Fact]
@@ -403,29 +392,29 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
         var missing = await admin.Post("/api/suppliercredentials/9999");
         Assert.Equal("404", missing.GetProperty("code").GetString());
-        Assert.Equal("Failed to toggle 0", Fails(await admin.Post("/api/suppliercredentials/0/toggleactive")));
+        Assert.Equal("Failed to toggle 0", (await admin.Post("/api/suppliercredentials/0/toggleactive")).Failure());
     }
 
     [Fact]
     public async Task Supplier_activation_grid_marks_saved_channels()
     {
         var admin = await _factory.SignIn();
-        var hap = Data(await admin.Post("/api/suppliercredentials/save", new { apiId = 1, companyId = 2, credentialName = "ACT-1", branches = new[] { 71 } })).GetProperty("id").GetInt32();
+        var hap = (await admin.Post("/api/suppliercredentials/save", new { apiId = 1, companyId = 2, credentialName = "ACT-1", branches = new[] { 71 } })).Data().GetProperty("id").GetInt32();
         await admin.Post("/api/suppliercredentials/save", new { apiId = 2, companyId = 2, credentialName = "ACT-HOTEL", branches = new[] { 71 } });
-        Assert.Equal(new[] { 1, 2 }, List(await admin.Post("/api/supplieractivation/channels")).Select(c => c.GetProperty("salesChanelID").GetInt32()));
+        Assert.Equal(new[] { 1, 2 }, (await admin.Post("/api/supplieractivation/channels")).Rows().Select(c => c.GetProperty("salesChanelID").GetInt32()));
 
-        Assert.Equal("Saved", Message(await admin.Post("/api/supplieractivation/save", new
+        Assert.Equal("Saved", (await admin.Post("/api/supplieractivation/save", new
         {
             propertyType = 1, branchId = 71,
             rows = new[] { new { hapId = hap, chanels = new[] { new { chanelID = 2, isActive = true }, new { chanelID = 1, isActive = false } } } }
-        })));
-        var grid = Data(await admin.Post("/api/supplieractivation/load", new { propertyType = 1, branchId = 71 }));
+        })).Message());
+        var grid = (await admin.Post("/api/supplieractivation/load", new { propertyType = 1, branchId = 71 })).Data();
         var row = grid.GetProperty("rows").EnumerateArray().Single();
         Assert.Equal("ACT-1", row.GetProperty("credentialName").GetString());
         Assert.Equal(new[] { false, true }, row.GetProperty("chanels").EnumerateArray().Select(c => c.GetProperty("isActive").GetBoolean()));
 
         // Without a branch the grid keeps its columns but has no rows.
-        grid = Data(await admin.Post("/api/supplieractivation/load", new { propertyType = 1, branchId = 0 }));
+        grid = (await admin.Post("/api/supplieractivation/load", new { propertyType = 1, branchId = 0 })).Data();
         Assert.Equal(2, grid.GetProperty("channels").GetArrayLength());
         Assert.Equal(0, grid.GetProperty("rows").GetArrayLength());
         var response = await admin.PostAsJsonAsync("/api/supplieractivation/save", new { propertyType = 0, branchId = 71, rows = new[] { new { hapId = hap } } });
@@ -436,22 +425,22 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
     public async Task Supplier_configuration_replaces_the_scope_mappings()
     {
         var admin = await _factory.SignIn();
-        Assert.DoesNotContain(List(await admin.Post("/api/supplierconfiguration/channels")), c => c.GetProperty("salesChanelID").GetInt32() == 4);
+        Assert.DoesNotContain((await admin.Post("/api/supplierconfiguration/channels")).Rows(), c => c.GetProperty("salesChanelID").GetInt32() == 4);
         await admin.Post("/api/supplierconfiguration/save", new
         {
             propertyType = 2, branchId = 81,
             items = new[] { new { hapId = 5, chanels = new[] { new { chanelID = 1, isActive = true }, new { chanelID = 2, isActive = true } } } }
         });
-        Assert.Equal(2, List(await admin.Post("/api/supplierconfiguration/mappings", new { propertyType = 2, branchId = 81 })).Count);
+        Assert.Equal(2, (await admin.Post("/api/supplierconfiguration/mappings", new { propertyType = 2, branchId = 81 })).Rows().Count);
         await admin.Post("/api/supplierconfiguration/save", new
         {
             propertyType = 2, branchId = 81,
             items = new[] { new { hapId = 6, chanels = new[] { new { chanelID = 2, isActive = true }, new { chanelID = 1, isActive = false } } } }
         });
-        var row = List(await admin.Post("/api/supplierconfiguration/mappings", new { propertyType = 2, branchId = 81 })).Single();
+        var row = (await admin.Post("/api/supplierconfiguration/mappings", new { propertyType = 2, branchId = 81 })).Rows().Single();
         Assert.Equal(6, row.GetProperty("hapId").GetInt32());
         Assert.Equal(2, row.GetProperty("salesChanelID").GetInt32());
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/supplierconfiguration/save", new { propertyType = 2, branchId = 0 })));
+        Assert.Equal("Save failed", (await admin.Post("/api/supplierconfiguration/save", new { propertyType = 2, branchId = 0 })).Failure());
     }
 
     [Fact]
@@ -460,12 +449,12 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         await admin.Post("/api/supplierfeatures/save", new { transactionTypeId = 1, apiId = 3, searchTicket = true, paidSeat = true });
         await admin.Post("/api/supplierfeatures/save", new { transactionTypeId = 1, apiId = 3, paidMeal = true });
-        var row = List(await admin.Post("/api/supplierfeatures/list")).Single(r => r.GetProperty("apiId").GetInt32() == 3);
+        var row = (await admin.Post("/api/supplierfeatures/list")).Rows().Single(r => r.GetProperty("apiId").GetInt32() == 3);
         Assert.Equal("Sabre", row.GetProperty("apiName").GetString());
         Assert.True(row.GetProperty("paidMeal").GetBoolean());
         Assert.False(row.GetProperty("paidSeat").GetBoolean());
         var id = row.GetProperty("supplierFeatureID").GetInt32();
-        Assert.Equal("Flight", Data(await admin.Post($"/api/supplierfeatures/{id}")).GetProperty("transactionType").GetString());
-        Assert.Equal("Save failed", Fails(await admin.Post("/api/supplierfeatures/save", new { transactionTypeId = 0, apiId = 3 })));
+        Assert.Equal("Flight", (await admin.Post($"/api/supplierfeatures/{id}")).Data().GetProperty("transactionType").GetString());
+        Assert.Equal("Save failed", (await admin.Post("/api/supplierfeatures/save", new { transactionTypeId = 0, apiId = 3 })).Failure());
     }
 }
