@@ -54,7 +54,7 @@ public sealed class StandInDatabase : IDisposable
 
     /// <summary>
     /// A file holds schema SQL, then blocks that each start with a line "-- procedure: Name" (or
-    /// "-- procedure: Name1, Name2" for procedures that share their SQL).
+    /// "-- procedure: Name1, Name2" for procedures that share their SQL, which @ProcedureName tells apart).
     /// </summary>
     private void LoadProcedures(string text)
     {
@@ -92,8 +92,9 @@ public sealed class StandInDatabase : IDisposable
         else
         {
             var name = call.Success ? call.Groups[1].Value : Regex.Replace(text, @"^(\[?dbo\]?\.)", "").Trim('[', ']');
+            // Procedures that share their SQL can tell themselves apart by @ProcedureName.
             result = _procedures.TryGetValue(name, out var sql)
-                ? RunSql(connection, transaction, sql, parameters)
+                ? RunSql(connection, transaction, sql, parameters.Append(new StandInParameter("ProcedureName", name)).ToList())
                 : Generic(name, connection, transaction, parameters);
             if (Trace) Console.Error.WriteLine($"[standin] {name}{(_procedures.ContainsKey(name) ? " (procedures/)" : "")} " +
                 string.Join(", ", parameters.Select(p => $"{p.ParameterName}={Format(p.Value)}")) + $" -> {result.Tables.Sum(t => t.Rows.Count)} rows, {result.Affected} affected");

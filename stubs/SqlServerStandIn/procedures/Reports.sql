@@ -532,13 +532,14 @@ WHERE PackageId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDat
   AND (IFNULL(@PackageId, 0) <= 0 OR PackageId = @PackageId)
 ORDER BY TripDate, TransactionId;
 
--- procedure: GetSuplierManifestReportForFlight
+-- procedure: GetSuplierManifestReportForFlight, GetSuplierManifestReportForHotel, GetSuplierManifestReportForActivity, GetSuplierManifestReportForBus, GetSuplierManifestReportForTransfer, GetSuplierManifestReportForVisa, GetSuplierManifestReportForInsurance
 -- The offline-inventory (supplier) bookings of one product travelling in the range.
 SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
        TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
        NetProfit AS Net_Profit
 FROM ReportBookingsView
-WHERE TransactionTypeId = 1 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
+WHERE TransactionTypeId = CASE @ProcedureName WHEN 'GetSuplierManifestReportForFlight' THEN 1 WHEN 'GetSuplierManifestReportForHotel' THEN 3 WHEN 'GetSuplierManifestReportForActivity' THEN 15 WHEN 'GetSuplierManifestReportForBus' THEN 25 WHEN 'GetSuplierManifestReportForTransfer' THEN 14 WHEN 'GetSuplierManifestReportForVisa' THEN 24 WHEN 'GetSuplierManifestReportForInsurance' THEN 9 END
+  AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
   AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
   AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
   AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
@@ -546,125 +547,12 @@ WHERE TransactionTypeId = 1 AND SupplierManagementId > 0 AND date(TripDate) BETW
   AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
 ORDER BY TripDate, TransactionId;
 
--- procedure: GetSuplierManifestReportForHotel
-SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
-       TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
-       NetProfit AS Net_Profit
-FROM ReportBookingsView
-WHERE TransactionTypeId = 3 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
-ORDER BY TripDate, TransactionId;
-
--- procedure: GetSuplierManifestReportForActivity
-SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
-       TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
-       NetProfit AS Net_Profit
-FROM ReportBookingsView
-WHERE TransactionTypeId = 15 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
-ORDER BY TripDate, TransactionId;
-
--- procedure: GetSuplierManifestReportForBus
-SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
-       TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
-       NetProfit AS Net_Profit
-FROM ReportBookingsView
-WHERE TransactionTypeId = 25 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
-ORDER BY TripDate, TransactionId;
-
--- procedure: GetSuplierManifestReportForTransfer
-SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
-       TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
-       NetProfit AS Net_Profit
-FROM ReportBookingsView
-WHERE TransactionTypeId = 14 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
-ORDER BY TripDate, TransactionId;
-
--- procedure: GetSuplierManifestReportForVisa
-SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
-       TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
-       NetProfit AS Net_Profit
-FROM ReportBookingsView
-WHERE TransactionTypeId = 24 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
-ORDER BY TripDate, TransactionId;
-
--- procedure: GetSuplierManifestReportForInsurance
-SELECT TransactionId, UserTransactionId, BookingDate, TripDate, AgencyName, PassengerName, SupplierManagementId,
-       TransactionStatus, BaseFare AS Base_Fare, Tax, SupplierTotal AS Supplier_Total, TotalAmount AS Txn_Total,
-       NetProfit AS Net_Profit
-FROM ReportBookingsView
-WHERE TransactionTypeId = 9 AND SupplierManagementId > 0 AND date(TripDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@AgencyIDAll, '') IN ('', '-1') OR ',' || @AgencyIDAll || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@SupplierManagementId, 0) <= 0 OR SupplierManagementId = @SupplierManagementId)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@ReferenceNo, '') = '' OR UserTransactionId = @ReferenceNo)
-ORDER BY TripDate, TransactionId;
-
--- procedure: GetInventoryFlightStockReport
+-- procedure: GetInventoryFlightStockReport, GetInventoryHotelStockReport, GetInventoryActivityStockReport, GetInventoryBusStockReport, GetInventoryTransferStockReport
 -- Stock a day of one product's contracts.
 SELECT InventoryName, StockDate, SupplierId, ContractInventoryId, DetailId, Stock, SoldStock, Stock - SoldStock AS AvailableStock
 FROM ReportInventoryStock
-WHERE ProductType = 1 AND date(StockDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@SupplierId, 0) <= 0 OR SupplierId = @SupplierId)
-  AND (IFNULL(@ContractInventoryId, 0) <= 0 OR ContractInventoryId = @ContractInventoryId)
-  AND (IFNULL(@DetailId, 0) <= 0 OR DetailId = @DetailId)
-ORDER BY StockDate, Id;
-
--- procedure: GetInventoryHotelStockReport
-SELECT InventoryName, StockDate, SupplierId, ContractInventoryId, DetailId, Stock, SoldStock, Stock - SoldStock AS AvailableStock
-FROM ReportInventoryStock
-WHERE ProductType = 3 AND date(StockDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@SupplierId, 0) <= 0 OR SupplierId = @SupplierId)
-  AND (IFNULL(@ContractInventoryId, 0) <= 0 OR ContractInventoryId = @ContractInventoryId)
-  AND (IFNULL(@DetailId, 0) <= 0 OR DetailId = @DetailId)
-ORDER BY StockDate, Id;
-
--- procedure: GetInventoryActivityStockReport
-SELECT InventoryName, StockDate, SupplierId, ContractInventoryId, DetailId, Stock, SoldStock, Stock - SoldStock AS AvailableStock
-FROM ReportInventoryStock
-WHERE ProductType = 15 AND date(StockDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@SupplierId, 0) <= 0 OR SupplierId = @SupplierId)
-  AND (IFNULL(@ContractInventoryId, 0) <= 0 OR ContractInventoryId = @ContractInventoryId)
-  AND (IFNULL(@DetailId, 0) <= 0 OR DetailId = @DetailId)
-ORDER BY StockDate, Id;
-
--- procedure: GetInventoryBusStockReport
-SELECT InventoryName, StockDate, SupplierId, ContractInventoryId, DetailId, Stock, SoldStock, Stock - SoldStock AS AvailableStock
-FROM ReportInventoryStock
-WHERE ProductType = 25 AND date(StockDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@SupplierId, 0) <= 0 OR SupplierId = @SupplierId)
-  AND (IFNULL(@ContractInventoryId, 0) <= 0 OR ContractInventoryId = @ContractInventoryId)
-  AND (IFNULL(@DetailId, 0) <= 0 OR DetailId = @DetailId)
-ORDER BY StockDate, Id;
-
--- procedure: GetInventoryTransferStockReport
-SELECT InventoryName, StockDate, SupplierId, ContractInventoryId, DetailId, Stock, SoldStock, Stock - SoldStock AS AvailableStock
-FROM ReportInventoryStock
-WHERE ProductType = 14 AND date(StockDate) BETWEEN date(@StartDate) AND date(@EndDate)
+WHERE ProductType = CASE @ProcedureName WHEN 'GetInventoryFlightStockReport' THEN 1 WHEN 'GetInventoryHotelStockReport' THEN 3 WHEN 'GetInventoryActivityStockReport' THEN 15 WHEN 'GetInventoryBusStockReport' THEN 25 WHEN 'GetInventoryTransferStockReport' THEN 14 END
+  AND date(StockDate) BETWEEN date(@StartDate) AND date(@EndDate)
   AND (IFNULL(@SupplierId, 0) <= 0 OR SupplierId = @SupplierId)
   AND (IFNULL(@ContractInventoryId, 0) <= 0 OR ContractInventoryId = @ContractInventoryId)
   AND (IFNULL(@DetailId, 0) <= 0 OR DetailId = @DetailId)
