@@ -74,25 +74,25 @@ public class DealManagementRow
 public class SaveDealManagementRequest
 {
     public long DealId { get; set; }
-    public string? DealName { get; set; }
-    public string? DealCode { get; set; }
+    public string DealName { get; set; }
+    public string DealCode { get; set; }
     /// <summary>
     /// This is the default contract type, so a caller that leaves it unset sends this value rather
     /// than null.
     /// </summary>
-    public string? ContractType { get; set; } = "AgencyContract";
-    public string? AccountCode { get; set; }
-    public string? AirlineCode { get; set; }
-    public string? FlightNo { get; set; }
-    public string? Origin { get; set; }
-    public string? Destination { get; set; }
-    public string? BookingClass { get; set; }
-    public string? CabinType { get; set; }
-    public string? FOP { get; set; }
-    public string? OSI { get; set; }
-    public string? Discount { get; set; }
-    public string? Markup { get; set; }
-    public string? AirlineDiscount { get; set; }
+    public string ContractType { get; set; } = "AgencyContract";
+    public string AccountCode { get; set; }
+    public string AirlineCode { get; set; }
+    public string FlightNo { get; set; }
+    public string Origin { get; set; }
+    public string Destination { get; set; }
+    public string BookingClass { get; set; }
+    public string CabinType { get; set; }
+    public string FOP { get; set; }
+    public string OSI { get; set; }
+    public string Discount { get; set; }
+    public string Markup { get; set; }
+    public string AirlineDiscount { get; set; }
     public DateTime? BookingFrom { get; set; }
     public DateTime? BookingTo { get; set; }
     public DateTime? TravelFrom { get; set; }
@@ -113,14 +113,14 @@ public class SaveDealManagementRequest
     public bool IsPremiumEconomy { get; set; }
     public bool IsBusinessClass { get; set; }
     public bool IsFirstClass { get; set; }
-    public string? DealDescription { get; set; }
-    public string? SaleChanel { get; set; }
-    public string? FareType { get; set; }
+    public string DealDescription { get; set; }
+    public string SaleChanel { get; set; }
+    public string FareType { get; set; }
     /// <summary>
     /// These fields exist only on the request, and the list row carries nothing to fill them back
     /// from.
     /// </summary>
     public bool IsItCombinable { get; set; }
-    public string? ValueIndicator { get; set; }
-    public string? ValueCode { get; set; }
+    public string ValueIndicator { get; set; }
+    public string ValueCode { get; set; }
 }

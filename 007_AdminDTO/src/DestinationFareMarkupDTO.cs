@@ -158,10 +158,9 @@ public class SaveDestinationMarkupRequest
     /// </summary>
     public int      DiscountId                      { get; set; }
     /// <summary>
-    /// Null until assigned, and nullable so that a request without a name binds: the service
-    /// decides whether a name is required.
+    /// Same null! pattern as in the detail: the value is null until assigned.
     /// </summary>
-    public string?  Name                            { get; set; }
+    public string   Name                            { get; set; } = null!;
     public int      IATABranchId                    { get; set; }
     public int      AgencyId                        { get; set; }
     public int      APIId                           { get; set; }

@@ -161,10 +161,9 @@ public class SaveDestinationWiseDiscountRequest
     /// </summary>
     public int      DiscountId                      { get; set; }
     /// <summary>
-    /// Null until assigned, and nullable so that a request without a name binds: the service
-    /// decides whether a name is required.
+    /// Same null! initializer as in the detail, so the value is null until assigned.
     /// </summary>
-    public string?  Name                            { get; set; }
+    public string   Name                            { get; set; } = null!;
     public int      IATABranchId                    { get; set; }
     public int      AgencyId                        { get; set; }
     public int      APIId                           { get; set; }

@@ -51,6 +51,6 @@ public class SaveHotelCancellationPolicyMarkupRequest
     /// sets otherwise.
     /// </summary>
     public bool IsPercentage { get; set; } = true;
-    public string? SalesChannel { get; set; }
+    public string SalesChannel { get; set; }
     public bool IsActive { get; set; } = true;
 }

@@ -79,9 +79,10 @@ public class SaveSupplierMarkupRequest
     public string? UniqueId { get; set; }
     public string? MarkupIds { get; set; }
     /// <summary>
-    /// Name starts as null and may be left out: the repository then sends an empty name.
+    /// Name is declared non-nullable but starts as null, because null! only silences the compiler
+    /// warning; a caller must set it before it is read.
     /// </summary>
-    public string? Name { get; set; }
+    public string Name { get; set; } = null!;
     public int IATABranchId { get; set; }
     public long AgencyId { get; set; }
     public int TransactionTypeId { get; set; }
@@ -106,13 +107,13 @@ public class SaveSupplierMarkupRequest
     /// Each tax code text starts as its own code (JN, WO, YQ) and sits just before the amount and
     /// percentage flag for that code.
     /// </summary>
-    public string? TaxTypeJNTxt { get; set; } = "JN";
+    public string TaxTypeJNTxt { get; set; } = "JN";
     public double JN { get; set; }
     public bool JNIsPercentage { get; set; } = true;
-    public string? TaxTypeWOTxt { get; set; } = "WO";
+    public string TaxTypeWOTxt { get; set; } = "WO";
     public double WO { get; set; }
     public bool WOIsPercentage { get; set; } = true;
-    public string? TaxTypeYQTxt { get; set; } = "YQ";
+    public string TaxTypeYQTxt { get; set; } = "YQ";
     public double YQ { get; set; }
     public bool YQIsPercentage { get; set; } = true;
     public bool IsGeneralMarkupExcluded { get; set; }

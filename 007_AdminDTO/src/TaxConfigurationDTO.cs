@@ -51,8 +51,8 @@ public class SaveTaxConfigurationRequest
     public int AgencyId { get; set; }
     public int TransactionTypeId { get; set; }
     public int SubPropertyId { get; set; }
-    public string? Country { get; set; }
-    public string? NetTax { get; set; }
+    public string Country { get; set; }
+    public string NetTax { get; set; }
     public bool NetTaxIsPercentage { get; set; } = true;
     public bool IsActive { get; set; } = true;
     public bool IsGST { get; set; }
@@ -62,14 +62,14 @@ public class SaveTaxConfigurationRequest
     /// </summary>
     public bool IsVAT { get; set; } = true;
     public long StateId { get; set; }
-    public string? IGST { get; set; }
+    public string IGST { get; set; }
     public short IsIGSTType { get; set; } = 1;
-    public string? CGST { get; set; }
+    public string CGST { get; set; }
     public short IsCGSTType { get; set; } = 1;
-    public string? SGST { get; set; }
+    public string SGST { get; set; }
     public short IsSGSTType { get; set; } = 1;
-    public string? ExtraTaxDesc { get; set; }
-    public string? ExtraTax { get; set; }
+    public string ExtraTaxDesc { get; set; }
+    public string ExtraTax { get; set; }
     public short IsExtraTaxType { get; set; } = 1;
-    public string? BookingType { get; set; }
+    public string BookingType { get; set; }
 }

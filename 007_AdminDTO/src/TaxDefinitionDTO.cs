@@ -20,13 +20,13 @@ public class TaxDefinitionRow
 public class SaveTaxDefinitionRequest
 {
     public int Id { get; set; }
-    public string? Code { get; set; }
-    public string? Title { get; set; }
+    public string Code { get; set; }
+    public string Title { get; set; }
     /// <summary>
     /// Tax_Scope and Tax_Type start with fixed text values when the caller leaves them out.
     /// </summary>
-    public string? Tax_Scope { get; set; } = "Applicable";
+    public string Tax_Scope { get; set; } = "Applicable";
     public decimal ApplicablePer { get; set; }
-    public string? Tax_Type { get; set; } = "Output Tax";
+    public string Tax_Type { get; set; } = "Output Tax";
     public bool IsShow_Financial_Doc { get; set; }
 }

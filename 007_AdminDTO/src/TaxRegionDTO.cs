@@ -16,8 +16,8 @@ public class TaxRegionRow
 public class SaveTaxRegionRequest
 {
     public int RegionId { get; set; }
-    public string? RegionCode { get; set; }
-    public string? RegionName { get; set; }
-    public string? Countries { get; set; }
+    public string RegionCode { get; set; }
+    public string RegionName { get; set; }
+    public string Countries { get; set; }
     public bool IsActive { get; set; } = true;
 }

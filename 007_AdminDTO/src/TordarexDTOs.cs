@@ -19,7 +19,7 @@ public class TordarexVirtualCardSaveRequest
 {
     public long TordarexVCId { get; set; }
     public long TordarexVCNumber { get; set; }
-    public string? TordarexVCDesc { get; set; }
+    public string TordarexVCDesc { get; set; }
     public int TordarexVCYear { get; set; }
     public int TordarexVCMonth { get; set; }
     public bool IsActive { get; set; } = true;

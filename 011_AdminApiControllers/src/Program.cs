@@ -34,6 +34,7 @@ public class Program
             // Results are enveloped into { success, data, message, errors }.
             // Endpoints that already emit another shape opt out via [SkipApiEnvelope].
             o.Filters.Add<ApiResponseEnvelopeFilter>();
+            o.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true;
         })
         .AddJsonOptions(o =>
         {

@@ -48,7 +48,7 @@ public class InventoryHotelTests : IClassFixture<AdminApiFactory>
         var id = dubai.GetProperty("id").GetInt64();
         Assert.Equal("Reset", (await client.Post($"/api/sethotelcityranking/{id}/reset")).Message());
         Assert.Equal(0, (await client.Post($"/api/sethotelcityranking/{id}")).Data().GetProperty("ranking").GetInt32());
-        (await client.Post("/api/sethotelcityranking/save", new { city = " ", ranking = 1 })).Fails("Save failed");
+        (await client.Post("/api/sethotelcityranking/save", new { ranking = 1 })).Fails("Save failed");
         (await client.Post("/api/sethotelcityranking/0/reset")).Fails("Reset failed");
     }
 

@@ -14,8 +14,8 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
 
     public SalesFeaturedDealTests(AdminApiFactory factory) => _factory = factory;
 
-    /// <summary>A featured flight deal request with every field the request model requires.</summary>
-    private static object FlightDeal(string source, string destination, int branch = 1, long dealId = 0, string region = "", string airline = "KU") => new
+    /// <summary>A featured flight deal request; the preferred airline is optional.</summary>
+    private static object FlightDeal(string source, string destination, int branch = 1, long dealId = 0, string region = "", string? airline = "KU") => new
     {
         dealID = dealId, iataBranchId = branch, salesGroup = 2, source, destination, sourceArabic = "ك", destinationArabic = "د",
         priority = 3, onward = 7, backward = 14, airline, imageUrl = "deal.jpg", subDomineID = 4, salesChanel = "B2C", region,
@@ -36,7 +36,7 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         Assert.True(deal.GetProperty("isPreferredAirline").GetBoolean());
         Assert.Equal("ك", deal.GetProperty("sourceArabic").GetString());
 
-        Assert.Equal("Deal updated.", (await client.Post($"{b}/save", FlightDeal("KWI", "DXB", dealId: id, airline: ""))).DataMessage());
+        Assert.Equal("Deal updated.", (await client.Post($"{b}/save", FlightDeal("KWI", "DXB", dealId: id, airline: null))).DataMessage());
         var one = (await client.Post($"{b}/{id}")).GetProperty("data");
         Assert.False(one.GetProperty("isPreferredAirline").GetBoolean());
 
@@ -122,6 +122,10 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         await client.Delete($"{b}/{id}");
         Assert.Equal(JsonValueKind.Null, (await client.Post($"{b}/{id}")).GetProperty("data").ValueKind);
         Assert.Equal("City is required.", (await client.Post($"{b}/save", body with { city = "" })).DataMessage());
+
+        // Star rating and preferred hotel are optional.
+        Assert.Equal("Deal created.", (await client.Post($"{b}/save", new { iataBranchId = 1, city = "Doha", priority = 1 })).DataMessage());
+        Assert.Contains((await client.Post($"{b}/list", new { region = "FeaturedHotelDeals" })).Rows(), d => d.GetProperty("city").GetString() == "Doha");
     }
 
     [Fact]

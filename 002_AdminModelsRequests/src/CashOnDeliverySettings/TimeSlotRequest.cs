@@ -7,7 +7,7 @@ namespace Admin.Models.Requests.CashOnDeliverySettings;
 public sealed class TimeSlotRequest
 {
     public long TimeId { get; set; }
-    public string? FromTime { get; set; } = string.Empty;
-    public string? ToTime { get; set; } = string.Empty;
+    public string FromTime { get; set; } = string.Empty;
+    public string ToTime { get; set; } = string.Empty;
     public int Capacity { get; set; }
 }

@@ -38,7 +38,7 @@ internal sealed class CachedRoleRepository : IRoleRepository
             tags: new[] { "tag:role:v1" });
     }
 
-    public async Task<RoleDetailsDTO?> GetRoleById(int id)
+    public async Task<RoleDetailsDTO> GetRoleById(int id)
     {
         // This uses the Detail duration. Any role write clears the entry, not only an edit to this
         // id, because invalidation is by tag.

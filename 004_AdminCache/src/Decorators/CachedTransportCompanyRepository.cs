@@ -30,7 +30,7 @@ internal sealed class CachedTransportCompanyRepository : ITransportCompanyReposi
             CacheDurations.Lookups,
             tags: ["tag:transport-company:v1"]);
 
-    public async Task<TransportCompanyDTO?> GetById(long id)
+    public async Task<TransportCompanyDTO> GetById(long id)
         => await _cache.GetOrCreateAsync(
             CacheKeys.TransportCompanyById(id),
             async _ => await _inner.GetById(id),

@@ -25,7 +25,7 @@ namespace Admin.Repository.BusStop
             p.Add("@isOnlyActive", onlyActive, DbType.Boolean);
             return (await conn.QueryAsync<BusStopDTO>("GetBusStopMaster", p, commandType: CommandType.StoredProcedure)).ToList();
         }
-        public async Task<BusStopDTO?> GetById(long id)
+        public async Task<BusStopDTO> GetById(long id)
         {
             using var conn = _connectionFactory.Create();
             var p = new DynamicParameters();

@@ -28,7 +28,7 @@ namespace Admin.Repository.HotelChain
             p.Add("@isOnlyActive", onlyActive, DbType.Boolean);
             return (await conn.QueryAsync<HotelChainDTO>("GetHotelChainMasterDetails", p, commandType: CommandType.StoredProcedure)).ToList();
         }
-        public async Task<HotelChainDTO?> GetById(long id)
+        public async Task<HotelChainDTO> GetById(long id)
         {
             using var conn = _cf.Create();
             var p = new DynamicParameters();

@@ -36,7 +36,7 @@ namespace Admin.Repository.Role
             return items;
         }
 
-        public async Task<RoleDetailsDTO?> GetRoleById(int id)
+        public async Task<RoleDetailsDTO> GetRoleById(int id)
         {
             var all = await GetAllRoles(id);
             // Returns null when the procedure yields no row for the id, and returns only the first

@@ -9,7 +9,7 @@ namespace Admin.Repository.TourGuideManagement;
 public interface ITourGuideManagementRepository
 {
     Task<List<TourGuideManagementDTO>> GetList(bool onlyActive);
-    Task<TourGuideManagementDTO?> GetById(long id);
+    Task<TourGuideManagementDTO> GetById(long id);
     Task<long> Save(SaveTourGuideManagementRequest req);
     Task<int> Delete(long id, bool disableOnly);
 }

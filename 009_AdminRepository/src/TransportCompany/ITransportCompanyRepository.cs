@@ -9,7 +9,7 @@ namespace Admin.Repository.TransportCompany;
 public interface ITransportCompanyRepository
 {
     Task<List<TransportCompanyDTO>> GetList(bool onlyActive);
-    Task<TransportCompanyDTO?> GetById(long id);
+    Task<TransportCompanyDTO> GetById(long id);
     Task<long> Save(TransportCompanyDTO dto);
     Task<int> Delete(long id, bool onlyDisable);
 }

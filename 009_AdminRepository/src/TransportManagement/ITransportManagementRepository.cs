@@ -9,7 +9,7 @@ namespace Admin.Repository.TransportManagement;
 public interface ITransportManagementRepository
 {
     Task<List<TransportManagementDTO>> GetList(TransportManagementFilter filter);
-    Task<TransportManagementDTO?> GetById(long id);
+    Task<TransportManagementDTO> GetById(long id);
     Task<long> Save(TransportManagementDTO dto);
     Task<int> Delete(long id, bool onlyDisable);
     /// <summary>

@@ -9,7 +9,7 @@ namespace Admin.Repository.User
 {
     public interface IUserRepository
     {
-        Task<UserDTO?> CheckUserLogin(
+        Task<UserDTO> CheckUserLogin(
             string userName,
             string password,
             bool flag,
@@ -34,7 +34,7 @@ namespace Admin.Repository.User
         /// <summary>
         /// Looks up a stored code by user name and code together.
         /// </summary>
-        Task<UserOtpRecordDTO?> CheckUserOtpExist(string userName, string otp);
+        Task<UserOtpRecordDTO> CheckUserOtpExist(string userName, string otp);
 
         Task<int> UpdateUserAttempt(string userName);
 

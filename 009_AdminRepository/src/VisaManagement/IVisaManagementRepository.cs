@@ -9,7 +9,7 @@ namespace Admin.Repository.VisaManagement;
 public interface IVisaManagementRepository
 {
     Task<List<VisaManagementDTO>> GetList(bool onlyActive);
-    Task<VisaManagementDTO?> GetById(long id);
+    Task<VisaManagementDTO> GetById(long id);
     Task<long> Save(SaveVisaManagementRequest req);
     Task<int> Delete(long id, bool isActivateOnly);
 }

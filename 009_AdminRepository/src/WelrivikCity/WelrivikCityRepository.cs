@@ -32,7 +32,7 @@ namespace Admin.Repository.WelrivikCity
             }
             catch (Exception ex) { _logger.LogWarning(ex, "GetWelrivikCity list failed"); return new List<WelrivikCityDTO>(); }
         }
-        public async Task<WelrivikCityDTO?> GetById(long id)
+        public async Task<WelrivikCityDTO> GetById(long id)
         {
             try
             {

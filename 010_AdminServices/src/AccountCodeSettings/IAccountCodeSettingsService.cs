@@ -14,7 +14,7 @@ namespace Admin.Services.AccountCodeSettings
     public interface IAccountCodeSettingsService
     {
         Task<List<AccountCodeSettingsRow>> GetAll();
-        Task<AccountCodeSettingsRow?> GetById(long id);
+        Task<AccountCodeSettingsRow> GetById(long id);
         Task<AccountCodeSaveResult> Save(SaveAccountCodeSettingsRequest req, string userName, int? userIataBranchId, bool isSuperAdmin);
         Task<bool> ToggleActive(long id);
         Task<bool> Delete(long id);

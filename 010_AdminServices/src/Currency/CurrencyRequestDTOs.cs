@@ -7,8 +7,8 @@ namespace Admin.Services.Currency
     {
         public int IsEdit { get; set; }
         public int IATABranchId { get; set; }
-        public string? FromCurrencyCode { get; set; }   // e.g., MYR
-        public string? ToCurrencyCode { get; set; }     // e.g., AUD
+        public string FromCurrencyCode { get; set; }   // e.g., MYR
+        public string ToCurrencyCode { get; set; }     // e.g., AUD
         public decimal CurrencyRatio { get; set; }     // conversion rate value
         public int DecimalPoints { get; set; }
         public decimal DeviationLimit { get; set; }
@@ -16,7 +16,7 @@ namespace Admin.Services.Currency
         public decimal SupplierConversionRatio { get; set; }
         public decimal Commision { get; set; }
         public bool IsPerCommission { get; set; }
-        public string? UserName { get; set; }
+        public string UserName { get; set; }
     }
 
     public class CurrencySaveResult

@@ -25,7 +25,7 @@ namespace Admin.Services.HotelCityRanking
             return await _repo.List();
         }
 
-        public async Task<HotelCityRankingDTO?> GetById(long id)
+        public async Task<HotelCityRankingDTO> GetById(long id)
         {
             // An id of zero or below returns null without a query, so callers must handle null.
             return id > 0 ? await _repo.GetById(id) : null;

@@ -38,7 +38,7 @@ public class InventorySupplierService(
             return [];
         }
     }
-    public async Task<InventorySupplierDTO?> GetById(long supplierManagementId, int currentUserId)
+    public async Task<InventorySupplierDTO> GetById(long supplierManagementId, int currentUserId)
     {
         // The repository is always called with -1 as its second argument, whatever currentUserId
         // holds.

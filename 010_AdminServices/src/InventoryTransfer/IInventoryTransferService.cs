@@ -48,7 +48,7 @@ public class InventoryTransferService(
         catch (System.Exception ex) { _logger.LogError(ex, "Transfer list"); return []; }
     }
 
-    public async Task<InventoryTransferDTO?> GetById(long id)
+    public async Task<InventoryTransferDTO> GetById(long id)
     {
         // Null comes back both when the repository throws and when it returns null itself, so
         // callers must null-check the result.

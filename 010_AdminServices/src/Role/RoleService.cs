@@ -36,7 +36,7 @@ namespace Admin.Services.Role
             return await roleRepository.GetAllRoles();
         }
 
-        public async Task<RoleDetailsDTO?> GetRoleById(int id)
+        public async Task<RoleDetailsDTO> GetRoleById(int id)
         {
             return await roleRepository.GetRoleById(id);
         }
