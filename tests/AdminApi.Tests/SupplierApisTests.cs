@@ -22,6 +22,10 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
             INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight'), (2, 2, 'Hotel');
             INSERT OR IGNORE INTO APIMaster (APIId, APIName, TransactionTypeId) VALUES (1, 'Amadeus', 1), (2, 'Hotelbeds', 2), (3, 'Sabre', 1);
             INSERT OR IGNORE INTO SalesChanel (Id, SalesChanelID, Chanel) VALUES (1, 1, 'B2C'), (2, 2, 'B2B'), (4, 4, 'Hidden');
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait City'), (2, 'Salmiya'), (3, 'Farwaniya'), (5, 'Jahra'), (7, 'Hawally');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName) VALUES (5, 'Falcon Travel'), (12, 'Gulf Tours'), (42, 'Cache Tours'), (77, 'Xml Partner');
+            INSERT OR IGNORE INTO Organisation (CompanyId, CompanyName) VALUES (4, 'Main Company');
+            INSERT OR IGNORE INTO Country (Id, CountryCode, CountryName) VALUES (1, 'KW', 'Kuwait'), (2, 'SA', 'Saudi Arabia');
             """);
     }
 
@@ -35,6 +39,8 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         Assert.Equal(2, row.GetProperty("loginType").GetInt32());
         Assert.True(row.GetProperty("isActive").GetBoolean());
         Assert.Equal("admin", row.GetProperty("userName").GetString());
+        Assert.Equal("Kuwait City", row.GetProperty("branchName").GetString());
+        Assert.Equal("Falcon Travel", row.GetProperty("agencyName").GetString());
         var id = row.GetProperty("apiAccessId").GetInt64();
 
         await admin.Post("/api/apiaccessconfiguration/save", new { apiAccessId = id, branchId = 1, agencyId = 6, userId = 1, apiKey = "KEY-1", ipList = "10.0.0.2", isActive = true });
@@ -74,7 +80,8 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         Assert.Equal("Amadeus", item.GetProperty("apiName").GetString());
         Assert.Equal("Flight", item.GetProperty("propertyName").GetString());
         Assert.Equal(4, item.GetProperty("companyId").GetInt32());
-        Assert.Equal("3, 5", item.GetProperty("branches").GetString());
+        Assert.Equal("Main Company", item.GetProperty("companyName").GetString());
+        Assert.Equal("Farwaniya, Jahra", item.GetProperty("branches").GetString());
 
         var edit = (await admin.Post($"/api/apimanagement/{hap}")).Data();
         Assert.Equal(new[] { 3, 5 }, edit.GetProperty("branchIds").EnumerateArray().Select(b => b.GetInt32()));
@@ -111,6 +118,8 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         var read = (await admin.Post($"/api/cachemanagement/{id}")).Data();
         Assert.True(read.GetProperty("isActive").GetBoolean());
         Assert.Equal("1", read.GetProperty("createdBy").GetString());
+        Assert.Equal("Kuwait City", read.GetProperty("branchName").GetString());
+        Assert.Equal("Cache Tours", read.GetProperty("agencyName").GetString());
         Assert.Equal(new[] { 30, 15 }, read.GetProperty("l1CacheSuppliers").EnumerateArray().Select(s => s.GetProperty("cacheTimeOut").GetInt32()));
         // L2 is off, so its list holds only the placeholder row of supplier 0.
         Assert.Equal(0, read.GetProperty("l2CacheSuppliers").EnumerateArray().Single().GetProperty("supplierId").GetInt32());
@@ -204,6 +213,8 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         var id = (await admin.Post("/api/xmloutcommissionsettings/list")).Rows().Single(r => r.GetProperty("agencyId").GetInt32() == 77).GetProperty("commissionId").GetInt64();
         var read = (await admin.Post($"/api/xmloutcommissionsettings/{id}")).Data();
         Assert.Equal(12.5, read.GetProperty("penaltyAmount").GetDouble());
+        Assert.Equal("Kuwait City", read.GetProperty("branchName").GetString());
+        Assert.Equal("Xml Partner", read.GetProperty("agencyName").GetString());
         Assert.Equal(new[] { 1.5, 1.25 }, read.GetProperty("commissionBookingRange").EnumerateArray().Select(r => r.GetProperty("commissionAmount").GetDouble()));
 
         // Unticked look-to-book and booking charge: their fields are saved as 0 and one zero range replaces the grid.
@@ -262,8 +273,11 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         Assert.True(row.GetProperty("allAirport").GetBoolean());
         Assert.Equal(new DateTime(2026, 12, 31), row.GetProperty("toDate").GetDateTime());
 
-        await admin.Post("/api/transitvisaconfigsettings/save", new { id, apiId = 1, originCode = "KWI", destinationCode = "CDG", transitMessageEn = "Changed" });
-        Assert.Equal("CDG", (await admin.Post($"/api/transitvisaconfigsettings/{id}")).Data().GetProperty("destinationCode").GetString());
+        await admin.Post("/api/transitvisaconfigsettings/save", new { id, apiId = 1, originCode = "KWI", destinationCode = "CDG", iataBranchId = 7, agencyId = 12, transitMessageEn = "Changed" });
+        row = (await admin.Post($"/api/transitvisaconfigsettings/{id}")).Data();
+        Assert.Equal("CDG", row.GetProperty("destinationCode").GetString());
+        Assert.Equal("Hawally", row.GetProperty("branchName").GetString());
+        Assert.Equal("Gulf Tours", row.GetProperty("agencyName").GetString());
         Assert.Equal("Status toggled", (await admin.Post($"/api/transitvisaconfigsettings/{id}/disable")).Message());
         Assert.DoesNotContain((await admin.Post("/api/transitvisaconfigsettings/list", new { onlyActive = true })).Rows(), r => r.GetProperty("id").GetInt64() == id);
         Assert.Contains((await admin.Post("/api/transitvisaconfigsettings/list", new { })).Rows(), r => r.GetProperty("id").GetInt64() == id);
@@ -324,11 +338,14 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         Assert.False(row.GetProperty("isIpWise").GetBoolean());
         Assert.Equal(0, row.GetProperty("metaTypeId").GetInt32());
         Assert.Equal("Amadeus", row.GetProperty("apiName").GetString());
+        Assert.Equal("Kuwait", row.GetProperty("countryName").GetString());
         Assert.DoesNotContain((await admin.Post("/api/posmanagementip/list")).Rows(), r => r.GetProperty("airlineCode").GetString() == "KU-POS");
         var id = row.GetProperty("posId").GetInt32();
 
         await admin.Post("/api/posmanagementairline/save", new { posId = id, metaTypeId = 2, apiId = 3, countryCode = "SA", airlineCode = "KU-POS" });
-        Assert.Equal("SA", (await admin.Post($"/api/posmanagementairline/{id}")).Data().GetProperty("countryCode").GetString());
+        var read = (await admin.Post($"/api/posmanagementairline/{id}")).Data();
+        Assert.Equal("SA", read.GetProperty("countryCode").GetString());
+        Assert.Equal("Saudi Arabia", read.GetProperty("countryName").GetString());
         Assert.Equal("Toggled", (await admin.Post("/api/posmanagementairline/togglefeature")).Message());
         Assert.False((await admin.Post($"/api/posmanagementairline/{id}")).Data().GetProperty("isActive").GetBoolean());
         Assert.Equal("Deleted", (await admin.Post($"/api/posmanagementairline/{id}/delete")).Message());
@@ -368,13 +385,14 @@ public class SupplierApisTests : IClassFixture<AdminApiFactory>
         var item = (await admin.Post("/api/suppliercredentials/list", new { })).Rows().Single(r => r.GetProperty("hapId").GetInt32() == hap);
         Assert.Equal("SAB-CRED", item.GetProperty("credentialName").GetString());
         Assert.Equal("Flight", item.GetProperty("transactionType").GetString());
-        Assert.Equal("1, 2", item.GetProperty("branchName").GetString());
+        Assert.Equal("Kuwait City, Salmiya", item.GetProperty("branchName").GetString());
 
         var detail = (await admin.Post($"/api/suppliercredentials/{hap}")).Data();
         Assert.Equal(2, detail.GetProperty("companyId").GetInt32());
         // The token key is kept out of the editable list.
         Assert.Equal("UserName", detail.GetProperty("keyValues").EnumerateArray().Single().GetProperty("key").GetString());
         Assert.Equal(new[] { 1, 2 }, detail.GetProperty("branches").EnumerateArray().Select(b => b.GetProperty("branchId").GetInt32()));
+        Assert.Equal(new[] { "Kuwait City", "Salmiya" }, detail.GetProperty("branches").EnumerateArray().Select(b => b.GetProperty("branchName").GetString()));
         Assert.Contains((await admin.Post("/api/suppliercredentials/pccs", new { transactionTypeId = 1, apiId = 3 })).Rows(), p => p.GetProperty("pccName").GetString() == "SAB-CRED");
         Assert.Empty((await admin.Post("/api/suppliercredentials/pccs", new { transactionTypeId = 2, apiId = 3 })).Rows());
 

@@ -33,16 +33,19 @@ SELECT COUNT(*) AS Count FROM APIBranchHap WHERE HapId = @HapId;
 UPDATE APICredentials SET Active = CASE WHEN IFNULL(Active, 1) IN (1, '1') THEN 0 ELSE 1 END WHERE HapId = @HapID;
 
 -- procedure: GetCredentialsByAPITypeNew
--- One row per set: its Credential Name row with the API, its type, company and branches. A filter of 0 or -1 is no filter.
+-- One row per set: its Credential Name row with the API, its type, company and the names of its branches
+-- (IATABranch.sql; companies in Lookup.sql). A filter of 0 or -1 is no filter.
 SELECT c.id AS CredentialID, c.HapId, c.APIId, a.APIName, a.TransactionTypeId AS Property, t.TransactionType,
-       t.TransactionType AS PropertyName, CAST(co.Value AS INTEGER) AS CompanyId, NULL AS CompanyName,
+       t.TransactionType AS PropertyName, CAST(co.Value AS INTEGER) AS CompanyId, o.CompanyName,
        c.Key, c.Value, c.Value AS CredentialName,
-       (SELECT group_concat(b.IATABranchId, ', ') FROM APIBranchHap b WHERE b.HapId = c.HapId) AS BranchName,
+       (SELECT group_concat(ib.BranchName, ', ' ORDER BY b.IATABranchId) FROM APIBranchHap b
+        JOIN IATABranches ib ON ib.IATABranchId = b.IATABranchId WHERE b.HapId = c.HapId) AS BranchName,
        IFNULL(c.Active, 1) AS Active, IFNULL(c.Active, 1) AS IsActive
 FROM APICredentials c
 LEFT JOIN APIMaster a ON a.APIId = c.APIId
 LEFT JOIN TransactionType t ON t.TransactionTypeId = a.TransactionTypeId
 LEFT JOIN APICredentials co ON co.HapId = c.HapId AND co.Key = 'Company'
+LEFT JOIN Organisation o ON o.CompanyId = CAST(co.Value AS INTEGER)
 WHERE c.Key = 'Credential Name'
   AND (IFNULL(@APIType, 0) <= 0 OR c.APIId = @APIType)
   AND (IFNULL(@Property, 0) <= 0 OR a.TransactionTypeId = @Property)
@@ -50,9 +53,10 @@ WHERE c.Key = 'Credential Name'
 ORDER BY c.HapId DESC;
 
 -- procedure: GetCredentialsByHapID
--- The set's key/value rows; the Company row comes once per linked branch (IATABranchId / BranchId).
+-- The set's key/value rows; the Company row comes once per linked branch (IATABranchId / BranchId, BranchName).
 SELECT c.id AS CredentialID, c.id, c.Key, c.Value, c.APIId, c.HapId,
-       CAST(b.IATABranchId AS TEXT) AS BranchName, b.IATABranchId, b.IATABranchId AS BranchId
+       ib.BranchName, b.IATABranchId, b.IATABranchId AS BranchId
 FROM APICredentials c LEFT JOIN APIBranchHap b ON b.HapId = c.HapId AND c.Key = 'Company'
+LEFT JOIN IATABranches ib ON ib.IATABranchId = b.IATABranchId
 WHERE c.HapId = @HapID
 ORDER BY c.id, b.IATABranchId;

@@ -23,10 +23,12 @@ INSERT INTO CacheSupplierTimeOut (IDCacheManagement, Supplier, CacheTimeOut, IsL
 VALUES (@CacheManagementId, @SupplierId, @CacheTimeOut, @IsL1Cache);
 
 -- procedure: SelectCacheManagementSettings
--- Flag 0 lists all headers, Flag 1 reads one.
-SELECT c.IDCacheManagement, c.IsActive, c.IDIataBranch, NULL AS BranchName, c.IDAgency, NULL AS AgencyName,
+-- Flag 0 lists all headers, Flag 1 reads one; the branch and agency are named.
+SELECT c.IDCacheManagement, c.IsActive, c.IDIataBranch, b.BranchName, c.IDAgency, a.AgencyName,
        c.L1CacheEnabled, c.L2CacheEnabled, c.CreatedBy, c.CreatedOn
 FROM CacheManagementSettings c
+LEFT JOIN IATABranches b ON b.IATABranchId = c.IDIataBranch
+LEFT JOIN AgencyDetails a ON a.AgencyId = c.IDAgency
 WHERE @Flag = 0 OR c.IDCacheManagement = @CacheManagementId
 ORDER BY c.IDCacheManagement;
 

@@ -22,14 +22,17 @@ WHERE ID = @ID;
 SELECT ID FROM TransitVisaConfiguration WHERE ID = CASE WHEN IFNULL(@ID, 0) <= 0 THEN last_insert_rowid() ELSE @ID END;
 
 -- procedure: GetTransitVisaConfigurations
--- @ID 0 = all rows; @isOnlyActive keeps the active ones.
-SELECT v.ID, v.APIId, a.APIName, v.IATABranchId, NULL AS BranchName, v.AgencyId, NULL AS AgencyName, v.TransactionTypeId,
+-- @ID 0 = all rows; @isOnlyActive keeps the active ones. A branch, agency or type of 0 has no name, which the
+-- repository shows as "All".
+SELECT v.ID, v.APIId, a.APIName, v.IATABranchId, b.BranchName, v.AgencyId, ag.AgencyName, v.TransactionTypeId,
        t.TransactionType, v.OriginCode, v.DestinationCode, v.SearchType, v.AirlineCode, v.SourceCountry, v.DestCountry,
        v.IsSourceAllAirport, v.IsDestAllAirport, v.FromDate, v.ToDate, v.TransitMessageEn, v.TransitMessageAr, v.IsActive,
        v.UserName
 FROM TransitVisaConfiguration v
 LEFT JOIN APIMaster a ON a.APIId = v.APIId
 LEFT JOIN TransactionType t ON t.TransactionTypeId = v.TransactionTypeId
+LEFT JOIN IATABranches b ON b.IATABranchId = v.IATABranchId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = v.AgencyId
 WHERE (IFNULL(@ID, 0) = 0 OR v.ID = @ID) AND (NOT IFNULL(@isOnlyActive, 0) OR v.IsActive = 1)
 ORDER BY v.ID;
 

@@ -28,15 +28,18 @@ INSERT INTO BookingChargePriceRange (CommissionId, BookingStartRange, BookingEnd
 VALUES (@CommissionId, @BookingStartRange, @BookingEndRange, @CommissionAmount);
 
 -- procedure: SelectXMLOutCommissionList
--- One result set (the caller reads the first): header rows for Flag 0/1, the header's range rows for Flag 2.
+-- One result set (the caller reads the first): header rows for Flag 0/1 with the branch and agency named,
+-- the header's range rows for Flag 2.
 SELECT CommissionId, IATABranchId, AgencyId, BranchName, AgencyName, EnableLookToBook, SearchBillingCycle, NoOfSearch,
        MinNoOfBookings, PenaltyAmount, EnableBookingCharge, BookingBillingCycle, IsActive,
        BookingStartRange, BookingEndRange, CommissionAmount
 FROM (
-  SELECT x.CommissionId, x.IATABranchId, x.AgencyId, NULL AS BranchName, NULL AS AgencyName, x.EnableLookToBook,
+  SELECT x.CommissionId, x.IATABranchId, x.AgencyId, b.BranchName, a.AgencyName, x.EnableLookToBook,
          x.SearchBillingCycle, x.NoOfSearch, x.MinNoOfBookings, x.PenaltyAmount, x.EnableBookingCharge, x.BookingBillingCycle,
          x.IsActive, NULL AS BookingStartRange, NULL AS BookingEndRange, NULL AS CommissionAmount, 0 AS Seq
   FROM XMLOutCommission x
+  LEFT JOIN IATABranches b ON b.IATABranchId = x.IATABranchId
+  LEFT JOIN AgencyDetails a ON a.AgencyId = x.AgencyId
   WHERE @Flag = 0 OR (@Flag = 1 AND x.CommissionId = @CommissionId)
   UNION ALL
   SELECT r.CommissionId, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL,
