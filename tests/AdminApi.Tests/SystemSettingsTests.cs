@@ -20,6 +20,7 @@ public class SystemSettingsTests : IClassFixture<AdminApiFactory>
         _factory.Database.RunScript("""
             INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight'), (2, 2, 'Hotel');
             INSERT OR IGNORE INTO TrackingTypes (TrackingTypeId, TrackingTypeName, IsActive) VALUES (1, 'Google Analytics', 1), (2, 'Pixel', 1), (3, 'Old', 0);
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (4, 'Fahaheel');
             """);
     }
 
@@ -287,6 +288,7 @@ public class SystemSettingsTests : IClassFixture<AdminApiFactory>
         await admin.Post("/api/trackingsettings/save", new { trackTypeId = 1, branchId = 4, scriptText = "<script>ga()</script>", isActive = true });
         var row = (await admin.Post("/api/trackingsettings/list")).Rows().Single();
         Assert.Equal("Google Analytics", row.GetProperty("trackTypeName").GetString());
+        Assert.Equal("Fahaheel", row.GetProperty("branchName").GetString());
         var id = row.GetProperty("trackId").GetInt64();
 
         await admin.Post("/api/trackingsettings/save", new { trackId = id, trackTypeId = 2, branchId = 4, scriptText = "fbq()", isActive = true });

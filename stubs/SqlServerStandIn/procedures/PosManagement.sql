@@ -1,6 +1,6 @@
 -- SQL Server stand-in: the procedures of 009 PosManagement. One table holds the airline-wise and the IP-wise
--- rows (IsIpwise); reads name the API (APIMaster) and the credential set (APICredentials, ApiManagement.sql);
--- the feature switch flips the active flag of the rows of its kind.
+-- rows (IsIpwise); reads name the API (APIMaster), the credential set (APICredentials, ApiManagement.sql) and
+-- the country (Lookup.sql); the feature switch flips the active flag of the rows of its kind.
 CREATE TABLE IF NOT EXISTS POSDetails (POSId INTEGER PRIMARY KEY, MetaTypeId, DefaultAPI, DefaultHAP, ApiId, HapId, CountryCode,
   ModifiedBy, IsDefaultHap, Airport, AirportUpdate, CabinType, AirlineCode, CountryAirpotCode, IsIpwise, SalesChanelID,
   IsActive DEFAULT 1);
@@ -19,21 +19,24 @@ UPDATE POSDetails SET MetaTypeId = @MetatypeId, DefaultAPI = @DefaultApiId, Defa
 WHERE POSId = @POSId;
 
 -- procedure: SelectAllPOSDetails
-SELECT p.*, a.APIName, c.Value AS PCCName FROM POSDetails p
+SELECT p.*, a.APIName, c.Value AS PCCName, co.CountryName FROM POSDetails p
 LEFT JOIN APIMaster a ON a.APIId = p.ApiId
 LEFT JOIN APICredentials c ON c.HapId = p.HapId AND c.Key = 'Credential Name'
+LEFT JOIN Country co ON co.CountryCode = p.CountryCode
 WHERE p.IsIpwise = 1 ORDER BY p.POSId;
 
 -- procedure: SelectAllPOSDetailsNew
-SELECT p.*, a.APIName, c.Value AS PCCName FROM POSDetails p
+SELECT p.*, a.APIName, c.Value AS PCCName, co.CountryName FROM POSDetails p
 LEFT JOIN APIMaster a ON a.APIId = p.ApiId
 LEFT JOIN APICredentials c ON c.HapId = p.HapId AND c.Key = 'Credential Name'
+LEFT JOIN Country co ON co.CountryCode = p.CountryCode
 WHERE IFNULL(p.IsIpwise, 0) = 0 ORDER BY p.POSId;
 
 -- procedure: SelectSpecificPOSDetailsNew
-SELECT p.*, a.APIName, c.Value AS PCCName FROM POSDetails p
+SELECT p.*, a.APIName, c.Value AS PCCName, co.CountryName FROM POSDetails p
 LEFT JOIN APIMaster a ON a.APIId = p.ApiId
 LEFT JOIN APICredentials c ON c.HapId = p.HapId AND c.Key = 'Credential Name'
+LEFT JOIN Country co ON co.CountryCode = p.CountryCode
 WHERE p.POSId = @POSId;
 
 -- procedure: DeleteSpecificPOSDetailsNew

@@ -1,6 +1,6 @@
 -- SQL Server stand-in: the procedures of 009 TrackingSettings. Tracking types are seed rows; the tracking scripts
--- per branch are saved (id 0 inserts, else updates), listed with their type's name, disabled (a flip of the active
--- flag, shown as a toggle) or deleted.
+-- per branch are saved (id 0 inserts, else updates), listed with their type's and branch's names, disabled (a flip
+-- of the active flag, shown as a toggle) or deleted.
 CREATE TABLE IF NOT EXISTS TrackingTypes (TrackingTypeId INTEGER PRIMARY KEY, TrackingTypeName, IsActive DEFAULT 1);
 CREATE TABLE IF NOT EXISTS TrackingDetails (TrackingId INTEGER PRIMARY KEY, TrackingTypeId, BranchId, ScriptText, IsActive,
   IsDelete DEFAULT 0);
@@ -18,8 +18,9 @@ WHERE TrackingId = @TrackingId;
 
 -- procedure: GetTrackingDetails
 -- 0 in an id filter is no filter; isOnlyActive keeps the active rows.
-SELECT d.TrackingId, d.TrackingTypeId, t.TrackingTypeName, d.BranchId, NULL AS BranchName, d.ScriptText, d.IsActive, d.IsDelete
+SELECT d.TrackingId, d.TrackingTypeId, t.TrackingTypeName, d.BranchId, b.BranchName, d.ScriptText, d.IsActive, d.IsDelete
 FROM TrackingDetails d LEFT JOIN TrackingTypes t ON t.TrackingTypeId = d.TrackingTypeId
+LEFT JOIN IATABranches b ON b.IATABranchId = d.BranchId
 WHERE (IFNULL(@TrackingId, 0) = 0 OR d.TrackingId = @TrackingId)
   AND (IFNULL(@TrackingTypeId, 0) = 0 OR d.TrackingTypeId = @TrackingTypeId)
   AND (IFNULL(@BranchId, 0) = 0 OR d.BranchId = @BranchId)
