@@ -10,7 +10,14 @@ public class MarketingAddOnsTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public MarketingAddOnsTests(AdminApiFactory factory) => _factory = factory;
+    public MarketingAddOnsTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight'), (2, 3, 'Hotel');
+            INSERT OR IGNORE INTO InventorySupplierMaster (Id, SupplierManagementId, SupplierCompanyName) VALUES (1, 61, 'Gulf Lounges');
+            """);
+    }
 
     [Fact]
     public async Task Add_extra_is_saved_read_updated_and_deleted()
@@ -19,7 +26,7 @@ public class MarketingAddOnsTests : IClassFixture<AdminApiFactory>
         const string b = "/api/addextras";
         var saved = (await client.Post($"{b}/save", new
         {
-            extrasName = "Breakfast", arExtrasName = "فطور", propertyType = 2, airline = "EK", isAirlineIncluded = true,
+            extrasName = "Breakfast", arExtrasName = "فطور", propertyType = 1, airline = "EK", isAirlineIncluded = true,
             serviceCharge = 5.5, pricePerAdult = 20, pricePerChild = 10, isPerPerson = true
         })).Data();
         Assert.Equal("Created", saved.Str("message"));
@@ -27,13 +34,14 @@ public class MarketingAddOnsTests : IClassFixture<AdminApiFactory>
         var row = Assert.Single((await client.Post($"{b}/list")).Rows(), r => r.GetProperty("extrasId").GetInt64() == id);
         Assert.Equal("فطور", row.Str("arExtrasName"));
         Assert.Equal("Any", row.Str("travelDirection"));
+        Assert.Equal("Flight", row.Str("propertyTypeText"));
         Assert.Equal(20m, row.GetProperty("pricePerAdult").GetDecimal());
         Assert.True(row.GetProperty("isAirlineIncluded").GetBoolean());
 
         Assert.Equal("Updated", (await client.Post($"{b}/save", new { extrasId = id, extrasName = "Lunch", propertyType = 3 })).DataMessage());
         var read = (await client.Post($"{b}/{id}")).Data();
         Assert.Equal("Lunch", read.Str("extrasName"));
-        Assert.Equal(3, read.GetProperty("propertyType").GetInt32());
+        Assert.Equal((3, "Hotel"), (read.GetProperty("propertyType").GetInt32(), read.Str("propertyTypeText")));
 
         Assert.Equal("Deleted", (await client.Post($"{b}/{id}/delete")).DataMessage());
         Assert.DoesNotContain((await client.Post($"{b}/list")).Rows(), r => r.GetProperty("extrasId").GetInt64() == id);
@@ -72,11 +80,11 @@ public class MarketingAddOnsTests : IClassFixture<AdminApiFactory>
         var master = new
         {
             supplementServiceCategory = categoryId, supplementServiceType = typeId, supplementServiceName = "Veg meal", destinationAirport = "DXB",
-            isPerPax = true, supplementAmount = 12.5, supplementCosting = 10, salesValidityFrom = "2025-01-01T00:00:00"
+            supplierManagementId = 61, isPerPax = true, supplementAmount = 12.5, supplementCosting = 10, salesValidityFrom = "2025-01-01T00:00:00"
         };
         var masterId = (await client.Post($"{b}/masters", master)).Data().GetProperty("id").GetInt64();
         var row = Assert.Single((await client.Post($"{b}/masters/list", new { id = masterId })).Rows());
-        Assert.Equal("Veg", row.Str("supplementServiceTypeName"));
+        Assert.Equal(("Veg", "Gulf Lounges"), (row.Str("supplementServiceTypeName"), row.Str("supplierName")));
         Assert.Equal("DXB", row.Str("destinationAirport"));
         Assert.Equal(12.5m, row.GetProperty("supplementAmount").GetDecimal());
         Assert.Equal(new DateTime(2025, 1, 1), row.GetProperty("salesValidityFrom").GetDateTime());

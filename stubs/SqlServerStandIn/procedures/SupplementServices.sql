@@ -1,5 +1,5 @@
--- SQL Server stand-in: the procedures of 009 SupplementServices. Reads join the category and type
--- names, take 0 as "all" and honour the active-only flag; deletes turn IsActive off when
+-- SQL Server stand-in: the procedures of 009 SupplementServices. Reads join the category, type and
+-- supplier names, take 0 as "all" and honour the active-only flag; deletes turn IsActive off when
 -- @isOnlyDisable is set, else delete.
 CREATE TABLE IF NOT EXISTS SupplementServiceCategoryMaster (
   SupplementServiceCategoryId INTEGER PRIMARY KEY AUTOINCREMENT, ServiceCategoryName, ServiceCategoryCode, IsActive DEFAULT 1);
@@ -68,10 +68,11 @@ DELETE FROM SupplementServiceTypeMaster
 WHERE SupplementServiceTypeId = @SupplementServiceTypeId AND IFNULL(@isOnlyDisable, 0) = 0;
 
 -- procedure: GetSupplementServiceMasterBasic
-SELECT m.*, c.ServiceCategoryName AS CategoryName, t.ServiceTypeName
+SELECT m.*, c.ServiceCategoryName AS CategoryName, t.ServiceTypeName, s.SupplierCompanyName
 FROM SupplementServiceMasterBasic m
 LEFT JOIN SupplementServiceCategoryMaster c ON c.SupplementServiceCategoryId = m.SupplementServiceCategoryId
 LEFT JOIN SupplementServiceTypeMaster t ON t.SupplementServiceTypeId = m.SupplementServiceTypeId
+LEFT JOIN InventorySupplierMaster s ON s.SupplierManagementId = m.SupplierManagementId
 WHERE IFNULL(@SupplementServiceId, 0) = 0 OR m.SupplementServiceId = @SupplementServiceId
 ORDER BY m.SupplementServiceId;
 
