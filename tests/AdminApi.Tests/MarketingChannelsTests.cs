@@ -10,7 +10,11 @@ public class MarketingChannelsTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public MarketingChannelsTests(AdminApiFactory factory) => _factory = factory;
+    public MarketingChannelsTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 3, 'Hotel');");
+    }
 
     [Fact]
     public async Task Advertisement_is_saved_read_updated_and_deleted()
@@ -34,6 +38,7 @@ public class MarketingChannelsTests : IClassFixture<AdminApiFactory>
         var read = (await client.Post($"{b}/{id}")).Data();
         Assert.Equal("Summer 2", read.Str("advertiseTitle"));
         Assert.True(read.GetProperty("isResultPageImg").GetBoolean());
+        Assert.Equal("Hotel", read.Str("propertyType"));
 
         Assert.Equal("Deleted.", (await client.Delete($"{b}/{id}")).DataMessage());
         Assert.DoesNotContain((await client.Post($"{b}/list")).Rows(), r => r.GetProperty("adId").GetInt64() == id);

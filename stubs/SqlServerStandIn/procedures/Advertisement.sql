@@ -5,11 +5,12 @@ CREATE TABLE IF NOT EXISTS Advertisement (
   AdId INTEGER PRIMARY KEY AUTOINCREMENT, AdvertiseTitle, AdvertiseImageUrl, TransactionTypeId, IsitineraryPageImg, IsResultPageImg,
   OfferStartDate, OfferEndDate, MultipleImageSaving);
 
--- procedure: SelectAdvertisement
-SELECT * FROM Advertisement ORDER BY AdId;
-
--- procedure: SelectAdvertisementById
-SELECT * FROM Advertisement WHERE AdId = @AdId;
+-- procedure: SelectAdvertisement, SelectAdvertisementById
+-- The property type is the ad's transaction type, by name.
+SELECT a.*, t.TransactionType AS PropertyType
+FROM Advertisement a LEFT JOIN TransactionType t ON t.TransactionTypeId = a.TransactionTypeId
+WHERE @ProcedureName = 'SelectAdvertisement' OR a.AdId = @AdId
+ORDER BY a.AdId;
 
 -- procedure: InsertAdvertisement
 INSERT INTO Advertisement (AdvertiseTitle, AdvertiseImageUrl, TransactionTypeId, IsitineraryPageImg, IsResultPageImg,
