@@ -11,7 +11,16 @@ public class MarketingCrmTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public MarketingCrmTests(AdminApiFactory factory) => _factory = factory;
+    public MarketingCrmTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait Main');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName) VALUES (3, 'Blue Sky Travel'), (22, 'Desert Tours');
+            INSERT OR IGNORE INTO AgencyTypes (AgencyTypeId, AgencyTypeName) VALUES (2, 'Affiliate');
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 3, 'Hotel');
+            """);
+    }
 
     [Fact]
     public async Task B2b_dashboard_notification_is_saved_read_updated_toggled_and_deleted()
@@ -27,6 +36,7 @@ public class MarketingCrmTests : IClassFixture<AdminApiFactory>
         var id = row.GetProperty("dashBoardNotificationId").GetInt64();
         Assert.Equal((4, "صيانة", true), (row.GetProperty("dashBoardNtfnTypeId").GetInt32(), row.Str("nameAr"), row.GetProperty("isActive").GetBoolean()));
         Assert.Equal(new DateTime(2025, 2, 1), row.GetProperty("notificationToDate").GetDateTime());
+        Assert.Equal(("Kuwait Main", "Affiliate", "Blue Sky Travel"), (row.Str("branchName"), row.Str("agencyTypeName"), row.Str("agencyName")));
 
         Assert.Equal("Notification updated.", (await client.Post($"{b}/save", new { dashBoardNotificationId = id, name = "Maintenance 2", description = "Down at 3am", priority = 2 })).DataMessage());
         Assert.Equal("Down at 3am", (await client.Post($"{b}/{id}")).Data().Str("description"));
@@ -115,6 +125,7 @@ public class MarketingCrmTests : IClassFixture<AdminApiFactory>
         var row = Assert.Single((await client.Post($"{b}/list")).Rows(), r => r.GetProperty("agencyId").GetInt32() == 22);
         var id = row.GetProperty("whatsappsettingsID").GetInt64();
         Assert.Equal((3, 4.5m, true), (row.GetProperty("transactionTypeId").GetInt32(), row.GetProperty("serviceCharge").GetDecimal(), row.GetProperty("isPercentage").GetBoolean()));
+        Assert.Equal(("Desert Tours", "Hotel", "Kuwait Main"), (row.Str("agencyName"), row.Str("transactionName"), row.Str("iataBranchName")));
 
         Assert.Equal("Saved", (await client.Post($"{b}/save", new { whatsappsettingsID = id, iataBranchId = 1, agencyId = 22, transactionTypeId = 3, serviceCharge = 6, isActive = true })).Message());
         Assert.Equal(6m, (await client.Post($"{b}/{id}")).Data().GetProperty("serviceCharge").GetDecimal());
