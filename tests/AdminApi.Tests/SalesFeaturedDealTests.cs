@@ -12,7 +12,15 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public SalesFeaturedDealTests(AdminApiFactory factory) => _factory = factory;
+    public SalesFeaturedDealTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait Main');
+            INSERT OR IGNORE INTO Country (Id, CountryCode, CountryName) VALUES (1, 'KW', 'Kuwait');
+            INSERT OR IGNORE INTO CrossSellingCities (CityID, CityName, CountryCode) VALUES (5001, 'Kuwait City', 'KW');
+            """);
+    }
 
     /// <summary>A featured flight deal request; the preferred airline is optional.</summary>
     private static object FlightDeal(string source, string destination, int branch = 1, long dealId = 0, string region = "", string? airline = "KU") => new
@@ -35,6 +43,7 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         Assert.Equal(4, deal.GetProperty("subDomineID").GetInt32());
         Assert.True(deal.GetProperty("isPreferredAirline").GetBoolean());
         Assert.Equal("ك", deal.GetProperty("sourceArabic").GetString());
+        Assert.Equal("Kuwait Main", deal.GetProperty("branchName").GetString());
 
         Assert.Equal("Deal updated.", (await client.Post($"{b}/save", FlightDeal("KWI", "DXB", dealId: id, airline: null))).DataMessage());
         var one = (await client.Post($"{b}/{id}")).GetProperty("data");
@@ -55,6 +64,7 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var deal = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = deal.GetProperty("dealID").GetInt64();
         Assert.True(deal.GetProperty("iscms").GetBoolean());
+        Assert.Equal("Kuwait Main", deal.GetProperty("branchName").GetString());
         Assert.Equal("CAI", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("destination").GetString());
 
         await client.Post($"{b}/{id}/toggle");
@@ -114,6 +124,7 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         Assert.Equal(10, deal.GetProperty("checkin").GetInt32());
         Assert.Equal("Atlantis", deal.GetProperty("preferedHotelName").GetString());
         Assert.Equal(3, deal.GetProperty("subDomineID").GetInt32());
+        Assert.Equal("Kuwait Main", deal.GetProperty("branchName").GetString());
 
         Assert.Equal("Deal updated.", (await client.Post($"{b}/save", body with { dealID = id, preferedHotelName = "Burj" })).DataMessage());
         Assert.Equal("Burj", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("hotelName").GetString());
@@ -161,7 +172,7 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var deal = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = deal.GetProperty("dealId").GetInt64();
         Assert.Equal(2, deal.GetProperty("subDomineID").GetInt32());
-        Assert.Equal("MAD", deal.GetProperty("locId").GetString());
+        Assert.Equal(("MAD", "Kuwait Main"), (deal.GetProperty("locId").GetString(), deal.GetProperty("branchName").GetString()));
 
         Assert.Equal("Deal updated.", (await client.Post($"{b}/save", body with { dealId = id, backward = 6 })).DataMessage());
         Assert.Equal(6, (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("backward").GetInt32());
@@ -185,6 +196,7 @@ public class SalesFeaturedDealTests : IClassFixture<AdminApiFactory>
         var entry = Assert.Single((await client.Post($"{b}/list")).Rows());
         var id = entry.GetProperty("paxHotelId").GetInt32();
         Assert.Equal("Grand Kuwait, Sea View", entry.GetProperty("hotelNames").GetString());
+        Assert.Equal(("Kuwait", "Kuwait City"), (entry.GetProperty("countryName").GetString(), entry.GetProperty("cityName").GetString()));
         Assert.Equal("45", (await client.Post($"{b}/{id}")).GetProperty("data").GetProperty("hotelPrice").GetString());
 
         await client.Post($"{b}/save", new { countryCode = "KW", cityCode = 5001, hotelId = "902", hotelPrice = "50" });

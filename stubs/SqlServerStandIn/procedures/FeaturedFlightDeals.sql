@@ -9,12 +9,13 @@ CREATE TABLE IF NOT EXISTS FlightDeals (
 CREATE TABLE IF NOT EXISTS FeaturedDealsRegion (Id INTEGER PRIMARY KEY, Name, Description, TransactionType);
 
 -- procedure: GetFlightDeals
--- @RegionFilter and @IataBranchList of "0" select all; the branch list is comma-separated.
-SELECT *, CountryRedirectionID AS SubDomineID FROM FlightDeals
-WHERE (IFNULL(@DealID, 0) = 0 OR DealID = @DealID)
-  AND (IFNULL(@RegionFilter, '0') = '0' OR Region = @RegionFilter)
-  AND (IFNULL(@IataBranchList, '0') = '0' OR ',' || REPLACE(@IataBranchList, ' ', '') || ',' LIKE '%,' || IATABranchId || ',%')
-ORDER BY Priority, DealID;
+-- @RegionFilter and @IataBranchList of "0" select all; the branch list is comma-separated. Names the branch.
+SELECT d.*, d.CountryRedirectionID AS SubDomineID, b.BranchName
+FROM FlightDeals d LEFT JOIN IATABranches b ON b.IATABranchId = d.IATABranchId
+WHERE (IFNULL(@DealID, 0) = 0 OR d.DealID = @DealID)
+  AND (IFNULL(@RegionFilter, '0') = '0' OR d.Region = @RegionFilter)
+  AND (IFNULL(@IataBranchList, '0') = '0' OR ',' || REPLACE(@IataBranchList, ' ', '') || ',' LIKE '%,' || d.IATABranchId || ',%')
+ORDER BY d.Priority, d.DealID;
 
 -- procedure: GetAllFeaturedDealsRegionList
 SELECT Name, Description FROM FeaturedDealsRegion WHERE TransactionType = @TransactionType ORDER BY Id;

@@ -5,12 +5,13 @@ CREATE TABLE IF NOT EXISTS HotelDeals (
     SearchStarRating, CityArabic, HotelName, IATABranchId, Priority, UpdatedDate, CreatedDate DEFAULT CURRENT_TIMESTAMP);
 
 -- procedure: GetHotelDeals
--- @RegionFilter and @IataBranchList of "0" select all; the branch list is comma-separated.
-SELECT * FROM HotelDeals
-WHERE (IFNULL(@DealID, 0) = 0 OR DealID = @DealID)
-  AND (IFNULL(@RegionFilter, '0') = '0' OR Region = @RegionFilter)
-  AND (IFNULL(@IataBranchList, '0') = '0' OR ',' || REPLACE(@IataBranchList, ' ', '') || ',' LIKE '%,' || IATABranchId || ',%')
-ORDER BY Priority, DealID;
+-- @RegionFilter and @IataBranchList of "0" select all; the branch list is comma-separated. Names the branch.
+SELECT d.*, b.BranchName
+FROM HotelDeals d LEFT JOIN IATABranches b ON b.IATABranchId = d.IATABranchId
+WHERE (IFNULL(@DealID, 0) = 0 OR d.DealID = @DealID)
+  AND (IFNULL(@RegionFilter, '0') = '0' OR d.Region = @RegionFilter)
+  AND (IFNULL(@IataBranchList, '0') = '0' OR ',' || REPLACE(@IataBranchList, ' ', '') || ',' LIKE '%,' || d.IATABranchId || ',%')
+ORDER BY d.Priority, d.DealID;
 
 -- procedure: ChkHotelCity
 -- Another deal (not @DealId) for the same city, region and branch.

@@ -1,14 +1,20 @@
 -- SQL Server stand-in: the procedures of 009 FlightHotelCrossSelling. PaxHotelList holds one entry
 -- per country and city with the comma-separated ids of its hotels; CrossSellingHotels is the hotel
 -- content that the hotel search and the names of an entry's hotels read (nothing in the API writes
--- it, seed it). Country and city names come from the entry's codes, since their masters are no
--- part of this stand-in.
+-- it, seed it). The list names an entry's country (Country) and city (CrossSellingCities: the hotel
+-- content's cities, whose ids entries and CrossSellingHotels.CityCode hold; nothing in the API writes
+-- it, seed it).
 CREATE TABLE IF NOT EXISTS PaxHotelList (
     id INTEGER PRIMARY KEY, CountryCode, CityID, Hotelid, HotelName, HotelImage, HotelPrice, IsActive DEFAULT 1);
 CREATE TABLE IF NOT EXISTS CrossSellingHotels (CaxHotelId INTEGER PRIMARY KEY, Name, images, CityCode);
+CREATE TABLE IF NOT EXISTS CrossSellingCities (CityID INTEGER PRIMARY KEY, CityName, CountryCode);
 
 -- procedure: GetAllHotelListForPax
-SELECT id, CountryCode AS CountryName, CAST(CityID AS TEXT) AS CityName, IsActive, Hotelid FROM PaxHotelList ORDER BY id;
+SELECT p.id, c.CountryName, ci.CityName, p.IsActive, p.Hotelid
+FROM PaxHotelList p
+LEFT JOIN Country c ON c.CountryCode = p.CountryCode
+LEFT JOIN CrossSellingCities ci ON ci.CityID = p.CityID
+ORDER BY p.id;
 
 -- procedure: GetAllHotelListNameForPax
 -- The names of the hotels whose ids the comma-separated @Hotelid lists.
