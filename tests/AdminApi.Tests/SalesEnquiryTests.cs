@@ -59,14 +59,15 @@ public class SalesEnquiryTests : IClassFixture<AdminApiFactory>
         _factory.Database.RunScript("""
             INSERT INTO InventoryPackageEnquiry (PackageEnqId, PackageId, PackageName, PackageEnqContractNo, Fullname, PaxEmail,
               PackageEnqStatus, PackageEnqPriority, Remarks, DepartureCity, EnquiryTotal)
-              VALUES (11, 40, 'Baku Escape', 'C-100', 'Lina Saleh', 'lina@example.com', 1, 1, 'new', 'KWI,DXB', 950.5);
+              VALUES (11, 40, 'Baku 5 nights', 'C-100', 'Lina Saleh', 'lina@example.com', 1, 1, 'new', 'KWI,DXB', 950.5);
+            INSERT INTO IPackage (IPackageId, IPackageName) VALUES (40, 'Baku Escape');
             INSERT INTO InventoryPackageEnquiry (PackageEnqId, PackageEnqContractNo, PackageEnqStatus) VALUES (12, 'C-200', 1);
             """);
         var client = await _factory.SignIn();
         const string b = "/api/enquiries/inventorypackage";
         var listed = (await client.Post($"{b}/list", new { contractNo = "C-100" })).GetProperty("data");
         Assert.Equal(11, Assert.Single(listed.EnumerateArray()).GetProperty("packageEnquiryId").GetInt64());
-        Assert.Equal("Baku Escape", listed[0].GetProperty("packageName").GetString());
+        Assert.Equal(("Baku Escape", "Baku 5 nights"), (listed[0].GetProperty("packageName").GetString(), listed[0].GetProperty("packageNameText").GetString()));
         Assert.Equal(new[] { "KWI", "DXB" }, listed[0].GetProperty("departureCity").EnumerateArray().Select(c => c.GetString()));
 
         await client.Post($"{b}/save", new { packageEnquiryId = 11, packageEnquiryStatus = 3, packageEnquiryPriority = 2, remarks = "quoted", nextFollowUpDate = "2030-01-02T00:00:00" });

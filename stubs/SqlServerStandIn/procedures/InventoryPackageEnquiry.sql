@@ -13,16 +13,18 @@ CREATE TABLE IF NOT EXISTS InventoryPackageEnqHistory (
     PackageEnqPriority, LinkPackage, Comments, AssignUserName, ModifiedDate, FollowUpDate);
 
 -- procedure: GetInventoryPackageEnquiry
--- A filter of 0 (or a blank text) selects all. The enquiry's package name is read as IPackageName.
-SELECT *, PackageName AS IPackageName, PackageName AS PackageNameText FROM InventoryPackageEnquiry
-WHERE (IFNULL(@PackageEnqId, 0) = 0 OR PackageEnqId = @PackageEnqId)
-  AND (IFNULL(@PackageEnqContractNo, '') = '' OR PackageEnqContractNo = @PackageEnqContractNo)
-  AND (IFNULL(@PackageEnqStatus, 0) = 0 OR PackageEnqStatus = @PackageEnqStatus)
-  AND (IFNULL(@PackageEnqPriority, 0) = 0 OR PackageEnqPriority = @PackageEnqPriority)
-  AND (IFNULL(@PaxEmail, '') = '' OR PaxEmail = @PaxEmail)
-  AND (IFNULL(@AssignAgencyId, 0) = 0 OR AssignAgencyId = @AssignAgencyId)
-  AND (IFNULL(@AssignUserId, 0) = 0 OR AssignUserId = @AssignUserId)
-ORDER BY PackageEnqId DESC;
+-- A filter of 0 (or a blank text) selects all. The package's name comes from the inventory package
+-- (IPackage, see PackageAvailabilityCheck.sql); the name the enquiry was made under is PackageNameText.
+SELECT e.*, p.IPackageName, e.PackageName AS PackageNameText
+FROM InventoryPackageEnquiry e LEFT JOIN IPackage p ON p.IPackageId = e.PackageId
+WHERE (IFNULL(@PackageEnqId, 0) = 0 OR e.PackageEnqId = @PackageEnqId)
+  AND (IFNULL(@PackageEnqContractNo, '') = '' OR e.PackageEnqContractNo = @PackageEnqContractNo)
+  AND (IFNULL(@PackageEnqStatus, 0) = 0 OR e.PackageEnqStatus = @PackageEnqStatus)
+  AND (IFNULL(@PackageEnqPriority, 0) = 0 OR e.PackageEnqPriority = @PackageEnqPriority)
+  AND (IFNULL(@PaxEmail, '') = '' OR e.PaxEmail = @PaxEmail)
+  AND (IFNULL(@AssignAgencyId, 0) = 0 OR e.AssignAgencyId = @AssignAgencyId)
+  AND (IFNULL(@AssignUserId, 0) = 0 OR e.AssignUserId = @AssignUserId)
+ORDER BY e.PackageEnqId DESC;
 
 -- procedure: SaveInventoryPackageEnquiry
 -- Updates the enquiry, writes one history line under the acting user and agency (@EnqUserId,
