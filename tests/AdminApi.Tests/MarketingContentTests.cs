@@ -111,7 +111,10 @@ public class MarketingContentTests : IClassFixture<AdminApiFactory>
         Assert.Equal(JsonValueKind.Null, (await client.Post($"{b}/categories/{catId}")).Data().ValueKind);
 
         Assert.Equal("Created.", (await client.Post($"{b}/entries", new { pageName = "Blog", title = "Refunds", description = "r", isActive = true })).DataMessage());
+        // The API saves entries without a category; one the site set shows its category's name.
+        _factory.Database.RunScript("INSERT INTO TermsCateagory (Id, CateagoryName) VALUES (90, 'Refund rules'); UPDATE CmsDetails SET Category = '90' WHERE Title = 'Refunds';");
         var entry = ByTitle(await client.Post($"{b}/entries/list"), "Refunds");
+        Assert.Equal((90, "Refund rules"), (entry.GetProperty("catId").GetInt32(), entry.Str("cateagoryName")));
         // The page name is fixed to TermsAndConditions.
         Assert.DoesNotContain((await client.Post("/api/cms/blog/list")).Rows(), r => r.Str("title") == "Refunds");
         var id = entry.GetProperty("id").GetInt64();
