@@ -1,13 +1,18 @@
 -- SQL Server stand-in: the procedures of 009 AccountCodeSettings. The key parameter is @ACID, the save
--- returns the row's id, and the disable procedure sets IsActive to the value it is given.
+-- returns the row's id, and the disable procedure sets IsActive to the value it is given. Reads name the
+-- branch and the agency.
 CREATE TABLE IF NOT EXISTS AccountCodeSettings (ACID INTEGER PRIMARY KEY, IATABranchId, AgencyId, UserName, ServiceCharge,
   IsPercentage, IsActive, ModifiedDate, AccountCode);
 
 -- procedure: GetAllAccountCodeSettingsList
-SELECT * FROM AccountCodeSettings ORDER BY ACID;
+SELECT a.*, b.BranchName, g.AgencyName FROM AccountCodeSettings a
+LEFT JOIN IATABranches b ON b.IATABranchId = a.IATABranchId LEFT JOIN AgencyDetails g ON g.AgencyId = a.AgencyId
+ORDER BY a.ACID;
 
 -- procedure: GetAccountCodeSettingsByID
-SELECT * FROM AccountCodeSettings WHERE ACID = @ACID;
+SELECT a.*, b.BranchName, g.AgencyName FROM AccountCodeSettings a
+LEFT JOIN IATABranches b ON b.IATABranchId = a.IATABranchId LEFT JOIN AgencyDetails g ON g.AgencyId = a.AgencyId
+WHERE a.ACID = @ACID;
 
 -- procedure: SaveAccountCodeSettings
 UPDATE AccountCodeSettings SET IATABranchId = @IATABranchId, AgencyId = @AgencyId, UserName = @UserName,
