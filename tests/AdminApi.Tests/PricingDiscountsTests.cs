@@ -9,7 +9,16 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public PricingDiscountsTests(AdminApiFactory factory) => _factory = factory;
+    public PricingDiscountsTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait HQ');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName) VALUES (4, 'Falcon Tours'), (5, 'Gulf Travel'), (7, 'Desert Trips');
+            INSERT OR IGNORE INTO APIMaster (APIId, APIName) VALUES (2, 'Amadeus'), (3, 'Sabre');
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight'), (2, 3, 'Hotel');
+            """);
+    }
 
     [Fact]
     public async Task Account_code_settings_save_read_toggle_and_delete()
@@ -18,9 +27,16 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
         var saved = await admin.Post("/api/accountcodesettings/save", new { accountCode = "ACC-1", agencyId = 5, serviceCharge = 2.5, isActive = true });
         Assert.Equal("Saved successfully", saved.Succeeded().Message());
         var id = saved.Succeeded().Id();
-        Assert.True((await admin.Post($"/api/accountcodesettings/{id}")).Succeeded().Data().GetProperty("isActive").GetBoolean());
+        var read = (await admin.Post($"/api/accountcodesettings/{id}")).Succeeded().Data();
+        Assert.True(read.GetProperty("isActive").GetBoolean());
+        Assert.Equal("ACC-1", read.Str("accountCode"));
+        Assert.Equal(2.5m, read.GetProperty("serviceCharge").GetDecimal());
+        Assert.Equal("Gulf Travel", read.Str("agencyName"));
         Assert.Equal("Updated successfully", (await admin.Post("/api/accountcodesettings/save",
             new { accountcodesettingsID = id, accountCode = "ACC-2", agencyId = 5, isActive = true })).Succeeded().Message());
+        var listed = (await admin.Post("/api/accountcodesettings/list")).Succeeded().Rows().Single(r => r.GetProperty("acid").GetInt64() == id);
+        Assert.Equal("ACC-2", listed.Str("accountCode"));
+        Assert.Equal("Kuwait HQ", listed.Str("branchName"));
 
         await admin.Post($"/api/accountcodesettings/{id}/toggleactive");
         Assert.False((await admin.Post($"/api/accountcodesettings/{id}")).Succeeded().Data().GetProperty("isActive").GetBoolean());
@@ -45,6 +61,7 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
         Assert.True((await admin.Post("/api/couponcodegeneration/exists", new { code })).Succeeded().Data().GetBoolean());
         var row = (await admin.Post("/api/couponcodegeneration/list", new { filterCode = code })).Succeeded().Rows().Single();
         Assert.Equal("admin", row.GetProperty("userName").GetString());
+        Assert.Equal("Flight", row.Str("couponHeaderPropertyTypeText"));
         Assert.True(row.GetProperty("isPercentage").GetBoolean());
         Assert.Equal(1, row.GetProperty("reusableTime").GetInt32());
         var id = row.GetProperty("couponHeaderId").GetInt64();
@@ -93,6 +110,7 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
         Assert.True(deal.GetProperty("isRoundTrip").GetBoolean());
         Assert.Equal(0, deal.GetProperty("metaType").GetInt32());
         Assert.Equal(1, deal.GetProperty("iataBranchId").GetInt32());
+        Assert.Equal(new[] { "Kuwait HQ", "Desert Trips", "Sabre" }, new[] { deal.Str("iataBranchName"), deal.Str("agencyName"), deal.Str("apiName") });
         var id = deal.GetProperty("dealId").GetInt64();
 
         Assert.Equal(id, (await admin.Post("/api/dealmanagement/save", new { dealId = id, dealName = "Gulf deal 2", dealCode = "GF11", airlineCode = "KU", agencyId = 7, apiid = 3 })).Succeeded().Id());
@@ -124,7 +142,7 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         var id = (await admin.Post("/api/destinationdiscount/save", new
         {
-            name = "KWI-DXB 5%", transactionTypeId = 1, apiId = 2, originCode = "KWI", destinationCode = "DXB,AUH", discount = "5%",
+            name = "KWI-DXB 5%", transactionTypeId = 1, apiId = 2, agencyId = 5, originCode = "KWI", destinationCode = "DXB,AUH", discount = "5%",
             preferredAirlines = "KU,EK", maxApplicableDiscount = 20.5, isDomesticOrIn = "I", discountApplicableFrom = "2025-01-01T00:00:00"
         })).Succeeded().Id();
         var detail = (await admin.Post($"/api/destinationdiscount/{id}")).Succeeded().Data();
@@ -134,8 +152,10 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
         Assert.Equal("I", detail.GetProperty("isDomestic").GetString());
         Assert.Equal("2025-01-01T00:00:00", detail.GetProperty("discountApplicableFrom").GetString());
         Assert.Equal(1, detail.GetProperty("iataBranchId").GetInt32());
+        Assert.Equal("Kuwait HQ", detail.Str("branchName"));
 
-        Assert.Single((await admin.Post("/api/destinationdiscount/list", new { apiId = 2, search = "DXB" })).Succeeded().Rows());
+        var listed = (await admin.Post("/api/destinationdiscount/list", new { apiId = 2, search = "DXB" })).Succeeded().Rows().Single();
+        Assert.Equal(new[] { "Amadeus", "Gulf Travel", "Flight" }, new[] { listed.Str("apiName"), listed.Str("agencyName"), listed.Str("transactionType") });
         Assert.Empty((await admin.Post("/api/destinationdiscount/list", new { apiId = 9 })).Succeeded().Rows());
         Assert.Equal("Updated successfully", (await admin.Post("/api/destinationdiscount/save",
             new { discountId = id, name = "KWI-DXB 6%", transactionTypeId = 1, apiId = 2, discount = "6%" })).Succeeded().Message());
@@ -161,6 +181,7 @@ public class PricingDiscountsTests : IClassFixture<AdminApiFactory>
         var row = (await admin.Post($"/api/loyaltypoints/{id}")).Succeeded().Data();
         Assert.Equal(10m, row.GetProperty("loyaltyPoints").GetDecimal());
         Assert.Equal(1, row.GetProperty("loyaltyType").GetInt32());
+        Assert.Equal(new[] { "Kuwait HQ", "Falcon Tours", "Flight" }, new[] { row.Str("iataBranchName"), row.Str("agencyName"), row.Str("transactionTypeName") });
         Assert.Equal(30, (row.GetProperty("expiryDate").GetDateTime() - row.GetProperty("loyaltyDate").GetDateTime()).TotalDays, 0);
         Assert.Equal(id, (await admin.Post("/api/loyaltypoints/list", new { agencyId = 4 })).Succeeded().Rows().Single().GetProperty("loyaltyId").GetInt64());
 

@@ -1,6 +1,6 @@
 -- SQL Server stand-in: the procedures of 009 CouponCodeGeneration. Coupons live in Billing_Coupon_Header;
 -- Flag 2 marks a disabled coupon, which only the disabled-only list shows. The list names the creating
--- user from UserDetails.
+-- user from UserDetails and the property type from TransactionType.
 CREATE TABLE IF NOT EXISTS Billing_Coupon_Header (CouponHeaderId INTEGER PRIMARY KEY, CouponHeaderCode,
   CouponHeaderPropertyType, isActive, IsAvailableInDisplayList, DescriptionEnglish, DescriptionArabic, TermsandConditionsEn,
   TermsandConditionsAr, fromdate, todate, discount, isPercentage, reusableTime, isBasefareInclude, isTaxInclude,
@@ -16,8 +16,9 @@ WHERE code NOT IN (SELECT CouponHeaderCode FROM Billing_Coupon_Header WHERE Coup
 -- procedure: SelectCouponCodeDetails
 SELECT h.CouponHeaderId, h.CouponHeaderId AS codeid, h.CouponHeaderCode, h.CouponHeaderPropertyType, h.fromdate, h.todate,
   h.discount, h.isPercentage, h.reusableTime, h.isActive, h.IsAvailableInDisplayList, h.DescriptionEnglish,
-  h.DescriptionArabic, u.UserName, h.CreatedDate
+  h.DescriptionArabic, u.UserName, h.CreatedDate, t.TransactionType AS PropertyTypeText
 FROM Billing_Coupon_Header h LEFT JOIN UserDetails u ON u.UserId = h.CreatedBy
+  LEFT JOIN TransactionType t ON t.TransactionTypeId = h.CouponHeaderPropertyType
 WHERE (@CouponHeaderId = 0 OR h.CouponHeaderId = @CouponHeaderId)
   AND (CASE WHEN @isOnlyDisable THEN h.Flag = 2 ELSE h.Flag <> 2 END)
   AND (@filterCode IS NULL OR @filterCode = '' OR h.CouponHeaderCode LIKE '%' || @filterCode || '%')

@@ -1,5 +1,5 @@
 -- SQL Server stand-in: the procedures of 009 DealManagement. Deals live in Deal, keyed by DealId; the
--- toggle flips IsActive and the delete removes the deal.
+-- toggle flips IsActive and the delete removes the deal. Reads name the branch, agency and API.
 CREATE TABLE IF NOT EXISTS Deal (DealId INTEGER PRIMARY KEY, ContractType, AccountCode, AirlineCode, DealCode, FlightNo,
   BookingFrom, BookingTo, TravelFrom, TravelTo, BookingClass, DealDescription, IsActive, DealName, Origin, Destination,
   AgencyId, IATABranchId, Adult, Child, Infant, ValueIndicator, RoundTrip, OneWay, ValueCode, IsEconomy, IsPremiumEconomy,
@@ -10,10 +10,16 @@ CREATE TABLE IF NOT EXISTS Deal (DealId INTEGER PRIMARY KEY, ContractType, Accou
   ITcombinable, FareType);
 
 -- procedure: SelectAllDeals
-SELECT * FROM Deal ORDER BY DealId;
+SELECT d.*, b.BranchName AS IATABranchName, g.AgencyName, a.APIName FROM Deal d
+LEFT JOIN IATABranches b ON b.IATABranchId = d.IATABranchId LEFT JOIN AgencyDetails g ON g.AgencyId = d.AgencyId
+LEFT JOIN APIMaster a ON a.APIId = d.APIID
+ORDER BY d.DealId;
 
 -- procedure: SelectDealByID
-SELECT * FROM Deal WHERE DealId = @DealId;
+SELECT d.*, b.BranchName AS IATABranchName, g.AgencyName, a.APIName FROM Deal d
+LEFT JOIN IATABranches b ON b.IATABranchId = d.IATABranchId LEFT JOIN AgencyDetails g ON g.AgencyId = d.AgencyId
+LEFT JOIN APIMaster a ON a.APIId = d.APIID
+WHERE d.DealId = @DealId;
 
 -- procedure: InsertDeal
 INSERT INTO Deal (ContractType, AccountCode, AirlineCode, DealCode, FlightNo, BookingFrom, BookingTo,

@@ -2,6 +2,8 @@
 -- DestinationWiseDiscount, keyed by DiscountID; the save inserts (@IsEdit 0) or updates (@IsEdit 1) and
 -- returns the id, the toggle flips IsActive, the delete is soft (IsDelete) and hides the row from reads.
 -- The list filters on the ids that are set (0 = any) and on a part of the name; @Mode is not used here.
+-- Reads name the branch, agency, API and property; the list adds the branch's currency and the name of
+-- the credential set (HapId).
 CREATE TABLE IF NOT EXISTS DestinationWiseDiscount (DiscountID INTEGER PRIMARY KEY, Name, Discount, APIID, AgencyID, DestinationCode, Date, IsActive, TransactionTypeId,
   BookingClass, CabinType, ExcludeSupplierwiseDiscount, ExcludeGeneralDiscount, OriginCode, SearchType, IsMetaSearch,
   IATABranchId, HapId, MetaType, TotalDiscount, Disable, AirlineCode, SourceCountry, DestCountry, IsSourceExcluded,
@@ -12,14 +14,22 @@ CREATE TABLE IF NOT EXISTS DestinationWiseDiscount (DiscountID INTEGER PRIMARY K
   SalesChanel, SalesGroup, IsDomesticOrIn, PaxType, IsPromotion, PromotionText, DestAirport);
 
 -- procedure: SelectAllActiveDestinationWiseDiscounts
-SELECT DiscountID AS MarkupIdText, d.* FROM DestinationWiseDiscount d
-WHERE IsDelete = 0 AND (@AgencyId = 0 OR AgencyID = @AgencyId) AND (@IATABranchId = 0 OR IATABranchId = @IATABranchId)
-  AND (@APIId = 0 OR APIID = @APIId) AND (@TransactionTypeId = 0 OR TransactionTypeId = @TransactionTypeId)
-  AND (@filterName IS NULL OR Name LIKE '%' || @filterName || '%')
-ORDER BY DiscountID;
+SELECT d.DiscountID AS MarkupIdText, d.*, b.BranchName, b.CurrencyCode, g.AgencyName, a.APIName, t.TransactionType,
+  c.Value AS HapCredentialName
+FROM DestinationWiseDiscount d
+LEFT JOIN IATABranches b ON b.IATABranchId = d.IATABranchId LEFT JOIN AgencyDetails g ON g.AgencyId = d.AgencyID
+LEFT JOIN APIMaster a ON a.APIId = d.APIID LEFT JOIN TransactionType t ON t.TransactionTypeId = d.TransactionTypeId
+LEFT JOIN APICredentials c ON c.HapId = d.HapId AND c.Key = 'Credential Name'
+WHERE d.IsDelete = 0 AND (@AgencyId = 0 OR d.AgencyID = @AgencyId) AND (@IATABranchId = 0 OR d.IATABranchId = @IATABranchId)
+  AND (@APIId = 0 OR d.APIID = @APIId) AND (@TransactionTypeId = 0 OR d.TransactionTypeId = @TransactionTypeId)
+  AND (@filterName IS NULL OR d.Name LIKE '%' || @filterName || '%')
+ORDER BY d.DiscountID;
 
 -- procedure: SelectAllDiscountByDestinationByID
-SELECT d.*, IsDomesticOrIn AS IsDomestic FROM DestinationWiseDiscount d WHERE DiscountID = @DiscountID AND IsDelete = 0;
+SELECT d.*, d.IsDomesticOrIn AS IsDomestic, b.BranchName, g.AgencyName, a.APIName FROM DestinationWiseDiscount d
+LEFT JOIN IATABranches b ON b.IATABranchId = d.IATABranchId LEFT JOIN AgencyDetails g ON g.AgencyId = d.AgencyID
+LEFT JOIN APIMaster a ON a.APIId = d.APIID
+WHERE d.DiscountID = @DiscountID AND d.IsDelete = 0;
 
 -- procedure: SaveDestinationByDiscount
 UPDATE DestinationWiseDiscount SET Name = @Name, Discount = @Discount, APIID = @APIID, AgencyID = @AgencyID,
