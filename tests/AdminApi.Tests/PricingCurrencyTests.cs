@@ -14,6 +14,7 @@ public class PricingCurrencyTests : IClassFixture<AdminApiFactory>
         _factory = factory;
         _factory.Database.RunScript("""
             INSERT OR IGNORE INTO CurrencyMaster (CurrencyCode, Currency, CountryCode) VALUES ('USD', 'US Dollar', 'US'), ('EUR', 'Euro', 'EU');
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait HQ');
             """);
     }
 
@@ -37,6 +38,7 @@ public class PricingCurrencyTests : IClassFixture<AdminApiFactory>
         Assert.True(usd.GetProperty("isSupplierCurrencyRatio").GetBoolean());
         Assert.Equal("3", usd.GetProperty("decimalPoints").GetString());
         Assert.Equal(1, usd.GetProperty("iataBranchId").GetInt32());
+        Assert.Equal("Kuwait HQ", usd.Str("iataBranchName"));
         Assert.Equal("KWD", usd.GetProperty("iataBranchCurrency").GetString());
         Assert.Equal("admin", usd.GetProperty("userName").GetString());
         var id = usd.GetProperty("currency_MainId").GetInt32();

@@ -1,6 +1,7 @@
 -- SQL Server stand-in: the procedures of 009 Currency (exchange rates), whose generic answer would be
 -- wrong: reads filter on the display and active flags and take the currency's name from the currency
--- master, a save is keyed by currency code and branch, and the display toggle flips IsDisplay.
+-- master and the branch's name from IATABranches, a save is keyed by currency code and branch, and the
+-- display toggle flips IsDisplay.
 -- CurrencyMaster holds the names of the currency codes; nothing in the API writes it.
 CREATE TABLE IF NOT EXISTS CurrencyRateDetail (Currency_MainId INTEGER PRIMARY KEY, CurrencyCode, IATABranchCurrency,
   CurrencyRatio, IsOnlineRate, DecimalPoints, UserName, DeviationLimit, CurrentDate, IATABranchId, SupplierConversionRatio,
@@ -9,18 +10,21 @@ CREATE TABLE IF NOT EXISTS CurrencyMaster (CurrencyCode PRIMARY KEY, Currency, C
 
 -- procedure: SelectCurrencyRatesInfo
 -- @Isdisplay 1 = displayed rates, 0 = hidden ones, 2 = all.
-SELECT c.*, m.Currency, m.Currency_ar, m.CountryCode
+SELECT c.*, m.Currency, m.Currency_ar, m.CountryCode, b.BranchName AS IATABranchName
 FROM CurrencyRateDetail c LEFT JOIN CurrencyMaster m ON m.CurrencyCode = c.CurrencyCode
+  LEFT JOIN IATABranches b ON b.IATABranchId = c.IATABranchId
 WHERE @Isdisplay = 2 OR c.IsDisplay = @Isdisplay ORDER BY c.Currency_MainId;
 
 -- procedure: SelectCurrencyRates
-SELECT c.*, m.Currency, m.Currency_ar, m.CountryCode
+SELECT c.*, m.Currency, m.Currency_ar, m.CountryCode, b.BranchName AS IATABranchName
 FROM CurrencyRateDetail c LEFT JOIN CurrencyMaster m ON m.CurrencyCode = c.CurrencyCode
+  LEFT JOIN IATABranches b ON b.IATABranchId = c.IATABranchId
 WHERE @IsActive IS NULL OR c.IsActive = @IsActive ORDER BY c.Currency_MainId;
 
 -- procedure: SelectCurrencyDetailById
-SELECT c.*, m.Currency, m.Currency_ar, m.CountryCode
+SELECT c.*, m.Currency, m.Currency_ar, m.CountryCode, b.BranchName AS IATABranchName
 FROM CurrencyRateDetail c LEFT JOIN CurrencyMaster m ON m.CurrencyCode = c.CurrencyCode
+  LEFT JOIN IATABranches b ON b.IATABranchId = c.IATABranchId
 WHERE c.Currency_MainId = @id;
 
 -- procedure: SaveCurrencyDetailNew
