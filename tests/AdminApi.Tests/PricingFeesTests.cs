@@ -16,7 +16,12 @@ public class PricingFeesTests : IClassFixture<AdminApiFactory>
         _factory.Database.RunScript("""
             INSERT OR IGNORE INTO CODCity (CityID, CityName) VALUES (1, 'Kuwait City');
             INSERT OR IGNORE INTO CODArea (AreaID, CityID, AreaName) VALUES (10, 1, 'Salmiya'), (11, 1, 'Hawally');
-            INSERT OR IGNORE INTO PaymentGatewayCreditDuration (PaymentGetewayId, DisplayName) VALUES (1, 'KNET'), (2, 'Visa');
+            INSERT OR IGNORE INTO PaymentGateway (PaymentGatewayId, Name, DisplayName) VALUES (1, 'knet', 'KNET'), (2, 'visa', 'Visa');
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait HQ');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName) VALUES (2, 'Falcon Tours'), (3, 'Gulf Travel');
+            INSERT OR IGNORE INTO APIMaster (APIId, APIName) VALUES (2, 'Amadeus'), (4, 'Sabre'), (7, 'Galileo');
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight');
+            INSERT OR IGNORE INTO AirlineMaster (ID, Code, Name) VALUES (1, 'KU', 'Kuwait Airways'), (2, 'EK', 'Emirates'), (3, 'QR', 'Qatar Airways');
             """);
     }
 
@@ -33,6 +38,7 @@ public class PricingFeesTests : IClassFixture<AdminApiFactory>
         Assert.True(row.GetProperty("sIsPercentage").GetBoolean());
         Assert.False(row.GetProperty("cIsPercentage").GetBoolean());
         Assert.Equal(2.5, row.GetProperty("supplierCharge").GetDouble());
+        Assert.Equal(new[] { "Amadeus", "Kuwait HQ", "Gulf Travel" }, new[] { row.Str("apiName"), row.Str("branchName"), row.Str("agencyName") });
         Assert.Empty((await admin.Post("/api/aftersalespaymentsettings/list", new { apiId = 9 })).Succeeded().Rows());
         var id = row.GetProperty("afterSalePId").GetInt64();
 
@@ -55,6 +61,8 @@ public class PricingFeesTests : IClassFixture<AdminApiFactory>
         var rows = (await admin.Post("/api/cashondeliverysettings/airlines/list")).Succeeded().Rows();
         Assert.Equal(new[] { 4, 7 }, rows.Select(r => r.GetProperty("apiId").GetInt32()));
         Assert.All(rows, r => Assert.Equal("KU,EK", r.GetProperty("airlineCode").GetString()));
+        Assert.Equal(new[] { "Sabre", "Galileo" }, rows.Select(r => r.Str("apiName")));
+        Assert.Equal(new[] { "Kuwait Airways, Emirates", "Qatar Airways" }, new[] { rows[0].Str("airlineName"), rows[0].Str("exAirlineName") });
 
         await admin.Post("/api/cashondeliverysettings/airlines", new { apiIds = "9", airlineCode = "KU", isActive = false });
         Assert.False((await admin.Post("/api/cashondeliverysettings/airlines/list")).Succeeded().Rows().Single().GetProperty("isActive").GetBoolean());
@@ -111,11 +119,13 @@ public class PricingFeesTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         await admin.Post("/api/conveniencefeesettings/save", new
         {
-            iataBranchId = 1, agencyId = 2, transactionTypeId = 1, paymentGetewayId = 3, apiId = 4, serviceCharge = 1.25, isPercentage = true,
+            iataBranchId = 1, agencyId = 2, transactionTypeId = 1, paymentGetewayId = 2, apiId = 4, serviceCharge = 1.25, isPercentage = true,
             isActive = true, bookingType = "Flight", origin = "KWI", destinationCode = "DXB", airlineCode = "KU", isTotal = true
         });
-        var row = (await admin.Post("/api/conveniencefeesettings/list", new { bookingType = "Flight", paymentGetewayId = 3 })).Succeeded().Rows().Single();
-        Assert.Equal(3, row.GetProperty("paymentGetewayId").GetInt32());
+        var row = (await admin.Post("/api/conveniencefeesettings/list", new { bookingType = "Flight", paymentGetewayId = 2 })).Succeeded().Rows().Single();
+        Assert.Equal(2, row.GetProperty("paymentGetewayId").GetInt32());
+        Assert.Equal(new[] { "Falcon Tours", "Sabre", "Visa", "Flight" },
+            new[] { row.Str("agencyName"), row.Str("apiName"), row.Str("paymentGatewayName"), row.Str("transactionType") });
         Assert.Equal("admin", row.GetProperty("userName").GetString());
         Assert.Empty((await admin.Post("/api/conveniencefeesettings/list", new { bookingType = "Hotel" })).Succeeded().Rows());
         var id = row.GetProperty("id").GetInt32();

@@ -1,6 +1,6 @@
 -- SQL Server stand-in: the procedures of 009 CashOnDeliverySettings.
 -- Airlines: CODAirlineDetails holds one row per supplier API; a save's first call (@IsFirstTime 0)
--- replaces all rows. Time slots: CODTimeTable, keyed by TimeId; Availability is the capacity (no COD
+-- replaces all rows; the list names the API and the airlines of the comma-separated code lists. Time slots: CODTimeTable, keyed by TimeId; Availability is the capacity (no COD
 -- bookings here). Service charges: CODServiceCharge, keyed by ServiceID; a new charge for a city and area
 -- makes the earlier one of that city and area a previous charge (IsCurrent 0): @Flag 1 lists the current
 -- charges, 0 the previous ones. CODCity and CODArea hold the cities and areas; nothing in the API writes
@@ -13,7 +13,12 @@ CREATE TABLE IF NOT EXISTS CODCity (CityID INTEGER PRIMARY KEY, CityName);
 CREATE TABLE IF NOT EXISTS CODArea (AreaID INTEGER PRIMARY KEY, CityID, AreaName);
 
 -- procedure: SelectAllCODAirlineDetails
-SELECT CAST(APIId AS INTEGER) AS APIId, AirlineCode, AirlineExCode, IsActive FROM CODAirlineDetails ORDER BY rowid;
+SELECT CAST(c.APIId AS INTEGER) AS APIId, a.APIName, c.AirlineCode,
+  (SELECT group_concat(m.Name, ', ') FROM AirlineMaster m WHERE ',' || c.AirlineCode || ',' LIKE '%,' || m.Code || ',%') AS AirlineName,
+  c.AirlineExCode,
+  (SELECT group_concat(m.Name, ', ') FROM AirlineMaster m WHERE ',' || c.AirlineExCode || ',' LIKE '%,' || m.Code || ',%') AS ExAirlineName,
+  c.IsActive
+FROM CODAirlineDetails c LEFT JOIN APIMaster a ON a.APIId = CAST(c.APIId AS INTEGER) ORDER BY c.rowid;
 
 -- procedure: InsertCODAirlineListDetails
 DELETE FROM CODAirlineDetails WHERE @IsFirstTime = 0;
