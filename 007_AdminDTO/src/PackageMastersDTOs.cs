@@ -1,8 +1,9 @@
 /*
  * Holds the package master rows the package screens list and save: categories, cities, countries,
- * regions, styles and themes. Each carries its id, its names and, where the master has a picture,
- * the stored image reference; categories, cities and countries also carry the IATA branch they
- * belong to and an IsActive flag. Columns come back from the procedures by these property names.
+ * regions, styles and themes. Each carries its id, its names (Arabic too) and, where the master
+ * has a picture, the stored image reference; categories, cities and countries also carry the IATA
+ * branch they belong to, and every master its IsActive flag. Columns come back from the procedures
+ * by these property names.
  */
 namespace Admin.DTO
 {
@@ -20,6 +21,7 @@ namespace Admin.DTO
     {
         public string? CityId { get; set; }
         public string? CityName { get; set; }
+        public string? CityNameArabic { get; set; }
         public string? ImageUrl { get; set; }
         public int IataBranchID { get; set; }
         public bool IsActive { get; set; }
@@ -29,6 +31,7 @@ namespace Admin.DTO
     {
         public string? CountryId { get; set; }
         public string? CountryName { get; set; }
+        public string? CountryNameArabic { get; set; }
         public string? ImageUrl { get; set; }
         public int IataBranchID { get; set; }
         public bool IsActive { get; set; }
@@ -40,6 +43,7 @@ namespace Admin.DTO
         public string? RegionName { get; set; }
         public string? ArabicName { get; set; }
         public string? ImageUrl { get; set; }
+        public bool IsActive { get; set; }
     }
 
     public class StaticPackageStyleDTO
@@ -49,6 +53,7 @@ namespace Admin.DTO
         public string? StaticPackageStyleName { get; set; }
         public string? StaticPackageStyleNameAr { get; set; }
         public string? ImageUrl { get; set; }
+        public bool IsActive { get; set; }
     }
 
     public class StaticPackageThemeDTO
@@ -56,5 +61,6 @@ namespace Admin.DTO
         public long StaticPackageThemeId { get; set; }
         public string? StaticPackThemeName { get; set; }
         public string? StaticPackThemeArabicName { get; set; }
+        public bool IsActive { get; set; }
     }
 }

@@ -26,14 +26,20 @@ public class InventoryPackageTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         var saved = await client.PostForm("/api/packagecountry/save", new() { ["countryName"] = "Turkey", ["countryArabic"] = "تركيا" }, "image");
         Assert.Equal("Added successfully", saved.Message());
-        var country = (await client.Post("/api/packagecountry/list")).Rows().Single(c => c.Str("countryName") == "Turkey");
+        await client.PostForm("/api/packagecountry/save", new() { ["countryName"] = "Egypt", ["countryArabic"] = "مصر", ["imageUrl"] = "eg.png" });
+        var countries = (await client.Post("/api/packagecountry/list")).Rows();
+        var country = countries.Single(c => c.Str("countryName") == "Turkey");
         Assert.Equal(saved.Data().Str("imageUrl"), country.Str("imageUrl"));
+        Assert.Equal("تركيا", country.Str("countryNameArabic"));
+        Assert.Equal("مصر", countries.Single(c => c.Str("countryName") == "Egypt").Str("countryNameArabic"));
         await ServesPng(client, country.Str("imageUrl"));
 
         (await client.PostForm("/api/packagecountry/save", new() { ["countryName"] = "Turkey", ["imageUrl"] = "t.png" })).Fails("Country name already exists");
         var id = int.Parse(country.Str("countryId")!);
         await client.Post($"/api/packagecountry/{id}/toggleactive");
-        Assert.False((await client.Post("/api/packagecountry/list")).Rows().Single(c => c.Str("countryName") == "Turkey").GetProperty("isActive").GetBoolean());
+        var toggled = (await client.Post("/api/packagecountry/list")).Rows();
+        Assert.False(toggled.Single(c => c.Str("countryName") == "Turkey").GetProperty("isActive").GetBoolean());
+        Assert.True(toggled.Single(c => c.Str("countryName") == "Egypt").GetProperty("isActive").GetBoolean());
         (await client.Post("/api/packagecountry/999/toggleactive")).Fails("Failed to toggle country");
     }
 
@@ -47,26 +53,34 @@ public class InventoryPackageTests : IClassFixture<AdminApiFactory>
         Assert.Equal("/uploads/region/asia.png", regions.Single(r => r.Str("regionName") == "Asia").Str("imageUrl"));
         var europe = regions.Single(r => r.Str("regionName") == "Europe");
         await ServesPng(client, europe.Str("imageUrl"));
+        Assert.Equal("أوروبا", europe.Str("arabicName"));
 
         var id = europe.GetProperty("regionID").GetInt64();
         await client.Post($"/api/region/{id}/toggleactive");
-        Assert.DoesNotContain((await client.Post("/api/region/list")).Rows(), r => r.Str("regionName") == "Europe");
+        var toggled = (await client.Post("/api/region/list")).Rows();
+        Assert.False(toggled.Single(r => r.Str("regionName") == "Europe").GetProperty("isActive").GetBoolean());
+        Assert.True(toggled.Single(r => r.Str("regionName") == "Asia").GetProperty("isActive").GetBoolean());
         var asia = regions.Single(r => r.Str("regionName") == "Asia").GetProperty("regionID").GetInt64();
         Assert.True((await client.Delete($"/api/region/{asia}")).Success());
         Assert.DoesNotContain((await client.Post("/api/region/list")).Rows(), r => r.Str("regionName") == "Asia");
     }
 
     [Fact]
-    public async Task Package_style_image_is_served_and_the_style_deleted()
+    public async Task Package_style_image_is_served_and_the_style_toggled_and_deleted()
     {
         var client = await _factory.SignIn();
         await client.PostForm("/api/packagestyle/save", new() { ["name"] = "Luxury", ["arabicName"] = "فاخر" }, "image");
-        var style = (await client.Post("/api/packagestyle/list")).Rows().Single();
+        await client.PostForm("/api/packagestyle/save", new() { ["name"] = "Family", ["arabicName"] = "عائلي", ["imageUrl"] = "family.png" });
+        var styles = (await client.Post("/api/packagestyle/list")).Rows();
+        var style = styles.Single(s => s.Str("staticPackageStyleName") == "Luxury");
         await ServesPng(client, style.Str("imageUrl"));
+        Assert.Equal("فاخر", style.Str("staticPackageStyleNameAr"));
+        Assert.Equal("عائلي", styles.Single(s => s.Str("staticPackageStyleName") == "Family").Str("staticPackageStyleNameAr"));
         var id = style.GetProperty("staticPackageStyleId").GetInt64();
         Assert.True((await client.Post($"/api/packagestyle/{id}/toggleactive")).Success());
+        Assert.Equal(new[] { true, false }, (await client.Post("/api/packagestyle/list")).Rows().Select(s => s.GetProperty("isActive").GetBoolean()));
         Assert.True((await client.Delete($"/api/packagestyle/{id}")).Success());
-        Assert.Empty((await client.Post("/api/packagestyle/list")).Rows());
+        Assert.Equal(new[] { "Family" }, (await client.Post("/api/packagestyle/list")).Rows().Select(s => s.Str("staticPackageStyleName")));
     }
 
     [Fact]
@@ -76,10 +90,14 @@ public class InventoryPackageTests : IClassFixture<AdminApiFactory>
         await client.Post("/api/packagetheme/save", new { name = "Honeymoon", arabicName = "شهر العسل" });
         var theme = (await client.Post("/api/packagetheme/list")).Rows().Single().GetProperty("staticPackageThemeId").GetInt64();
         Assert.Equal("Updated successfully", (await client.Post("/api/packagetheme/save", new { id = theme, name = "Honeymoon 2", arabicName = "ع" })).Message());
-        Assert.Equal("Honeymoon 2", (await client.Post("/api/packagetheme/list")).Rows().Single().Str("staticPackThemeName"));
+        await client.Post("/api/packagetheme/save", new { name = "Safari", arabicName = "سفاري" });
         Assert.True((await client.Post($"/api/packagetheme/{theme}/toggleactive")).Success());
+        var themes = (await client.Post("/api/packagetheme/list")).Rows();
+        Assert.Equal(new[] { "Honeymoon 2", "Safari" }, themes.Select(t => t.Str("staticPackThemeName")));
+        Assert.Equal(new[] { "ع", "سفاري" }, themes.Select(t => t.Str("staticPackThemeArabicName")));
+        Assert.Equal(new[] { false, true }, themes.Select(t => t.GetProperty("isActive").GetBoolean()));
         Assert.True((await client.Delete($"/api/packagetheme/{theme}")).Success());
-        Assert.Empty((await client.Post("/api/packagetheme/list")).Rows());
+        Assert.Equal(new[] { "Safari" }, (await client.Post("/api/packagetheme/list")).Rows().Select(t => t.Str("staticPackThemeName")));
     }
 
     [Fact]
@@ -99,11 +117,14 @@ public class InventoryPackageTests : IClassFixture<AdminApiFactory>
     {
         var client = await _factory.SignIn();
         await client.PostForm("/api/packagecity/save", new() { ["cityName"] = "Istanbul", ["cityArabic"] = "اسطنبول" }, "image");
-        var city = (await client.Post("/api/packagecity/list")).Rows().Single();
+        await client.PostForm("/api/packagecity/save", new() { ["cityName"] = "Antalya", ["cityArabic"] = "أنطاليا", ["imageUrl"] = "a.png" });
+        var cities = (await client.Post("/api/packagecity/list")).Rows();
+        var city = cities.Single(c => c.Str("cityName") == "Istanbul");
         await ServesPng(client, city.Str("imageUrl"));
+        Assert.Equal(new[] { "أنطاليا", "اسطنبول" }, cities.Select(c => c.Str("cityNameArabic")));
         (await client.PostForm("/api/packagecity/save", new() { ["cityName"] = "Istanbul", ["imageUrl"] = "x.png" })).Fails("City name already exists");
         await client.Post($"/api/packagecity/{city.Str("cityId")}/toggleactive");
-        Assert.False((await client.Post("/api/packagecity/list")).Rows().Single().GetProperty("isActive").GetBoolean());
+        Assert.Equal(new[] { true, false }, (await client.Post("/api/packagecity/list")).Rows().Select(c => c.GetProperty("isActive").GetBoolean()));
     }
 
     [Fact]

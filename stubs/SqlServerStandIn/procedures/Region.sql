@@ -1,11 +1,11 @@
--- SQL Server stand-in: 009 Region procedures (package regions). The read returns the active regions (its rows carry
--- no active flag, so a disabled region drops out of the list); the delete flips the active flag when @isOnlyDisable,
+-- SQL Server stand-in: 009 Region procedures (package regions). The read returns every region with its active flag,
+-- so a disabled region stays listed and can be switched back; the delete flips the active flag when @isOnlyDisable,
 -- else removes the row.
 CREATE TABLE IF NOT EXISTS StaticPackageRegions (RegionID INTEGER PRIMARY KEY, RegionName, ArabicName, ImageUrl, IsActive DEFAULT 1);
 
 -- procedure: GetStaticPackageRegions
-SELECT RegionID, RegionName, ArabicName, ImageUrl FROM StaticPackageRegions
-WHERE (IFNULL(@RegionNameID, 0) = 0 OR RegionID = @RegionNameID) AND IsActive = 1
+SELECT RegionID, RegionName, ArabicName, ImageUrl, IsActive FROM StaticPackageRegions
+WHERE IFNULL(@RegionNameID, 0) = 0 OR RegionID = @RegionNameID
 ORDER BY RegionName;
 
 -- procedure: SaveStaticPackageRegions
