@@ -11,7 +11,18 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public BookingDetailTests(AdminApiFactory factory) => _factory = factory;
+    public BookingDetailTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName, IATABranchId) VALUES (7, 'Gulf Travel', 2);
+            INSERT OR IGNORE INTO APIMaster (APIId, APIName) VALUES (4, 'Hotelbeds');
+            INSERT OR IGNORE INTO APICredentials (id, HapId, APIId, Key, Value) VALUES (1, 9, 4, 'Credential Name', 'HB Main');
+            INSERT OR IGNORE INTO InventorySupplierMaster (Id, SupplierManagementId, SupplierCompanyName) VALUES (1, 11, 'Sand Tours');
+            INSERT OR IGNORE INTO PaymentGateway (PaymentGatewayId, Name, DisplayName) VALUES (1, 'KNET', 'Knet');
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (9, 9, 'Travel Insurance'), (13, 13, 'Rail');
+            """);
+    }
 
     [Fact]
     public async Task Activity_booking_detail_reads_every_section()
@@ -19,10 +30,10 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         _factory.Database.RunScript("""
             INSERT INTO ActivityTransaction (TransactionId, UserTransactionId, TransactionStatus, TransactionName, ActivityName, AgencyId,
-              IATABranchId, TotalAmount, Currency, ActivityDate, Description, BaseFare, Tax, CompanyCommission)
-            VALUES (500, 'ACT-500', 3, 'Confirmed', 'Desert Safari', 7, 2, 120.5, 'KWD', '2026-02-01 16:00:00', 'Dunes', 100, 20.5, 4);
+              IATABranchId, TotalAmount, Currency, ActivityDate, Description, BaseFare, Tax, CompanyCommission, APIId, SupplierId)
+            VALUES (500, 'ACT-500', 3, 'Confirmed', 'Desert Safari', 7, 2, 120.5, 'KWD', '2026-02-01 16:00:00', 'Dunes', 100, 20.5, 4, 4, 11);
             INSERT INTO ActivityPassenger (TransactionId, Title, GuestName, PassengerType, Age) VALUES (500, 'Mr', 'Ali Hassan', 'Adult', 34), (500, 'Ms', 'Mona Hassan', 'Child', 9);
-            INSERT INTO PaymentGatewayDetails (TransactionId, PaymentGatewayName, TransactionReference, Amount, Currency) VALUES (500, 'KNET', 'PG-500', 120.5, 'KWD');
+            INSERT INTO PaymentGatewayDetails (TransactionId, PaymentGatewayId, TransactionReference, Amount, Currency) VALUES (500, 1, 'PG-500', 120.5, 'KWD');
             INSERT INTO GSTDetails (TransactionId, TransactionTypeId, PassengerName, GSTNumber, GSTAmount) VALUES (500, 15, 'Ali Hassan', 'GST1', 5);
             INSERT INTO VATDetails (TransactionId, TotalInputVAT, TotalOutputVAT) VALUES (500, 1.5, 2.5);
             """);
@@ -31,10 +42,14 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
         Assert.Equal("ACT-500", header.GetProperty("userTransactionId").GetString());
         Assert.Equal(77, header.GetProperty("transactionTypeDetailId").GetInt64());
         Assert.Equal("Confirmed", header.GetProperty("transactionStatusName").GetString());
+        Assert.Equal("Hotelbeds", header.GetProperty("apiName").GetString());
+        Assert.Equal("Gulf Travel", header.GetProperty("agencyName").GetString());
+        Assert.Equal("Sand Tours", header.GetProperty("inventorySupplierName").GetString());
         Assert.Equal("Dunes", detail.GetProperty("event").GetProperty("description").GetString());
         Assert.Equal(new[] { "Ali Hassan", "Mona Hassan" }, detail.GetProperty("passengers").EnumerateArray().Select(p => p.GetProperty("guestName").GetString()));
         Assert.Equal(4, detail.GetProperty("fareSummary").GetProperty("markup").GetDecimal());
         Assert.Equal("PG-500", detail.GetProperty("payments")[0].GetProperty("transactionReference").GetString());
+        Assert.Equal("KNET", detail.GetProperty("payments")[0].GetProperty("paymentGatewayName").GetString());
         Assert.Equal("GST1", detail.GetProperty("gst")[0].GetProperty("gstNumber").GetString());
         Assert.Equal(2.5, detail.GetProperty("vat").GetProperty("totalOutputVAT").GetDouble());
 
@@ -48,15 +63,20 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
         var client = await _factory.SignIn();
         _factory.Database.RunScript("""
             INSERT INTO HotelBookingDetail (HotelBookingDetailId, TransactionId, UserTransactionId, TransactionStatus, PropertyName, City,
-              CheckInDate, CheckOutDate, NoOfNights, AgencyId, IATABranchId, TotalAmount, Currency)
-            VALUES (600, 601, 'HTL-601', 3, 'Ritz', 'Paris', '2026-05-01', '2026-05-03', 2, 7, 2, 330, 'EUR');
+              CheckInDate, CheckOutDate, NoOfNights, AgencyId, IATABranchId, TotalAmount, Currency, HotelPhoneNumber, APIId, HapId)
+            VALUES (600, 601, 'HTL-601', 3, 'Ritz', 'Paris', '2026-05-01', '2026-05-03', 2, 7, 2, 330, 'EUR', '+33 1 43', 4, 9);
             INSERT INTO HotelBookingRooms (TransactionId, RoomNumber, RoomType, Adults, RoomFare, Tax, TotalFare, Currency)
             VALUES (601, 1, 'Double', 2, 250, 50, 300, 'EUR'), (601, 2, 'Single', 1, 20, 5, 25, 'EUR');
             INSERT INTO HotelPassengerDetails (TransactionId, RoomNumber, Title, FirstName, LastName, IsLeadPassenger) VALUES (601, 1, 'Mr', 'Jean', 'Luc', 1);
             INSERT INTO ExtrasItineraryDetails (TransactionId, ItemName, Amount, Currency) VALUES (601, 'Breakfast', 20, 'EUR');
             """);
         var detail = (await client.Post("/api/hotelbookings/600", new { transactionId = 601 })).Data();
-        Assert.Equal("Ritz", detail.GetProperty("header").GetProperty("hotelName").GetString());
+        var header = detail.GetProperty("header");
+        Assert.Equal("Ritz", header.GetProperty("hotelName").GetString());
+        Assert.Equal("+33 1 43", header.GetProperty("phoneNumber").GetString());
+        Assert.Equal("Hotelbeds", header.GetProperty("apiName").GetString());
+        Assert.Equal("HB Main", header.GetProperty("pccHapName").GetString());
+        Assert.Equal("Gulf Travel", header.GetProperty("agencyName").GetString());
         Assert.Equal(2, detail.GetProperty("rooms").GetArrayLength());
         Assert.True(detail.GetProperty("guests")[0].GetProperty("isLead").GetBoolean());
         Assert.Equal("Breakfast", detail.GetProperty("extras")[0].GetProperty("itemName").GetString());
@@ -80,6 +100,8 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
         var detail = (await client.Post("/api/insurancebookings/700", new { })).Data();
         Assert.Equal("Issued", detail.GetProperty("header").GetProperty("transactionStatusName").GetString());
         Assert.Equal("Gold", detail.GetProperty("header").GetProperty("planName").GetString());
+        Assert.Equal("Travel Insurance", detail.GetProperty("header").GetProperty("property").GetString());
+        Assert.Equal("Gulf Travel", detail.GetProperty("header").GetProperty("agencyName").GetString());
         Assert.Equal(38.5m, detail.GetProperty("fareSummary").GetProperty("netAmount").GetDecimal());
         Assert.Equal("P123", detail.GetProperty("passengers")[0].GetProperty("passportNumber").GetString());
     }
@@ -98,6 +120,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
         var detail = (await client.Post("/api/trainbookings/800", new { transactionTypeDetailId = 801 })).Data();
         var header = detail.GetProperty("header");
         Assert.Equal("Berlin", header.GetProperty("destination").GetString());
+        Assert.Equal("Rail", header.GetProperty("property").GetString());
         // StartDate is stored day first.
         Assert.Equal("2026-06-05T00:00:00", header.GetProperty("startDate").GetString());
         Assert.Equal("ICE 9", detail.GetProperty("itinerary")[0].GetProperty("trainNumber").GetString());
@@ -118,6 +141,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             """);
         var detail = (await client.Post("/api/transferbookings/900", new { })).Data();
         Assert.Equal("JFK", detail.GetProperty("header").GetProperty("pickUpPoint").GetString());
+        Assert.Equal("Gulf Travel", detail.GetProperty("header").GetProperty("agencyName").GetString());
         Assert.Equal("Limo", detail.GetProperty("itinerary")[0].GetProperty("vehicleName").GetString());
         Assert.Equal("Tom", detail.GetProperty("passengers")[0].GetProperty("firstName").GetString());
         var fare = detail.GetProperty("fareSummary");

@@ -22,16 +22,24 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
 {
     private readonly BookingFlightFactory _factory;
 
-    public BookingFlightTests(BookingFlightFactory factory) => _factory = factory;
+    public BookingFlightTests(BookingFlightFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO AirlineMaster (ID, Code, Name) VALUES (1, 'EK', 'Emirates');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName, IATABranchId) VALUES (7, 'Gulf Travel', 2);
+            INSERT OR IGNORE INTO PaymentGateway (PaymentGatewayId, Name, DisplayName) VALUES (1, 'KNET', 'Knet');
+            """);
+    }
 
     /// <summary>A ticketed booking: FlightBookingId id, TransactionId id*10, TransactionTypeDetailId id*10+1, two passengers.</summary>
     private void SeedBooking(int id, int status = 3, int api = 0)
     {
         _factory.Database.RunScript($"""
             INSERT INTO FlightBookingDetail (FlightBookingId, TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionStatus,
-              SupplierPNR, AirlineName, StartPoint, EndPoint, TripDate, agencyid, iatabranchid, TotalAmount, Currency, HapID, APIId,
+              SupplierPNR, AirlineCode, StartPoint, EndPoint, TripDate, agencyid, iatabranchid, TotalAmount, Currency, HapID, APIId,
               TransactionDate, Email, IsOfflineEntry)
-            VALUES ({id}, {id * 10}, {id * 10 + 1}, 'FLT-{id}', {status}, 'PNR{id}', 'Emirates', 'KWI', 'DXB', '2026-07-01', 7, 2, 250,
+            VALUES ({id}, {id * 10}, {id * 10 + 1}, 'FLT-{id}', {status}, 'PNR{id}', 'EK', 'KWI', 'DXB', '2026-07-01', 7, 2, 250,
               'KWD', 5, {api}, '2026-01-10 10:00:00', 'g@x.com', 0);
             INSERT INTO FlightPassengerDetails (TransactionId, PaxType, Title, FirstName, LastName, TicketNumber, TicketStatus, FareAmount, TaxAmount, TotalAmount)
             VALUES ({id * 10}, 'ADT', 'Mr', 'Adam', 'Smith', '176-{id}1', 1, 200, 50, 250),
@@ -54,7 +62,7 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
     public async Task Flight_booking_detail_allowed_actions_and_ticket_links()
     {
         SeedBooking(10);
-        _factory.Database.RunScript("INSERT INTO PaymentGatewayDetails (TransactionId, PaymentGatewayName, TransactionReference, Amount, Currency, BaseFare, Tax, TotalAmount) VALUES (100, 'KNET', 'PG-100', 250, 'KWD', 200, 50, 250)");
+        _factory.Database.RunScript("INSERT INTO PaymentGatewayDetails (TransactionId, PaymentGatewayId, TransactionReference, Amount, Currency, BaseFare, Tax, TotalAmount) VALUES (100, 1, 'PG-100', 250, 'KWD', 200, 50, 250)");
         var client = await _factory.SignIn();
 
         var detail = await Detail(client, 10);
@@ -62,8 +70,11 @@ public class BookingFlightTests : IClassFixture<BookingFlightFactory>
         Assert.Equal("PNR10", header.GetProperty("supplierPNR").GetString());
         Assert.Equal("Ticketed", header.GetProperty("transactionStatusName").GetString());
         Assert.Equal(101, header.GetProperty("transactionTypeDetailId").GetInt64());
+        Assert.Equal("Emirates", header.GetProperty("airlineName").GetString());
+        Assert.Equal("Gulf Travel", header.GetProperty("agencyName").GetString());
         Assert.Equal(2, detail.GetProperty("passengers").GetArrayLength());
         Assert.Equal("PG-100", detail.GetProperty("payments")[0].GetProperty("transactionReference").GetString());
+        Assert.Equal("KNET", detail.GetProperty("payments")[0].GetProperty("paymentGatewayName").GetString());
         Assert.Equal(200, detail.GetProperty("fareSummary").GetProperty("baseFare").GetDecimal());
 
         // Ticketed, with the admin's permissions: split PNR (Reissue) and amend request.

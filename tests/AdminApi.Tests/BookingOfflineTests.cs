@@ -12,7 +12,15 @@ public class BookingOfflineTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public BookingOfflineTests(AdminApiFactory factory) => _factory = factory;
+    public BookingOfflineTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight');
+            INSERT OR IGNORE INTO AirlineMaster (ID, Code, Name) VALUES (1, 'EK', 'Emirates');
+            INSERT OR IGNORE INTO TransactionStatusNames (propertyID, TransactionStatusID, NewTransName) VALUES (1, 1, 'On hold');
+            """);
+    }
 
     private static async Task<JsonElement> Row(HttpClient client, string kind, long id) =>
         (await client.Post($"/api/offlinebooking/{kind}/list", new { })).Data().EnumerateArray()
@@ -48,6 +56,8 @@ public class BookingOfflineTests : IClassFixture<AdminApiFactory>
         Assert.Equal("Ann Lee", row.GetProperty("customer").GetString());
         Assert.Equal("KWI-DXB", row.GetProperty("types").GetString());
         Assert.Equal("admin", row.GetProperty("employee").GetString());
+        Assert.Equal("Flight", row.GetProperty("transactionType").GetString());
+        Assert.Equal("On hold", row.GetProperty("transactionNameStatus").GetString());
 
         await client.Post("/api/offlinebooking/flight/save", new
         {
@@ -59,6 +69,7 @@ public class BookingOfflineTests : IClassFixture<AdminApiFactory>
         Assert.Equal("KWI", header.GetProperty("orginCode").GetString());
         var segment = (await client.Post($"/api/flightbookings/{id}", new { })).Data().GetProperty("itinerary").EnumerateArray().Single();
         Assert.Equal("858", segment.GetProperty("flightNumber").GetString());
+        Assert.Equal("Emirates", segment.GetProperty("airlineName").GetString());
     }
 
     [Fact]

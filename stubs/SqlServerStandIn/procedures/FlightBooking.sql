@@ -10,15 +10,15 @@ CREATE TABLE IF NOT EXISTS FlightPassengerDetails (
     FrequentFlyerNumber, FrequentFlyerAirline, FareAmount, TaxAmount, TotalAmount);
 CREATE TABLE IF NOT EXISTS BookingHistory (
     HistoryID INTEGER PRIMARY KEY, TransactionId, TransactionTypeDetailId, TransactionStatus, ActionPerformed,
-    TransactionName, ModifiedBy, ModifiedOn, Remarks);
+    ModifiedBy, ModifiedOn, Remarks);
 CREATE TABLE IF NOT EXISTS DirectPaymentDetails (Id INTEGER PRIMARY KEY, TransactionId, Flag, Amount);
 CREATE TABLE IF NOT EXISTS PaymentSplitUpDetails (PaymentSplitUpId INTEGER PRIMARY KEY, TransactionTypeDetailId);
 CREATE TABLE IF NOT EXISTS FlightIndividualFareDetails (
     Id INTEGER PRIMARY KEY, PaymentSplitUpId, PassengerType, PaxCount, BaseFare, AirlineTax, Markup, Discount,
     TotalAmount, SupplierCommission, Currency);
--- Shared by the booking details of every product.
+-- Shared by the booking details of every product; a payment's gateway name is joined from PaymentGateway.
 CREATE TABLE IF NOT EXISTS PaymentGatewayDetails (
-    Id INTEGER PRIMARY KEY, TransactionId, PaymentDate, PaymentMode, PaymentGatewayName, TransactionReference, Status,
+    Id INTEGER PRIMARY KEY, TransactionId, PaymentDate, PaymentMode, PaymentGatewayId, TransactionReference, Status,
     Amount, Currency, Remarks, BaseFare, Tax, MarkupTax, CompanyDiscount, ServiceTax, CompanyCommission, SupplierTotal,
     TotalAmount);
 CREATE TABLE IF NOT EXISTS ExtrasItineraryDetails (
@@ -30,18 +30,37 @@ CREATE TABLE IF NOT EXISTS VATDetails (
     PGVatAmount, MealInputVAT);
 
 -- procedure: SelectFlightBookingTransactionDetailsNew
-SELECT b.*, b.StartPoint AS OrginCode, b.EndPoint AS DestinationCode, b.TripDate AS StartDate
-FROM FlightBookingDetail b WHERE b.FlightBookingId = @FlightBookingId;
+-- The names are joined: product (TransactionType 1), API, HAP credential, airline, agency and the
+-- cities of the trip's airports.
+SELECT b.*, b.StartPoint AS OrginCode, b.EndPoint AS DestinationCode, b.TripDate AS StartDate,
+       tt.TransactionType AS Property, api.APIName, hap.CredentialName AS PccHapName, al.Name AS AirlineName,
+       ag.AgencyName, o.City AS Origin, de.City AS Destination
+FROM FlightBookingDetail b
+LEFT JOIN TransactionType tt ON tt.TransactionTypeId = 1
+LEFT JOIN APIMaster api ON api.APIId = b.APIId
+LEFT JOIN Hap hap ON hap.HapID = b.HapID
+LEFT JOIN AirlineMaster al ON al.Code = b.AirlineCode
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = b.agencyid
+LEFT JOIN AirportMaster o ON o.Code = b.StartPoint
+LEFT JOIN AirportMaster de ON de.Code = b.EndPoint
+WHERE b.FlightBookingId = @FlightBookingId;
 
 -- procedure: SelectFlightItenaryDetailOnBookingID
-SELECT i.*, i.FlightCode AS AirlineCode FROM FlightItenaryDetails i
+SELECT i.*, i.FlightCode AS AirlineCode, al.Name AS AirlineName, o.AirportEnglish AS OriginName,
+       de.AirportEnglish AS DestinationName
+FROM FlightItenaryDetails i
+LEFT JOIN AirlineMaster al ON al.Code = i.FlightCode
+LEFT JOIN AirportMaster o ON o.Code = i.StartPoint
+LEFT JOIN AirportMaster de ON de.Code = i.EndPoint
 WHERE i.FlightBookingId = @FlightBookingId ORDER BY i.SegmentNumber, i.Id;
 
 -- procedure: SelectPassengerDetailsByTransactionID
 SELECT * FROM FlightPassengerDetails WHERE TransactionId = @TransactionId ORDER BY PassengerId;
 
 -- procedure: SelectFlightPaymentgatewayDetails
-SELECT * FROM PaymentGatewayDetails WHERE TransactionId = @TransactionId ORDER BY Id;
+SELECT d.*, g.Name AS PaymentGatewayName FROM PaymentGatewayDetails d
+LEFT JOIN PaymentGateway g ON g.PaymentGatewayId = d.PaymentGatewayId
+WHERE d.TransactionId = @TransactionId ORDER BY d.Id;
 
 -- procedure: GetExtrasItineraryDetails
 SELECT * FROM ExtrasItineraryDetails WHERE TransactionId = @TransactionId ORDER BY Id;
@@ -56,8 +75,11 @@ SELECT * FROM VATDetails WHERE TransactionId = @TransactionId ORDER BY Id;
 SELECT * FROM FlightIndividualFareDetails WHERE PaymentSplitUpId = @PaymentSplitUpId ORDER BY Id;
 
 -- procedure: SelectBookingHistoryOnID
-SELECT HistoryID, ActionPerformed, TransactionName, ModifiedBy, ModifiedOn, Remarks FROM BookingHistory
-WHERE TransactionId = @TransactionId ORDER BY HistoryID;
+-- The status's name is the one Booking Status Management gave it for flights.
+SELECT h.HistoryID, h.ActionPerformed, sn.NewTransName AS TransactionName, h.ModifiedBy, h.ModifiedOn, h.Remarks
+FROM BookingHistory h
+LEFT JOIN TransactionStatusNames sn ON sn.propertyID = 1 AND sn.TransactionStatusID = h.TransactionStatus
+WHERE h.TransactionId = @TransactionId ORDER BY h.HistoryID;
 
 -- procedure: SelectDetailsForCancellation
 SELECT TransactionStatus, PaymentMode, HapID, TotalAmount, Currency FROM FlightBookingDetail

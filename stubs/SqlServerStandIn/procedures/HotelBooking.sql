@@ -6,8 +6,8 @@ CREATE TABLE IF NOT EXISTS HotelBookingDetail (
     TransactionStatus, TransactionName, PropertyName, VoucherNo, StaffName, HotelAddress, Destination, City, Country,
     CheckInDate, CheckOutDate, BookingStatus, DateOfIssue, CancellationDate, NoOfRoom, NoOfNights, NoOfAdult, NoOfChild,
     HotelEmail, HotelPhoneNumber, HotelImage, StarRating, ModifiedBy, ModifiedDate, SupplierReference, Pnr,
-    BookingRelease, CustomerCode, IsOfflineEntry, APIId, APIName, ConfirmationNumber, AgencyId, IATABranchId,
-    AgencyName, GuestEmail, MobileCountryCode, MobileNumber, RoomType, MealPlan, CustomerRemark, SpecialRequest,
+    BookingRelease, CustomerCode, IsOfflineEntry, APIId, HapId, ConfirmationNumber, AgencyId, IATABranchId,
+    GuestEmail, MobileCountryCode, MobileNumber, RoomType, MealPlan, CustomerRemark, SpecialRequest,
     TotalAmount, Currency, BookedBy);
 CREATE TABLE IF NOT EXISTS HotelBookingRooms (
     Id INTEGER PRIMARY KEY, TransactionId, RoomNumber, RoomType, RoomCategory, BedType, MealPlan, Adults, Children,
@@ -17,9 +17,15 @@ CREATE TABLE IF NOT EXISTS HotelPassengerDetails (
     DateOfBirth, IsLeadPassenger);
 
 -- procedure: SelectHotelBookingDetailOnBookingID
-SELECT h.*, h.Destination AS HotelCity,
-       h.DateOfIssue AS DateOfBooking, h.ModifiedBy AS CreatedBy
-FROM HotelBookingDetail h WHERE h.HotelBookingDetailId = @HotelBookingId;
+-- The API, HAP credential and agency names are joined.
+SELECT h.*, h.Destination AS HotelCity, h.HotelPhoneNumber AS PhoneNumber,
+       h.DateOfIssue AS DateOfBooking, h.ModifiedBy AS CreatedBy,
+       api.APIName, hap.CredentialName AS PccHapName, ag.AgencyName
+FROM HotelBookingDetail h
+LEFT JOIN APIMaster api ON api.APIId = h.APIId
+LEFT JOIN Hap hap ON hap.HapID = h.HapId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = h.AgencyId
+WHERE h.HotelBookingDetailId = @HotelBookingId;
 
 -- procedure: SelectHotelBookingsInTransaction
 SELECT * FROM HotelBookingRooms WHERE TransactionId = @TransactionId ORDER BY RoomNumber, Id;
@@ -28,4 +34,6 @@ SELECT * FROM HotelBookingRooms WHERE TransactionId = @TransactionId ORDER BY Ro
 SELECT * FROM HotelPassengerDetails WHERE TransactionId = @TransactionId ORDER BY RoomNumber, GuestId;
 
 -- procedure: SelectHotelPaymentgatewayDeatail
-SELECT * FROM PaymentGatewayDetails WHERE TransactionId = @TransactionId ORDER BY Id;
+SELECT d.*, g.Name AS PaymentGatewayName FROM PaymentGatewayDetails d
+LEFT JOIN PaymentGateway g ON g.PaymentGatewayId = d.PaymentGatewayId
+WHERE d.TransactionId = @TransactionId ORDER BY d.Id;

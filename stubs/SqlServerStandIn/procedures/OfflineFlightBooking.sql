@@ -5,15 +5,15 @@
 -- detail (009 FlightBooking) reads, and each itinerary segment a row of FlightItenaryDetails.
 CREATE TABLE IF NOT EXISTS FlightBookingDetail (
     FlightBookingId INTEGER PRIMARY KEY, TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionStatus,
-    TransactionName, IsDomestic, SupplierPNR, AirlinePNR, AirlineName, AirlineCode, BookingStatus, Remarks, ModifiedBy,
+    TransactionName, IsDomestic, SupplierPNR, AirlinePNR, AirlineCode, BookingStatus, Remarks, ModifiedBy,
     ModifiedDate, BookingType, StartPoint, EndPoint, TripDate, OperatingVender, HapID, IsOfflineEntry, CustomerCode,
-    APIId, APIName, Email, agencyid, iatabranchid, AgencyName, MobileCountryCode, MobileNumber, TransactionDate,
+    APIId, Email, agencyid, iatabranchid, MobileCountryCode, MobileNumber, TransactionDate,
     TotalAmount, Currency, PaymentMode, CustomerType, IsParent, PackageType, BHTransactionDate, CreatedBy,
     ReissuedPaxCount);
 CREATE TABLE IF NOT EXISTS FlightItenaryDetails (
     Id INTEGER PRIMARY KEY, FlightBookingId, SegmentNumber, FlightCode, FlightNumber, StartPoint, EndPoint, StartDate,
     EndDate, DepartureTime, ArrivalTime, DepartureTerminal, ArrivalTerminal, FlightClass, BaggageInfo, FareRules,
-    MealsInfo, AirlineName, FareBasis, Status, AirlinePNR, Duration);
+    MealsInfo, FareBasis, Status, AirlinePNR, Duration);
 CREATE TABLE IF NOT EXISTS OfflineFlightItenaryDetails (
     Id INTEGER PRIMARY KEY, OfflineFlightMainID, FlightCode, FlightNumber, StartPoint, EndPoint, DepartureTime,
     ArrivalTime, DepartureTerminal, ArrivalTerminal, FlightClass, BaggageInfo, FareRules, MealsInfo);
@@ -76,51 +76,58 @@ SELECT last_insert_rowid();
 -- The offline headers of the asked type saved in the date window (whole days), by the employee
 -- unless "All"; a branch or agency of 0 (or a header without one) is not filtered. Customer is the
 -- lead passenger's name once passengers are saved (contact tagged OFF-<TYPE>-<id>), else the code.
-SELECT * FROM (
-    SELECT 'Flight' AS TransactionType, 1 AS TransactionTypeId, b.FlightBookingId AS TransactionId,
+-- The product's name (TransactionType, by the product's type id: 1, 3, 15, 18, 14) and the agency's
+-- name are joined, and TransactionNameStatus is the name Booking Status Management gave the
+-- booking's status for the type id of the list (also the TransactionName of the types storing none).
+SELECT q.*, tt.TransactionType, ag.AgencyName, sn.NewTransName AS TransactionNameStatus,
+       COALESCE(q.StoredTransactionName, sn.NewTransName) AS TransactionName FROM (
+    SELECT 1 AS ProductTypeId, 1 AS TransactionTypeId, b.FlightBookingId AS TransactionId,
            b.UserTransactionId, b.FlightBookingId AS "Booking No",
            (SELECT group_concat(StartPoint || '-' || EndPoint, ', ') FROM FlightItenaryDetails i
              WHERE i.FlightBookingId = b.FlightBookingId) AS Types,
-           b.APIId, b.BookingStatus, b.TransactionName, NULL AS TransactionNameStatus, b.ModifiedBy AS Employee,
+           b.APIId, b.BookingStatus, b.TransactionName AS StoredTransactionName, b.ModifiedBy AS Employee,
            COALESCE((SELECT c.bookingName FROM PassengerContactDetails c WHERE c.BookingReferredBy = 'OFF-FLIGHT-' || b.FlightBookingId
                      ORDER BY c.ContactId DESC LIMIT 1), b.CustomerCode) AS Customer,
            date(b.ModifiedDate) AS Date, b.TotalAmount AS Fare, 0 AS Tax, 0 AS Charges, 0 AS Discount,
            IFNULL(b.TotalAmount, 0) AS Total, b.ModifiedDate AS TransactionDate, b.TransactionTypeDetailId,
            b.agencyid AS AgencyId, printf('%.2f', IFNULL(b.TotalAmount, 0)) AS TotalAmount, b.ModifiedBy AS User,
-           b.SupplierPNR AS ConfirmationNumber, b.AgencyName, NULL AS UserProviderName, NULL AS UserProviderCode,
+           b.SupplierPNR AS ConfirmationNumber, NULL AS UserProviderName, NULL AS UserProviderCode,
            b.iatabranchid AS IATABranchId
     FROM FlightBookingDetail b WHERE @TransactionType = 1 AND b.IsOfflineEntry
     UNION ALL
-    SELECT 'Hotel', 3, h.HotelBookingDetailId, h.UserTransactionId, h.HotelBookingDetailId, h.PropertyName, h.APIId,
-           h.BookingStatus, h.TransactionName, NULL, h.ModifiedBy,
+    SELECT 3, 3, h.HotelBookingDetailId, h.UserTransactionId, h.HotelBookingDetailId, h.PropertyName, h.APIId,
+           h.BookingStatus, h.TransactionName, h.ModifiedBy,
            COALESCE((SELECT c.bookingName FROM PassengerContactDetails c WHERE c.BookingReferredBy = 'OFF-HOTEL-' || h.HotelBookingDetailId
                      ORDER BY c.ContactId DESC LIMIT 1), h.CustomerCode),
            date(h.ModifiedDate), h.TotalAmount, 0, 0, 0, IFNULL(h.TotalAmount, 0), h.ModifiedDate, h.TransactionTypeDetailId,
-           h.AgencyId, printf('%.2f', IFNULL(h.TotalAmount, 0)), h.ModifiedBy, h.VoucherNo, h.AgencyName, NULL, NULL,
+           h.AgencyId, printf('%.2f', IFNULL(h.TotalAmount, 0)), h.ModifiedBy, h.VoucherNo, NULL, NULL,
            h.IATABranchId
     FROM HotelBookingDetail h WHERE @TransactionType = 3 AND h.IsOfflineEntry
     UNION ALL
-    SELECT 'Activity', 5, a.ActivityBookingId, NULL, a.ActivityBookingId, a.ActivityName, a.ApiId, a.BookingStatus,
-           NULL, NULL, a.ModifiedBy, COALESCE(NULLIF(a.CustomerName, ''), a.CustomerCode), date(a.ModifiedDate),
+    SELECT 15, 5, a.ActivityBookingId, NULL, a.ActivityBookingId, a.ActivityName, a.ApiId, a.BookingStatus,
+           NULL, a.ModifiedBy, COALESCE(NULLIF(a.CustomerName, ''), a.CustomerCode), date(a.ModifiedDate),
            a.TotalAmount, 0, 0, 0, IFNULL(a.TotalAmount, 0), a.ModifiedDate, NULL, NULL,
-           printf('%.2f', IFNULL(a.TotalAmount, 0)), a.ModifiedBy, a.ConfirmationNumber, NULL, NULL, NULL, NULL
+           printf('%.2f', IFNULL(a.TotalAmount, 0)), a.ModifiedBy, a.ConfirmationNumber, NULL, NULL, NULL
     FROM ActivityBookingDetail a WHERE @TransactionType = 5 AND a.IsOfflineEntry
     UNION ALL
-    SELECT 'Package', 8, p.PackageBookingId, NULL, p.PackageBookingId, p.PackageName, p.ApiId, p.BookingStatus,
-           NULL, NULL, p.ModifiedBy, COALESCE(NULLIF(p.CustomerName, ''), p.CustomerCode), date(p.ModifiedDate),
+    SELECT 18, 8, p.PackageBookingId, NULL, p.PackageBookingId, p.PackageName, p.ApiId, p.BookingStatus,
+           NULL, p.ModifiedBy, COALESCE(NULLIF(p.CustomerName, ''), p.CustomerCode), date(p.ModifiedDate),
            p.TotalAmount, 0, 0, 0, IFNULL(p.TotalAmount, 0), p.ModifiedDate, NULL, NULL,
-           printf('%.2f', IFNULL(p.TotalAmount, 0)), p.ModifiedBy, p.ConfirmationNumber, NULL, NULL, NULL, NULL
+           printf('%.2f', IFNULL(p.TotalAmount, 0)), p.ModifiedBy, p.ConfirmationNumber, NULL, NULL, NULL
     FROM PackageBookingDetail p WHERE @TransactionType = 8 AND p.IsOfflineEntry
     UNION ALL
-    SELECT 'Transfers', 14, t.TransfersBookingId, NULL, t.TransfersBookingId, t.VehicleName, t.ApiId, t.BookingStatus,
-           t.BookingStatus, NULL, t.ModifiedBy,
+    SELECT 14, 14, t.TransfersBookingId, NULL, t.TransfersBookingId, t.VehicleName, t.ApiId, t.BookingStatus,
+           t.BookingStatus, t.ModifiedBy,
            COALESCE((SELECT c.bookingName FROM PassengerContactDetails c WHERE c.BookingReferredBy = 'OFF-TRANSFER-' || t.TransfersBookingId
                      ORDER BY c.ContactId DESC LIMIT 1), t.CustomerCode),
-           date(t.ModifiedDate), t.BookingPrice, 0, 0, 0, IFNULL(t.BookingPrice, 0), t.ModifiedDate, NULL, NULL,
-           printf('%.2f', IFNULL(t.BookingPrice, 0)), t.ModifiedBy, t.ApiBookingReference, NULL, t.UserProvider,
-           t.UserProviderCode, NULL
+           date(t.ModifiedDate), t.BookingPrice, 0, 0, 0, IFNULL(t.BookingPrice, 0), t.ModifiedDate, NULL, t.AgencyId,
+           printf('%.2f', IFNULL(t.BookingPrice, 0)), t.ModifiedBy, t.ApiBookingReference, t.UserProvider,
+           t.UserProviderCode, t.IATABranchId
     FROM TransfersBookingDetails t WHERE @TransactionType = 14 AND t.IsOffline
 ) q
+LEFT JOIN TransactionType tt ON tt.TransactionTypeId = q.ProductTypeId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = q.AgencyId
+LEFT JOIN TransactionStatusNames sn ON sn.propertyID = q.TransactionTypeId AND sn.TransactionStatusID = q.BookingStatus
 WHERE date(q.TransactionDate) BETWEEN date(@FromDate) AND date(@EndDate)
   AND (IFNULL(@Employee, 'All') = 'All' OR q.Employee = @Employee)
   AND (IFNULL(@IATABranchId, 0) = 0 OR IFNULL(q.IATABranchId, 0) IN (0, @IATABranchId))

@@ -7,7 +7,7 @@ CREATE TABLE IF NOT EXISTS TransfersBookingDetails (
     TransferCity, NoOfAdult, NoOfChild, SupplierNotes, ReqType, IsOffline, CustomerCode, ApiId, UserProvider,
     UserProviderCode, ArrTravelCompany, DepTravelCompany,
     -- the transaction columns that the transfer booking detail (TransferBooking.sql) reads
-    TransactionId, UserTransactionId, TransactionStatus, TransactionName, APIName, AgencyId, IATABranchId, AgencyName,
+    TransactionId, UserTransactionId, TransactionStatus, TransactionName, HapId, AgencyId, IATABranchId,
     GuestEmail, MobileNumber, TransactionDate, TotalAmount);
 CREATE TABLE IF NOT EXISTS TransfersPassengerDetails (
     PassengerId INTEGER PRIMARY KEY, Email, Title, FirstName, LastName, MobileNumber, ContactId, CountryCode,

@@ -1,12 +1,13 @@
 -- SQL Server stand-in: the reads of 009 TrainBooking. Bookings are made by the sites (seed them):
 -- TrainTransaction holds the header and fare columns (read by transaction or by transaction type
 -- detail id), TrainItinerary the legs by TrainBookingId, TrainPassenger the travellers. The
--- payment and VAT reads are shared, in FlightBooking.sql.
+-- payment and VAT reads are shared, in FlightBooking.sql. The product (TransactionType 13), API and
+-- agency names are joined.
 CREATE TABLE IF NOT EXISTS TrainTransaction (
     TrainBookingId INTEGER PRIMARY KEY, TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionStatus,
-    BookingStatus, APIName, ApiId, SupplierPNR, Supplier, OperatingVender, TrainNumber, TrainCode, BookingType, Origin,
+    BookingStatus, ApiId, SupplierPNR, Supplier, OperatingVender, TrainNumber, TrainCode, BookingType, Origin,
     Destn, StartPoint, EndPoint, StartDate, EndDate, TravelClass, TravelDirection, IsDirect, NumberOfStops,
-    TravellingTime, AgencyName, AgencyId, IATABranchId, Email, MobileCountryCode, MobileNumber, CountryCode,
+    TravellingTime, AgencyId, IATABranchId, Email, MobileCountryCode, MobileNumber, CountryCode,
     TransactionDate, BookedFrom, ClientIPAddress, Device, SourceInfo, bookingprice, FinalFare, Currency, BaseFare, Tax,
     CompanyCommission, CompanyDiscount, InstantServiceCharge, InstantDiscount, ServiceTax, PaymentGatewayCharge,
     PromoCodeAmount, CouponCode, RedeemPointAmount, STotal, TotalAmount, BaseCurrency, SupplierCurrency,
@@ -20,8 +21,13 @@ CREATE TABLE IF NOT EXISTS TrainPassenger (
     Email, UserName, AgencyId);
 
 -- procedure: SelectTrainBookingTransactionDetailsOnID
-SELECT * FROM TrainTransaction WHERE TransactionTypeDetailId = @TransactionId OR TransactionId = @TransactionId
-ORDER BY TransactionTypeDetailId = @TransactionId DESC LIMIT 1;
+SELECT t.*, tt.TransactionType, api.APIName, ag.AgencyName
+FROM TrainTransaction t
+LEFT JOIN TransactionType tt ON tt.TransactionTypeId = 13
+LEFT JOIN APIMaster api ON api.APIId = t.ApiId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = t.AgencyId
+WHERE t.TransactionTypeDetailId = @TransactionId OR t.TransactionId = @TransactionId
+ORDER BY t.TransactionTypeDetailId = @TransactionId DESC LIMIT 1;
 
 -- procedure: SelectTrainItenaryDetailOnBookingID
 SELECT * FROM TrainItinerary WHERE TrainBookingId = @TrainBookingId ORDER BY SegmentNumber, Id;
@@ -33,4 +39,6 @@ SELECT * FROM TrainPassenger WHERE TransactionId = @TransactionId ORDER BY Passe
 SELECT * FROM TrainTransaction WHERE TransactionId = @TransactionId LIMIT 1;
 
 -- procedure: SelectPaymentgatewayDeatail
-SELECT * FROM PaymentGatewayDetails WHERE TransactionId = @TransactionId ORDER BY Id;
+SELECT d.*, g.Name AS PaymentGatewayName FROM PaymentGatewayDetails d
+LEFT JOIN PaymentGateway g ON g.PaymentGatewayId = d.PaymentGatewayId
+WHERE d.TransactionId = @TransactionId ORDER BY d.Id;
