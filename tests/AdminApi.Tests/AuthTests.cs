@@ -49,11 +49,14 @@ public class AuthTests : IClassFixture<AdminApiFactory>
     {
         _factory.Database.RunScript("""
             INSERT INTO GalvazoRole (Id, RoleName, Permissions) VALUES (50, 'Clerk', '');
-            INSERT INTO UserDetails (UserId, UserName, Password, Name, IATABranchId)
-              VALUES (50, 'clerk', '09a458b9c2a43317a67c4088703393dc4522abadb055fd651c184cad5186e24a', 'Clerk', 1);
+            INSERT INTO AgencyDetails (AgencyId, AgencyName, IATABranchId) VALUES (51, 'Clerk Travel', 1);
+            INSERT INTO UserDetails (UserId, UserName, Password, Name, IATABranchId, AgencyId)
+              VALUES (50, 'clerk', '09a458b9c2a43317a67c4088703393dc4522abadb055fd651c184cad5186e24a', 'Clerk', 1, '51');
             INSERT INTO GalvazoUserRole (UserId, Roles) VALUES (50, '50');
             """);
         var clerk = await _factory.SignIn("clerk");
+        // The signed-in user carries its agency's name.
+        Assert.Equal("Clerk Travel", (await clerk.Post("/api/auth/me")).Data().GetProperty("user").GetProperty("agencyName").GetString());
         Assert.Equal(HttpStatusCode.Forbidden, (await clerk.PostAsJsonAsync("/api/currency/list", new { })).StatusCode);
         var admin = await _factory.SignIn();
         Assert.Equal(HttpStatusCode.OK, (await admin.PostAsJsonAsync("/api/currency/list", new { })).StatusCode);

@@ -63,6 +63,7 @@ public class PaymentsGatewayTests : IClassFixture<AdminApiFactory>
 
         var row = (await admin.Post("/api/paymentgatewaysettings/list", new { bookingType = "Normal", agencyId = 10 })).Rows().Single();
         Assert.Equal("Flight", row.GetProperty("transactionType").GetString());
+        Assert.Equal("Flight", row.GetProperty("transactionSubType").GetString());
         Assert.Equal("Amadeus", row.GetProperty("apiName").GetString());
         Assert.Equal("Sky Travels", row.GetProperty("agencyName").GetString());
         Assert.Equal("KNET", row.GetProperty("paymentGatewayName").GetString());

@@ -1,5 +1,5 @@
 -- SQL Server stand-in: the payment gateway charge settings of 009 PaymentGatewaySettings. Names come from
--- TransactionType and APIMaster (ApiBalanceCheck.sql), AgencyDetails (Agency.sql) and PaymentGateway.
+-- TransactionType (type and subtype) and APIMaster (ApiBalanceCheck.sql), AgencyDetails (Agency.sql) and PaymentGateway.
 CREATE TABLE IF NOT EXISTS PaymentGatewaySettings (PaymentGatewaySettingsId INTEGER PRIMARY KEY, IATABranchId, AgencyId,
   TransactionType, TransactionSubType, PaymentGetewayId, ApiId, ServiceCharge, IsPercentage, IsActive, IsDefault, BookingType,
   SearchType, ExcludedAirlines, Country, MarketType, CreatedDate);
@@ -7,11 +7,12 @@ CREATE TABLE IF NOT EXISTS PaymentGatewaySettings (PaymentGatewaySettingsId INTE
 -- procedure: SelectPaymentGatewaySettingsNew
 -- A booking type of 'All' and ids of 0 are no filter.
 SELECT s.PaymentGatewaySettingsId, s.TransactionType, t.TransactionType AS PropertyType, s.TransactionSubType,
-       CASE s.TransactionSubType WHEN 1 THEN 'Flight' WHEN 3 THEN 'Hotel' WHEN 31 THEN 'AdviserPackage' END AS PropertySubType,
+       st.TransactionType AS PropertySubType,
        s.ApiId, a.APIName, s.AgencyId, ag.AgencyName, s.PaymentGetewayId AS PaymentGatewayId, IFNULL(g.DisplayName, g.Name) AS DisplayName, s.ServiceCharge,
        s.IsActive, s.IsDefault, s.IsPercentage, s.BookingType, NULLIF(s.SearchType, '') AS SearchType
 FROM PaymentGatewaySettings s
 LEFT JOIN TransactionType t ON t.TransactionTypeId = s.TransactionType
+LEFT JOIN TransactionType st ON st.TransactionTypeId = s.TransactionSubType
 LEFT JOIN APIMaster a ON a.APIId = s.ApiId
 LEFT JOIN AgencyDetails ag ON ag.AgencyId = s.AgencyId
 LEFT JOIN PaymentGateway g ON g.PaymentGatewayId = s.PaymentGetewayId

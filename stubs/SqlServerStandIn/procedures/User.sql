@@ -17,9 +17,12 @@ FROM UserDetails WHERE UserName = @Username;
 UPDATE UserDetails SET Password = @Password WHERE UserName = @Username;
 
 -- procedure: SelectUserNameByIdAndPasswordNew
--- The user row, the role and agency row, a set the caller skips, then the B2B permissions (none).
-SELECT UserId, UserName, Password, IsEncrypt, Name, IsActive, IATABranchId, AgencyName, CompanyId, BranchUnitId,
-       SalesGroupId, CountryCode, BaseCurrency, PhoneNumber AS MobileNo,
+-- The user row (its agencies' names joined), the role and agency row, a set the caller skips, then the
+-- B2B permissions (none).
+SELECT UserId, UserName, Password, IsEncrypt, Name, IsActive, IATABranchId,
+       (SELECT group_concat(a.AgencyName, ', ') FROM AgencyDetails a
+         WHERE ',' || REPLACE(IFNULL(u.AgencyId, ''), ' ', '') || ',' LIKE '%,' || a.AgencyId || ',%') AS AgencyName,
+       CompanyId, BranchUnitId, SalesGroupId, CountryCode, BaseCurrency, PhoneNumber AS MobileNo,
        (SELECT CAST(Roles AS INTEGER) FROM GalvazoUserRole r WHERE r.UserId = u.UserId) AS RoleID
 FROM UserDetails u WHERE UserName = @UserName AND Password = @Password;
 SELECT u.AgencyId, u.CustomerType, u.DepartmentId, u.CompanyId, u.BranchUnitId, u.SalesGroupId, g.Id AS RoleID, g.RoleName
