@@ -20,6 +20,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             INSERT OR IGNORE INTO APICredentials (id, HapId, APIId, Key, Value) VALUES (1, 9, 4, 'Credential Name', 'HB Main');
             INSERT OR IGNORE INTO InventorySupplierMaster (Id, SupplierManagementId, SupplierCompanyName) VALUES (1, 11, 'Sand Tours');
             INSERT OR IGNORE INTO PaymentGateway (PaymentGatewayId, Name, DisplayName) VALUES (1, 'KNET', 'Knet');
+            INSERT OR IGNORE INTO Country (Id, CountryCode, CountryName) VALUES (1, 'DE', 'Germany');
             INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (9, 9, 'Travel Insurance'), (13, 13, 'Rail');
             """);
     }
@@ -114,7 +115,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
             INSERT INTO TrainTransaction (TrainBookingId, TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionStatus, BookingStatus,
               TrainNumber, Origin, Destn, StartDate, AgencyId, IATABranchId, BaseFare, TotalAmount, Currency)
             VALUES (80, 800, 801, 'TRN-800', 3, 'Ticketed', 'ICE 9', 'Paris', 'Berlin', '05/06/2026', 7, 2, 90, 99, 'EUR');
-            INSERT INTO TrainItinerary (TrainBookingId, SegmentNumber, TrainNumber, Origin, Destination) VALUES (80, 1, 'ICE 9', 'Paris', 'Berlin');
+            INSERT INTO TrainItinerary (TrainBookingId, SegmentNumber, TrainNumber, Origin, Destination, DestinationCountryCode) VALUES (80, 1, 'ICE 9', 'Paris', 'Berlin', 'DE');
             INSERT INTO TrainPassenger (TransactionId, Title, FirstName, LastName) VALUES (800, 'Ms', 'Eva', 'Klein');
             """);
         var detail = (await client.Post("/api/trainbookings/800", new { transactionTypeDetailId = 801 })).Data();
@@ -124,6 +125,7 @@ public class BookingDetailTests : IClassFixture<AdminApiFactory>
         // StartDate is stored day first.
         Assert.Equal("2026-06-05T00:00:00", header.GetProperty("startDate").GetString());
         Assert.Equal("ICE 9", detail.GetProperty("itinerary")[0].GetProperty("trainNumber").GetString());
+        Assert.Equal("Germany", detail.GetProperty("itinerary")[0].GetProperty("destinationCountry").GetString());
         Assert.Equal("Eva", detail.GetProperty("passengers")[0].GetProperty("firstName").GetString());
         Assert.Equal(99, detail.GetProperty("fareSummary").GetProperty("totalAmount").GetDecimal());
     }

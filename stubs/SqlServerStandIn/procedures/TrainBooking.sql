@@ -1,8 +1,8 @@
 -- SQL Server stand-in: the reads of 009 TrainBooking. Bookings are made by the sites (seed them):
 -- TrainTransaction holds the header and fare columns (read by transaction or by transaction type
 -- detail id), TrainItinerary the legs by TrainBookingId, TrainPassenger the travellers. The
--- payment and VAT reads are shared, in FlightBooking.sql. The product (TransactionType 13), API and
--- agency names are joined.
+-- payment and VAT reads are shared, in FlightBooking.sql. The product (TransactionType 13), API,
+-- agency and the legs' country names are joined.
 CREATE TABLE IF NOT EXISTS TrainTransaction (
     TrainBookingId INTEGER PRIMARY KEY, TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionStatus,
     BookingStatus, ApiId, SupplierPNR, Supplier, OperatingVender, TrainNumber, TrainCode, BookingType, Origin,
@@ -14,7 +14,8 @@ CREATE TABLE IF NOT EXISTS TrainTransaction (
     PGReferenceNumber);
 CREATE TABLE IF NOT EXISTS TrainItinerary (
     Id INTEGER PRIMARY KEY, TrainBookingId, SegmentNumber, TravelDirection, RailSupplier, RailOperatingVendor,
-    TrainNumber, SupplierPNR, Origin, Destination, OrginCode, DestinationCode, DepartDate, ArrivalDate, StartTime,
+    TrainNumber, SupplierPNR, Origin, Destination, OrginCode, DestinationCode, OrginCity, OrginCountryCode, DestinationCity,
+    DestinationCountryCode, DepartDate, ArrivalDate, StartTime,
     EndTime, SegmentDuration, TravelClass, FareBasis, BookingStatus, FinalFare, Currency);
 CREATE TABLE IF NOT EXISTS TrainPassenger (
     PassengerId INTEGER PRIMARY KEY, TransactionId, Title, FirstName, LastName, PassName, DateOfBirth, PhoneNumber,
@@ -30,7 +31,12 @@ WHERE t.TransactionTypeDetailId = @TransactionId OR t.TransactionId = @Transacti
 ORDER BY t.TransactionTypeDetailId = @TransactionId DESC LIMIT 1;
 
 -- procedure: SelectTrainItenaryDetailOnBookingID
-SELECT * FROM TrainItinerary WHERE TrainBookingId = @TrainBookingId ORDER BY SegmentNumber, Id;
+-- The countries' names are joined.
+SELECT i.*, oc.CountryName AS OrginCountry, dc.CountryName AS DestinationCountry
+FROM TrainItinerary i
+LEFT JOIN Country oc ON oc.CountryCode = i.OrginCountryCode
+LEFT JOIN Country dc ON dc.CountryCode = i.DestinationCountryCode
+WHERE i.TrainBookingId = @TrainBookingId ORDER BY i.SegmentNumber, i.Id;
 
 -- procedure: SelectTrainPassengerDetailsByTransactionID
 SELECT * FROM TrainPassenger WHERE TransactionId = @TransactionId ORDER BY PassengerId;
