@@ -1,17 +1,49 @@
 /*
- * Additional service (meals, baggage, seat) markups: the list row, the detail header with its
- * seat rows, one seat row, and the save request that InsertUpdateAdditionalServiceMarkup and the
- * seat-row table parameter take.
+ * Additional service (meals, baggage, seat) markups: the list row (the saved values with branch,
+ * agency and API names), the detail header (the saved values) with its seat rows, one seat row,
+ * and the save request that InsertUpdateAdditionalServiceMarkup and the seat-row table parameter
+ * take.
  */
 namespace Admin.DTO;
 
 public class AdditionalServiceMarkupListRow
 {
+    public long AdditionalServiceMarkupID { get; set; }
+    public int IATABranchID { get; set; }
+    public string? BranchName { get; set; }
+    public long AgencyID { get; set; }
+    public string? AgencyName { get; set; }
+    public int ApiID { get; set; }
+    public string? APIName { get; set; }
+    public string? AirlineCode { get; set; }
+    public bool IsMetaSearch { get; set; }
+    public int MetaType { get; set; }
+    public double MealsMarkup { get; set; }
+    public bool IsMealsMarkupPercentage { get; set; }
+    public bool IsSeatMarkupPercentage { get; set; }
+    public double BaggageMarkup { get; set; }
+    public bool IsBaggageMarkupPercentage { get; set; }
+    public string? SalesChanel { get; set; }
+    public bool IsActive { get; set; }
+    public DateTime? ModifiedDate { get; set; }
 }
 
 public class AdditionalServiceMarkupDetail
 {
     public long AdditionalServiceMarkupID { get; set; }
+    public int IATABranchID { get; set; }
+    public long AgencyID { get; set; }
+    public int ApiID { get; set; }
+    public string? AirlineCode { get; set; }
+    public bool IsMetaSearch { get; set; }
+    public int MetaType { get; set; }
+    public double MealsMarkup { get; set; }
+    public bool IsMealsMarkupPercentage { get; set; }
+    public bool IsSeatMarkupPercentage { get; set; }
+    public double BaggageMarkup { get; set; }
+    public bool IsBaggageMarkupPercentage { get; set; }
+    public string? SalesChanel { get; set; }
+    public bool IsActive { get; set; }
     public List<AdditionalServiceMarkupSeatRow> SeatDetails { get; set; } = new();
 }
 

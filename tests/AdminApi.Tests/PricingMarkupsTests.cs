@@ -16,6 +16,10 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         _factory.Database.RunScript("""
             INSERT OR IGNORE INTO DiscountCriteria (CriteriaID, CriteriaName, TransactionTypeId) VALUES (1, 'Mark Up', 1), (2, 'Mark Down', 1), (3, 'Commission', 2);
             INSERT OR IGNORE INTO SearchModuleType (SearchModuleTypeId, SearchModuleTypeName) VALUES (1, 'Flight Search');
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait City');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName, IATABranchId) VALUES (5, 'Blue Sky', 1);
+            INSERT OR IGNORE INTO APIMaster (APIId, APIName, TransactionTypeId) VALUES (2, 'Hotelbeds', 3), (3, 'Sabre', 1);
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight');
             """);
     }
 
@@ -25,20 +29,28 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         var saved = await admin.Post("/api/additionalservicemarkup/save", new
         {
-            apiID = 3, airlineCode = "KU", mealsMarkup = 2, isActive = true, seatDetails = new[] { new { seat = "A", markup = 1.5 }, new { seat = "W", markup = 2.0 } }
+            apiID = 3, airlineCode = "KU", mealsMarkup = 2, baggageMarkup = 4.5, salesChanels = "B2C", isActive = true,
+            seatDetails = new[] { new { seat = "A", markup = 1.5 }, new { seat = "W", markup = 2.0 } }
         });
         Assert.Equal("Saved successfully", saved.Succeeded().Message());
         var id = saved.Succeeded().Id();
-        var seats = (await admin.Post($"/api/additionalservicemarkup/{id}")).Succeeded().Data().GetProperty("seatDetails").EnumerateArray().ToList();
+        var header = (await admin.Post($"/api/additionalservicemarkup/{id}")).Succeeded().Data();
+        var seats = header.GetProperty("seatDetails").EnumerateArray().ToList();
         Assert.Equal(new[] { "A", "W" }, seats.Select(s => s.GetProperty("seat").GetString()));
         Assert.Equal(1.5, seats[0].GetProperty("markup").GetDouble());
-        Assert.Single((await admin.Post("/api/additionalservicemarkup/list")).Succeeded().Rows());
+        Assert.Equal(("KU", 2.0, 4.5, "B2C"), (header.GetProperty("airlineCode").GetString(), header.GetProperty("mealsMarkup").GetDouble(),
+            header.GetProperty("baggageMarkup").GetDouble(), header.GetProperty("salesChanel").GetString()));
+        var listed = (await admin.Post("/api/additionalservicemarkup/list")).Succeeded().Rows().Single();
+        Assert.Equal(("Sabre", "Kuwait City", "KU"), (listed.GetProperty("apiName").GetString(), listed.GetProperty("branchName").GetString(), listed.GetProperty("airlineCode").GetString()));
 
         // An edit with seat rows replaces them.
-        await admin.Post("/api/additionalservicemarkup/save", new { additionalServiceMarkupID = id, apiID = 3, isActive = true, seatDetails = new[] { new { seat = "X", markup = 3.0 } } });
-        Assert.Equal("X", (await admin.Post($"/api/additionalservicemarkup/{id}")).Succeeded().Data().GetProperty("seatDetails").EnumerateArray().Single().GetProperty("seat").GetString());
+        await admin.Post("/api/additionalservicemarkup/save", new { additionalServiceMarkupID = id, apiID = 3, airlineCode = "EK", isActive = true, seatDetails = new[] { new { seat = "X", markup = 3.0 } } });
+        header = (await admin.Post($"/api/additionalservicemarkup/{id}")).Succeeded().Data();
+        Assert.Equal("X", header.GetProperty("seatDetails").EnumerateArray().Single().GetProperty("seat").GetString());
+        Assert.Equal("EK", header.GetProperty("airlineCode").GetString());
 
         Assert.Equal("Toggled", (await admin.Post($"/api/additionalservicemarkup/{id}/toggleactive")).Succeeded().Message());
+        Assert.False((await admin.Post("/api/additionalservicemarkup/list")).Succeeded().Rows().Single().GetProperty("isActive").GetBoolean());
         Assert.Equal("Deleted", (await admin.Delete($"/api/additionalservicemarkup/{id}")).Succeeded().Message());
         Assert.Empty((await admin.Post("/api/additionalservicemarkup/list")).Succeeded().Rows());
         Assert.Equal("404", (await admin.Post($"/api/additionalservicemarkup/{id}")).Failure("code"));
@@ -60,7 +72,9 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         var detail = (await admin.Post($"/api/destinationmarkup/{id}")).Succeeded().Data();
         Assert.Equal("2,1", detail.GetProperty("lsCriterias").GetString());
         Assert.Equal("DXB", detail.GetProperty("destinationCode").GetString());
-        Assert.Equal("Gulf markup", (await admin.Post("/api/destinationmarkup/list", new { transactionTypeId = 1 })).Succeeded().Rows().Single().GetProperty("name").GetString());
+        Assert.Equal("Hotelbeds", detail.GetProperty("apiName").GetString());
+        var listed = (await admin.Post("/api/destinationmarkup/list", new { transactionTypeId = 1 })).Succeeded().Rows().Single();
+        Assert.Equal(("Gulf markup", "Flight", "Kuwait City"), (listed.GetProperty("name").GetString(), listed.GetProperty("transactionType").GetString(), listed.GetProperty("branchName").GetString()));
 
         // An edit with no criteria clears them.
         Assert.Equal("Updated successfully", (await admin.Post("/api/destinationmarkup/save", new { discountId = id, name = "Gulf markup 2", transactionTypeId = 1, apiId = 2 })).Succeeded().Message());
@@ -90,6 +104,7 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         Assert.Equal("5%", row.GetProperty("perPersonMarkup").GetString());
         Assert.Equal(2, row.GetProperty("subPropertyId").GetInt32());
         Assert.Equal("All", row.GetProperty("cabinType").GetString());
+        Assert.Equal(("Flight", "Sabre"), (row.GetProperty("propType").GetString(), row.GetProperty("apiName").GetString()));
 
         // Without the detailed view only the per-person amount is kept.
         await admin.Post("/api/generalmarkup/save", new { markupId = id, name = "All flights v2", transactionTypeId = 1, apiId = 3, perPersonMarkup = 4, baseFareVal = 9, netMarkup = 6, netMarkupIsPercentage = false });
@@ -114,6 +129,7 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         var row = (await admin.Post("/api/hotelcancellationpolicymarkup/list")).Succeeded().Rows().Single();
         Assert.Equal("7.5%", row.GetProperty("markupString").GetString());
         Assert.Equal(1, row.GetProperty("branchId").GetInt32());
+        Assert.Equal(("Kuwait City", "Blue Sky", "Hotelbeds"), (row.GetProperty("iataBranchName").GetString(), row.GetProperty("agencyName").GetString(), row.GetProperty("apiName").GetString()));
         Assert.Equal("admin", row.GetProperty("createdBy").GetString());
 
         await admin.Post("/api/hotelcancellationpolicymarkup/save", new { markupId = id, apiId = 2, markup = 10, isPercentage = false });
@@ -143,6 +159,7 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         Assert.Equal("4%", row.GetProperty("markUp").GetString());
         Assert.Equal("5%", row.GetProperty("perPersonMarkup").GetString());
         Assert.True(row.GetProperty("isGeneralMarkupExcluded").GetBoolean());
+        Assert.Equal(("Sabre", "Flight", "Kuwait City"), (row.GetProperty("apiName").GetString(), row.GetProperty("transactionType").GetString(), row.GetProperty("iataBranchName").GetString()));
         var ids = row.GetProperty("markupIds").GetString()!.Split(',').Select(long.Parse).ToArray();
         Assert.Equal(2, ids.Length);
 

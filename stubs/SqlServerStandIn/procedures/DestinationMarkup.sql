@@ -3,6 +3,7 @@
 -- flips IsActive, the delete is soft (IsDelete) and hides the row from reads. A markup's criteria are
 -- rows of DestinationWiseMarkupCriteriaReln and come back with it as LsCriterias (comma-separated ids).
 -- The list filters on the ids that are set (0 = any) and on a part of the name; @Mode is not used here.
+-- Reads name the branch (and give its currency), agency, API and, in the list, transaction type.
 -- DiscountCriteria and SearchModuleType are the criteria and search module options; nothing in the API
 -- writes them.
 CREATE TABLE IF NOT EXISTS DestinationWiseMarkup (DiscountID INTEGER PRIMARY KEY, Name, Discount, APIID, AgencyID, DestinationCode, Date, IsActive, TransactionTypeId,
@@ -18,17 +19,23 @@ CREATE TABLE IF NOT EXISTS DiscountCriteria (CriteriaID INTEGER PRIMARY KEY, Cri
 CREATE TABLE IF NOT EXISTS SearchModuleType (SearchModuleTypeId INTEGER PRIMARY KEY, SearchModuleTypeName);
 
 -- procedure: SelectAllMarkupByDestination
-SELECT DiscountID AS MarkupIdText, m.* FROM DestinationWiseMarkup m
-WHERE IsDelete = 0 AND (@AgencyId = 0 OR AgencyID = @AgencyId) AND (@IATABranchId = 0 OR IATABranchId = @IATABranchId)
-  AND (@APIId = 0 OR APIID = @APIId) AND (@TransactionTypeId = 0 OR TransactionTypeId = @TransactionTypeId)
-  AND (@filterName IS NULL OR Name LIKE '%' || @filterName || '%')
-ORDER BY DiscountID;
+SELECT m.DiscountID AS MarkupIdText, m.*, b.BranchName, b.CurrencyCode, ag.AgencyName, api.APIName, tt.TransactionType
+FROM DestinationWiseMarkup m LEFT JOIN IATABranches b ON b.IATABranchId = m.IATABranchId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = m.AgencyID LEFT JOIN APIMaster api ON api.APIId = m.APIID
+LEFT JOIN TransactionType tt ON tt.TransactionTypeId = m.TransactionTypeId
+WHERE m.IsDelete = 0 AND (@AgencyId = 0 OR m.AgencyID = @AgencyId) AND (@IATABranchId = 0 OR m.IATABranchId = @IATABranchId)
+  AND (@APIId = 0 OR m.APIID = @APIId) AND (@TransactionTypeId = 0 OR m.TransactionTypeId = @TransactionTypeId)
+  AND (@filterName IS NULL OR m.Name LIKE '%' || @filterName || '%')
+ORDER BY m.DiscountID;
 
 -- procedure: SelectAllMarkupByDestinationByID
-SELECT m.*, IsDomesticOrIn AS IsDomestic,
+SELECT m.*, m.IsDomesticOrIn AS IsDomestic,
   (SELECT group_concat(CriteriaID, ',') FROM (SELECT CriteriaID FROM DestinationWiseMarkupCriteriaReln r
-     WHERE r.DiscountID = m.DiscountID ORDER BY rowid)) AS LsCriterias
-FROM DestinationWiseMarkup m WHERE DiscountID = @DiscountID AND IsDelete = 0;
+     WHERE r.DiscountID = m.DiscountID ORDER BY rowid)) AS LsCriterias,
+  b.BranchName, ag.AgencyName, api.APIName
+FROM DestinationWiseMarkup m LEFT JOIN IATABranches b ON b.IATABranchId = m.IATABranchId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = m.AgencyID LEFT JOIN APIMaster api ON api.APIId = m.APIID
+WHERE m.DiscountID = @DiscountID AND m.IsDelete = 0;
 
 -- procedure: DestinationWiseMarkup_INSERT
 UPDATE DestinationWiseMarkup SET Name = @Name, AgencyID = @AgencyID, Discount = @Discount, APIID = @APIID,
