@@ -10,7 +10,15 @@ public class PricingTaxTests : IClassFixture<AdminApiFactory>
 {
     private readonly AdminApiFactory _factory;
 
-    public PricingTaxTests(AdminApiFactory factory) => _factory = factory;
+    public PricingTaxTests(AdminApiFactory factory)
+    {
+        _factory = factory;
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO IATABranches (IATABranchId, BranchName) VALUES (1, 'Kuwait City');
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName, IATABranchId) VALUES (5, 'Blue Sky', 1);
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight'), (2, 2, 'Hotel');
+            """);
+    }
 
     [Fact]
     public async Task Tax_configuration_save_list_edit_toggle_and_delete()
@@ -18,7 +26,7 @@ public class PricingTaxTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         var id = (await admin.Post("/api/taxconfiguration/save", new
         {
-            transactionTypeId = 1, subPropertyId = 2, country = "KW", netTax = "5", isGST = true, isVAT = false, igst = "1", bookingType = "Flight"
+            transactionTypeId = 1, subPropertyId = 2, agencyId = 5, country = "KW", netTax = "5", isGST = true, isVAT = false, igst = "1", bookingType = "Flight"
         })).Succeeded().Id();
         var row = (await admin.Post("/api/taxconfiguration/list", new { country = "KW" })).Succeeded().Rows().Single();
         Assert.Equal("GST", row.GetProperty("taxType").GetString());
@@ -26,6 +34,7 @@ public class PricingTaxTests : IClassFixture<AdminApiFactory>
         Assert.Equal(2, row.GetProperty("subPropertyId").GetInt32());
         Assert.Equal("0", row.GetProperty("cgst").GetString());
         Assert.Equal("admin", row.GetProperty("userName").GetString());
+        Assert.Equal(("Kuwait City", "Blue Sky", "Flight"), (row.GetProperty("iataBranchName").GetString(), row.GetProperty("agencyName").GetString(), row.GetProperty("transactionTypeName").GetString()));
         Assert.Empty((await admin.Post("/api/taxconfiguration/list", new { country = "AE" })).Succeeded().Rows());
 
         Assert.Equal(id, (await admin.Post("/api/taxconfiguration/save", new { taxId = id, transactionTypeId = 1, subPropertyId = 2, country = "KW", netTax = "7" })).Succeeded().Id());
@@ -107,6 +116,7 @@ public class PricingTaxTests : IClassFixture<AdminApiFactory>
         Assert.Equal("Service tax", row.GetProperty("applicableTaxName").GetString());
         Assert.Equal("Markup", row.GetProperty("taxApplied").GetString());
         Assert.Equal(4, row.GetProperty("hapId").GetInt32());
+        Assert.Equal("Flight", row.GetProperty("propertyName").GetString());
         Assert.Empty((await admin.Post("/api/taxmanagementcustomer/list/1")).Succeeded().Rows());
 
         Assert.Equal(id, (await admin.Post("/api/taxmanagementcustomer/save", new { id, propertyId = 2, placeOfSupply = regionId, taxAppliedOn = 3, applicableTax = taxId, taxType = 2 })).Succeeded().Id());

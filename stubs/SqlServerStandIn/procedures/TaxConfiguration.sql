@@ -1,20 +1,25 @@
 -- SQL Server stand-in: the procedures of 009 TaxConfiguration. Tax rules live in TaxConfigDetails, keyed by
 -- TaxId. The list filters on the ids that are set (0 = any) and on the country; reads give the country as
--- Country. The save inserts (@EditFlag 0) or updates (@EditFlag 1, also the active toggle) and returns
--- the id.
+-- Country and name the branch, agency and transaction type. The save inserts (@EditFlag 0) or updates
+-- (@EditFlag 1, also the active toggle) and returns the id.
 CREATE TABLE IF NOT EXISTS TaxConfigDetails (TaxId INTEGER PRIMARY KEY, TaxRate, Date, IsPercentage, IsActive, IATABranchId,
   TransactionTypeId, SubTransaction, AgencyId, CountryName, Disable, CreatedBy, UpdatedDate, UpdatedBy, IsGST, IsVAT, StateId,
   IGST, IsIGSTType, CGST, IsCGSTType, SGST, IsSGSTType, ExtraTaxDesc, ExtraTax, IsExtraTaxType, BookingType);
 
 -- procedure: SelectAllTaxConfigDetails
-SELECT t.*, CountryName AS Country FROM TaxConfigDetails t
-WHERE (@IATABranchId = 0 OR IATABranchId = @IATABranchId) AND (@AgencyId = 0 OR AgencyId = @AgencyId)
-  AND (@TransactionTypeId = 0 OR TransactionTypeId = @TransactionTypeId) AND (@SubTransaction = 0 OR SubTransaction = @SubTransaction)
-  AND (@CountryName IS NULL OR CountryName = @CountryName)
-ORDER BY TaxId;
+SELECT t.*, t.CountryName AS Country, b.BranchName AS IATABranchName, ag.AgencyName, tt.TransactionType
+FROM TaxConfigDetails t LEFT JOIN IATABranches b ON b.IATABranchId = t.IATABranchId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = t.AgencyId LEFT JOIN TransactionType tt ON tt.TransactionTypeId = t.TransactionTypeId
+WHERE (@IATABranchId = 0 OR t.IATABranchId = @IATABranchId) AND (@AgencyId = 0 OR t.AgencyId = @AgencyId)
+  AND (@TransactionTypeId = 0 OR t.TransactionTypeId = @TransactionTypeId)
+  AND (@SubTransaction = 0 OR t.SubTransaction = @SubTransaction) AND (@CountryName IS NULL OR t.CountryName = @CountryName)
+ORDER BY t.TaxId;
 
 -- procedure: SelectTaxConfigById
-SELECT t.*, CountryName AS Country FROM TaxConfigDetails t WHERE TaxId = @TaxId;
+SELECT t.*, t.CountryName AS Country, b.BranchName AS IATABranchName, ag.AgencyName, tt.TransactionType
+FROM TaxConfigDetails t LEFT JOIN IATABranches b ON b.IATABranchId = t.IATABranchId
+LEFT JOIN AgencyDetails ag ON ag.AgencyId = t.AgencyId LEFT JOIN TransactionType tt ON tt.TransactionTypeId = t.TransactionTypeId
+WHERE t.TaxId = @TaxId;
 
 -- procedure: UpdateTaxConfigDetails
 UPDATE TaxConfigDetails SET TaxRate = @TaxRate, Date = @Date, IsPercentage = @IsPercentage, IsActive = @IsActive,
