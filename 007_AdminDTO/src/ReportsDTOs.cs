@@ -2,8 +2,9 @@
  * Holds the shapes of the back-office reports: one request per report, carrying the filters its
  * procedure reads (dates, branch, agency, API, property type and the report's own switches), the
  * shared result that most reports return as column-keyed rows with optional column totals, and the
- * two typed row shapes that the airline and top-clients reports map by column name. Integer
- * filters are plain ints that read 0 when unset; the repository decides which of them become -1.
+ * two typed row shapes that the airline and top-clients reports map by column name (destination and
+ * airline, or agency, with the bookings and their total). Integer filters are plain ints that read 0
+ * when unset; the repository decides which of them become -1.
  */
 namespace Admin.DTO
 {
@@ -25,6 +26,10 @@ namespace Admin.DTO
     /// </summary>
     public class AirlineReportRowDTO
     {
+        public string? Destination { get; set; }
+        public string? AirlineCode { get; set; }
+        public int Bookings { get; set; }
+        public decimal Total { get; set; }
     }
 
     /// <summary>
@@ -33,6 +38,10 @@ namespace Admin.DTO
     /// </summary>
     public class TopClientsReportRowDTO
     {
+        public int AgencyId { get; set; }
+        public string? AgencyName { get; set; }
+        public int Bookings { get; set; }
+        public decimal Total { get; set; }
     }
 
     public class TransactionReportRequestDTO

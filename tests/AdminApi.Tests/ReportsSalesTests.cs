@@ -124,6 +124,7 @@ public class ReportsSalesTests : IClassFixture<AdminApiFactory>
             (3301, 'T3301', 1, 3, '2033-03-01', 7, 'Blue Sky', 1, 5, 1, 0, '1', 'admin', 'KU', 'DXB', 2, 300, 0, 0, 0, 0, NULL, 0, 0),
             (3302, 'T3302', 1, 1, '2033-03-02', 8, 'Desert Tours', 1, 5, 1, 0, '2', 'agent1', 'EK', 'LHR', 1, 100, 0, 0, 0, 0, NULL, 0, 0),
             (3303, 'T3303', 3, 8, '2033-03-03', 8, 'Desert Tours', 1, 6, 1, 0, '2', 'agent1', NULL, 'Dubai', 0, 250, 0, 0, 0, 0, NULL, 0, 0);
+            INSERT OR IGNORE INTO APIMaster (APIId, APIName, TransactionTypeId) VALUES (5, 'Amadeus', 1), (6, 'Hotelbeds', 3);
             """);
         var month = new { fromDate = "2033-03-01", toDate = "2033-03-31" };
 
@@ -141,10 +142,14 @@ public class ReportsSalesTests : IClassFixture<AdminApiFactory>
         var top = await client.Post("/api/reports/topsellingreport", new { month.fromDate, month.toDate, ranking = 1, groupBy = "Airline", propertyType = 1 });
         Assert.Equal(["KU"], Column(top, "Name"));
         Assert.Equal("Desert Tours", Column(await client.Post("/api/reports/topcustomersreport", month), "Name")[0]);
-        Assert.Equal("API 5", Column(await client.Post("/api/reports/topvendorsreport", month), "Name")[0]);
+        Assert.Equal("Amadeus", Column(await client.Post("/api/reports/topvendorsreport", month), "Name")[0]);
         Assert.Equal(650m, Total(await client.Post("/api/reports/geographicalreport", month), "Total"));
-        Assert.Equal(3, (await client.Post("/api/reports/airlinereport", month)).GetProperty("data").GetArrayLength());
-        Assert.Equal(2, (await client.Post("/api/reports/topclientsreport", month)).GetProperty("data").GetArrayLength());
+        var airlines = (await client.Post("/api/reports/airlinereport", month)).GetProperty("data").EnumerateArray()
+            .Select(r => (r.GetProperty("destination").GetString(), r.GetProperty("airlineCode").GetString(), r.GetProperty("bookings").GetInt32(), r.GetProperty("total").GetDecimal()));
+        Assert.Equal([("DXB", "KU", 1, 300m), ("Dubai", null, 1, 250m), ("LHR", "EK", 1, 100m)], airlines);
+        var clients = (await client.Post("/api/reports/topclientsreport", month)).GetProperty("data").EnumerateArray()
+            .Select(r => (r.GetProperty("agencyId").GetInt32(), r.GetProperty("agencyName").GetString(), r.GetProperty("bookings").GetInt32(), r.GetProperty("total").GetDecimal()));
+        Assert.Equal([(8, "Desert Tours", 2, 350m), (7, "Blue Sky", 1, 300m)], clients);
 
         // A target saved through the target incentives job, earned by agent1's March sales.
         await client.Post("/api/admin/targetincentives/save", new

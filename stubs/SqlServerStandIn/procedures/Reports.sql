@@ -326,11 +326,11 @@ ORDER BY Total DESC, Name
 LIMIT CASE WHEN IFNULL(@Ranking, 0) > 0 THEN @Ranking ELSE -1 END;
 
 -- procedure: TopDetails
--- Top ten customers (agencies; @TopType 1) or vendors (supplier APIs; @TopType 2).
-SELECT CASE WHEN @TopType = 2 THEN 'API ' || ApiId ELSE AgencyName END AS Name, COUNT(*) AS Count, SUM(TotalAmount) AS Total
-FROM ReportBookingsView
-WHERE date(BookingDate) BETWEEN date(@FromDate) AND date(@ToDate)
-  AND (IFNULL(@propertytype, 0) <= 0 OR TransactionTypeId = @propertytype)
+-- Top ten customers (agencies; @TopType 1) or vendors (supplier APIs, named from APIMaster; @TopType 2).
+SELECT CASE WHEN @TopType = 2 THEN api.APIName ELSE b.AgencyName END AS Name, COUNT(*) AS Count, SUM(b.TotalAmount) AS Total
+FROM ReportBookingsView b LEFT JOIN APIMaster api ON api.APIId = b.ApiId
+WHERE date(b.BookingDate) BETWEEN date(@FromDate) AND date(@ToDate)
+  AND (IFNULL(@propertytype, 0) <= 0 OR b.TransactionTypeId = @propertytype)
 GROUP BY 1
 ORDER BY Total DESC, Name
 LIMIT 10;
