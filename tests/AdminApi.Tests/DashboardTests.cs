@@ -47,6 +47,13 @@ public class DashboardTests : IClassFixture<AdminApiFactory>
         var cancelled = (await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "1_8" })).Data().EnumerateArray().ToList();
         Assert.Equal([7703L], cancelled.Select(b => b.GetProperty("transactionId").GetInt64()));
         Assert.Equal("Cancelled Booking", cancelled[0].GetProperty("transactionStatusName").GetString());
+
+        // The product name comes from TransactionType, also for a product the repository has no name for.
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (18, 18, 'Package');
+            INSERT INTO ReportBookings (TransactionId, UserTransactionId, TransactionTypeId, TransactionStatus, BookingDate) VALUES (7704, 'T7704', 18, 1, '2025-03-04 10:00');
+            """);
+        Assert.Equal("Package", (await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "18_1" })).Data().EnumerateArray().Single().GetProperty("transaction").GetString());
     }
 
     [Fact]

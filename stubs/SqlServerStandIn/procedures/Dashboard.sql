@@ -1,5 +1,6 @@
 -- SQL Server stand-in: the procedures of 009 Dashboard. They read the bookings of Reports.sql
--- (ReportBookings, ReportBookingsView), which are seeded; the supplier names come from APIDetails.
+-- (ReportBookings, ReportBookingsView), which are seeded; the supplier names come from APIDetails, the
+-- product names from TransactionType.
 
 -- procedure: DashBoardBookingCount_ReportData
 -- One row of counts per product and status (column names as the legacy procedure spells them). The
@@ -58,8 +59,9 @@ FROM b;
 SELECT TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionTypeId, TransactionStatus, BookingNo, AirlinePNR,
        SupplierPNR, AirlineCode, ApiId AS APIId, PassengerName, FirstName, LastName, StartPoint || '-' || EndPoint AS Sector,
        StartPoint, EndPoint, BookingDate AS DateOfBooking, TripDate, AgencyName, AgencyId, IATABranchId, BookedBy, TicketedBy,
-       TotalAmount, BookingRelease, CancellationDate
-FROM ReportBookingsView
+       TotalAmount, BookingRelease, CancellationDate,
+       (SELECT t.TransactionType FROM TransactionType t WHERE t.TransactionTypeId = b.TransactionTypeId) AS TransactionType
+FROM ReportBookingsView b
 WHERE @BookedDetail IN (UserTransactionId, BookingNo, AirlinePNR, SupplierPNR, CAST(TransactionId AS TEXT))
   AND (IFNULL(@AgencyList, '') IN ('', '-1') OR ',' || @AgencyList || ',' LIKE '%,' || AgencyId || ',%')
 ORDER BY TransactionId;
@@ -69,8 +71,9 @@ ORDER BY TransactionId;
 SELECT TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionTypeId, TransactionStatus, BookingNo, AirlinePNR,
        SupplierPNR, AirlineCode, ApiId AS APIId, PassengerName, FirstName, LastName, StartPoint || '-' || EndPoint AS Sector,
        StartPoint, EndPoint, BookingDate AS DateOfBooking, TripDate, AgencyName, AgencyId, IATABranchId, BookedBy, TicketedBy,
-       TotalAmount, BookingRelease, CancellationDate
-FROM ReportBookingsView
+       TotalAmount, BookingRelease, CancellationDate,
+       (SELECT t.TransactionType FROM TransactionType t WHERE t.TransactionTypeId = b.TransactionTypeId) AS TransactionType
+FROM ReportBookingsView b
 WHERE TransactionTypeId = @TransactionType AND TransactionStatus = @TransactionStatus
   AND (IFNULL(@IATABranchID, -1) <= 0 OR IATABranchId = @IATABranchID)
   AND (IFNULL(@AgencyID, -1) <= 0 OR AgencyId = @AgencyID)
@@ -83,8 +86,9 @@ ORDER BY BookingDate DESC, TransactionId DESC;
 SELECT TransactionId, TransactionTypeDetailId, UserTransactionId, TransactionTypeId, TransactionStatus, BookingNo, AirlinePNR,
        SupplierPNR, AirlineCode, ApiId AS APIId, PassengerName, FirstName, LastName, StartPoint || '-' || EndPoint AS Sector,
        StartPoint, EndPoint, BookingDate AS DateOfBooking, TripDate, AgencyName, AgencyId, IATABranchId, BookedBy, TicketedBy,
-       TotalAmount, BookingRelease, CancellationDate
-FROM ReportBookingsView
+       TotalAmount, BookingRelease, CancellationDate,
+       (SELECT t.TransactionType FROM TransactionType t WHERE t.TransactionTypeId = b.TransactionTypeId) AS TransactionType
+FROM ReportBookingsView b
 WHERE TransactionTypeId = @TransactionType AND TransactionStatus = @TransactionStatus
   AND (IFNULL(@IATABranchID, -1) <= 0 OR IATABranchId = @IATABranchID)
   AND (IFNULL(@AgencyID, -1) <= 0 OR AgencyId = @AgencyID)
