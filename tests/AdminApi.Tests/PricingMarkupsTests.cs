@@ -20,6 +20,7 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
             INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName, IATABranchId) VALUES (5, 'Blue Sky', 1);
             INSERT OR IGNORE INTO APIMaster (APIId, APIName, TransactionTypeId) VALUES (2, 'Hotelbeds', 3), (3, 'Sabre', 1);
             INSERT OR IGNORE INTO TransactionType (Id, TransactionTypeId, TransactionType) VALUES (1, 1, 'Flight');
+            INSERT OR IGNORE INTO APICredentials (id, HapId, APIId, Key, Value) VALUES (1, 4, 3, 'Credential Name', 'Sabre KWI');
             """);
     }
 
@@ -151,7 +152,7 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         var admin = await _factory.SignIn();
         var saved = await admin.Post("/api/suppliermarkup/save", new
         {
-            name = "GDS suppliers", transactionTypeId = 1, apiid = 3, supplierIncluded = "1S, 1A,1S", netMarkup = 4, perPersonMarkup = 5, isGeneralMarkupExcluded = true
+            name = "GDS suppliers", transactionTypeId = 1, apiid = 3, hapId = 4, supplierIncluded = "1S, 1A,1S", netMarkup = 4, perPersonMarkup = 5, isGeneralMarkupExcluded = true
         });
         Assert.Equal("Saved successfully", saved.Succeeded().Message());
         var row = (await admin.Post("/api/suppliermarkup/list", new { apiId = 3 })).Succeeded().Rows().Single();
@@ -159,7 +160,8 @@ public class PricingMarkupsTests : IClassFixture<AdminApiFactory>
         Assert.Equal("4%", row.GetProperty("markUp").GetString());
         Assert.Equal("5%", row.GetProperty("perPersonMarkup").GetString());
         Assert.True(row.GetProperty("isGeneralMarkupExcluded").GetBoolean());
-        Assert.Equal(("Sabre", "Flight", "Kuwait City"), (row.GetProperty("apiName").GetString(), row.GetProperty("transactionType").GetString(), row.GetProperty("iataBranchName").GetString()));
+        Assert.Equal(("Sabre", "Flight", "Kuwait City", "Sabre KWI"), (row.GetProperty("apiName").GetString(), row.GetProperty("transactionType").GetString(),
+            row.GetProperty("iataBranchName").GetString(), row.GetProperty("hapCredentialName").GetString()));
         var ids = row.GetProperty("markupIds").GetString()!.Split(',').Select(long.Parse).ToArray();
         Assert.Equal(2, ids.Length);
 

@@ -3,7 +3,8 @@
 -- flips IsActive, the delete is soft (IsDelete) and hides the row from reads. A markup's criteria are
 -- rows of DestinationWiseMarkupCriteriaReln and come back with it as LsCriterias (comma-separated ids).
 -- The list filters on the ids that are set (0 = any) and on a part of the name; @Mode is not used here.
--- Reads name the branch (and give its currency), agency, API and, in the list, transaction type.
+-- Reads name the branch (and give its currency), agency, API and, in the list, transaction type and
+-- credential set (HAP, by its Credential Name row in APICredentials).
 -- DiscountCriteria and SearchModuleType are the criteria and search module options; nothing in the API
 -- writes them.
 CREATE TABLE IF NOT EXISTS DestinationWiseMarkup (DiscountID INTEGER PRIMARY KEY, Name, Discount, APIID, AgencyID, DestinationCode, Date, IsActive, TransactionTypeId,
@@ -19,10 +20,12 @@ CREATE TABLE IF NOT EXISTS DiscountCriteria (CriteriaID INTEGER PRIMARY KEY, Cri
 CREATE TABLE IF NOT EXISTS SearchModuleType (SearchModuleTypeId INTEGER PRIMARY KEY, SearchModuleTypeName);
 
 -- procedure: SelectAllMarkupByDestination
-SELECT m.DiscountID AS MarkupIdText, m.*, b.BranchName, b.CurrencyCode, ag.AgencyName, api.APIName, tt.TransactionType
+SELECT m.DiscountID AS MarkupIdText, m.*, b.BranchName, b.CurrencyCode, ag.AgencyName, api.APIName, tt.TransactionType,
+  hc.Value AS HapCredentialName
 FROM DestinationWiseMarkup m LEFT JOIN IATABranches b ON b.IATABranchId = m.IATABranchId
 LEFT JOIN AgencyDetails ag ON ag.AgencyId = m.AgencyID LEFT JOIN APIMaster api ON api.APIId = m.APIID
 LEFT JOIN TransactionType tt ON tt.TransactionTypeId = m.TransactionTypeId
+LEFT JOIN APICredentials hc ON hc.HapId = m.HapId AND hc.Key = 'Credential Name'
 WHERE m.IsDelete = 0 AND (@AgencyId = 0 OR m.AgencyID = @AgencyId) AND (@IATABranchId = 0 OR m.IATABranchId = @IATABranchId)
   AND (@APIId = 0 OR m.APIID = @APIId) AND (@TransactionTypeId = 0 OR m.TransactionTypeId = @TransactionTypeId)
   AND (@filterName IS NULL OR m.Name LIKE '%' || @filterName || '%')
