@@ -72,30 +72,8 @@ WHERE date(BookingDate) BETWEEN date(@FromDate) AND date(@ToDate)
   AND (IFNULL(@APITypeId, 0) <= 0 OR TransactionTypeId = @APITypeId)
 ORDER BY BookingDate, TransactionId;
 
--- procedure: Usp_GetSalesReport_FlightCommon
+-- procedure: Usp_GetSalesReport_FlightCommon, Usp_GetSalesReport_HotelCommon, SalesRegisterReportForActivities, Usp_GetSalesReport_Transferscommon, Usp_GetSalesReport_InsuranceCommon, Usp_GetSalesReport_SportsCommon, Usp_GetSalesReport_FlightHotelCommon, Usp_GetSalesReport_WelrivikCommon, Usp_GetSalesReport_MotoRentalCommon, SalesReportAllCommon
 -- The sales report of one product (@TypeId; SalesReportAllCommon: any product when it is 0). @UserName is the staff who booked.
-SELECT TransactionId, UserTransactionId, BookingDate, AgencyName, BookedBy, TransactionTypeId, TransactionStatus, ApiId,
-       AirlineCode AS Airline, StartPoint AS Source, EndPoint AS Destination, Segments AS TotalSegment,
-       Tickets AS TotalNoOfTickets, BaseFare AS Base_Fare, SupplierTotal AS Price, Markup, Discount,
-       CouponDiscount AS PromotionalDiscount, RedeemPointAmount, PaymentGatewayCharge, TotalAmount AS Total, NetProfit
-FROM ReportBookingsView
-WHERE date(BookingDate) BETWEEN date(@StartDate) AND date(@EndDate)
-  AND (IFNULL(@TypeId, 0) <= 0 OR TransactionTypeId = @TypeId)
-  AND (IFNULL(@TransactionStatus, -1) = -1 OR TransactionStatus = @TransactionStatus)
-  AND (IFNULL(@AgencyList, '') IN ('', '-1') OR ',' || @AgencyList || ',' LIKE '%,' || AgencyId || ',%')
-  AND (IFNULL(@APIId, 0) <= 0 OR ApiId = @APIId) AND (IFNULL(@IATABranchId, 0) <= 0 OR IATABranchId = @IATABranchId)
-  AND (IFNULL(@UserName, '-1') IN ('-1', 'All') OR BookedBy = @UserName)
-  AND (IFNULL(@UserType, 0) <= 0 OR UserType = @UserType) AND (IFNULL(@MetaTypeId, 0) <= 0 OR MetaTypeId = @MetaTypeId)
-  AND (IFNULL(@CountryID, 'All') IN ('', 'All') OR CountryId = @CountryID)
-  AND (IFNULL(@TransactionIdStatus, '') IN ('', '-1') OR ',' || @TransactionIdStatus || ',' LIKE '%,' || TransactionStatus || ',%')
-  AND (IFNULL(@Airline, '') = '' OR AirlineCode = @Airline)
-  AND (IFNULL(@SourceInfo, 'All') IN ('', '0', 'All') OR SourceInfo = @SourceInfo)
-  AND (IFNULL(@IsBehalf, 0) = 0 OR IsBehalf = 1) AND (IFNULL(@SalesGroup, 0) <= 0 OR SalesGroupId = @SalesGroup)
-  AND (IFNULL(@PccHapId, 0) <= 0 OR PccHapId = @PccHapId) AND (IFNULL(@Source, '') = '' OR StartPoint = @Source)
-  AND (IFNULL(@Destination, '') = '' OR EndPoint = @Destination)
-ORDER BY BookingDate, TransactionId;
-
--- procedure: Usp_GetSalesReport_HotelCommon, SalesRegisterReportForActivities, Usp_GetSalesReport_Transferscommon, Usp_GetSalesReport_InsuranceCommon, Usp_GetSalesReport_SportsCommon, Usp_GetSalesReport_FlightHotelCommon, Usp_GetSalesReport_WelrivikCommon, Usp_GetSalesReport_MotoRentalCommon, SalesReportAllCommon
 SELECT TransactionId, UserTransactionId, BookingDate, AgencyName, BookedBy, TransactionTypeId, TransactionStatus, ApiId,
        AirlineCode AS Airline, StartPoint AS Source, EndPoint AS Destination, Segments AS TotalSegment,
        Tickets AS TotalNoOfTickets, BaseFare AS Base_Fare, SupplierTotal AS Price, Markup, Discount,
