@@ -1,8 +1,3 @@
-/*
- * Contract for offline transfer bookings: filtered listing, header save, and passenger save using
- * the request type shared with flight and hotel. It adds a transfer-specific save for further
- * details.
- */
 using Admin.DTO;
 
 namespace Admin.Repository.OfflineTransferBooking
@@ -37,7 +32,6 @@ namespace Admin.Repository.OfflineTransferBooking
 
         /// <summary>
         /// Calls <c>Insert_ItemMoreInformationForTransfers</c>.
-        /// Returns bool, while the header and passenger saves return numbers.
         /// </summary>
         Task<bool> SaveMoreInfo(OfflineTransfersMoreInfoSaveRequest req);
     }

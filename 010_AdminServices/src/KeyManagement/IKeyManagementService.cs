@@ -1,6 +1,6 @@
 /*
  * Declares listing, lookup, save and delete for plain key/value settings addressed by their key
- * string. List takes an optional filter, and the value may be null on save.
+ * string.
  */
 using Admin.DTO;
 
