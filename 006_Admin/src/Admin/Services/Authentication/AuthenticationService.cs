@@ -266,7 +266,7 @@ public class AuthenticationService : IAuthenticationService
             credential = new Admin.DTO.UserDTO { UserName = userName! };
         }
 
-        credential!.Password = PasswordHasher.Sha256(newPassword);
+        credential!.Password = PasswordHasher.Sha256(newPassword.Trim());
         credential.IsEncrypt = true;
 
         var updateResult = await _userRepository.UpdateUserPassword(credential, 1);
