@@ -2,8 +2,8 @@
  * Reads and writes the sub-records of one tour activity by calling one stored procedure per
  * operation through Dapper. Every method opens its own connection from the injected factory and
  * disposes of it when the method ends. No connection or transaction is shared between calls, and
- * no call depends on another having run first. Only the Get methods catch exceptions. Save and
- * delete failures reach the caller. Additional info and prices map straight to DTOs by column
+ * no call depends on another having run first. Get, save and delete failures all reach the
+ * caller. Additional info and prices map straight to DTOs by column
  * name, while cancellations, images, stop sales and vehicles go through the private Map helpers,
  * which choose between alternative column names.
  */
@@ -40,8 +40,8 @@ namespace Admin.Repository.ActivityTabs
             // master id and the active-only flag.
             p.Add("@IActivityAddInfoId", 0L, DbType.Int64);
             p.Add("@isOnlyActive", onlyActive, DbType.Boolean);
-            // Any failure here, whether in the connection, the procedure or the mapping, yields an
-            // empty list, so callers cannot tell a failed read from an activity with no records.
+            // Any failure here, whether in the connection, the procedure or the mapping, reaches
+            // the caller, so a failed read is told apart from an activity with no records.
             try
             {
                 // Dapper maps result columns to ActivityAdditionalInfoDTO properties by name, and
@@ -51,7 +51,7 @@ namespace Admin.Repository.ActivityTabs
             }
             catch
             {
-                return new List<ActivityAdditionalInfoDTO>();
+                throw;
             }
         }
 
@@ -108,7 +108,7 @@ namespace Admin.Repository.ActivityTabs
             }
             catch
             {
-                return new List<ActivityPriceDTO>();
+                throw;
             }
         }
 
@@ -168,12 +168,12 @@ namespace Admin.Repository.ActivityTabs
                 var rows = await conn.QueryAsync("GetInventoryActivityCancellation",
                            p, commandType: CommandType.StoredProcedure);
                 // Each Dapper row is cast to a string-keyed dictionary before mapping. Any cast or
-                // mapping exception is turned into an empty list by the catch below.
+                // mapping exception is passed on to the caller by the catch below.
                 return rows.Cast<IDictionary<string, object?>>().Select(MapCancellation).ToList();
             }
             catch
             {
-                return new List<ActivityCancellationDTO>();
+                throw;
             }
 
         }
@@ -223,7 +223,7 @@ namespace Admin.Repository.ActivityTabs
             }
             catch
             {
-                return new List<ActivityImageDTO>();
+                throw;
             }
         }
 
@@ -273,7 +273,7 @@ namespace Admin.Repository.ActivityTabs
             }
             catch
             {
-                return new List<ActivityStopSalesDTO>();
+                throw;
             }
         }
 
@@ -316,7 +316,7 @@ namespace Admin.Repository.ActivityTabs
             }
             catch
             {
-                return new List<ActivityVehicleDTO>();
+                throw;
             }
         }
 
