@@ -129,7 +129,7 @@ namespace Admin.Repository.Agency
                 string sql = @"
 UPDATE dbo.AgencyDetails
    SET IsActive = CASE WHEN IsActive = 1 THEN 0 ELSE 1 END,
-       ModifiedDate = GETDATE()
+       ModificationDate = GETDATE()
  WHERE AgencyId = @AgencyId;
 SELECT TOP 1 CAST(IsActive AS bit) FROM dbo.AgencyDetails WHERE AgencyId = @AgencyId;";
                 // If no row has this AgencyId, the SELECT returns nothing and the scalar comes

@@ -6,7 +6,7 @@ CREATE TABLE IF NOT EXISTS AgencyDetails (AgencyId INTEGER PRIMARY KEY, AgencyNa
   DefaultCurrency, Email, PhoneNo, Mobile, Accountnumber, AccountCode, ContactPerson, ContactPhone, ContactMobile, ContactEmail,
   GeneralNotificationTo, GeneralNotificationBcc, BookingNotification, GatewayNotification, PaymentNotification, TicketNotification,
   IsShowAgencyContact, VoucherNumber, VoucherEmail, HapId, lstAllHotelHap, PaymentGatewayId, AgencyLogo, InvoiceLogo,
-  BranchUnitId DEFAULT 0, SalesGroupId DEFAULT 0, ModificationDate, ModifiedDate);
+  BranchUnitId DEFAULT 0, SalesGroupId DEFAULT 0, ModificationDate);
 CREATE TABLE IF NOT EXISTS AgencyAccounts (AgencyAccountsID INTEGER PRIMARY KEY, AgencyId, AccountId, MaxCreditLimit,
   AvailableCreditBalance DEFAULT 0, Deposit DEFAULT 0, AvailableDepositBalance DEFAULT 0, AvailableOutstandingBalance DEFAULT 0,
   CreditStartDate, CreditEndDate, IsActiveCreditLimit DEFAULT 0, IsActiveDebitLimit DEFAULT 0, NotificationLimit, WalletAccountType,
