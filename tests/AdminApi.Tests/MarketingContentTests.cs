@@ -83,6 +83,8 @@ public class MarketingContentTests : IClassFixture<AdminApiFactory>
         Assert.Equal("Status updated.", (await client.Post($"{b}/{id}/toggle")).DataMessage());
         Assert.Equal("Deleted.", (await client.Delete($"{b}/{id}")).DataMessage());
         Assert.Empty((await client.Post($"{b}/list", new { pageName = "privacy" })).Rows());
+        await client.Post($"{b}/save", new { pageName = "refund-policy", title = "Refunds", description = "r", isActive = true });
+        ByTitle(await client.Post($"{b}/list", new { pageName = "refund-policy" }), "Refunds");
     }
 
     [Fact]

@@ -26,8 +26,8 @@ namespace Admin.Repository.CmsPages
             _logger = logger;
         }
 
-        // @SearchQuery is a WHERE fragment; the page name is reduced to letters and digits
-        // before it is placed inside the quoted literal.
+        // @SearchQuery is a WHERE fragment; the page name is reduced to letters, digits, hyphens,
+        // underscores and spaces before it is placed inside the quoted literal.
         public async Task<List<CmsPageItemDTO>> GetByPageName(string pageName)
         {
             // A blank or whitespace-only name returns an empty list without opening a connection.
@@ -38,9 +38,9 @@ namespace Admin.Repository.CmsPages
             {
                 using var c = _cf.Create();
                 var p = new DynamicParameters();
-                // Example: "about-us" becomes "aboutus". char.IsLetterOrDigit accepts letters from
+                // Example: "about-us" stays "about-us". char.IsLetterOrDigit accepts letters from
                 // any script, so non-Latin page names keep their letters.
-                var safe = new string(pageName.Where(ch => char.IsLetterOrDigit(ch)).ToArray());
+                var safe = new string(pageName.Where(ch => char.IsLetterOrDigit(ch) || ch == '-' || ch == '_' || ch == ' ').ToArray());
                 p.Add("@SearchQuery", $" PageName='{safe}' ", DbType.String);
                 var rows = await c.QueryAsync("SelectCmsDetails", p, commandType: CommandType.StoredProcedure);
                 // Dapper's non-generic QueryAsync yields rows that implement IDictionary<string,
