@@ -41,8 +41,8 @@ public class InventoryActivityRepository : IInventoryActivityRepository
         p.Add("@IATABranchId", f.IATABranchId, DbType.Int32);
         // Always sent as 0, whatever the filter holds.
         p.Add("@CreatedAgencyId", 0, DbType.Int32);
-        // Any exception from the query or from Map is swallowed and gives an empty list, so an
-        // empty result means either no match or a failed call.
+        // Any exception from the query or from Map is rethrown to the caller, so an empty result
+        // means no match.
         try
         {
             var rows = await conn.QueryAsync("GetIActivityBasic", p, commandType: CommandType.StoredProcedure);
@@ -50,17 +50,17 @@ public class InventoryActivityRepository : IInventoryActivityRepository
             // up by name and fall back between alternatives.
             return rows.Cast<IDictionary<string, object>>().Select(Map).ToList();
         }
-        catch { return new(); }
+        catch { throw; }
     }
 
     /// <summary>
-    /// Inherits GetList's error handling: a failed query returns null, the same as an unknown id.
+    /// Inherits GetList's error handling: a failed query throws, while an unknown id returns null.
     /// </summary>
     public async Task<InventoryActivityDTO?> GetById(long id)
         => (await GetList(new InventoryActivityFilter { IActivityMasterId = id })).FirstOrDefault();
 
     /// <summary>
-    /// Unlike GetList this catches nothing, so a database error reaches the caller. Arguments given
+    /// Like GetList this lets a database error reach the caller. Arguments given
     /// by the caller take precedence over the DTO or default to 0 or empty.
     /// </summary>
     public async Task<long> Save(InventoryActivityDTO dto, int? createdByUserId, int? iataBranchId, int? agencyId, string? agencyName)
