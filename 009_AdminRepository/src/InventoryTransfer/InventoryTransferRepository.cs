@@ -43,12 +43,12 @@ public class InventoryTransferRepository : IInventoryTransferRepository
             // a dictionary so Map can read columns by name.
             return rows.Cast<IDictionary<string, object?>>().Select(Map).ToList();
         }
-        catch { return new List<InventoryTransferDTO>(); }
+        catch { throw; }
     }
 
     /// <summary>
-    /// Returns the first matching row, or null. Because GetList swallows query errors, a failed
-    /// query also gives null here.
+    /// Returns the first matching row, or null. A failed query throws from GetList and is not
+    /// turned into null here.
     /// </summary>
     public async Task<InventoryTransferDTO?> GetById(long id)
         => (await GetList(new InventoryTransferFilter { ITransferMasterId = id })).FirstOrDefault();
