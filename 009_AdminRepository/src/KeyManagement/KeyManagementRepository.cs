@@ -119,6 +119,12 @@ public class KeyManagementRepository : IKeyManagementRepository
         catch (Exception ex)
         {
             _logger.LogWarning(ex, "KeyManagement: failed to load XML at {Path}", _opts.XmlPath);
+            // Save and Delete hold the gate; they must not rewrite the file from a failed load.
+            if (Monitor.IsEntered(_gate))
+            {
+                throw;
+            }
+
             return new List<KeyValueItemDTO>();
         }
     }
