@@ -140,6 +140,8 @@ public class OfflineFlightBookingRepository : IOfflineFlightBookingRepository
         try
         {
             using var c = _cf.Create();
+            if (c.State != ConnectionState.Open) c.Open();
+            using var tx = c.BeginTransaction();
 
             var contactParams = new DynamicParameters();
             contactParams.Add("@ContactId", 0L, DbType.Int64);
@@ -161,7 +163,7 @@ public class OfflineFlightBookingRepository : IOfflineFlightBookingRepository
             contactParams.Add("@bookingEmail", req.LeadEmail ?? string.Empty, DbType.String);
 
             var contactId = await c.ExecuteScalarAsync<long?>(
-                "InsertPassengerContactDetails", contactParams, commandType: CommandType.StoredProcedure);
+                "InsertPassengerContactDetails", contactParams, transaction: tx, commandType: CommandType.StoredProcedure);
             // Without a positive contact id no passenger is written and the method reports 0.
             if (contactId == null || contactId.Value <= 0) return 0;
 
@@ -191,18 +193,19 @@ public class OfflineFlightBookingRepository : IOfflineFlightBookingRepository
                 p.Add("@LeadPassenger", isLead, DbType.Boolean);
 
                 var ret = await c.ExecuteScalarAsync<long?>(
-                    "InsertPassengerDetails", p, commandType: CommandType.StoredProcedure);
+                    "InsertPassengerDetails", p, transaction: tx, commandType: CommandType.StoredProcedure);
                 // Only passengers whose insert returns a positive id are counted. The loop
                 // continues past others, so the result can be less than the passenger count.
                 if (ret != null && ret.Value > 0) inserted++;
                 isLead = false;
             }
+            tx.Commit();
             return inserted;
         }
         catch (Exception ex)
         {
-            // An exception partway through returns 0 even if the contact and earlier passengers
-            // were already written, because no transaction wraps these calls.
+            // An exception partway through returns 0, and the contact and earlier passengers
+            // already written are rolled back with the transaction.
             _logger.LogWarning(ex, "SavePassengers (Offline Flight) failed for BookingId={BookingId}", req.BookingId);
             return 0;
         }

@@ -123,6 +123,8 @@ namespace Admin.Repository.OfflineHotelBooking
             try
             {
                 using var c = _cf.Create();
+                if (c.State != ConnectionState.Open) c.Open();
+                using var tx = c.BeginTransaction();
 
                 var cp = new DynamicParameters();
                 // Contact id 0 and null address fields are sent for every offline hotel contact;
@@ -144,7 +146,7 @@ namespace Admin.Repository.OfflineHotelBooking
                 cp.Add("@bookingEmail",      req.LeadEmail ?? string.Empty,        DbType.String);
 
                 var contactIdResult = await c.ExecuteScalarAsync<long?>(
-                    "InsertPassengerContactDetails", cp, commandType: CommandType.StoredProcedure);
+                    "InsertPassengerContactDetails", cp, transaction: tx, commandType: CommandType.StoredProcedure);
                 var contactId = contactIdResult.GetValueOrDefault();
                 // Without a positive contact id no passenger is inserted, since each passenger row
                 // needs that id.
@@ -176,7 +178,7 @@ namespace Admin.Repository.OfflineHotelBooking
                     pp.Add("@LeadPassenger",      leadFlag,                              DbType.Boolean);
 
                     var b2bPaxId = await c.ExecuteScalarAsync<long?>(
-                        "InsertPassengerDetails", pp, commandType: CommandType.StoredProcedure);
+                        "InsertPassengerDetails", pp, transaction: tx, commandType: CommandType.StoredProcedure);
                     // Only passengers whose insert returns a positive id are counted. For example,
                     // three passengers with one returning null give 2.
                     if (b2bPaxId.GetValueOrDefault() > 0) inserted++;
@@ -185,12 +187,13 @@ namespace Admin.Repository.OfflineHotelBooking
                 }
                 // The count can be lower than the number of passengers sent, so callers can
                 // compare the two to detect partial saves.
+                tx.Commit();
                 return inserted;
             }
             catch (Exception ex)
             {
-                // An exception part way through the loop still returns 0, even if the contact and
-                // some passengers were already inserted.
+                // An exception part way through the loop returns 0, and the contact and any
+                // passengers already inserted are rolled back.
                 _logger.LogWarning(ex, "SavePassengers (Offline Hotel) failed for BookingId={BookingId}", req.BookingId);
                 return 0;
             }

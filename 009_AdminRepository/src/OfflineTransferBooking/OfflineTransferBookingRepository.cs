@@ -143,6 +143,8 @@ namespace Admin.Repository.OfflineTransferBooking
             try
             {
                 using var conn = _cf.Create();
+                if (conn.State != ConnectionState.Open) conn.Open();
+                using var tx = conn.BeginTransaction();
 
                 // Step 1: lead-pax contact details.
                 var contactDp = new DynamicParameters();
@@ -165,7 +167,7 @@ namespace Admin.Repository.OfflineTransferBooking
                 contactDp.Add("@bookingEmail", req.LeadEmail ?? string.Empty, DbType.String);
 
                 var contactId = (await conn.ExecuteScalarAsync<long?>(
-                    "InsertPassengerContactDetails", contactDp, commandType: CommandType.StoredProcedure)) ?? 0L;
+                    "InsertPassengerContactDetails", contactDp, transaction: tx, commandType: CommandType.StoredProcedure)) ?? 0L;
                 // Without a positive contact id, no passenger rows are attempted and the method
                 // returns 0.
                 if (contactId <= 0) return 0;
@@ -195,14 +197,15 @@ namespace Admin.Repository.OfflineTransferBooking
                     pp.Add("@paxtype", p.PassengerType, DbType.Int32);
 
                     var result = await ((System.Data.Common.DbConnection)conn).ExecuteScalarAsync<long?>(
-                        "InsertTransfersPassengerDetails", pp, commandType: CommandType.StoredProcedure);
+                        "InsertTransfersPassengerDetails", pp, transaction: tx, commandType: CommandType.StoredProcedure);
                     // Only rows whose procedure returns a positive id are counted; for example,
-                    // three passengers where one insert returns null gives 2. No transaction wraps
-                    // the steps, so an exception part-way through returns 0 while rows written
-                    // before it remain.
+                    // three passengers where one insert returns null gives 2. A transaction wraps
+                    // the steps, so an exception part-way through returns 0 and rolls back the rows
+                    // written before it.
                     if ((result ?? 0) > 0) inserted++;
                     isLead = false;
                 }
+                tx.Commit();
                 return inserted;
             }
             catch (Exception ex)
