@@ -118,11 +118,14 @@ public class RecommendedHotelSettingsRepository : IRecommendedHotelSettingsRepos
             p.Add("@IsActive",      req.IsActive,           DbType.Boolean);
             p.Add("@CaxHotelName",  req.HotelName ?? string.Empty, DbType.String);
 
+            if (conn.State != ConnectionState.Open) conn.Open();
+            using var tx = conn.BeginTransaction();
+
             // A null scalar becomes 0, so a save that returns no id is treated the same as a
             // non-positive id.
             var recommendedId = await conn.ExecuteScalarAsync<long?>(
                                      "SaveRecommendedHotelDetails", p,
-                                     commandType: CommandType.StoredProcedure) ?? 0;
+                                     transaction: tx, commandType: CommandType.StoredProcedure) ?? 0;
             // When this returns false, no distance details have been written.
             if (recommendedId <= 0) return false;
 
@@ -140,14 +143,14 @@ public class RecommendedHotelSettingsRepository : IRecommendedHotelSettingsRepos
                     dp.Add("@DistanceFromAr",     d.DistanceFromAr ?? string.Empty,                DbType.String);
                     dp.Add("@Value",              d.DistanceValue,                                 DbType.Double);
 
-                    // Details are written one call per item, in list order, with no transaction
-                    // around them. If one of these calls throws, the exception is caught below and
-                    // false is returned, but the hotel row and any earlier details are already
-                    // written.
+                    // Details are written one call per item, in list order, inside the same
+                    // transaction as the hotel row. If one of these calls throws, the exception is
+                    // caught below, the transaction is rolled back and false is returned.
                     await conn.ExecuteAsync("SaveDistanceFromHotelDetails", dp,
-                                            commandType: CommandType.StoredProcedure);
+                                            transaction: tx, commandType: CommandType.StoredProcedure);
                 }
             }
+            tx.Commit();
             return true;
         }
         catch (Exception ex)
