@@ -178,12 +178,11 @@ public class TrainBookingRepository : ITrainBookingRepository
         if (!d.TryGetValue(k, out var v) || v == null || v is DBNull) return null;
         var s = Convert.ToString(v);
         if (string.IsNullOrWhiteSpace(s)) return null;
-        // The exact pattern needs two-digit day and month, so day-first strings are read the same
-        // way under any server culture.
-        if (DateTime.TryParseExact(s, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var dt)) return dt;
-        // Strings that don't match exactly, such as single-digit day or month, go through the
-        // current culture's parse, which may read the month first; anything unparseable gives
-        // null.
+        // The exact pattern accepts one- or two-digit day and month, so day-first strings are read
+        // the same way under any server culture.
+        if (DateTime.TryParseExact(s, "d/M/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var dt)) return dt;
+        // Strings that don't match exactly go through the current culture's parse, which may read
+        // the month first; anything unparseable gives null.
         return DateTime.TryParse(s, out dt) ? dt : (DateTime?)null;
     }
 
