@@ -3,7 +3,7 @@
  * stored procedure per operation through Dapper. Every method follows the same pattern: take a
  * fresh connection from the injected factory, build named parameters with explicit database types,
  * run the procedure and turn its result into a return value. Reads are keyed by the master id and
- * return an empty list on any query failure. Saves return the id found in the procedure's first
+ * let a query failure reach the caller. Saves return the id found in the procedure's first
  * result column, and deletes return the affected-row count. Price rows alone come back untyped and
  * are built by MapPrice; the only state kept across calls is the factory, so the methods can be
  * called in any order.
@@ -60,8 +60,8 @@ namespace Admin.Repository.TransferTabs
             // this code's.
             param.Add("@isOnlyActive", onlyActive, DbType.Boolean);
 
-            // Any exception thrown by the query call is caught and becomes an empty list, so a
-            // caller sees the same result for a failed query as for a master id with no routes.
+            // Any exception thrown by the query call is caught and rethrown, so a caller can tell
+            // a failed query from a master id with no routes.
             // The save and delete methods have no such catch and let exceptions reach the caller.
             try
             {
@@ -73,7 +73,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferRouteDTO>();
+                throw;
             }
         }
 
@@ -146,7 +146,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferPriceDTO>();
+                throw;
             }
         }
 
@@ -154,8 +154,7 @@ namespace Admin.Repository.TransferTabs
         {
             using var conn = _connFactory.Create();
             var param = new DynamicParameters();
-            // An exception from this call, unlike from GetPrices, is not caught and reaches the
-            // caller.
+            // An exception from this call, as from GetPrices, reaches the caller.
             param.Add("@ITransferPriceId", dto.ITransferPriceId, DbType.Int64);
             param.Add("@ITransferMasterId", dto.ITransferMasterId, DbType.Int64);
             param.Add("@ITransferRouteId", dto.ITransferRouteId, DbType.Int64);
@@ -192,8 +191,8 @@ namespace Admin.Repository.TransferTabs
             using var conn = _connFactory.Create();
             var param = new DynamicParameters();
             param.Add("@ITransferMasterId", transferMasterId, DbType.Int64);
-            // Same read pattern as routes: a fixed 0 row id, the caller's active flag, and an
-            // empty list on failure.
+            // Same read pattern as routes: a fixed 0 row id, the caller's active flag, and the
+            // failure passed on.
             param.Add("@ITransferSupplementId", 0L, DbType.Int64);
             param.Add("@isOnlyActive", onlyActive, DbType.Boolean);
 
@@ -205,7 +204,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferSupplementDTO>();
+                throw;
             }
         }
 
@@ -259,7 +258,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferStopSalesDTO>();
+                throw;
             }
         }
 
@@ -314,7 +313,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferCancellationDTO>();
+                throw;
             }
         }
 
@@ -368,7 +367,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferImageDTO>();
+                throw;
             }
         }
 
@@ -424,7 +423,7 @@ namespace Admin.Repository.TransferTabs
             }
             catch
             {
-                return new List<TransferWaitingChargeDTO>();
+                throw;
             }
         }
 
