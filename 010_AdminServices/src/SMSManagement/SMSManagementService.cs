@@ -39,16 +39,16 @@ namespace Admin.Services.SMSManagement
             {
                 return false;
             }
-            // An update is done as: delete the original, then insert.
-            if (dto.Id > 0)
-            {
-                await repo.Delete(dto.Id);
-            }
+            // An update is done as: insert, then delete the original.
             // The user id is passed as text, or as null when it is zero or less.
             string? uidStr = currentUserId > 0 ? currentUserId.ToString() : null;
             int newId = await repo.Save(dto, uidStr);
-            // Success rests only on the insert yielding a positive id. For an update, the earlier
-            // delete has already run whatever this returns.
+            if (newId > 0 && dto.Id > 0)
+            {
+                await repo.Delete(dto.Id);
+            }
+            // Success rests only on the insert yielding a positive id. For an update, the original
+            // is deleted only after the insert succeeds.
             return newId > 0;
         }
 
