@@ -459,6 +459,10 @@ public class PartnersStaffTests : IClassFixture<AdminApiFactory>
         (await admin.Post("/api/admin/targetincentives/save", new { subBranchId = 0, userId = "u", rows = new[] { new { year = "2026", month = "1" } } })).Result(false, "Agency is required.");
         (await admin.Post("/api/admin/targetincentives/save", new { subBranchId = 10, userId = "u", rows = Array.Empty<object>() })).Result(false, "At least one row is required.");
         (await admin.Post("/api/admin/targetincentives/save", new { subBranchId = 10, userId = "u", rows = new[] { new { year = "", month = "1" } } })).Result(false, "Year and Month are required for each row.");
+        // A row without a month refuses the whole save, rows before it included.
+        (await admin.Post("/api/admin/targetincentives/save", new { subBranchId = 10, userId = "v", rows = new[] { new { year = "2026", month = "1" }, new { year = "2026", month = "" } } }))
+            .Result(false, "Year and Month are required for each row.");
+        Assert.Empty((await admin.Post("/api/admin/targetincentives/byuser", new { userName = "v" })).Rows());
         Assert.Empty((await admin.Post("/api/admin/targetincentives/edit/0")).Rows());
     }
 

@@ -49,13 +49,13 @@ namespace Admin.Services.TargetIncentives
                 return new TargetIncentivesSaveResult { Success = false, Message = "At least one row is required." };
             }
 
+            if (req.Rows.Any(r => string.IsNullOrWhiteSpace(r.Year) || string.IsNullOrWhiteSpace(r.Month)))
+            {
+                return new TargetIncentivesSaveResult { Success = false, Message = "Year and Month are required for each row." };
+            }
+
             foreach (var row in req.Rows)
             {
-                if (string.IsNullOrWhiteSpace(row.Year) || string.IsNullOrWhiteSpace(row.Month))
-                {
-                    return new TargetIncentivesSaveResult { Success = false, Message = "Year and Month are required for each row." };
-                }
-
                 var isEdit = row.KeyId > 0 ? 1 : 0;
                 await repository.Save(row, req.SubBranchId, req.UserId, userName ?? string.Empty, row.KeyId, isEdit);
             }
