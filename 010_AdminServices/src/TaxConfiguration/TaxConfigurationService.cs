@@ -36,10 +36,13 @@ public class TaxConfigurationService : ITaxConfigurationService
         {
             // Travel agents can only see their own branch's configurations regardless of
             // what the caller asked for.
-            if (isTravelAgent && userIataBranchId.HasValue && userIataBranchId.Value > 0)
+            if (isTravelAgent)
             {
-                // This happens only when the user's branch is positive. A travel agent whose
-                // branch is null or 0 keeps whatever iataBranchId was passed in.
+                // A travel agent whose branch is null or 0 gets an empty list.
+                if (!userIataBranchId.HasValue || userIataBranchId.Value <= 0)
+                {
+                    return new List<TaxConfigurationRow>();
+                }
                 iataBranchId = userIataBranchId.Value;
             }
             return await _repository.GetList(iataBranchId, agencyId, transactionTypeId, subPropertyId, country);
