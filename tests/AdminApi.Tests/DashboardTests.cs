@@ -72,4 +72,23 @@ public class DashboardTests : IClassFixture<AdminApiFactory>
         Assert.Equal(["T7801", "T7802"], Listed(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "15_1" })));
         Assert.Equal(["T7801"], Listed(await client.Post("/api/dashboard/bookings/bystatus", new { transTyp = "15_1", initialLoadDays = 7 })));
     }
+
+    [Fact]
+    public async Task An_agency_scoped_user_lists_and_finds_only_its_agency_bookings()
+    {
+        var admin = await _factory.SignIn();
+        var ownAgency = (await admin.Post("/api/permissions/save", new { name = "View Own Agency", isActive = true })).Data().GetProperty("id").GetInt32();
+        var role = (await admin.Post("/api/roles/save", new { mode = "Add", name = "Agency clerk", customerTypeId = 1, permissionList = $"{ownAgency}" })).Data().GetProperty("id").GetInt32();
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO AgencyDetails (AgencyId, AgencyName, IATABranchId, CustomerType) VALUES (7, 'Blue Sky', 1, 1);
+            INSERT INTO ReportBookings (TransactionId, UserTransactionId, TransactionTypeId, TransactionStatus, BookingDate, AgencyId, IATABranchId)
+            VALUES (7901, 'T7901', 16, 1, '2025-03-01 10:00', 7, 1), (7902, 'T7902', 16, 1, '2025-03-02 10:00', 8, 1);
+            """);
+        await admin.Post("/api/users/save", new { name = "Cy", email = "cy@example.com", phone = "5551234", agencyId = 7, roleId = role, password = "Cy@12345", rePassword = "Cy@12345" });
+
+        var cy = await _factory.SignIn("cy@example.com", "Cy@12345");
+        Assert.Equal(["T7901"], (await cy.Post("/api/dashboard/bookings/bystatus", new { transTyp = "16_1" })).Rows().Select(b => b.Str("userTransactionId")));
+        Assert.Empty((await cy.Post("/api/dashboard/bookings/search", new { q = "T7902" })).Rows());
+        Assert.Equal(2, (await admin.Post("/api/dashboard/bookings/bystatus", new { transTyp = "16_1" })).Rows().Count);
+    }
 }

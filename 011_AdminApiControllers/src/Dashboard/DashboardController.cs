@@ -19,11 +19,13 @@ public class DashboardController : ControllerBase
 {
     private readonly ICurrentUserAccessor _current;
     private readonly IDashboardRepository _repository;
+    private readonly IScopeFilterHelper _scopeFilter;
 
-    public DashboardController(ICurrentUserAccessor current, IDashboardRepository repository)
+    public DashboardController(ICurrentUserAccessor current, IDashboardRepository repository, IScopeFilterHelper scopeFilter)
     {
         _current = current;
         _repository = repository;
+        _scopeFilter = scopeFilter;
     }
 
     [HttpPost("summary")]
@@ -62,7 +64,7 @@ public class DashboardController : ControllerBase
         var searchString = body?.Q;
         if (string.IsNullOrWhiteSpace(searchString))
             return Ok(Envelope.Ok<IReadOnlyList<Admin.DTO.BookingRetrieveDTO>>(Array.Empty<Admin.DTO.BookingRetrieveDTO>()));
-        var result = await _repository.SearchBookings(searchString.Trim(), string.Empty);
+        var result = await _repository.SearchBookings(searchString.Trim(), string.Join(",", _scopeFilter.GetAgencyFilter()));
         IReadOnlyList<Admin.DTO.BookingRetrieveDTO> typed = result;
         return Ok(Envelope.Ok(typed));
     }
@@ -83,7 +85,10 @@ public class DashboardController : ControllerBase
         var parts = tranTyp.Split('_');
         if (!int.TryParse(parts[0], out var bookingType) || !int.TryParse(parts[1], out var status))
             return Ok(Envelope.Ok<IReadOnlyList<Admin.DTO.BookingRetrieveDTO>>(Array.Empty<Admin.DTO.BookingRetrieveDTO>()));
-        var result = await _repository.ListByTransactionType(-1, -1, bookingType, status, days, null);
+        // -1 lists every branch; a restricted user's branch and agencies narrow the list.
+        var branch = _scopeFilter.GetBranchFilter();
+        var result = await _repository.ListByTransactionType(branch > 0 ? branch : -1, -1, bookingType, status, days,
+            string.Join(",", _scopeFilter.GetAgencyFilter()));
         IReadOnlyList<Admin.DTO.BookingRetrieveDTO> typed = result;
         return Ok(Envelope.Ok(typed));
     }
