@@ -77,10 +77,11 @@ public class Program
         builder.Services.Configure<AppSettingsOptions>(builder.Configuration.GetSection("AppSettings"));
         builder.Services.AddStoragePaths(builder.Environment, builder.Configuration);
 
+        var allowedOrigins = builder.Configuration.GetSection("Cors:AllowedOrigins").Get<string[]>() ?? System.Array.Empty<string>();
         builder.Services.AddCors(o =>
         {
             o.AddPolicy("CorsPolicy", p =>
-                p.SetIsOriginAllowed(_ => true)
+                p.WithOrigins(allowedOrigins)
                  .AllowAnyHeader()
                  .AllowAnyMethod()
                  .AllowCredentials());
