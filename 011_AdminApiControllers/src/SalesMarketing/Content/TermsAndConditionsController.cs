@@ -80,14 +80,23 @@ public class TermsAndConditionsController : ControllerBase
     }
 
     /// <summary>
-    /// The route binds a long id, but the terms service takes an int, so the id is converted with
-    /// an explicit cast. The response reuses the category save-result type.
+    /// The route binds a long id, but the terms service takes an int, so an id outside the int range
+    /// is not found and any other is converted with an explicit cast. The response reuses the
+    /// category save-result type.
     /// </summary>
     [HttpPost("entries/{id:long}/toggle")]
     public async Task<ActionResult<ApiResponse<Admin.DTO.TermsCategorySaveResult>>> ToggleEntry(long id)
-        => Ok(Envelope.Ok(await _tc.ToggleEntry((int)id)));
+    {
+        if (id < int.MinValue || id > int.MaxValue)
+            return NotFound();
+        return Ok(Envelope.Ok(await _tc.ToggleEntry((int)id)));
+    }
 
     [HttpDelete("entries/{id:long}")]
     public async Task<ActionResult<ApiResponse<Admin.DTO.TermsCategorySaveResult>>> DeleteEntry(long id)
-        => Ok(Envelope.Ok(await _tc.DeleteEntry((int)id)));
+    {
+        if (id < int.MinValue || id > int.MaxValue)
+            return NotFound();
+        return Ok(Envelope.Ok(await _tc.DeleteEntry((int)id)));
+    }
 }
