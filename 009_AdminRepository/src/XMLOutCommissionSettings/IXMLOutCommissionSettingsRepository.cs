@@ -14,7 +14,7 @@ public interface IXMLOutCommissionSettingsRepository
 
     Task<List<BookingRangeCommissionDTO>> GetBookingRanges(long commissionId);
 
-    Task<long> SaveHeader(XMLOutCommissionSettingsDTO dto, bool isEditMode);
+    Task<long> SaveHeader(XMLOutCommissionSettingsDTO dto, bool isDisable);
 
     /// <summary>
     /// Each range insert carries its own isFirst flag.

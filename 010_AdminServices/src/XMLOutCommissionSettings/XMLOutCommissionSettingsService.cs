@@ -52,7 +52,7 @@ public class XMLOutCommissionSettingsService : IXMLOutCommissionSettingsService
             dto.IsActive = true;
 
         // ---- Save header first so we have a CommissionId for children ---
-        long savedId = await _repository.SaveHeader(dto, isEditMode: false);
+        long savedId = await _repository.SaveHeader(dto, isDisable: false);
         // A non-positive id from the header save stops the method before any child row is written.
         if (savedId <= 0) return false;
 
@@ -94,7 +94,7 @@ public class XMLOutCommissionSettingsService : IXMLOutCommissionSettingsService
         XMLOutCommissionSettingsDTO? row = await _repository.GetById(commissionId);
         if (row == null) return false;
         row.IsActive = !row.IsActive;
-        // Unlike Save, this path passes isEditMode true and writes no booking-range rows.
-        return await _repository.SaveHeader(row, isEditMode: true) > 0;
+        // Unlike Save, this path passes isDisable true and writes no booking-range rows.
+        return await _repository.SaveHeader(row, isDisable: true) > 0;
     }
 }
