@@ -25,7 +25,7 @@ public class CurrencyController : ControllerBase
         _current = current;
     }
 
-    private (int? userBranchId, bool isB2c) UserScope()
+    private (int? userBranchId, bool isTravelAgent) UserScope()
     {
         var u = _current.Current();
         return (u.IATABranchId, u.CustomerType.Contains(CustomerTypes.B2B));
@@ -36,21 +36,21 @@ public class CurrencyController : ControllerBase
     public async Task<ActionResult<ApiResponse<CurrencyLookupsDTO>>> Lookups()
     {
         var u = _current.Current();
-        var isB2b = u.CustomerType.Contains(CustomerTypes.B2C);
-        return Ok(Envelope.Ok(await _svc.GetBootstrapLookups(u.IATABranchId, isB2b)));
+        var isSuperAdmin = u.CustomerType.Contains(CustomerTypes.B2C);
+        return Ok(Envelope.Ok(await _svc.GetBootstrapLookups(u.IATABranchId, isSuperAdmin)));
     }
 
     [HttpPost("rates")]
     [RequirePermission("View CurrencyConfig")]
     public async Task<ActionResult<ApiResponse<IReadOnlyList<CurrencyDTO>>>> GetRates([FromBody] GetCurrencyRatesRequest body)
         => Ok(Envelope.Ok<IReadOnlyList<CurrencyDTO>>(
-            await _svc.GetRates(body?.IsDisplay ?? 1, body?.IataBranchId ?? 0, body?.Search, UserScope().userBranchId, UserScope().isB2c)));
+            await _svc.GetRates(body?.IsDisplay ?? 1, body?.IataBranchId ?? 0, body?.Search, UserScope().userBranchId, UserScope().isTravelAgent)));
 
     [HttpPost("list")]
     [RequirePermission("View CurrencyConfig")]
     public async Task<ActionResult<ApiResponse<IReadOnlyList<CurrencyDTO>>>> GetAll([FromBody] ListCurrencyRequest body)
         => Ok(Envelope.Ok<IReadOnlyList<CurrencyDTO>>(
-            await _svc.GetAllRates(body?.IataBranchId ?? 0, UserScope().userBranchId, UserScope().isB2c)));
+            await _svc.GetAllRates(body?.IataBranchId ?? 0, UserScope().userBranchId, UserScope().isTravelAgent)));
 
     [HttpPost("{id:int}")]
     [RequirePermission("View CurrencyConfig", "Edit CurrencyConfig")]
