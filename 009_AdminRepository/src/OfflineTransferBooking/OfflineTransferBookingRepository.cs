@@ -122,7 +122,7 @@ namespace Admin.Repository.OfflineTransferBooking
                 // The connection is cast to DbConnection to call Dapper's async extension;
                 // ExecuteScalarAsync reads the first column of the first row the procedure
                 // returns, or null when there is none.
-                var result = await ((System.Data.Common.DbConnection)conn).ExecuteScalarAsync<long?>(
+                var result = await conn.ExecuteScalarAsync<long?>(
                     "InsertTransfersBookingDetails", dp, commandType: CommandType.StoredProcedure);
                 // For example, a new booking (id 0) where the procedure returns 123 gives 123;
                 // re-saving id 55 where it returns null or 0 gives 55.
@@ -196,7 +196,7 @@ namespace Admin.Repository.OfflineTransferBooking
                     // InsertTransfersPassengerDetails takes @paxtype, not @PassengerType.
                     pp.Add("@paxtype", p.PassengerType, DbType.Int32);
 
-                    var result = await ((System.Data.Common.DbConnection)conn).ExecuteScalarAsync<long?>(
+                    var result = await conn.ExecuteScalarAsync<long?>(
                         "InsertTransfersPassengerDetails", pp, transaction: tx, commandType: CommandType.StoredProcedure);
                     // Only rows whose procedure returns a positive id are counted; for example,
                     // three passengers where one insert returns null gives 2. A transaction wraps
@@ -228,7 +228,7 @@ namespace Admin.Repository.OfflineTransferBooking
                 dp.Add("@Itemcode", req.ItemCode ?? string.Empty, DbType.String);
                 dp.Add("@Location", req.Location ?? string.Empty, DbType.String);
 
-                await ((System.Data.Common.DbConnection)conn).ExecuteAsync(
+                await conn.ExecuteAsync(
                     "Insert_ItemMoreInformationForTransfers", dp, commandType: CommandType.StoredProcedure);
                 // True means only that the procedure ran without throwing; the affected row count
                 // is not checked.
