@@ -21,7 +21,7 @@ public static class FlightBookingActionResolver
 {
     /// <summary>
     /// One action offered to the operator. Id is the numeric value of the target TransactionStatus,
-    /// except in the package case in Resolve, which sets 42 directly. Name is the label
+    /// in the package case in Resolve as everywhere else. Name is the label
     /// SetActionFlight returns and is never empty in Resolve's output.
     /// </summary>
     public sealed class FlightAction
@@ -102,10 +102,10 @@ public static class FlightBookingActionResolver
         if (ctx.PackageType == 1 && ctx.CurrentStatus == TransactionStatus.PaymentDone)
         {
             var s = new List<FlightAction>();
-            // The Id here is the literal 42 rather than the cast status. The label comes from
-            // SetActionFlight, as it does for every other action.
+            // The Id here is the cast status, and the label comes from SetActionFlight, as it does
+            // for every other action.
             if (has("Ticket Manually"))
-                s.Add(new FlightAction { Id = 42, Name = SetActionFlight(TransactionStatus.QueueForTicketing) });
+                s.Add(new FlightAction { Id = (int)TransactionStatus.QueueForTicketing, Name = SetActionFlight(TransactionStatus.QueueForTicketing) });
             return s;
         }
 
@@ -324,9 +324,9 @@ public static class FlightBookingActionResolver
                 break;
 
             case TransactionStatus.BookingQueued:
-            // The raw values 149 and 150 get the same set as BookingQueued.
-            case (TransactionStatus)149:
-            case (TransactionStatus)150:
+            // TicketingQueue and TicketingQueuePending get the same set as BookingQueued.
+            case TransactionStatus.TicketingQueue:
+            case TransactionStatus.TicketingQueuePending:
                 if (has("Flight Ticket Confirmation")) lst.Add(TransactionStatus.ConfirmTicketWithWallet);
                 if (has("Flight Ticket Confirmation")) lst.Add(TransactionStatus.Ticketed);
                 if (has("Ticket Manually")) lst.Add(TransactionStatus.QueueForTicketing);
