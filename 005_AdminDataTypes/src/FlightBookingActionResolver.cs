@@ -1075,7 +1075,7 @@ public static class FlightBookingActionResolver
                 lst.Remove(TransactionStatus.Refund);
             }
         }
-        else if (ctx.Api == 107)
+        else if ((APITypes)ctx.Api == APITypes.AirIndiaExpress)
         {
             // API 107 keeps OnlineVoid but loses the offline void, the refund and the void
             // request.
@@ -1099,7 +1099,7 @@ public static class FlightBookingActionResolver
             lst.Remove(TransactionStatus.ConfirmTicketWithWallet);
 
         // APIs 133 and 95 also lose OnlineVoid, whatever the earlier void filters decided.
-        if (ctx.Api == 133 || ctx.Api == 95)
+        if ((APITypes)ctx.Api == APITypes.AmadeusFlightAQC || (APITypes)ctx.Api == APITypes.TBOAirINTL)
             lst.Remove(TransactionStatus.OnlineVoid);
 
         // The clear happens before the API 114 block. With API 114 the list ends as just
@@ -1110,16 +1110,16 @@ public static class FlightBookingActionResolver
             lst.Clear();
 
         // AirRePricing is kept only for the API codes 25, 32, 105 and 4.
-        if (ctx.Api != 25 &&
-            ctx.Api != 32 &&
-            ctx.Api != 105 &&
-            ctx.Api != 4)
+        if ((APITypes)ctx.Api != APITypes.GallileoUapiFlight &&
+            (APITypes)ctx.Api != APITypes.Sabre &&
+            (APITypes)ctx.Api != APITypes.CaxXMLout &&
+            (APITypes)ctx.Api != APITypes.AmadeusFlight)
             lst.Remove(TransactionStatus.AirRePricing);
 
         // API 114 removes sync, retrieve, queue-request, Online, manual-cancel, filed-fare and
         // cancellation-request actions. It then adds cancellation or refund according to the
         // current status, after the void filters, so those additions are not filtered again.
-        if (ctx.Api == 114)
+        if ((APITypes)ctx.Api == APITypes.InventoryFlight)
         {
             lst.Remove(TransactionStatus.Ticketed);
             lst.Remove(TransactionStatus.SyncPnr);
@@ -1152,11 +1152,11 @@ public static class FlightBookingActionResolver
         // This runs last, so RetrieveTicketed and BookingRetrived are removed for every API other
         // than 15, 38, 26, 105 and 103, whatever was added before. Unlike Remove, RemoveAll drops
         // every copy.
-        if (ctx.Api != 15 &&
-            ctx.Api != 38 &&
-            ctx.Api != 26 &&
-            ctx.Api != 105 &&
-            ctx.Api != 103)
+        if ((APITypes)ctx.Api != APITypes.FlyDubai &&
+            (APITypes)ctx.Api != APITypes.JazeeraFlight &&
+            (APITypes)ctx.Api != APITypes.TravelFusion &&
+            (APITypes)ctx.Api != APITypes.CaxXMLout &&
+            (APITypes)ctx.Api != APITypes.Flynas)
             lst.RemoveAll(s => s == TransactionStatus.RetrieveTicketed ||
                                s == TransactionStatus.BookingRetrived);
 
