@@ -1,3 +1,4 @@
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 
 namespace AdminApi.Auth;
@@ -9,8 +10,8 @@ namespace AdminApi.Auth;
 //   BypassNavFilter()                     → CustomerType 0
 public class CurrentUserScope : ICurrentUserScope
 {
-    private static readonly HashSet<int> UnrestrictedCustomerTypes = new() { 0 };
-    private static readonly HashSet<int> NavBypassCustomerTypes    = new() { 0 };
+    private static readonly HashSet<int> UnrestrictedCustomerTypes = new() { (int)CustomerType.SuperAdmin };
+    private static readonly HashSet<int> NavBypassCustomerTypes    = new() { (int)CustomerType.SuperAdmin };
 
     private readonly ICurrentUserAccessor _accessor;
     private readonly IPermissionChecker _perms;
