@@ -54,7 +54,7 @@ public static class DecorateExtensions
         // Register the decorator with a factory that wires the original via DI.
         services.Add(new ServiceDescriptor(
             typeof(TService),
-            sp => (TService)ActivatorUtilities.CreateInstance<TDecorator>(sp, innerFactory(sp)),
+            sp => ActivatorUtilities.CreateInstance<TDecorator>(sp, innerFactory(sp)),
             original.Lifetime));
 
         // The new descriptor is appended last, so decorating the same service again wraps this
