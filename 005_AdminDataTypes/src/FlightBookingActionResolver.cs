@@ -242,19 +242,14 @@ public static class FlightBookingActionResolver
                     // CancelledBookingManually, but still gets CancelledFiledFare if that is
                     // permitted.
                     bool isStatus40 = amendConfirm(40);
-                    bool isStatus40Only = false;
-                    if (isStatus40)
-                    {
-                        isStatus40Only = true;
-                    }
 
                     if (has("Flight Ticket Confirmation")) lst.Add(TransactionStatus.ConfirmTicketWithWallet);
                     if (has("Flight Ticket Confirmation")) lst.Add(TransactionStatus.Ticketed);
                     if (has("Ticket Manually")) lst.Add(TransactionStatus.QueueForTicketing);
                     if (has("SyncPnr")) lst.Add(TransactionStatus.SyncPnr);
                     if (has("Flight Retrieve Ticket")) lst.Add(TransactionStatus.RetrieveTicketed);
-                    if (has("Flight Booking Cancellation") && !isStatus40Only) lst.Add(TransactionStatus.CancelledBooking);
-                    if (has("Booking Cancel Manually") && !isStatus40Only) lst.Add(TransactionStatus.CancelledBookingManually);
+                    if (has("Flight Booking Cancellation") && !isStatus40) lst.Add(TransactionStatus.CancelledBooking);
+                    if (has("Booking Cancel Manually") && !isStatus40) lst.Add(TransactionStatus.CancelledBookingManually);
                     if (has("Flight Filed Fare Cancellation")) lst.Add(TransactionStatus.CancelledFiledFare);
                     // Only ErrorinPushingforTicketing gets PushedtoQCT, and it needs no
                     // permission.
@@ -457,21 +452,16 @@ public static class FlightBookingActionResolver
                 }
                 break;
 
-            // The braces give these locals their own scope. Without them they would share the
-            // switch block's scope with the locals of the same name in the PaymentDone case. Code
+            // The braces give this local its own scope. Without them it would share the
+            // switch block's scope with the local of the same name in the PaymentDone case. Code
             // 40 replaces the two cancellation actions with CancelAncillaryRequest.
             case TransactionStatus.PaymentlinkCreated:
             {
                 bool isStatus40 = amendConfirm(40);
-                bool isStatus40Only = false;
-                if (isStatus40)
-                {
-                    isStatus40Only = true;
-                }
 
                 if (has("Flight Search Book And Ticketing"))
                 {
-                    if (isStatus40Only)
+                    if (isStatus40)
                         lst.Add(TransactionStatus.CancelAncillaryRequest);
                     else
                     {
