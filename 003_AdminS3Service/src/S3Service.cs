@@ -217,7 +217,7 @@ public sealed class S3Service : IS3Service, IDisposable
     {
         var region = S3Regions.ResolveRegionEndpoint(_options.AWSRegionEndPoint);
         // Virtual-hosted-style URL in the configured region.
-        var host = region.SystemName;
-        return $"https://{bucket}.s3.{host}.amazonaws.com/{key}";
+        var regionName = region.SystemName;
+        return $"https://{bucket}.s3.{regionName}.amazonaws.com/{key}";
     }
 }
