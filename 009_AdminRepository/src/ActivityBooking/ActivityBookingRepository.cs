@@ -11,6 +11,7 @@
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -87,8 +88,8 @@ namespace Admin.Repository.ActivityBooking
             {
                 using var conn = _connectionFactory.Create();
                 var p = new DynamicParameters();
-                // The same value 15 is stamped as TransactionTypeId by MapHeader.
-                p.Add("@TransactionTypeId", 15, DbType.Int32);
+                // The same value is stamped as TransactionTypeId by MapHeader.
+                p.Add("@TransactionTypeId", (int)TransactionType.Activities, DbType.Int32);
                 p.Add("@TransactionId ", transactionId, DbType.Int64);
                 var grows = (await conn.QueryAsync("SelectGSTDetais", p, commandType: CommandType.StoredProcedure)).ToList();
                 dto.Gst = grows.Select(r => MapGst((System.Collections.Generic.IDictionary<string, object>)r)).ToList();
@@ -213,7 +214,7 @@ namespace Admin.Repository.ActivityBooking
                 TotalAmount = RowAccess.GetDecimal(d, "TotalAmount"),
                 Currency = RowAccess.GetString(d, "Currency") ?? RowAccess.GetString(d, "CurrencyCode"),
                 BookedBy = RowAccess.GetString(d, "BookedBy") ?? RowAccess.GetString(d, "CreatedBy"),
-                TransactionTypeId = 15
+                TransactionTypeId = (int)TransactionType.Activities
             };
 
         // DataKind 2 — itinerary details incl. dates, booking refs, cancellation, search

@@ -109,7 +109,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             var p = new DynamicParameters();
             // These constant values are passed unchanged; GetBookingPassengerIds sends the same
             // three values, so both methods read the same passenger set.
-            p.Add("@TransactionTypeId", 1, DbType.Int32);
+            p.Add("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32);
             p.Add("@TransactionId", transactionId, DbType.Int64);
             p.Add("@TicketStatus", false, DbType.Boolean);
             IEnumerable<dynamic> rows = await conn.QueryAsync(
@@ -203,7 +203,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         // TryQuery adds each tuple's name, value and DbType as given. The row mapping runs inside
         // TryQuery, so a mapping exception is logged the same way as a query failure.
         await TryQuery("SelectGSTDetais",
-            new (string, object, DbType)[] { ("@TransactionTypeId", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            new (string, object, DbType)[] { ("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
             rows => dto.Gst = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapGst(d); }).ToList(),
             spLabel: "SelectGSTDetais");
 
@@ -238,14 +238,14 @@ public class FlightBookingRepository : IFlightBookingRepository
         // Seat rows are mapped one to one, with no filtering; an empty result yields an empty list
         // rather than the default.
         await TryQuery("SelectPassengerSeatDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
             rows => dto.Seats = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapSeat(d); }).ToList(),
             spLabel: "SelectPassengerSeatDetails");
 
         // A meal row is dropped only when it has no code, no name and no amount. A row whose sole
         // value is an amount of 0 survives, because HasValue is true for zero.
         await TryQuery("SelectPassengerMealDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
             rows => dto.Meals = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapMeal(d); })
                                     .Where(m => m.MealCode != null || m.MealName != null || m.Amount.HasValue).ToList(),
             spLabel: "SelectPassengerMealDetails");
@@ -253,7 +253,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         // Baggage uses the same rule: a row is kept if it has a type, a weight or any amount, zero
         // included.
         await TryQuery("sp_SelectPassengerPaidBaggageDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
             rows => dto.Baggage = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapBaggage(d); })
                                       .Where(b => b.BaggageType != null || b.Weight != null || b.Amount.HasValue).ToList(),
             spLabel: "sp_SelectPassengerPaidBaggageDetails");
@@ -261,7 +261,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         // Special service rows are kept unfiltered, including rows whose code, description and
         // status all map to null.
         await TryQuery("SelectPassengerSpecialServiceDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
             rows => dto.SpecialServices = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapSSR(d); }).ToList(),
             spLabel: "SelectPassengerSpecialServiceDetails");
 
@@ -417,7 +417,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         {
             using var conn = _cf.Create();
             var p = new DynamicParameters();
-            p.Add("@TransactionTypeId", 1, DbType.Int32);
+            p.Add("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32);
             p.Add("@TransactionId", transactionId, DbType.Int64);
             p.Add("@TicketStatus", false, DbType.Boolean);
             IEnumerable<dynamic> rows = await conn.QueryAsync(
@@ -647,7 +647,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         Currency = RowAccess.GetString(d, "Currency") ?? RowAccess.GetString(d, "CurrencyCode"),
         BookedBy = RowAccess.GetString(d, "BookedBy") ?? RowAccess.GetString(d, "CreatedBy"),
         TicketedBy = RowAccess.GetString(d, "TicketedBy"),
-        TransactionTypeId = RowAccess.GetInt(d, "TransactionTypeId") is 0 ? 1 : RowAccess.GetInt(d, "TransactionTypeId"),
+        TransactionTypeId = RowAccess.GetInt(d, "TransactionTypeId") is 0 ? (int)TransactionType.Flight : RowAccess.GetInt(d, "TransactionTypeId"),
     };
 
     /// <summary>

@@ -8,6 +8,7 @@
  * and header already gathered.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -86,9 +87,9 @@ public class HotelBookingRepository : IHotelBookingRepository
         {
             using var conn = _cf.Create();
             var p = new DynamicParameters();
-            // Fixed at 3, the same value the header falls back to for TransactionTypeId and that
+            // Fixed at Hotel, the same value the header falls back to for TransactionTypeId and that
             // the GST section sends.
-            p.Add("@TransactionTypeId ", 3, DbType.Int32);
+            p.Add("@TransactionTypeId ", (int)TransactionType.Hotel, DbType.Int32);
             p.Add("@TransactionId ", transactionId, DbType.Int64);
             var rows = (await conn.QueryAsync<dynamic>(
                 "SelectHotelPassengerDetailsByTransactionID", p, commandType: CommandType.StoredProcedure)).ToList();
@@ -116,7 +117,7 @@ public class HotelBookingRepository : IHotelBookingRepository
 
         // 6. GST
         await TryQuery("SelectGSTDetais",
-            new[] { ("@TransactionTypeId", (object)3, DbType.Int32), ("@TransactionId ", (object)transactionId, DbType.Int64) },
+            new[] { ("@TransactionTypeId", (int)TransactionType.Hotel, DbType.Int32), ("@TransactionId ", (object)transactionId, DbType.Int64) },
             rows => dto.Gst = rows.Select(r => MapGst((IDictionary<string, object>)r)).ToList(),
             "SelectGSTDetais");
 
@@ -236,7 +237,7 @@ public class HotelBookingRepository : IHotelBookingRepository
         TotalAmount = RowAccess.GetDecimal(d, "TotalAmount"),
         Currency = RowAccess.GetString(d, "Currency") ?? RowAccess.GetString(d, "CurrencyCode"),
         BookedBy = RowAccess.GetString(d, "BookedBy") ?? RowAccess.GetString(d, "CreatedBy"),
-        TransactionTypeId = RowAccess.GetInt(d, "TransactionTypeId") != 0 ? RowAccess.GetInt(d, "TransactionTypeId") : 3,
+        TransactionTypeId = RowAccess.GetInt(d, "TransactionTypeId") != 0 ? RowAccess.GetInt(d, "TransactionTypeId") : (int)TransactionType.Hotel,
     };
 
     /// <summary>
