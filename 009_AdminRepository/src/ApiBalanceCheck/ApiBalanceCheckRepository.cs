@@ -3,6 +3,7 @@
  * with the transaction type fixed at 1 and mapped by Dapper straight onto ApiOptionDTO by column
  * name.
  */
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -28,8 +29,8 @@ public class ApiBalanceCheckRepository : IApiBalanceCheckRepository
         {
             using var conn = _cf.Create();
             var p = new DynamicParameters();
-            // The procedure filters by transaction type, and this method always passes 1.
-            p.Add("@TransactionTypeId", 1, DbType.Int32);
+            // The procedure filters by transaction type, and this method always passes Flight.
+            p.Add("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32);
             var rows = await conn.QueryAsync<ApiOptionDTO>(
                 "SelectAPINameByType", p, commandType: CommandType.StoredProcedure);
             return rows.ToList();

@@ -8,6 +8,7 @@
  * shape. Writes return ExecuteAsync's affected-row count, so on a caught failure callers get 0 (or
  * null or an empty list for reads).
  */
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -72,8 +73,8 @@ public class CashOnDeliverySettingsRepository : ICashOnDeliverySettingsRepositor
         {
             using var conn = _dbFactory.Create();
             var p = new DynamicParameters();
-            // The transaction type is fixed at 1 here and is not a caller choice.
-            p.Add("@TransactionType", 1, DbType.Int32);
+            // The transaction type is fixed at Flight here and is not a caller choice.
+            p.Add("@TransactionType", (int)TransactionType.Flight, DbType.Int32);
             var rows = await conn.QueryAsync("SelectAPINameByType", p, commandType: CommandType.StoredProcedure);
             return rows.Cast<IDictionary<string, object?>>()
                 .Select(d => new ApiOptionDTO { APIId = RowAccess.GetInt(d, "APIId"), APIName = RowAccess.GetString(d, "APIName") })
