@@ -8,6 +8,7 @@
  * as a warning and turned into an empty, zero, false or null result.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -178,9 +179,9 @@ public class CouponCodeGenerationRepository : ICouponCodeGenerationRepository
             p.Add("@reusableTime", req.ReusableTime, DbType.Int32);
             p.Add("@isBasefareInclude", req.IsBasefareInclude, DbType.Boolean);
             p.Add("@isTaxInclude", req.IsTaxInclude, DbType.Boolean);
-            // MainCouponCodeType and CouponcodeType are both fixed at 1.
-            p.Add("@MainCouponCodeType", 1, DbType.Int32);
-            p.Add("@CouponcodeType", 1, DbType.Int32);
+            // MainCouponCodeType and CouponcodeType are both fixed at Normal.
+            p.Add("@MainCouponCodeType", (int)MainCouponType.Normal, DbType.Int32);
+            p.Add("@CouponcodeType", (int)CouponCodeType.Normal, DbType.Int32);
             p.Add("@CreatedBy", currentUserId, DbType.Int64);
 
             // The procedure's scalar is returned as is, with null mapped to 0; 0 is also the

@@ -6,6 +6,7 @@
  * becomes an empty list or 0.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -131,10 +132,10 @@ public class CustomerFeedbackSettingsRepository : ICustomerFeedbackSettingsRepos
     /// </summary>
     private static string ResolveCouponText(int v) => v switch
     {
-        2 => "User Review",
-        3 => "User Experience",
-        5 => "User Blog",
-        6 => "App Download",
+        (int)MainCouponType.UserReview => "User Review",
+        (int)MainCouponType.UserExperience => "User Experience",
+        (int)MainCouponType.UserBlog => "User Blog",
+        (int)MainCouponType.AppDownload => "App Download",
         _ => v.ToString(),
     };
 }
