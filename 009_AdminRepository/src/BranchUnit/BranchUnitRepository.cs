@@ -5,6 +5,7 @@
  * GetByCompanyId builds on GetAll.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -35,7 +36,7 @@ public class BranchUnitRepository : IBranchUnitRepository
             if (string.IsNullOrEmpty(r.BranchUnitTypeText))
                 r.BranchUnitTypeText = r.BranchUnitType switch
                 {
-                    2 => "Corporate",
+                    (int)BranchunitType.Corporate => "Corporate",
                     _ => "Main",
                 };
         }
