@@ -93,11 +93,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             // ToList completes before the assignment, so an exception while mapping any row leaves
             // Itinerary at its default rather than holding a partial list.
             dto.Itinerary = rows
-                .Select(r =>
-                {
-                    IDictionary<string, object?> d = (IDictionary<string, object?>)r;
-                    return MapSegment(d);
-                })
+                .Select(r => MapSegment((IDictionary<string, object?>)r))
                 .ToList();
         }
         catch (Exception ex) { _logger.LogWarning(ex, "SelectFlightItenaryDetailOnBookingID failed for FlightBookingId={Id}", flightBookingId); }
@@ -117,11 +113,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             // Passengers also feed the fallback fare summary below, so if this read fails, that
             // fallback's sums come out as zero.
             dto.Passengers = rows
-                .Select(r =>
-                {
-                    IDictionary<string, object?> d = (IDictionary<string, object?>)r;
-                    return MapPassenger(d);
-                })
+                .Select(r => MapPassenger((IDictionary<string, object?>)r))
                 .ToList();
         }
         catch (Exception ex) { _logger.LogWarning(ex, "SelectPassengerDetailsByTransactionID failed for TransactionId={Id}", transactionId); }
@@ -140,11 +132,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             IEnumerable<dynamic> rows = await conn.QueryAsync(
                 "SelectFlightPaymentgatewayDetails", p, commandType: CommandType.StoredProcedure);
             dto.Payments = rows
-                .Select(r =>
-                {
-                    IDictionary<string, object?> d = (IDictionary<string, object?>)r;
-                    return MapPayment(d);
-                })
+                .Select(r => MapPayment((IDictionary<string, object?>)r))
                 .ToList();
             // Only the first row is kept for the summary, even when the procedure returns several
             // payment rows; all rows still appear in Payments.
@@ -197,14 +185,14 @@ public class FlightBookingRepository : IFlightBookingRepository
         // -------- extras / baggage / service fees -------------------------------------------
         await TryQuery("GetExtrasItineraryDetails",
             new (string, object, DbType)[] { ("@TransactionId", transactionId, DbType.Int64) },
-            rows => dto.Extras = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapExtra(d); }).ToList(),
+            rows => dto.Extras = rows.Select(r => MapExtra((IDictionary<string, object?>)r)).ToList(),
             spLabel: "GetExtrasItineraryDetails");
 
         // TryQuery adds each tuple's name, value and DbType as given. The row mapping runs inside
         // TryQuery, so a mapping exception is logged the same way as a query failure.
         await TryQuery("SelectGSTDetais",
             new (string, object, DbType)[] { ("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Gst = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapGst(d); }).ToList(),
+            rows => dto.Gst = rows.Select(r => MapGst((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectGSTDetais");
 
         // VAT is handled inline because it combines rows: most fields come from the first row
@@ -239,14 +227,14 @@ public class FlightBookingRepository : IFlightBookingRepository
         // rather than the default.
         await TryQuery("SelectPassengerSeatDetails",
             new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Seats = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapSeat(d); }).ToList(),
+            rows => dto.Seats = rows.Select(r => MapSeat((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectPassengerSeatDetails");
 
         // A meal row is dropped only when it has no code, no name and no amount. A row whose sole
         // value is an amount of 0 survives, because HasValue is true for zero.
         await TryQuery("SelectPassengerMealDetails",
             new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Meals = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapMeal(d); })
+            rows => dto.Meals = rows.Select(r => MapMeal((IDictionary<string, object?>)r))
                                     .Where(m => m.MealCode != null || m.MealName != null || m.Amount.HasValue).ToList(),
             spLabel: "SelectPassengerMealDetails");
 
@@ -254,7 +242,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         // included.
         await TryQuery("sp_SelectPassengerPaidBaggageDetails",
             new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Baggage = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapBaggage(d); })
+            rows => dto.Baggage = rows.Select(r => MapBaggage((IDictionary<string, object?>)r))
                                       .Where(b => b.BaggageType != null || b.Weight != null || b.Amount.HasValue).ToList(),
             spLabel: "sp_SelectPassengerPaidBaggageDetails");
 
@@ -262,14 +250,14 @@ public class FlightBookingRepository : IFlightBookingRepository
         // status all map to null.
         await TryQuery("SelectPassengerSpecialServiceDetails",
             new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.SpecialServices = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapSSR(d); }).ToList(),
+            rows => dto.SpecialServices = rows.Select(r => MapSSR((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectPassengerSpecialServiceDetails");
 
         // Ancillary rows are keyed by transaction alone, unlike the passenger-level reads above,
         // which also pass the transaction type id.
         await TryQuery("SelectAncillaryDetails",
             new (string, object, DbType)[] { ("@TransactionId", transactionId, DbType.Int64) },
-            rows => dto.Ancillary = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapAncillary(d); }).ToList(),
+            rows => dto.Ancillary = rows.Select(r => MapAncillary((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectAncillaryDetails");
 
         // -------- Individual Fare Per Passenger ----------------------------------------------
@@ -302,11 +290,7 @@ public class FlightBookingRepository : IFlightBookingRepository
                         "GetFlightIndividualFareDetails", p, commandType: CommandType.StoredProcedure);
                     // AddRange appends, so fares from every split-up id end up in one flat list,
                     // in the order the ids were returned.
-                    dto.IndividualFares.AddRange(rows.Select(r =>
-                    {
-                        var d = (IDictionary<string, object?>)r;
-                        return MapIndividualFare(d);
-                    }));
+                    dto.IndividualFares.AddRange(rows.Select(r => MapIndividualFare((IDictionary<string, object?>)r)));
                 }
             }
         }
@@ -320,7 +304,7 @@ public class FlightBookingRepository : IFlightBookingRepository
                 ("@TypeId", 1, DbType.Int32),
                 ("@TransactionId", transactionId, DbType.Int64),
             },
-            rows => dto.EditHistory = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapEditHistory(d); }).ToList(),
+            rows => dto.EditHistory = rows.Select(r => MapEditHistory((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectBookingHistoryOnID");
 
         // The edit history read just above runs last and depends on no earlier section; its
