@@ -76,7 +76,7 @@ namespace Admin.Repository.AdditionalServiceMarkup
             p.Add("@IsMealsMarkupPercentage", req.IsMealsMarkupPercentage);
             p.Add("@IsSeatMarkupPercentage", req.IsSeatMarkupPercentage);
             // When IsMetaSearch is false, MetaType is sent as 0 whatever the request holds.
-            p.Add("@MetaType", req.IsMetaSearch ? req.MetaType : (int?)0);
+            p.Add("@MetaType", req.IsMetaSearch ? req.MetaType : 0);
             p.Add("@IsActive", req.IsActive);
             // Both dates are today's local date with the time stripped, and both are sent on every
             // save.
