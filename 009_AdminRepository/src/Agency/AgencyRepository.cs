@@ -489,7 +489,7 @@ SELECT h.HapID            AS HapId,
                 // Rows come back as dynamic dictionaries and are mapped by column name.
                 // DisplayName falls back to Name when null, and rows whose PaymentGatewayId reads
                 // as 0 or less are dropped.
-                var rows = (await conn.QueryAsync("SelectPaymentGatewayDetails", commandType: CommandType.StoredProcedure))
+                return (await conn.QueryAsync("SelectPaymentGatewayDetails", commandType: CommandType.StoredProcedure))
                     .Cast<IDictionary<string, object?>>()
                     .Select(d => new PaymentGatewayOptionDTO
                     {
@@ -499,7 +499,6 @@ SELECT h.HapID            AS HapId,
                     })
                     .Where(x => x.PaymentGatewayId > 0)
                     .ToList();
-                return rows;
             }
             catch (Exception ex)
             {
@@ -519,10 +518,9 @@ SELECT h.HapID            AS HapId,
                 // The procedure returns every agency, and List does all filtering afterwards, so
                 // each List call reads the whole result set. The cast is the same one GetById
                 // applies to a Dapper row.
-                var rows = (await conn.QueryAsync("SelectAllAgencyDetails", commandType: CommandType.StoredProcedure))
+                return (await conn.QueryAsync("SelectAllAgencyDetails", commandType: CommandType.StoredProcedure))
                     .Cast<IDictionary<string, object?>>()
                     .ToList();
-                return rows;
             }
             catch (Exception ex)
             {

@@ -113,10 +113,9 @@ public class AndroidOfferRepository : IAndroidOfferRepository
         try
         {
             using var c = _cf.Create();
-            var rows = await c.ExecuteAsync("usp_DeleteAndroidOffer",
+            return await c.ExecuteAsync("usp_DeleteAndroidOffer",
                 new DynamicParameters(new { idAndroidOffer = offerId, isOnlyDisable = isOnlyDisable }),
                 commandType: CommandType.StoredProcedure);
-            return rows;
         }
         catch (Exception ex)
         {

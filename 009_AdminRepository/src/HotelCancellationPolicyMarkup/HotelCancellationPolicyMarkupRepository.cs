@@ -49,10 +49,8 @@ namespace Admin.Repository.HotelCancellationPolicyMarkup
 
             // Only the first row is kept, and null means no row came back; its columns bind to
             // HotelCancellationPolicyMarkupDetail properties by name.
-            var row = await conn.QueryFirstOrDefaultAsync<HotelCancellationPolicyMarkupDetail>(
+            return await conn.QueryFirstOrDefaultAsync<HotelCancellationPolicyMarkupDetail>(
                 "GetAllHotelCancellationPolicyMarkups", parameters, commandType: CommandType.StoredProcedure);
-
-            return row;
         }
 
         public async Task<long> Save(SaveHotelCancellationPolicyMarkupRequest req, string? userName)
