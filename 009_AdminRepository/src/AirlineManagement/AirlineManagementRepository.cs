@@ -75,9 +75,9 @@
                 // existing.
                 return (n ?? 0) > 0;
             }
-            catch (Exception r)
+            catch (Exception ex)
             {
-                logger.LogWarning(r, "CheckAirlineCodeExists failed for Code={Code}", code);
+                logger.LogWarning(ex, "CheckAirlineCodeExists failed for Code={Code}", code);
                 return true; // fail safe: treat as existing so a broken DB can't allow duplicates
             }
         }
@@ -106,9 +106,9 @@
                 p.Add("@Flag", flag, System.Data.DbType.String);
                 return await conn.ExecuteAsync("UpdateAirline", p, commandType: System.Data.CommandType.StoredProcedure);
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                logger.LogWarning(x, "UpdateAirline (save) failed for Code={Code}", req.Code);
+                logger.LogWarning(ex, "UpdateAirline (save) failed for Code={Code}", req.Code);
                 return -1;
             }
         }
@@ -127,9 +127,9 @@
                 p.Add("@Code", code, System.Data.DbType.String);
                 return await conn.ExecuteAsync("deleteAirline", p, commandType: System.Data.CommandType.StoredProcedure);
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                logger.LogWarning(x, "deleteAirline failed for Code={Code}", code);
+                logger.LogWarning(ex, "deleteAirline failed for Code={Code}", code);
                 return -1;
             }
         }
@@ -150,9 +150,9 @@
                     var data = await conn.QueryAsync("SelectAllAirlinesArabicDetails", commandType: System.Data.CommandType.StoredProcedure);
                     rows = data.Cast<IDictionary<string, object>>().ToList();
                 }
-                catch (Exception r)
+                catch (Exception ex)
                 {
-                    logger.LogDebug(r, "SelectAllAirlinesArabicDetails not available — falling back to SelectAllAirlinesDetails");
+                    logger.LogDebug(ex, "SelectAllAirlinesArabicDetails not available — falling back to SelectAllAirlinesDetails");
                     var data = await conn.QueryAsync("SelectAllAirlinesDetails", commandType: System.Data.CommandType.StoredProcedure);
                     rows = data.Cast<IDictionary<string, object>>().ToList();
                 }
@@ -160,9 +160,9 @@
                 // first lookup gives null.
                 return rows.Select(Map).ToList();
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                logger.LogWarning(x, "SelectAllAirlinesArabicDetails / SelectAllAirlinesDetails failed");
+                logger.LogWarning(ex, "SelectAllAirlinesArabicDetails / SelectAllAirlinesDetails failed");
                 return new List<AirlineItemDTO>();
             }
         }
