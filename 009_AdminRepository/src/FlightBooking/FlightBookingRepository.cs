@@ -160,7 +160,7 @@ public class FlightBookingRepository : IFlightBookingRepository
                 SupplierCommission = RowAccess.GetDecimalOrNull(d, "supplierCommission")
                                      ?? RowAccess.GetDecimalOrNull(d, "CompanyCommission") ?? 0m,
                 NetAmount = RowAccess.GetDecimalOrNull(d, "SupplierTotal") ?? dto.Header.TotalAmount,
-                TotalAmount = RowAccess.GetDecimal(d, "TotalAmount") is { } _t && _t != 0 ? _t : dto.Header.TotalAmount,
+                TotalAmount = RowAccess.GetDecimal(d, "TotalAmount") is { } total && total != 0 ? total : dto.Header.TotalAmount,
                 Currency = RowAccess.GetString(d, "Currency") ?? dto.Header.Currency,
             };
         }
@@ -175,7 +175,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             {
                 BaseFare = dto.Passengers.Sum(p => p.FareAmount ?? 0m),
                 Tax = dto.Passengers.Sum(p => p.TaxAmount ?? 0m),
-                TotalAmount = dto.Passengers.Sum(p => p.TotalAmount ?? 0m) is { } _tt && _tt != 0
+                TotalAmount = dto.Passengers.Sum(p => p.TotalAmount ?? 0m) is { } paxTotal && paxTotal != 0
                     ? dto.Passengers.Sum(p => p.TotalAmount ?? 0m) : dto.Header.TotalAmount,
                 NetAmount = dto.Header.TotalAmount,
                 Currency = dto.Header.Currency,
