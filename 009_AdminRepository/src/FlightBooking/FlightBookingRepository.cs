@@ -93,11 +93,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             // ToList completes before the assignment, so an exception while mapping any row leaves
             // Itinerary at its default rather than holding a partial list.
             dto.Itinerary = rows
-                .Select(r =>
-                {
-                    IDictionary<string, object?> d = (IDictionary<string, object?>)r;
-                    return MapSegment(d);
-                })
+                .Select(r => MapSegment((IDictionary<string, object?>)r))
                 .ToList();
         }
         catch (Exception ex) { _logger.LogWarning(ex, "SelectFlightItenaryDetailOnBookingID failed for FlightBookingId={Id}", flightBookingId); }
@@ -109,7 +105,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             var p = new DynamicParameters();
             // These constant values are passed unchanged; GetBookingPassengerIds sends the same
             // three values, so both methods read the same passenger set.
-            p.Add("@TransactionTypeId", 1, DbType.Int32);
+            p.Add("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32);
             p.Add("@TransactionId", transactionId, DbType.Int64);
             p.Add("@TicketStatus", false, DbType.Boolean);
             IEnumerable<dynamic> rows = await conn.QueryAsync(
@@ -117,11 +113,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             // Passengers also feed the fallback fare summary below, so if this read fails, that
             // fallback's sums come out as zero.
             dto.Passengers = rows
-                .Select(r =>
-                {
-                    IDictionary<string, object?> d = (IDictionary<string, object?>)r;
-                    return MapPassenger(d);
-                })
+                .Select(r => MapPassenger((IDictionary<string, object?>)r))
                 .ToList();
         }
         catch (Exception ex) { _logger.LogWarning(ex, "SelectPassengerDetailsByTransactionID failed for TransactionId={Id}", transactionId); }
@@ -140,11 +132,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             IEnumerable<dynamic> rows = await conn.QueryAsync(
                 "SelectFlightPaymentgatewayDetails", p, commandType: CommandType.StoredProcedure);
             dto.Payments = rows
-                .Select(r =>
-                {
-                    IDictionary<string, object?> d = (IDictionary<string, object?>)r;
-                    return MapPayment(d);
-                })
+                .Select(r => MapPayment((IDictionary<string, object?>)r))
                 .ToList();
             // Only the first row is kept for the summary, even when the procedure returns several
             // payment rows; all rows still appear in Payments.
@@ -172,7 +160,7 @@ public class FlightBookingRepository : IFlightBookingRepository
                 SupplierCommission = RowAccess.GetDecimalOrNull(d, "supplierCommission")
                                      ?? RowAccess.GetDecimalOrNull(d, "CompanyCommission") ?? 0m,
                 NetAmount = RowAccess.GetDecimalOrNull(d, "SupplierTotal") ?? dto.Header.TotalAmount,
-                TotalAmount = RowAccess.GetDecimal(d, "TotalAmount") is { } _t && _t != 0 ? _t : dto.Header.TotalAmount,
+                TotalAmount = RowAccess.GetDecimal(d, "TotalAmount") is { } total && total != 0 ? total : dto.Header.TotalAmount,
                 Currency = RowAccess.GetString(d, "Currency") ?? dto.Header.Currency,
             };
         }
@@ -187,7 +175,7 @@ public class FlightBookingRepository : IFlightBookingRepository
             {
                 BaseFare = dto.Passengers.Sum(p => p.FareAmount ?? 0m),
                 Tax = dto.Passengers.Sum(p => p.TaxAmount ?? 0m),
-                TotalAmount = dto.Passengers.Sum(p => p.TotalAmount ?? 0m) is { } _tt && _tt != 0
+                TotalAmount = dto.Passengers.Sum(p => p.TotalAmount ?? 0m) is { } paxTotal && paxTotal != 0
                     ? dto.Passengers.Sum(p => p.TotalAmount ?? 0m) : dto.Header.TotalAmount,
                 NetAmount = dto.Header.TotalAmount,
                 Currency = dto.Header.Currency,
@@ -197,14 +185,14 @@ public class FlightBookingRepository : IFlightBookingRepository
         // -------- extras / baggage / service fees -------------------------------------------
         await TryQuery("GetExtrasItineraryDetails",
             new (string, object, DbType)[] { ("@TransactionId", transactionId, DbType.Int64) },
-            rows => dto.Extras = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapExtra(d); }).ToList(),
+            rows => dto.Extras = rows.Select(r => MapExtra((IDictionary<string, object?>)r)).ToList(),
             spLabel: "GetExtrasItineraryDetails");
 
         // TryQuery adds each tuple's name, value and DbType as given. The row mapping runs inside
         // TryQuery, so a mapping exception is logged the same way as a query failure.
         await TryQuery("SelectGSTDetais",
-            new (string, object, DbType)[] { ("@TransactionTypeId", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Gst = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapGst(d); }).ToList(),
+            new (string, object, DbType)[] { ("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            rows => dto.Gst = rows.Select(r => MapGst((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectGSTDetais");
 
         // VAT is handled inline because it combines rows: most fields come from the first row
@@ -238,38 +226,38 @@ public class FlightBookingRepository : IFlightBookingRepository
         // Seat rows are mapped one to one, with no filtering; an empty result yields an empty list
         // rather than the default.
         await TryQuery("SelectPassengerSeatDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Seats = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapSeat(d); }).ToList(),
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            rows => dto.Seats = rows.Select(r => MapSeat((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectPassengerSeatDetails");
 
         // A meal row is dropped only when it has no code, no name and no amount. A row whose sole
         // value is an amount of 0 survives, because HasValue is true for zero.
         await TryQuery("SelectPassengerMealDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Meals = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapMeal(d); })
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            rows => dto.Meals = rows.Select(r => MapMeal((IDictionary<string, object?>)r))
                                     .Where(m => m.MealCode != null || m.MealName != null || m.Amount.HasValue).ToList(),
             spLabel: "SelectPassengerMealDetails");
 
         // Baggage uses the same rule: a row is kept if it has a type, a weight or any amount, zero
         // included.
         await TryQuery("sp_SelectPassengerPaidBaggageDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.Baggage = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapBaggage(d); })
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            rows => dto.Baggage = rows.Select(r => MapBaggage((IDictionary<string, object?>)r))
                                       .Where(b => b.BaggageType != null || b.Weight != null || b.Amount.HasValue).ToList(),
             spLabel: "sp_SelectPassengerPaidBaggageDetails");
 
         // Special service rows are kept unfiltered, including rows whose code, description and
         // status all map to null.
         await TryQuery("SelectPassengerSpecialServiceDetails",
-            new (string, object, DbType)[] { ("@TransactionTypeId ", 1, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
-            rows => dto.SpecialServices = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapSSR(d); }).ToList(),
+            new (string, object, DbType)[] { ("@TransactionTypeId ", (int)TransactionType.Flight, DbType.Int32), ("@TransactionId ", transactionId, DbType.Int64) },
+            rows => dto.SpecialServices = rows.Select(r => MapSSR((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectPassengerSpecialServiceDetails");
 
         // Ancillary rows are keyed by transaction alone, unlike the passenger-level reads above,
         // which also pass the transaction type id.
         await TryQuery("SelectAncillaryDetails",
             new (string, object, DbType)[] { ("@TransactionId", transactionId, DbType.Int64) },
-            rows => dto.Ancillary = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapAncillary(d); }).ToList(),
+            rows => dto.Ancillary = rows.Select(r => MapAncillary((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectAncillaryDetails");
 
         // -------- Individual Fare Per Passenger ----------------------------------------------
@@ -302,11 +290,7 @@ public class FlightBookingRepository : IFlightBookingRepository
                         "GetFlightIndividualFareDetails", p, commandType: CommandType.StoredProcedure);
                     // AddRange appends, so fares from every split-up id end up in one flat list,
                     // in the order the ids were returned.
-                    dto.IndividualFares.AddRange(rows.Select(r =>
-                    {
-                        var d = (IDictionary<string, object?>)r;
-                        return MapIndividualFare(d);
-                    }));
+                    dto.IndividualFares.AddRange(rows.Select(r => MapIndividualFare((IDictionary<string, object?>)r)));
                 }
             }
         }
@@ -320,7 +304,7 @@ public class FlightBookingRepository : IFlightBookingRepository
                 ("@TypeId", 1, DbType.Int32),
                 ("@TransactionId", transactionId, DbType.Int64),
             },
-            rows => dto.EditHistory = rows.Select(r => { var d = (IDictionary<string, object?>)r; return MapEditHistory(d); }).ToList(),
+            rows => dto.EditHistory = rows.Select(r => MapEditHistory((IDictionary<string, object?>)r)).ToList(),
             spLabel: "SelectBookingHistoryOnID");
 
         // The edit history read just above runs last and depends on no earlier section; its
@@ -417,7 +401,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         {
             using var conn = _cf.Create();
             var p = new DynamicParameters();
-            p.Add("@TransactionTypeId", 1, DbType.Int32);
+            p.Add("@TransactionTypeId", (int)TransactionType.Flight, DbType.Int32);
             p.Add("@TransactionId", transactionId, DbType.Int64);
             p.Add("@TicketStatus", false, DbType.Boolean);
             IEnumerable<dynamic> rows = await conn.QueryAsync(
@@ -647,7 +631,7 @@ public class FlightBookingRepository : IFlightBookingRepository
         Currency = RowAccess.GetString(d, "Currency") ?? RowAccess.GetString(d, "CurrencyCode"),
         BookedBy = RowAccess.GetString(d, "BookedBy") ?? RowAccess.GetString(d, "CreatedBy"),
         TicketedBy = RowAccess.GetString(d, "TicketedBy"),
-        TransactionTypeId = RowAccess.GetInt(d, "TransactionTypeId") is 0 ? 1 : RowAccess.GetInt(d, "TransactionTypeId"),
+        TransactionTypeId = RowAccess.GetInt(d, "TransactionTypeId") is 0 ? (int)TransactionType.Flight : RowAccess.GetInt(d, "TransactionTypeId"),
     };
 
     /// <summary>
