@@ -6,6 +6,7 @@
  * column-name dictionaries through RowAccess, into DTOs. Several mapped fields try more than one
  * column name and keep the first usable value.
  */
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -180,7 +181,7 @@ namespace Admin.Repository.InsuranceBooking
             BaseCurrency = RowAccess.GetString(d, "BaseCurrency"),
             Currency = RowAccess.GetString(d, "Currency"),
             BookedCurrency = RowAccess.GetString(d, "BookedCurrency"),
-            TransactionTypeId = 9
+            TransactionTypeId = (int)TransactionType.Insurance
         };
 
         /// <summary>

@@ -11,6 +11,7 @@
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -52,7 +53,7 @@ public class OfflineFlightBookingRepository : IOfflineFlightBookingRepository
             // " both become "All"; any other value is passed unchanged, without trimming.
             p.Add("@Employee", string.IsNullOrWhiteSpace(employee) ? "All" : employee, DbType.String);
             p.Add("@IATABranchId", iataBranchId, DbType.Int32);
-            p.Add("@TransactionType", 1, DbType.Int32);   // 1 = Flight
+            p.Add("@TransactionType", (int)TransactionType.Flight, DbType.Int32);
             p.Add("@AgencyId", agencyId, DbType.Int32);
 
             var rows = await c.QueryAsync("SelectOfflineTransactionQueueReport", p, commandType: CommandType.StoredProcedure);

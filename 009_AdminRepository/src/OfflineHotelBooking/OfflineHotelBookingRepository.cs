@@ -7,6 +7,7 @@
  * and returns an empty list or 0, so callers must read 0 or an empty list as possible failure.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Dapper;
 using Microsoft.Extensions.Logging;
 using Admin.DTO;
@@ -43,7 +44,7 @@ namespace Admin.Repository.OfflineHotelBooking
                 // become "All".
                 p.Add("@Employee",       string.IsNullOrWhiteSpace(employee) ? "All" : employee, DbType.String);
                 p.Add("@IATABranchId",   iataBranchId,                              DbType.Int32);
-                p.Add("@TransactionType", 3,   DbType.Int32); // hotel transactions
+                p.Add("@TransactionType", (int)TransactionType.Hotel,   DbType.Int32); // hotel transactions
                 p.Add("@AgencyId",       agencyId,                                  DbType.Int32);
 
                 // The non-generic QueryAsync yields Dapper rows that implement IDictionary<string,

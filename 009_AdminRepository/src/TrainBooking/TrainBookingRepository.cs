@@ -8,6 +8,7 @@
  * as dictionaries and mapped by static helpers, which accept alternate column names through
  * null-coalescing or nonzero fallbacks.
  */
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -39,7 +40,7 @@ public class TrainBookingRepository : ITrainBookingRepository
     /// returns a DTO even if every procedure fails. transactionTypeId is passed only to the
     /// passenger query; MapHeader always sets 13 on the header.
     /// </summary>
-    public async Task<TrainBookingDetailDTO> GetDetail(long transactionId, long transactionTypeDetailId, int transactionTypeId = 13)
+    public async Task<TrainBookingDetailDTO> GetDetail(long transactionId, long transactionTypeDetailId, int transactionTypeId = (int)TransactionType.Rail)
     {
         var dto = new TrainBookingDetailDTO();
         // Stays 0 unless the header row exists and carries a TrainBookingId; 0 skips the itinerary
@@ -237,7 +238,7 @@ public class TrainBookingRepository : ITrainBookingRepository
         FinalFare = RowAccess.GetDecimal(d, "FinalFare"),
         Currency = RowAccess.GetString(d, "Currency"),
         TrainBookingId = RowAccess.GetLong(d, "TrainBookingId"),
-        TransactionTypeId = 13,
+        TransactionTypeId = (int)TransactionType.Rail,
     };
 
     /// <summary>

@@ -8,6 +8,7 @@
  * rethrown.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -104,7 +105,7 @@ public class TransferBookingRepository : ITransferBookingRepository
             var p = new DynamicParameters();
             // A fixed type id of 14 is sent here instead of a caller value; the same constant
             // appears in the GST block and as the header's fallback TransactionTypeId.
-            p.Add("@TransactionTypeId ", 14, DbType.Int32);
+            p.Add("@TransactionTypeId ", (int)TransactionType.Transfers, DbType.Int32);
             p.Add("@TransactionId ", transactionId, DbType.Int64);
             var rows = (await conn.QueryAsync(
                 "SelectTransfersPassengerDetailsByTransactionID",
@@ -134,7 +135,7 @@ public class TransferBookingRepository : ITransferBookingRepository
             using var conn = _cf.Create();
             var p = new DynamicParameters();
             // This block passes the same fixed type id 14 as the passenger block.
-            p.Add("@TransactionTypeId", 14, DbType.Int32);
+            p.Add("@TransactionTypeId", (int)TransactionType.Transfers, DbType.Int32);
             p.Add("@TransactionId ", transactionId, DbType.Int64);
             var rows = (await conn.QueryAsync(
                 "SelectGSTDetais",
@@ -254,7 +255,7 @@ public class TransferBookingRepository : ITransferBookingRepository
         h.BookedBy              = RowAccess.GetString(d, "BookedBy") ?? RowAccess.GetString(d, "CreatedBy");
         // When the row's type id reads zero, the constant 14 used by the passenger and GST blocks
         // is filled in.
-        h.TransactionTypeId     = RowAccess.GetInt(d, "TransactionTypeId") != 0 ? RowAccess.GetInt(d, "TransactionTypeId") : 14;
+        h.TransactionTypeId     = RowAccess.GetInt(d, "TransactionTypeId") != 0 ? RowAccess.GetInt(d, "TransactionTypeId") : (int)TransactionType.Transfers;
         return h;
     }
 
