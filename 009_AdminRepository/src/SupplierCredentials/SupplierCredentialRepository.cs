@@ -7,6 +7,7 @@
  * returning an empty list or a fixed number instead of throwing.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -247,8 +248,8 @@ public class SupplierCredentialRepository : ISupplierCredentialRepository
     public async Task<List<SupplierPccOption>> GetPccs(int transactionTypeId, int apiId)
     {
         // Only transaction types 1 and 5 query the database; any other type returns an empty list.
-        if (transactionTypeId != 1
-            && transactionTypeId != 5)
+        if (transactionTypeId != (int)TransactionType.Flight
+            && transactionTypeId != (int)TransactionType.FlightHotel)
             return new List<SupplierPccOption>();
 
         try
