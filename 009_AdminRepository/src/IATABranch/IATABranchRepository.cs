@@ -8,6 +8,7 @@
  * factory.
  */
 using Admin.DataTypes;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -67,7 +68,7 @@ public class IATABranchRepository : IIATABranchRepository
 
         // Certificates only for branch unit type 2
         // SP: GetBranchCertificateDetails
-        if (header.BranchUnitType == 2)
+        if (header.BranchUnitType == (int)BranchunitType.Corporate)
         {
             // Certificates are fetched only when BranchUnitType equals 2; for any other value
             // CertificationDocuments keeps whatever the DTO mapping left in it.
