@@ -147,13 +147,13 @@ public class SupplierCredentialRepository : ISupplierCredentialRepository
             using var conn = _cf.Create();
             // Only the first row is read; its Hap column plus one is returned, so a stored Hap of
             // 41 gives 42.
-            var rows = (await conn.QueryAsync(
+            var row = (await conn.QueryAsync(
                 "SelectHapIdForApiCredentials",
                 commandType: CommandType.StoredProcedure))
                 .FirstOrDefault();
             // With no row at all the first id handed out is 1.
-            if (rows == null) return 1;
-            var d = (IDictionary<string, object?>)rows;
+            if (row == null) return 1;
+            var d = (IDictionary<string, object?>)row;
             return RowAccess.GetInt(d, "Hap") + 1;
         }
         catch (Exception ex)
