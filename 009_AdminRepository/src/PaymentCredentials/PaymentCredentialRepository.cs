@@ -75,14 +75,14 @@ namespace Admin.Repository.PaymentCredentials
                 using var conn = _cf.Create();
                 var p = new DynamicParameters();
                 p.Add("@IDPGcred", idpgCred, System.Data.DbType.Int32);
-                var row = await conn.QueryAsync("EditPaymentCredential",
+                var rows = await conn.QueryAsync("EditPaymentCredential",
                     p, commandType: CommandType.StoredProcedure);
                 // Only the first row is used: any further rows the procedure returns are ignored,
                 // and no rows gives null.
-                var one = row.FirstOrDefault();
+                var row = rows.FirstOrDefault();
                 // Map takes the CredentialName column when it yields a non-null value and
                 // otherwise the CredName column, so either column name fills CredentialName.
-                return one is null ? null : Map((IDictionary<string, object?>)one);
+                return row is null ? null : Map((IDictionary<string, object?>)row);
             }
             catch (Exception ex)
             {
