@@ -63,8 +63,7 @@ public class PermissionAdminRepository : IPermissionAdminRepository
                 "(Name, Alias, Description, ParentId, IsActive) " +
                 "VALUES (@Name, @Alias, @Description, @ParentId, @IsActive); " +
                 "SELECT CAST(SCOPE_IDENTITY() AS int);";
-            var newId = await conn.ExecuteScalarAsync<int>(ins, p);
-            return newId;
+            return await conn.ExecuteScalarAsync<int>(ins, p);
         }
 
         p.Add("@Id", dto.Id, DbType.Int32);
