@@ -198,17 +198,16 @@ public class RecommendedHotelSettingsRepository : IRecommendedHotelSettingsRepos
             var p = new DynamicParameters();
             p.Add("@RecommendedHotelID", recommendedHotelId, DbType.Int64);
 
-            var rows = (await conn.QueryAsync("GetDistanceFromHotelDetails", p,
-                                              commandType: CommandType.StoredProcedure))
-                       .Cast<IDictionary<string, object?>>()
-                       .Select(d => new DistanceFromHotelDetailDTO
-                       {
-                           DistanceFrom   = RowAccess.GetString(d, "DistanceFrom"),
-                           DistanceFromAr = RowAccess.GetString(d, "DistanceFromAr"),
-                           DistanceValue  = RowAccess.GetDouble(d, "Value")
-                       })
-                       .ToList();
-            return rows;
+            return (await conn.QueryAsync("GetDistanceFromHotelDetails", p,
+                                          commandType: CommandType.StoredProcedure))
+                   .Cast<IDictionary<string, object?>>()
+                   .Select(d => new DistanceFromHotelDetailDTO
+                   {
+                       DistanceFrom   = RowAccess.GetString(d, "DistanceFrom"),
+                       DistanceFromAr = RowAccess.GetString(d, "DistanceFromAr"),
+                       DistanceValue  = RowAccess.GetDouble(d, "Value")
+                   })
+                   .ToList();
         }
         catch (Exception ex)
         {
