@@ -176,7 +176,7 @@ public class SpecialOfferWithCouponCodeRepository : ISpecialOfferWithCouponCodeR
         // matching Save, which sends PropertyId as @PropertyType. Where two column names are
         // tried, the first non-null wins, so the termsNCondition columns take priority. Missing
         // dates become DateTime.Now, and IsActive is read with true as its fallback argument.
-        var r = new SpecialOfferWithCouponCodeDTO
+        return new SpecialOfferWithCouponCodeDTO
         {
             // Falls back to idSpecialOffer when SpecialOfferId is absent.
             OfferId = RowAccess.GetLong(d, "SpecialOfferId") != 0 ? RowAccess.GetLong(d, "SpecialOfferId") : RowAccess.GetLong(d, "idSpecialOffer"),
@@ -202,6 +202,5 @@ public class SpecialOfferWithCouponCodeRepository : ISpecialOfferWithCouponCodeR
             AdvertisementImageUrl    = RowAccess.GetString(d, "AdvertisementImageUrl"),
             SimilarOfferJsonString   = RowAccess.GetString(d, "SimilarOfferJsonString"),
         };
-        return r;
     }
 }
