@@ -131,11 +131,11 @@ namespace Admin.Repository.OfflineHotelBooking
                 // Contact id 0 and null address fields are sent for every offline hotel contact;
                 // only the lead's name, phone and email carry data.
                 cp.Add("@ContactId",         0L,                                     DbType.Int64);
-                cp.Add("@Address",           (string?)null,                         DbType.String);
-                cp.Add("@City",              (string?)null,                         DbType.String);
-                cp.Add("@State",             (string?)null,                         DbType.String);
-                cp.Add("@Country",           (string?)null,                         DbType.String);
-                cp.Add("@Zipcode",           (string?)null,                         DbType.String);
+                cp.Add("@Address",           null,                                  DbType.String);
+                cp.Add("@City",              null,                                  DbType.String);
+                cp.Add("@State",             null,                                  DbType.String);
+                cp.Add("@Country",           null,                                  DbType.String);
+                cp.Add("@Zipcode",           null,                                  DbType.String);
                 // Tags the contact with the booking, e.g. BookingId 42 gives "OFF-HOTEL-42".
                 cp.Add("@BookingReferredBy", $"OFF-HOTEL-{req.BookingId}",           DbType.String);
                 var lead = req.Passengers.FirstOrDefault();
