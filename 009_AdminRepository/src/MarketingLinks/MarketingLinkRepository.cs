@@ -33,7 +33,7 @@ public class MarketingLinkRepository : IMarketingLinkRepository
             var p = new DynamicParameters();
             // @ID is a null typed as Int64 because listing targets no single row; the explicit
             // DbType keeps the parameter typed even though its value is null.
-            p.Add("@ID",               (long?)null, DbType.Int64);
+            p.Add("@ID",               null, DbType.Int64);
             p.Add("@Flag",             0);
             p.Add("@TransactionTypeId", transactionTypeId);
 
