@@ -7,6 +7,7 @@
  * and returns an empty list or 0, so callers must read 0 or an empty list as possible failure.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Dapper;
 using Microsoft.Extensions.Logging;
 using Admin.DTO;
@@ -43,7 +44,7 @@ namespace Admin.Repository.OfflineHotelBooking
                 // become "All".
                 p.Add("@Employee",       string.IsNullOrWhiteSpace(employee) ? "All" : employee, DbType.String);
                 p.Add("@IATABranchId",   iataBranchId,                              DbType.Int32);
-                p.Add("@TransactionType", 3,   DbType.Int32); // hotel transactions
+                p.Add("@TransactionType", (int)TransactionType.Hotel,   DbType.Int32); // hotel transactions
                 p.Add("@AgencyId",       agencyId,                                  DbType.Int32);
 
                 // The non-generic QueryAsync yields Dapper rows that implement IDictionary<string,
@@ -130,11 +131,11 @@ namespace Admin.Repository.OfflineHotelBooking
                 // Contact id 0 and null address fields are sent for every offline hotel contact;
                 // only the lead's name, phone and email carry data.
                 cp.Add("@ContactId",         0L,                                     DbType.Int64);
-                cp.Add("@Address",           (string?)null,                         DbType.String);
-                cp.Add("@City",              (string?)null,                         DbType.String);
-                cp.Add("@State",             (string?)null,                         DbType.String);
-                cp.Add("@Country",           (string?)null,                         DbType.String);
-                cp.Add("@Zipcode",           (string?)null,                         DbType.String);
+                cp.Add("@Address",           null,                                  DbType.String);
+                cp.Add("@City",              null,                                  DbType.String);
+                cp.Add("@State",             null,                                  DbType.String);
+                cp.Add("@Country",           null,                                  DbType.String);
+                cp.Add("@Zipcode",           null,                                  DbType.String);
                 // Tags the contact with the booking, e.g. BookingId 42 gives "OFF-HOTEL-42".
                 cp.Add("@BookingReferredBy", $"OFF-HOTEL-{req.BookingId}",           DbType.String);
                 var lead = req.Passengers.FirstOrDefault();

@@ -7,6 +7,7 @@
  * returning an empty list or a fixed number instead of throwing.
  */
 using System.Data;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.Connection;
 using Dapper;
@@ -146,13 +147,13 @@ public class SupplierCredentialRepository : ISupplierCredentialRepository
             using var conn = _cf.Create();
             // Only the first row is read; its Hap column plus one is returned, so a stored Hap of
             // 41 gives 42.
-            var rows = (await conn.QueryAsync(
+            var row = (await conn.QueryAsync(
                 "SelectHapIdForApiCredentials",
                 commandType: CommandType.StoredProcedure))
                 .FirstOrDefault();
             // With no row at all the first id handed out is 1.
-            if (rows == null) return 1;
-            var d = (IDictionary<string, object?>)rows;
+            if (row == null) return 1;
+            var d = (IDictionary<string, object?>)row;
             return RowAccess.GetInt(d, "Hap") + 1;
         }
         catch (Exception ex)
@@ -247,8 +248,8 @@ public class SupplierCredentialRepository : ISupplierCredentialRepository
     public async Task<List<SupplierPccOption>> GetPccs(int transactionTypeId, int apiId)
     {
         // Only transaction types 1 and 5 query the database; any other type returns an empty list.
-        if (transactionTypeId != 1
-            && transactionTypeId != 5)
+        if (transactionTypeId != (int)TransactionType.Flight
+            && transactionTypeId != (int)TransactionType.FlightHotel)
             return new List<SupplierPccOption>();
 
         try
