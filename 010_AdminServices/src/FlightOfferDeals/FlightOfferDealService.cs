@@ -29,8 +29,7 @@ namespace Admin.Services.FlightOfferDeals
         /// </summary>
         public async Task<List<FlightOfferDealDTO>> GetAll(int? subDomineId)
         {
-            var filters = await _repository.GetAll(subDomineId);
-            return filters;
+            return await _repository.GetAll(subDomineId);
         }
 
         public async Task<FlightOfferDealDTO> GetById(int dealId)

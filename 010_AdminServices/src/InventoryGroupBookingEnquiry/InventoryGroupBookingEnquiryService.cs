@@ -24,8 +24,7 @@ namespace Admin.Services.InventoryGroupBookingEnquiry
         {
             // Only status, priority and email come from the caller. The other arguments are fixed
             // at 0 and false.
-            var filters = await _repository.GetAll(0, status, priority, 0, 0, email, false);
-            return filters;
+            return await _repository.GetAll(0, status, priority, 0, 0, email, false);
         }
 
         public async Task<InventoryGroupBookingEnquiryDTO> GetById(long id)

@@ -24,8 +24,7 @@ namespace Admin.Services.InventoryPackageEnquiry
         {
             // Only contract number, status, priority and email come from the caller. The remaining
             // positions of the repository call are fixed at 0.
-            var filters = await _repository.GetAll(0, contractNo, status, priority, email, 0, 0);
-            return filters;
+            return await _repository.GetAll(0, contractNo, status, priority, email, 0, 0);
         }
 
         public async Task<InventoryPackageEnquiryDTO> GetById(long id)

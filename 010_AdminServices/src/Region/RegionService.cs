@@ -134,7 +134,6 @@ public class RegionService : IRegionService
         // URL the storage returns is what gets saved with the region.
         var stamp = DateTime.UtcNow.ToString("yyyyMMddHHmmssfff");
         var fileName = $"region_{stamp}{ext}";
-        var url = await _imageStorage.SaveAsync(stream, fileName, "StaticPackageRegion");
-        return url;
+        return await _imageStorage.SaveAsync(stream, fileName, "StaticPackageRegion");
     }
 }
