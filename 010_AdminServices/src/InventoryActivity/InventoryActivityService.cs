@@ -82,7 +82,7 @@ public class InventoryActivityService : IInventoryActivityService
                 dto,
                 userId,
                 iataBranchId ?? dto.IATABranchId,
-                (int?)null,
+                null,
                 null);
             // A non-positive id counts as failure. Message is "Saved" for a new record and
             // "Updated" when the DTO already had an id.
