@@ -10,6 +10,7 @@
  */
 using System.Collections.Generic;
 using System;
+using Admin.DataTypes.DataKinds;
 
 namespace Admin.Services.FlightBookings;
 
@@ -309,7 +310,7 @@ public sealed class FlightBookingActionContext
     /// </summary>
     public long TransactionId { get; init; }
     public long TransactionTypeDetailId { get; init; }
-    public int TransactionTypeId { get; init; } = 1; // Default to flight
+    public int TransactionTypeId { get; init; } = (int)TransactionType.Flight;
     /// <summary>
     /// Culture defaults to "en" and IsB2bTicket to true, so an initializer that omits them gets
     /// those values rather than null or false; the other flags default to false.
