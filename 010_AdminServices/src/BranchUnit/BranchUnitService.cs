@@ -5,6 +5,7 @@
  * repository order. Company options and the fixed type list are served alongside the branch unit
  * operations.
  */
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.BranchUnit;
 using Admin.Repository.Lookup;
@@ -43,8 +44,8 @@ namespace Admin.Services.BranchUnit
 
             // Any type other than 1 or 2 is coerced to 1, so a value of 0 or 5 is saved as Main;
             // the two accepted values match GetBranchUnitTypes.
-            if (dto.BranchUnitType != 1 && dto.BranchUnitType != 2)
-                dto.BranchUnitType = 1;
+            if (dto.BranchUnitType != (int)BranchunitType.Main && dto.BranchUnitType != (int)BranchunitType.Corporate)
+                dto.BranchUnitType = (int)BranchunitType.Main;
 
             try
             {
@@ -109,8 +110,8 @@ namespace Admin.Services.BranchUnit
         public List<BranchUnitTypeOption> GetBranchUnitTypes()
             => new()
             {
-            new BranchUnitTypeOption { Value = 1, Text = "Main" },
-            new BranchUnitTypeOption { Value = 2, Text = "Corporate" },
+            new BranchUnitTypeOption { Value = (int)BranchunitType.Main, Text = "Main" },
+            new BranchUnitTypeOption { Value = (int)BranchunitType.Corporate, Text = "Corporate" },
             };
     }
 
