@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Microsoft.Extensions.Logging;
 
@@ -50,7 +51,7 @@ namespace Admin.Services.OfflineFlightBooking
             if (req.TripDate == default(DateTime)) return new OfflineBookingSaveResult { Success = false, Message = "Trip date is required." };
             // Only BookingStatus values 1 and 3 pass, and the message names them Booked and
             // Ticketed. Any other value is rejected, including 0 from an unset field.
-            if (req.BookingStatus != 1 && req.BookingStatus != 3)
+            if (req.BookingStatus != (int)TransactionStatus.Booked && req.BookingStatus != (int)TransactionStatus.Ticketed)
                 return new OfflineBookingSaveResult { Success = false, Message = "Booking status must be Booked or Ticketed." };
 
             // The saver name falls back to the numeric user id when the user name is null or
@@ -92,7 +93,7 @@ namespace Admin.Services.OfflineFlightBooking
                 var r = req.Passengers[i];
                 if (string.IsNullOrWhiteSpace(r.FirstName))
                     return new OfflineBookingSaveResult { Success = false, Message = $"Passenger {i + 1}: First name is required." };
-                if (r.PassengerType < 0 || r.PassengerType > 2)
+                if (r.PassengerType < (int)PassengerType.Adult || r.PassengerType > (int)PassengerType.Infant)
                     return new OfflineBookingSaveResult { Success = false, Message = $"Passenger {i + 1}: Type must be Adult, Child or Infant." };
             }
 

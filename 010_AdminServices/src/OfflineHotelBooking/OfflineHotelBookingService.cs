@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Microsoft.Extensions.Logging;
 
@@ -96,7 +97,7 @@ namespace Admin.Services.OfflineHotelBooking
                 var r = req.Passengers[i];
                 if (string.IsNullOrWhiteSpace(r.FirstName))
                     return new OfflineBookingSaveResult { Success = false, Message = $"Guest {i + 1}: First name is required." };
-                if (r.PassengerType < 0 || r.PassengerType > 2)
+                if (r.PassengerType < (int)PassengerType.Adult || r.PassengerType > (int)PassengerType.Infant)
                     return new OfflineBookingSaveResult { Success = false, Message = $"Guest {i + 1}: Type must be Adult, Child or Infant." };
             }
 

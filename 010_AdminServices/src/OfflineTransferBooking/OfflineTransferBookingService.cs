@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Repository.OfflineTransferBooking;
 
@@ -121,8 +122,8 @@ namespace Admin.Services.OfflineTransferBooking
                 var p = req.Passengers[i];
                 if (string.IsNullOrWhiteSpace(p.FirstName))
                     return new OfflineBookingSaveResult { Success = false, Message = $"Passenger {i + 1}: First name is required." };
-                // Only type values 0 to 2 pass.
-                if (p.PassengerType < 0 || p.PassengerType > 2)
+                // Only types Adult (0) to Infant (2) pass.
+                if (p.PassengerType < (int)PassengerType.Adult || p.PassengerType > (int)PassengerType.Infant)
                     return new OfflineBookingSaveResult { Success = false, Message = $"Passenger {i + 1}: Type must be Adult, Child or Infant." };
             }
 
