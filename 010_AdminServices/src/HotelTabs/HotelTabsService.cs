@@ -32,12 +32,12 @@ namespace Admin.Services.HotelTabs
         /// as a filter. A master id of zero or below short-circuits to an empty list without
         /// touching the repository.
         /// </summary>
-        public async Task<List<HotelRoomDTO>> GetRooms(long mid, bool active)
+        public async Task<List<HotelRoomDTO>> GetRooms(long hotelMasterId, bool active)
         {
-            if (mid <= 0) return new List<HotelRoomDTO>();
+            if (hotelMasterId <= 0) return new List<HotelRoomDTO>();
             // A repository exception is logged and an empty list returned, so the caller cannot
             // tell a failed query from a hotel with no rooms.
-            try { return await _repo.GetRooms(mid, active); }
+            try { return await _repo.GetRooms(hotelMasterId, active); }
             catch (Exception ex) { _logger.LogError(ex, "Rooms list failed"); return new List<HotelRoomDTO>(); }
         }
 
@@ -84,10 +84,10 @@ namespace Admin.Services.HotelTabs
         /// Images take no active filter, unlike most tabs, so only the master id is passed to the
         /// repository.
         /// </summary>
-        public async Task<List<HotelImageDTO>> GetImages(long mid)
+        public async Task<List<HotelImageDTO>> GetImages(long hotelMasterId)
         {
-            if (mid <= 0) return new List<HotelImageDTO>();
-            try { return await _repo.GetImages(mid); }
+            if (hotelMasterId <= 0) return new List<HotelImageDTO>();
+            try { return await _repo.GetImages(hotelMasterId); }
             catch (Exception ex) { _logger.LogError(ex, "Images list failed"); return new List<HotelImageDTO>(); }
         }
 
@@ -120,10 +120,10 @@ namespace Admin.Services.HotelTabs
         }
 
         // ===== Seasons =====
-        public async Task<List<HotelSeasonDTO>> GetSeasons(long mid, bool active)
+        public async Task<List<HotelSeasonDTO>> GetSeasons(long hotelMasterId, bool active)
         {
-            if (mid <= 0) return new List<HotelSeasonDTO>();
-            try { return await _repo.GetSeasons(mid, active); }
+            if (hotelMasterId <= 0) return new List<HotelSeasonDTO>();
+            try { return await _repo.GetSeasons(hotelMasterId, active); }
             catch (Exception ex) { _logger.LogError(ex, "Seasons list failed"); return new List<HotelSeasonDTO>(); }
         }
 
@@ -154,10 +154,10 @@ namespace Admin.Services.HotelTabs
             catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; }
         }
 
-        public async Task<List<HotelCancellationDTO>> GetCancellations(long mid, bool active)
+        public async Task<List<HotelCancellationDTO>> GetCancellations(long hotelMasterId, bool active)
         {
-            if (mid <= 0) return new List<HotelCancellationDTO>();
-            try { return await _repo.GetCancellations(mid, active); }
+            if (hotelMasterId <= 0) return new List<HotelCancellationDTO>();
+            try { return await _repo.GetCancellations(hotelMasterId, active); }
             catch (Exception ex) { _logger.LogError(ex, "Cancellations list failed"); return new List<HotelCancellationDTO>(); }
         }
 
@@ -188,10 +188,10 @@ namespace Admin.Services.HotelTabs
             catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; }
         }
 
-        public async Task<List<HotelMealPlanDTO>> GetMealPlans(long mid, bool active)
+        public async Task<List<HotelMealPlanDTO>> GetMealPlans(long hotelMasterId, bool active)
         {
-            if (mid <= 0) return new List<HotelMealPlanDTO>();
-            try { return await _repo.GetMealPlans(mid, active); }
+            if (hotelMasterId <= 0) return new List<HotelMealPlanDTO>();
+            try { return await _repo.GetMealPlans(hotelMasterId, active); }
             catch (Exception ex) { _logger.LogError(ex, "Meal plans list failed"); return new List<HotelMealPlanDTO>(); }
         }
 
@@ -221,10 +221,10 @@ namespace Admin.Services.HotelTabs
             catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; }
         }
 
-        public async Task<List<HotelSalesStopDTO>> GetSalesStops(long mid, bool active)
+        public async Task<List<HotelSalesStopDTO>> GetSalesStops(long hotelMasterId, bool active)
         {
-            if (mid <= 0) return new List<HotelSalesStopDTO>();
-            try { return await _repo.GetSalesStops(mid, active); }
+            if (hotelMasterId <= 0) return new List<HotelSalesStopDTO>();
+            try { return await _repo.GetSalesStops(hotelMasterId, active); }
             catch (Exception ex) { _logger.LogError(ex, "Sales stops list failed"); return new List<HotelSalesStopDTO>(); }
         }
 
@@ -258,10 +258,10 @@ namespace Admin.Services.HotelTabs
         /// <summary>
         /// Age ranges have no active filter and are read by master id alone.
         /// </summary>
-        public async Task<List<HotelPaxAgeRangeDTO>> GetPaxAgeRanges(long mid)
+        public async Task<List<HotelPaxAgeRangeDTO>> GetPaxAgeRanges(long hotelMasterId)
         {
-            if (mid <= 0) return new List<HotelPaxAgeRangeDTO>();
-            try { return await _repo.GetPaxAgeRanges(mid); }
+            if (hotelMasterId <= 0) return new List<HotelPaxAgeRangeDTO>();
+            try { return await _repo.GetPaxAgeRanges(hotelMasterId); }
             catch (Exception ex) { _logger.LogError(ex, "Pax age list failed"); return new List<HotelPaxAgeRangeDTO>(); }
         }
 
@@ -292,10 +292,10 @@ namespace Admin.Services.HotelTabs
             catch (Exception ex) { _logger.LogError(ex, "Delete"); return false; }
         }
 
-        public async Task<List<HotelOfferDTO>> GetOffers(long mid, bool active)
+        public async Task<List<HotelOfferDTO>> GetOffers(long hotelMasterId, bool active)
         {
-            if (mid <= 0) return new List<HotelOfferDTO>();
-            try { return await _repo.GetOffers(mid, active); }
+            if (hotelMasterId <= 0) return new List<HotelOfferDTO>();
+            try { return await _repo.GetOffers(hotelMasterId, active); }
             catch (Exception ex) { _logger.LogError(ex, "Offers list failed"); return new List<HotelOfferDTO>(); }
         }
 
