@@ -32,12 +32,12 @@ namespace Admin.Services.TransportTabs
         }
 
         // ── Cancellations ─────────────────────────────────────
-        public async Task<List<TransportCancellationDTO>> GetCancellations(long mid, bool active)
+        public async Task<List<TransportCancellationDTO>> GetCancellations(long transportMasterId, bool onlyActive)
         {
             // A master id of zero or less means the master has not been saved yet, so there is
             // nothing to load and the repository is not queried.
-            if (mid <= 0) return new List<TransportCancellationDTO>();
-            try { return await _repo.GetCancellations(mid, active); }
+            if (transportMasterId <= 0) return new List<TransportCancellationDTO>();
+            try { return await _repo.GetCancellations(transportMasterId, onlyActive); }
             catch (Exception ex) { _logger.LogError(ex, "Cancellations list failed"); return new List<TransportCancellationDTO>(); }
         }
         /// <summary>
@@ -70,10 +70,10 @@ namespace Admin.Services.TransportTabs
         }
 
         // ── Modalities ────────────────────────────────────────
-        public async Task<List<TransportModalityDTO>> GetModalities(long mid, bool active)
+        public async Task<List<TransportModalityDTO>> GetModalities(long transportMasterId, bool onlyActive)
         {
-            if (mid <= 0) return new List<TransportModalityDTO>();
-            try { return await _repo.GetModalities(mid, active); }
+            if (transportMasterId <= 0) return new List<TransportModalityDTO>();
+            try { return await _repo.GetModalities(transportMasterId, onlyActive); }
             catch (Exception ex) { _logger.LogError(ex, "Modalities list failed"); return new List<TransportModalityDTO>(); }
         }
         /// <summary>
@@ -106,10 +106,10 @@ namespace Admin.Services.TransportTabs
         }
 
         // ── Stop sales ────────────────────────────────────────
-        public async Task<List<TransportStopSalesDTO>> GetStopSales(long mid, bool active)
+        public async Task<List<TransportStopSalesDTO>> GetStopSales(long transportMasterId, bool onlyActive)
         {
-            if (mid <= 0) return new List<TransportStopSalesDTO>();
-            try { return await _repo.GetStopSales(mid, active); }
+            if (transportMasterId <= 0) return new List<TransportStopSalesDTO>();
+            try { return await _repo.GetStopSales(transportMasterId, onlyActive); }
             catch (Exception ex) { _logger.LogError(ex, "Stop sales list failed"); return new List<TransportStopSalesDTO>(); }
         }
         /// <summary>
@@ -141,10 +141,10 @@ namespace Admin.Services.TransportTabs
         }
 
         // ── Prices ────────────────────────────────────────────
-        public async Task<List<TransportPriceDTO>> GetPrices(long mid, bool active)
+        public async Task<List<TransportPriceDTO>> GetPrices(long transportMasterId, bool onlyActive)
         {
-            if (mid <= 0) return new List<TransportPriceDTO>();
-            try { return await _repo.GetPrices(mid, active); }
+            if (transportMasterId <= 0) return new List<TransportPriceDTO>();
+            try { return await _repo.GetPrices(transportMasterId, onlyActive); }
             catch (Exception ex) { _logger.LogError(ex, "Prices list failed"); return new List<TransportPriceDTO>(); }
         }
         /// <summary>
@@ -172,10 +172,10 @@ namespace Admin.Services.TransportTabs
         }
 
         // ── Itineraries ───────────────────────────────────────
-        public async Task<List<TransportItineraryDTO>> GetItineraries(long mid, bool active)
+        public async Task<List<TransportItineraryDTO>> GetItineraries(long transportMasterId, bool onlyActive)
         {
-            if (mid <= 0) return new List<TransportItineraryDTO>();
-            try { return await _repo.GetItineraries(mid, active); }
+            if (transportMasterId <= 0) return new List<TransportItineraryDTO>();
+            try { return await _repo.GetItineraries(transportMasterId, onlyActive); }
             catch (Exception ex) { _logger.LogError(ex, "Itineraries list failed"); return new List<TransportItineraryDTO>(); }
         }
         /// <summary>
