@@ -208,8 +208,8 @@ namespace Admin.Services.Currency
 
             if (isTravelAgent)
             {
-                var uid = userIataBranchId.GetValueOrDefault();
-                return list.Where(c => c.IATABranchId == uid).ToList();
+                var userBranchId = userIataBranchId.GetValueOrDefault();
+                return list.Where(c => c.IATABranchId == userBranchId).ToList();
             }
 
             if (requestedBranchId > 0)
