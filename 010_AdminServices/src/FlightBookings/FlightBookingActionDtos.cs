@@ -713,12 +713,12 @@ public sealed class FlightSplitPnrResult
     public string GdsMessage { get; init; }
     
     /// <summary>
-    /// newTransactionId and gdsMessage are optional, so Ok(msg, "ABC123", refId, 2, now) yields
+    /// newFlightBookingId and gdsMessage are optional, so Ok(msg, "ABC123", refId, 2, now) yields
     /// PassengersSplit 2 with NewFlightBookingId null. On success only timestamp is always set, along
     /// with the PNR, reference and count passed in.
     /// </summary>
     public static FlightSplitPnrResult Ok(string message, string newSupplierPnr, string gdsReferenceId, 
-        int passengersSplit, DateTime timestamp, long? newTransactionId = null, string gdsMessage = null) => new()
+        int passengersSplit, DateTime timestamp, long? newFlightBookingId = null, string gdsMessage = null) => new()
     {
         Success = true,
         Message = message,
@@ -726,7 +726,7 @@ public sealed class FlightSplitPnrResult
         GdsReferenceId = gdsReferenceId,
         PassengersSplit = passengersSplit,
         SplitAt = timestamp,
-        NewFlightBookingId = newTransactionId,
+        NewFlightBookingId = newFlightBookingId,
         GdsMessage = gdsMessage
     };
     

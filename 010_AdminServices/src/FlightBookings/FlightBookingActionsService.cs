@@ -1971,7 +1971,7 @@ namespace Admin.Services.FlightBookings
                     gdsReferenceId:      gdsResult.GdsReferenceId,
                     passengersSplit:     splitIdSet.Count,
                     timestamp:           splitTimestamp,
-                    newTransactionId:    null,
+                    newFlightBookingId:  null,
                     gdsMessage:          gdsResult.Message);
             }
             catch (Exception ex)
