@@ -74,9 +74,9 @@ public class TaxDefinitionService : ITaxDefinitionService
         {
             // A positive return is taken as success and reported as the Id, for example 17 gives
             // Id 17.
-            long rows = await _repository.Save(req, userName);
-            return rows > 0
-                ? new TaxDefinitionSaveResult { Success = true, Id = rows, Message = req.Id > 0 ? "Updated successfully" : "Saved successfully" }
+            long savedId = await _repository.Save(req, userName);
+            return savedId > 0
+                ? new TaxDefinitionSaveResult { Success = true, Id = savedId, Message = req.Id > 0 ? "Updated successfully" : "Saved successfully" }
                 : new TaxDefinitionSaveResult { Success = false, Message = "Save failed" };
         }
         catch (Exception ex)

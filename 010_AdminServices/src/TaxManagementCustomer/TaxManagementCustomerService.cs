@@ -83,14 +83,14 @@ namespace Admin.Services.TaxManagementCustomer
             {
                 // The repository's return value is used both as the test for success and as the
                 // saved id.
-                long rows = await _repository.Save(req, userName);
+                long savedId = await _repository.Save(req, userName);
                 // For example, a return of 42 gives Success true and Id 42. The message depends
                 // only on whether the request carried an Id, not on what the repository returned.
-                return rows > 0
+                return savedId > 0
                     ? new TaxCustomerSaveResult
                     {
                         Success = true,
-                        Id      = rows,
+                        Id      = savedId,
                         Message = req.Id > 0 ? "Updated successfully" : "Saved successfully",
                     }
                     : new TaxCustomerSaveResult { Success = false, Message = "Save failed" };
