@@ -10,6 +10,7 @@
  */
 using System.Collections.Generic;
 using System;
+using Admin.DataTypes.DataKinds;
 
 namespace Admin.Services.FlightBookings;
 
@@ -309,7 +310,7 @@ public sealed class FlightBookingActionContext
     /// </summary>
     public long TransactionId { get; init; }
     public long TransactionTypeDetailId { get; init; }
-    public int TransactionTypeId { get; init; } = 1; // Default to flight
+    public int TransactionTypeId { get; init; } = (int)TransactionType.Flight;
     /// <summary>
     /// Culture defaults to "en" and IsB2bTicket to true, so an initializer that omits them gets
     /// those values rather than null or false; the other flags default to false.
@@ -712,12 +713,12 @@ public sealed class FlightSplitPnrResult
     public string GdsMessage { get; init; }
     
     /// <summary>
-    /// newTransactionId and gdsMessage are optional, so Ok(msg, "ABC123", refId, 2, now) yields
+    /// newFlightBookingId and gdsMessage are optional, so Ok(msg, "ABC123", refId, 2, now) yields
     /// PassengersSplit 2 with NewFlightBookingId null. On success only timestamp is always set, along
     /// with the PNR, reference and count passed in.
     /// </summary>
     public static FlightSplitPnrResult Ok(string message, string newSupplierPnr, string gdsReferenceId, 
-        int passengersSplit, DateTime timestamp, long? newTransactionId = null, string gdsMessage = null) => new()
+        int passengersSplit, DateTime timestamp, long? newFlightBookingId = null, string gdsMessage = null) => new()
     {
         Success = true,
         Message = message,
@@ -725,7 +726,7 @@ public sealed class FlightSplitPnrResult
         GdsReferenceId = gdsReferenceId,
         PassengersSplit = passengersSplit,
         SplitAt = timestamp,
-        NewFlightBookingId = newTransactionId,
+        NewFlightBookingId = newFlightBookingId,
         GdsMessage = gdsMessage
     };
     
