@@ -34,15 +34,14 @@ public class OfflineHotelBookingController : ControllerBase
 
     /// <summary>
     /// With no current user, each part falls back to 0 or an empty name. The agency is the first
-    /// entry of AgencyId, so [7, 9] gives 7 and an empty list gives 0. userBranchsId holds the
-    /// UserId.
+    /// entry of AgencyId, so [7, 9] gives 7 and an empty list gives 0.
     /// </summary>
-    private (long userBranchsId, string userName, int branchVal, int agencyVal) Caller()
+    private (long userId, string userName, int branchId, int agencyId) Caller()
     {
         var u = _current.Current();
-        var agencyVal = u?.AgencyId?.FirstOrDefault() ?? 0;
+        var agencyId = u?.AgencyId?.FirstOrDefault() ?? 0;
         return ((long)(u?.UserId ?? 0), u?.UserName ?? string.Empty,
-                u?.IATABranchId ?? 0, agencyVal);
+                u?.IATABranchId ?? 0, agencyId);
     }
 
     [HttpPost("list")]
