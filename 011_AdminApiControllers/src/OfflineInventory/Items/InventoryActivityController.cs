@@ -36,11 +36,11 @@ public class InventoryActivityController : ControllerBase
     public async Task<ActionResult<ApiResponse<InventoryActivityLookupsDTO>>> Lookups()
     {
         var current = _current.Current();
-        // A caller counts as a client only when a current user exists and its customer types
-        // contain SuperAdmin (0). With no user, isClient is false and the branch id passed on is
-        // null.
-        var isClient = current is not null && current.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
-        var data = await _service.GetBootstrapLookups(current?.IATABranchId, isClient);
+        // A caller counts as a super admin only when a current user exists and its customer types
+        // contain SuperAdmin (0). With no user, isSuperAdmin is false and the branch id passed on
+        // is null.
+        var isSuperAdmin = current is not null && current.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
+        var data = await _service.GetBootstrapLookups(current?.IATABranchId, isSuperAdmin);
         return Ok(Envelope.Ok(data));
     }
 

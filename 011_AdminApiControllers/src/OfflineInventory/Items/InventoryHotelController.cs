@@ -35,9 +35,9 @@ public class InventoryHotelController : ControllerBase
     public async Task<ActionResult<ApiResponse<InventoryHotelLookupsDTO>>> Lookups()
     {
         var current = _current.Current();
-        // isClient is false and the branch id is null when no current user is resolved.
-        var isClient = current is not null && current.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
-        var data = await _service.GetBootstrapLookups(current?.IATABranchId, isClient);
+        // isSuperAdmin is false and the branch id is null when no current user is resolved.
+        var isSuperAdmin = current is not null && current.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
+        var data = await _service.GetBootstrapLookups(current?.IATABranchId, isSuperAdmin);
         return Ok(Envelope.Ok(data));
     }
 

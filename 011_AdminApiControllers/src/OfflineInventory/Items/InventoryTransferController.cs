@@ -35,12 +35,12 @@ public class InventoryTransferController : ControllerBase
     [HttpPost("lookups")]
     public async Task<ActionResult<ApiResponse<InventoryTransferLookupsDTO>>> Lookups()
     {
-        // hideIata is true only when a user exists and their CustomerType contains 0. For example,
-        // [0, 2] gives true and [1] gives false. With no user it is false and the branch id sent
-        // is null.
+        // isSuperAdmin is true only when a user exists and their CustomerType contains 0. For
+        // example, [0, 2] gives true and [1] gives false. With no user it is false and the branch
+        // id sent is null.
         var user = _current.Current();
-        var hideIata = user is not null && user.CustomerType.Contains(0);
-        var result = await _service.GetBootstrapLookups(user?.IATABranchId, hideIata);
+        var isSuperAdmin = user is not null && user.CustomerType.Contains(0);
+        var result = await _service.GetBootstrapLookups(user?.IATABranchId, isSuperAdmin);
         return Ok(Envelope.Ok(result));
     }
 
