@@ -67,8 +67,8 @@ public class CurrencyController : ControllerBase
     {
         var u = _current.Current();
         body.UserName = u.UserName;
-        var isB2c = u.CustomerType.Contains(CustomerTypes.B2C);
-        if (!isB2c) body.IATABranchId = u.IATABranchId;
+        var isSuperAdmin = u.CustomerType.Contains(CustomerTypes.B2C);
+        if (!isSuperAdmin) body.IATABranchId = u.IATABranchId;
         var result = await _svc.Save(body);
         return result.Success ? Ok(Envelope.Ok(result.Message ?? "Saved"))
                               : Ok(Envelope.Fail(result.Message, "400", null));

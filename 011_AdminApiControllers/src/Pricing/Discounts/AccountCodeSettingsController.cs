@@ -57,8 +57,8 @@ namespace AdminApi.Controllers.Pricing.Discounts
         [HttpPost("save")]
         public async Task<ActionResult<ApiResponse<SaveResultLong>>> Save([FromBody] SaveAccountCodeSettingsRequest body)
         {
-            var (branchId, isB2b, userName) = UserScope();
-            var r = await _service.Save(body, userName, branchId, isB2b);
+            var (branchId, isSuperAdmin, userName) = UserScope();
+            var r = await _service.Save(body, userName, branchId, isSuperAdmin);
             // On failure only the service's message is returned, with no id. On success the saved
             // row's id comes back with that message.
             if (!r.Success) return Ok(Envelope.Fail(r.Message));

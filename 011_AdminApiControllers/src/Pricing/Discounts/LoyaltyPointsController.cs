@@ -25,7 +25,7 @@ public class LoyaltyPointsController : ControllerBase
         _current = current;
     }
 
-    private (int? userBranchId, bool isB2b, bool isB2c) UserScope()
+    private (int? userBranchId, bool isTravelAgent, bool isSuperAdmin) UserScope()
     {
         var u = _current.Current();
         return (u.IATABranchId, u.CustomerType.Contains(CustomerTypes.B2B), u.CustomerType.Contains(CustomerTypes.B2C));
@@ -36,7 +36,7 @@ public class LoyaltyPointsController : ControllerBase
         => Ok(Envelope.Ok<IReadOnlyList<LoyaltyPointsRow>>(
             await _svc.GetList(body?.IataBranchId ?? 0, body?.AgencyId ?? 0, body?.TransactionTypeId ?? 0,
                 body?.ShowCurrent ?? true, body?.ShowPrevious ?? false, body?.LoyaltyType ?? 0,
-                UserScope().userBranchId, UserScope().isB2b)));
+                UserScope().userBranchId, UserScope().isTravelAgent)));
 
     [HttpPost("{id:long}")]
     public async Task<ActionResult<ApiResponse<LoyaltyPointsRow>>> GetById(long id)
@@ -50,7 +50,7 @@ public class LoyaltyPointsController : ControllerBase
     public async Task<ActionResult<ApiResponse<SaveResultLong>>> Save([FromBody] SaveLoyaltyPointsRequest body)
     {
         var u = UserScope();
-        var result = await _svc.Save(body, u.userBranchId, u.isB2c);
+        var result = await _svc.Save(body, u.userBranchId, u.isSuperAdmin);
         return result.Success ? Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message))
                               : Ok(Envelope.Fail(result.Message, "400", null));
     }

@@ -25,11 +25,11 @@ public class AdditionalServiceMarkupController : ControllerBase
         _current = current;
     }
 
-    private (int? iataBranchId, bool fscAllowed) UserScope()
+    private (int? iataBranchId, bool isSuperAdmin) UserScope()
     {
         var user = _current.Current();
-        var fscAllowed = user.CustomerType.Contains(0);
-        return (user.IATABranchId, fscAllowed);
+        var isSuperAdmin = user.CustomerType.Contains(0);
+        return (user.IATABranchId, isSuperAdmin);
     }
 
     [HttpPost("list")]
@@ -52,8 +52,8 @@ public class AdditionalServiceMarkupController : ControllerBase
     public async Task<ActionResult<ApiResponse<Admin.Models.Common.SaveResult>>> Save(
         [FromBody] SaveAdditionalServiceMarkupRequest body)
     {
-        var (iataBranchId, fscAllowed) = UserScope();
-        var result = await _service.Save(body, iataBranchId, fscAllowed);
+        var (iataBranchId, isSuperAdmin) = UserScope();
+        var result = await _service.Save(body, iataBranchId, isSuperAdmin);
         if (!result.Success)
             return Ok(Envelope.Fail(result.Message, "400"));
         return Ok(Envelope.Ok(new Admin.Models.Common.SaveResult { Id = result.DiscountId }, result.Message));

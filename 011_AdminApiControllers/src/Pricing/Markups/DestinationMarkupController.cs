@@ -38,19 +38,19 @@ public class DestinationMarkupController : ControllerBase
         _appSettings = appSettings.Value;
     }
 
-    private (int? iataBranchId, bool extBsAllowed, bool fscAllowed, string userName) UserScope()
+    private (int? iataBranchId, bool extBsAllowed, bool isSuperAdmin, string userName) UserScope()
     {
         var user = _current.Current();
         var extBs = user.CustomerType.Contains(1);
-        var fsc = user.CustomerType.Contains(0);
-        return (user.IATABranchId, extBs, fsc, user.UserName);
+        var isSuperAdmin = user.CustomerType.Contains(0);
+        return (user.IATABranchId, extBs, isSuperAdmin, user.UserName);
     }
 
     [HttpPost("lookups")]
     public async Task<ActionResult<ApiResponse<DestinationMarkupLookupsDTO>>> Lookups()
     {
-        var (iataBranchId, _, fscAllowed, _) = UserScope();
-        var data = await _service.GetBootstrapLookups(iataBranchId, fscAllowed);
+        var (iataBranchId, _, isSuperAdmin, _) = UserScope();
+        var data = await _service.GetBootstrapLookups(iataBranchId, isSuperAdmin);
         return Ok(Envelope.Ok(data));
     }
 
@@ -79,7 +79,7 @@ public class DestinationMarkupController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<DestinationMarkupListRow>>>> GetList(
         [FromBody] GetDestinationMarkupListRequest body)
     {
-        var (iataBranchId, extBsAllowed, fscAllowed, _) = UserScope();
+        var (iataBranchId, extBsAllowed, isSuperAdmin, _) = UserScope();
         var currencyFilter = _scopeFilter.GetCurrencyFilter();
         var iataBranchIdFilter = _scopeFilter.GetAgencyFilter();
 
@@ -117,15 +117,15 @@ public class DestinationMarkupController : ControllerBase
     public async Task<ActionResult<ApiResponse<Admin.Models.Common.SaveResult>>> Save(
         [FromBody] SaveDestinationMarkupRequest body)
     {
-        var (iataBranchId, _, fscAllowed, userName) = UserScope();
-        var isMultigwsEnabled = fscAllowed || _perms.Has("Disable Name From Markup Discount");
+        var (iataBranchId, _, isSuperAdmin, userName) = UserScope();
+        var isMultigwsEnabled = isSuperAdmin || _perms.Has("Disable Name From Markup Discount");
 
-        if (!(_appSettings.EnableMultiGWS || fscAllowed) && !_perms.Has("Activate Point Of Sale"))
+        if (!(_appSettings.EnableMultiGWS || isSuperAdmin) && !_perms.Has("Activate Point Of Sale"))
         {
             body.HapId = 0;
         }
 
-        var result = await _service.Save(body, userName, iataBranchId, fscAllowed, isMultigwsEnabled);
+        var result = await _service.Save(body, userName, iataBranchId, isSuperAdmin, isMultigwsEnabled);
         if (!result.Success)
             return Ok(Envelope.Fail(result.Message, "400"));
         return Ok(Envelope.Ok(new Admin.Models.Common.SaveResult { Id = result.DiscountId }, result.Message));

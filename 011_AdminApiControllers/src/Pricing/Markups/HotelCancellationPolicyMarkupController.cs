@@ -23,11 +23,11 @@ public class HotelCancellationPolicyMarkupController : ControllerBase
         _current = current;
     }
 
-    private (int? iataBranchId, bool isIatcUser, string userName) UserScope()
+    private (int? iataBranchId, bool isSuperAdmin, string userName) UserScope()
     {
         var u = _current.Current();
-        var isIatc = u.CustomerType.Contains(0);
-        return (u.IATABranchId, isIatc, u.UserName);
+        var isSuperAdmin = u.CustomerType.Contains(0);
+        return (u.IATABranchId, isSuperAdmin, u.UserName);
     }
 
     [HttpPost("list")]
@@ -48,8 +48,8 @@ public class HotelCancellationPolicyMarkupController : ControllerBase
     [HttpPost("save")]
     public async Task<ActionResult<ApiResponse<SaveResult>>> Save([FromBody] SaveHotelCancellationPolicyMarkupRequest body)
     {
-        var (branchId, isIatcUser, userName) = UserScope();
-        var result = await _service.Save(body, userName, branchId, isIatcUser);
+        var (branchId, isSuperAdmin, userName) = UserScope();
+        var result = await _service.Save(body, userName, branchId, isSuperAdmin);
         if (!result.Success) return Ok(Envelope.Fail(result.Message));
         return Ok(Envelope.Ok(new SaveResult { Id = result.DiscountId }, result.Message));
     }

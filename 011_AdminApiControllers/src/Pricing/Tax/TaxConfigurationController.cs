@@ -34,15 +34,15 @@ public class TaxConfigurationController : ControllerBase
 
     /// <summary>
     /// Builds the caller's scope from the current user. isIata is set when CustomerType contains 1
-    /// and isAgent when it contains 0. A user whose CustomerType holds both values gets both flags
-    /// true, and one holding neither gets both false.
+    /// and isSuperAdmin when it contains 0. A user whose CustomerType holds both values gets both
+    /// flags true, and one holding neither gets both false.
     /// </summary>
-    private (long UserId, int? IataBranchId, bool IsIataCustomer, bool IsAgentCustomer, string UserName) UserScope()
+    private (long UserId, int? IataBranchId, bool IsIataCustomer, bool IsSuperAdmin, string UserName) UserScope()
     {
         var u = _current.Current();
         var isIata = u.CustomerType.Contains(1);
-        var isAgent = u.CustomerType.Contains(0);
-        return (u.UserId, u.IATABranchId, isIata, isAgent, u.UserName);
+        var isSuperAdmin = u.CustomerType.Contains(0);
+        return (u.UserId, u.IATABranchId, isIata, isSuperAdmin, u.UserName);
     }
 
     [HttpPost("list")]
@@ -73,10 +73,10 @@ public class TaxConfigurationController : ControllerBase
     [HttpPost("save")]
     public async Task<ActionResult<ApiResponse<SaveResult>>> Save([FromBody] SaveTaxConfigurationRequest body)
     {
-        var (userId, branch, _, isAgent, userName) = UserScope();
-        // Save receives isAgent, where GetList passes isIata. The service's message is passed back
-        // on both success and failure.
-        var result = await _svc.Save(body, userId, userName, branch, isAgent);
+        var (userId, branch, _, isSuperAdmin, userName) = UserScope();
+        // Save receives isSuperAdmin, where GetList passes isIata. The service's message is passed
+        // back on both success and failure.
+        var result = await _svc.Save(body, userId, userName, branch, isSuperAdmin);
         if (!result.Success) return Ok(Envelope.Fail(result.Message));
         return Ok(Envelope.Ok(new SaveResult { Id = result.Id }, result.Message));
     }
