@@ -118,14 +118,14 @@ public class DestinationMarkupController : ControllerBase
         [FromBody] SaveDestinationMarkupRequest body)
     {
         var (iataBranchId, _, isSuperAdmin, userName) = UserScope();
-        var isMultigwsEnabled = isSuperAdmin || _perms.Has("Disable Name From Markup Discount");
+        var nameOptional = isSuperAdmin || _perms.Has("Disable Name From Markup Discount");
 
         if (!(_appSettings.EnableMultiGWS || isSuperAdmin) && !_perms.Has("Activate Point Of Sale"))
         {
             body.HapId = 0;
         }
 
-        var result = await _service.Save(body, userName, iataBranchId, isSuperAdmin, isMultigwsEnabled);
+        var result = await _service.Save(body, userName, iataBranchId, isSuperAdmin, nameOptional);
         if (!result.Success)
             return Ok(Envelope.Fail(result.Message, "400"));
         return Ok(Envelope.Ok(new Admin.Models.Common.SaveResult { Id = result.DiscountId }, result.Message));
