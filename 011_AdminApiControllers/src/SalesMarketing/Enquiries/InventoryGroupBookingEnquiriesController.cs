@@ -58,8 +58,8 @@ public class InventoryGroupBookingEnquiriesController : ControllerBase
     {
         // If no current user or user name is resolved, the literal "admin" is recorded as the one
         // who made the change.
-        var current = _current.Current()?.UserName ?? "admin";
-        var r = await _service.Save(body, current);
+        var currentUserName = _current.Current()?.UserName ?? "admin";
+        var r = await _service.Save(body, currentUserName);
         return Ok(Envelope.Ok(r));
     }
 

@@ -69,9 +69,9 @@ public class InventoryPackageEnquiriesController : ControllerBase
     public async Task<ActionResult<ApiResponse<InventoryPackageEnquiryActionResult>>> Save([FromBody] InventoryPackageEnquirySaveRequest body)
     {
         // The name and the agency are resolved separately, so the user accessor is called twice.
-        var current = _current.Current()?.UserName ?? "admin";
+        var currentUserName = _current.Current()?.UserName ?? "admin";
         var agencyId = CurrentAgencyId();
-        var r = await _service.Save(body, current, agencyId);
+        var r = await _service.Save(body, currentUserName, agencyId);
         return Ok(Envelope.Ok(r));
     }
 
