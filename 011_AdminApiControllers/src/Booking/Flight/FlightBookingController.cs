@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Security.Claims;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Models.Requests.FlightBooking;
@@ -160,7 +161,7 @@ public class FlightBookingController : ControllerBase
             TransactionId = detail.Header.TransactionId > 0
                 ? detail.Header.TransactionId
                 : flightBookingId,
-            TransactionTypeId = 1, // FixedConstants.TransactionType.Flight
+            TransactionTypeId = (int)TransactionType.Flight,
             TransactionTypeDetailId = body?.TransactionTypeDetailId ?? 0,
             Culture = string.IsNullOrWhiteSpace(body?.Culture) ? "en" : body!.Culture!,
             HidePrice = body?.HidePrice ?? false,

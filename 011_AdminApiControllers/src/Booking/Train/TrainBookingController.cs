@@ -1,5 +1,6 @@
 using AdminApi.Auth;
 using AdminApi.Filters;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Models.Requests.TrainBooking;
@@ -39,7 +40,7 @@ public class TrainBookingController : ControllerBase
         var detail = await _repository.GetDetail(
             transactionId,
             body?.TransactionTypeDetailId ?? 0,
-            body?.TransactionTypeId ?? 13);
+            body?.TransactionTypeId ?? (int)TransactionType.Rail);
         if (!BookingAccess.CanSee(_scope, detail.Header.IATABranchId, detail.Header.AgencyId))
         {
             var me = _current.Current();
