@@ -39,7 +39,7 @@ public class InventoryTransferController : ControllerBase
         // example, [0, 2] gives true and [1] gives false. With no user it is false and the branch
         // id sent is null.
         var user = _current.Current();
-        var isSuperAdmin = user is not null && user.CustomerType.Contains(0);
+        var isSuperAdmin = user is not null && user.CustomerType.Contains((int)Admin.DataTypes.DataKinds.CustomerType.SuperAdmin);
         var result = await _service.GetBootstrapLookups(user?.IATABranchId, isSuperAdmin);
         return Ok(Envelope.Ok(result));
     }
