@@ -5,6 +5,7 @@
  * Outcomes travel in the Envelope with HTTP 200, and a missing row is flagged by the code "404"
  * inside it.
  */
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Services.AccountCodeSettings;
@@ -38,7 +39,7 @@ namespace AdminApi.Controllers.Pricing.Discounts
         private (int?, bool, string) UserScope()
         {
             var u = _current.Current()!;
-            return (u.IATABranchId, u.CustomerType.Contains(0), u.UserName);
+            return (u.IATABranchId, u.CustomerType.Contains((int)CustomerType.SuperAdmin), u.UserName);
         }
 
         [HttpPost("list")]

@@ -1,3 +1,4 @@
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Services.DealManagement;
@@ -27,8 +28,8 @@ public class DealManagementController : ControllerBase
     {
         var cur = _current.Current();
         var ct = cur.CustomerType;
-        var isCustomer = ct.Contains(1);
-        var isAdmin = ct.Contains(0);
+        var isCustomer = ct.Contains((int)CustomerType.SubBranch);
+        var isAdmin = ct.Contains((int)CustomerType.SuperAdmin);
         return (cur.IATABranchId, isCustomer, isAdmin, cur.UserName);
     }
 

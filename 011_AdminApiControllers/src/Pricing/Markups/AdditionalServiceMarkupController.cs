@@ -1,3 +1,4 @@
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Services.AdditionalServiceMarkup;
@@ -28,7 +29,7 @@ public class AdditionalServiceMarkupController : ControllerBase
     private (int? iataBranchId, bool isSuperAdmin) UserScope()
     {
         var user = _current.Current();
-        var isSuperAdmin = user.CustomerType.Contains(0);
+        var isSuperAdmin = user.CustomerType.Contains((int)CustomerType.SuperAdmin);
         return (user.IATABranchId, isSuperAdmin);
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.DTO.Configuration;
 using Admin.Models.Common;
@@ -41,8 +42,8 @@ public class DestinationMarkupController : ControllerBase
     private (int? iataBranchId, bool extBsAllowed, bool isSuperAdmin, string userName) UserScope()
     {
         var user = _current.Current();
-        var extBs = user.CustomerType.Contains(1);
-        var isSuperAdmin = user.CustomerType.Contains(0);
+        var extBs = user.CustomerType.Contains((int)CustomerType.SubBranch);
+        var isSuperAdmin = user.CustomerType.Contains((int)CustomerType.SuperAdmin);
         return (user.IATABranchId, extBs, isSuperAdmin, user.UserName);
     }
 

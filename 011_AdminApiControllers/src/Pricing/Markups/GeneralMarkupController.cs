@@ -1,3 +1,4 @@
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.DTO.Configuration;
 using Admin.Models.Common;
@@ -40,8 +41,8 @@ public class GeneralMarkupController : ControllerBase
     private (int? iataBranchId, bool isIatcUser, bool isAdminUser, string userName, int companyId) UserScope()
     {
         var u = _current.Current();
-        var isIatc = u.CustomerType.Contains(1); // IATC
-        var isAdmin = u.CustomerType.Contains(0);
+        var isIatc = u.CustomerType.Contains((int)CustomerType.SubBranch); // IATC
+        var isAdmin = u.CustomerType.Contains((int)CustomerType.SuperAdmin);
         return (u.IATABranchId, isIatc, isAdmin, u.UserName, u.CompanyId);
     }
 

@@ -1,3 +1,4 @@
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Services.HotelCancellationPolicyMarkup;
@@ -26,7 +27,7 @@ public class HotelCancellationPolicyMarkupController : ControllerBase
     private (int? iataBranchId, bool isSuperAdmin, string userName) UserScope()
     {
         var u = _current.Current();
-        var isSuperAdmin = u.CustomerType.Contains(0);
+        var isSuperAdmin = u.CustomerType.Contains((int)CustomerType.SuperAdmin);
         return (u.IATABranchId, isSuperAdmin, u.UserName);
     }
 

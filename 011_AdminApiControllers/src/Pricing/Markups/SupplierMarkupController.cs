@@ -1,3 +1,4 @@
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Models.Requests.SupplierMarkup;
@@ -27,8 +28,8 @@ public class SupplierMarkupController : ControllerBase
     private (int? iataBranchId, bool isIatcUser, bool isAdminUser, string userName) UserScope()
     {
         var u = _current.Current();
-        var isIatc = u.CustomerType.Contains(1);
-        var isAdmin = u.CustomerType.Contains(0);
+        var isIatc = u.CustomerType.Contains((int)CustomerType.SubBranch);
+        var isAdmin = u.CustomerType.Contains((int)CustomerType.SuperAdmin);
         return (u.IATABranchId, isIatc, isAdmin, u.UserName);
     }
 

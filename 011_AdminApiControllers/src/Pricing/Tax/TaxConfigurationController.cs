@@ -6,6 +6,7 @@
  */
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Models.Requests.TaxConfiguration;
@@ -40,8 +41,8 @@ public class TaxConfigurationController : ControllerBase
     private (long UserId, int? IataBranchId, bool IsIataCustomer, bool IsSuperAdmin, string UserName) UserScope()
     {
         var u = _current.Current();
-        var isIata = u.CustomerType.Contains(1);
-        var isSuperAdmin = u.CustomerType.Contains(0);
+        var isIata = u.CustomerType.Contains((int)CustomerType.SubBranch);
+        var isSuperAdmin = u.CustomerType.Contains((int)CustomerType.SuperAdmin);
         return (u.UserId, u.IATABranchId, isIata, isSuperAdmin, u.UserName);
     }
 
