@@ -45,8 +45,7 @@ public class PushNotificationController : ControllerBase
     [HttpPost("save")]
     public async Task<ActionResult<ApiResponse<object>>> Save([FromBody] PushNotificationItemDTO body)
     {
-        // The nullable cast lets a missing current user become 0 instead of throwing.
-        var userId = (int?)_current.Current()?.UserId ?? 0;
+        var userId = _current.Current()?.UserId ?? 0;
         var id = await _service.Save(body, userId);
         // Any returned id of 0 or less counts as failure; a returned id of 42 answers "Saved
         // (id=42)".
@@ -57,7 +56,7 @@ public class PushNotificationController : ControllerBase
     [HttpPost("{id:long}/toggle")]
     public async Task<ActionResult<ApiResponse<object>>> Toggle(long id, [FromBody] TogglePushNotificationRequest body)
     {
-        var userId = (int?)_current.Current()?.UserId ?? 0;
+        var userId = _current.Current()?.UserId ?? 0;
         // An empty body sends IsActive false, so the notification is set inactive rather than
         // flipped.
         var ok = await _service.ToggleActive(id, body?.IsActive ?? false, userId);
@@ -74,7 +73,7 @@ public class PushNotificationController : ControllerBase
     [HttpPost("history/clear")]
     public async Task<ActionResult<ApiResponse<object>>> ClearHistory()
     {
-        var userId = (int?)_current.Current()?.UserId ?? 0;
+        var userId = _current.Current()?.UserId ?? 0;
         // The whole history is cleared in one call, and only the boolean result decides which
         // message is returned.
         var ok = await _service.ClearHistory(userId);
