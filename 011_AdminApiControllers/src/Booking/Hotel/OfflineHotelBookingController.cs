@@ -40,7 +40,7 @@ public class OfflineHotelBookingController : ControllerBase
     {
         var u = _current.Current();
         var agencyId = u?.AgencyId?.FirstOrDefault() ?? 0;
-        return ((long)(u?.UserId ?? 0), u?.UserName ?? string.Empty,
+        return (u?.UserId ?? 0, u?.UserName ?? string.Empty,
                 u?.IATABranchId ?? 0, agencyId);
     }
 

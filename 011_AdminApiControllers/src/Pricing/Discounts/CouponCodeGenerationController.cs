@@ -54,7 +54,7 @@ public class CouponCodeGenerationController : ControllerBase
     public async Task<ActionResult<ApiResponse<object>>> Save([FromBody] CouponCodeSaveRequest body)
     {
         var cur = _current.Current();
-        var userId = (long)(cur?.UserId ?? 0);
+        var userId = cur?.UserId ?? 0;
         if (body == null) return Ok(Envelope.Fail("Body required", "400"));
         var ok = await _service.Save(body, userId);
         return ok
@@ -66,7 +66,7 @@ public class CouponCodeGenerationController : ControllerBase
     public async Task<ActionResult<ApiResponse<object>>> Disable(long couponHeaderId)
     {
         var cur = _current.Current();
-        var userId = (long)(cur?.UserId ?? 0);
+        var userId = cur?.UserId ?? 0;
         var ok = await _service.Disable(couponHeaderId, userId);
         return ok ? Ok(Envelope.Ok("Disabled")) : Ok(Envelope.Fail("Disable failed", "400"));
     }
@@ -75,7 +75,7 @@ public class CouponCodeGenerationController : ControllerBase
     public async Task<ActionResult<ApiResponse<object>>> Delete(long couponHeaderId)
     {
         var cur = _current.Current();
-        var userId = (long)(cur?.UserId ?? 0);
+        var userId = cur?.UserId ?? 0;
         var ok = await _service.Delete(couponHeaderId, userId);
         return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Delete failed", "400"));
     }

@@ -57,7 +57,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         public async Task<ActionResult<ApiResponse<object>>> Save([FromBody] AfterSalesPaymentSettingsSaveRequest body)
         {
             // With no current user, or a null UserId, the service receives 0 as the acting user.
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.Save(body, userId);
             if (!ok)
             {
@@ -70,7 +70,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("{id:long}/delete")]
         public async Task<ActionResult<ApiResponse<object>>> Delete(long id)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.Delete(id, userId);
             if (!ok)
             {

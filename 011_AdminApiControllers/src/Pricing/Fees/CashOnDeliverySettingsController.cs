@@ -55,7 +55,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         {
             // Only the user id travels with the body; the controller does not check the body
             // before handing it to SaveAirlineSettings.
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.SaveAirlineSettings(body, userId);
             return ok ? Ok(Envelope.Ok("Saved")) : Ok(Envelope.Fail("Save failed"));
         }
@@ -83,7 +83,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("timeslots")]
         public async Task<ActionResult<ApiResponse<object>>> SaveTimeSlot([FromBody] TimeSlotRequest body)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             // The request is unpacked into its fields, so the service never sees the
             // TimeSlotRequest itself; TimeId is passed along with the times and capacity.
             var ok = await _service.SaveTimeSlot(body.TimeId, body.FromTime, body.ToTime, body.Capacity, userId);
@@ -93,7 +93,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("timeslots/{id:long}/delete")]
         public async Task<ActionResult<ApiResponse<object>>> DeleteTimeSlot(long id)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.DeleteTimeSlot(id, userId);
             return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Delete failed"));
         }
@@ -124,7 +124,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("servicecharges")]
         public async Task<ActionResult<ApiResponse<object>>> SaveServiceCharge([FromBody] ServiceChargeRequest body)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             // The save is keyed by the city and area ids from the body together with the charge
             // amount. No row id is sent, so the service works from CityID and AreaID alone.
             var ok = await _service.SaveServiceCharge(body.CityID, body.AreaID, body.ServiceCharge, userId);
@@ -134,7 +134,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("servicecharges/{id:long}/delete")]
         public async Task<ActionResult<ApiResponse<object>>> DeleteServiceCharge(long id)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.DeleteServiceCharge(id, userId);
             return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Delete failed"));
         }

@@ -47,7 +47,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("save")]
         public async Task<ActionResult<ApiResponse<object>>> Save([FromBody] ConvenienceFeeSettingsSaveRequest body)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             // Current() is read a second time for the name; with no current user the name is null
             // and the id is 0.
             var userName = _current.Current()?.UserName;
@@ -65,7 +65,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("{id:int}/disable")]
         public async Task<ActionResult<ApiResponse<object>>> Disable(int id)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.Disable(id, userId);
             if (!ok)
             {
@@ -77,7 +77,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("{id:int}/delete")]
         public async Task<ActionResult<ApiResponse<object>>> Delete(int id)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.Delete(id, userId);
             if (!ok)
             {
