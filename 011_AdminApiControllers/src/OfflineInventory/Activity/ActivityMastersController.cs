@@ -60,10 +60,10 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             // The body is nullable and is passed on without a check, so a null or incomplete body
             // is judged only by the service's result.
             var result = await _service.SaveFeature(body);
-            // A failed save still answers HTTP 200. The payload is cast to ApiResponse<object>, so
+            // A failed save still answers HTTP 200. The payload is an ApiResponse<object?>, so
             // its data type differs from the declared SaveResultLong, and its message is the
             // service's own text.
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             // Only Id is copied into a fresh SaveResultLong, so no other member of the service
             // result reaches the data part of the reply. For example, a result with Id 42 yields
             // data {Id: 42}.
@@ -86,8 +86,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             var ok = await _service.ToggleFeature(id);
             // Failure uses a fixed message and, like every branch here, HTTP 200 rather than an
             // error status.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle feature"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle feature"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         /// <summary>
@@ -100,8 +100,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             var ok = await _service.DeleteFeature(id);
             // A false from the service gives a fixed failure message; a missing row and a failed
             // delete look the same to the caller.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete feature"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete feature"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         // --- Age ranges ---
@@ -124,7 +124,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             var result = await _service.SaveAgeRange(body);
             // Failure path matches the feature save: HTTP 200, object-typed payload, service
             // message.
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             // As with features, only the Id is copied out of the service result.
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
@@ -147,7 +147,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             // Tour category saves follow the same pattern: body passed unchecked, failure sent as
             // 200 with the service message.
             var result = await _service.SaveTourCategory(body);
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
         }
@@ -158,8 +158,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             // Toggle and delete for each list below each call their own service method, so one
             // list's failure never affects another.
             var ok = await _service.ToggleTourCategory(id);
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle tour category"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle tour category"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/tourcategories/{id:long}")]
@@ -168,8 +168,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
             var ok = await _service.DeleteTourCategory(id);
             // The failure text names the list, which is the only way a caller can tell which kind
             // of delete failed.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete tour category"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete tour category"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         // --- Tour types ---
@@ -187,7 +187,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var result = await _service.SaveTourType(body);
             // The failure reply keeps the service message word for word.
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
         }
@@ -197,8 +197,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.ToggleTourType(id);
             // Fixed failure text; the bool result carries no reason.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle tour type"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle tour type"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/tourtypes/{id:long}")]
@@ -206,8 +206,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.DeleteTourType(id);
             // A false result gives the fixed failure message, still with HTTP 200.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete tour type"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete tour type"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         // --- Tour themes ---
@@ -224,7 +224,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         public async Task<ActionResult<ApiResponse<SaveResultLong>>> SaveTourTheme([FromBody] TourThemeMasterDTO? body)
         {
             var result = await _service.SaveTourTheme(body);
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             // Only the Id is returned as data, as for every save.
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
@@ -235,8 +235,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.ToggleTourTheme(id);
             // Same toggle pattern as the lists above, with its own fixed message.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle tour theme"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle tour theme"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/tourthemes/{id:long}")]
@@ -244,8 +244,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.DeleteTourTheme(id);
             // Delete failure is reported only through the envelope.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete tour theme"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete tour theme"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         // --- Tour cities ---
@@ -262,7 +262,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         public async Task<ActionResult<ApiResponse<SaveResultLong>>> SaveTourCity([FromBody] TourCityMasterDTO? body)
         {
             var result = await _service.SaveTourCity(body);
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             // Data is limited to the Id; the message is passed alongside.
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
@@ -273,8 +273,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.ToggleTourCity(id);
             // The route id reaches the service unchanged; any lookup happens there.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle tour city"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle tour city"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/tourcities/{id:long}")]
@@ -282,8 +282,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.DeleteTourCity(id);
             // Fixed delete failure message, HTTP 200.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete tour city"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete tour city"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         // --- Tour regions ---
@@ -300,7 +300,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         public async Task<ActionResult<ApiResponse<SaveResultLong>>> SaveTourRegion([FromBody] TourRegionMasterDTO? body)
         {
             var result = await _service.SaveTourRegion(body);
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             // Only the Id is copied for the reply.
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
@@ -311,8 +311,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.ToggleTourRegion(id);
             // The service's bool is the only signal of success.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle tour region"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle tour region"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/tourregions/{id:long}")]
@@ -320,8 +320,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.DeleteTourRegion(id);
             // Failure text names the region list.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete tour region"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete tour region"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         // --- Theme categories ---
@@ -338,7 +338,7 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         public async Task<ActionResult<ApiResponse<SaveResultLong>>> SaveThemeCategory([FromBody] ThemeCategoryMasterDTO? body)
         {
             var result = await _service.SaveThemeCategory(body);
-            if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+            if (!result.Success) return Ok(Envelope.Fail(result.Message));
             // The last save follows the same Id-only reply.
             var safe = new SaveResultLong { Id = result.Id };
             return Ok(Envelope.Ok<SaveResultLong>(safe, result.Message));
@@ -349,8 +349,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.ToggleThemeCategory(id);
             // Fixed toggle failure message, as for the other lists.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to toggle theme category"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Toggled"));
+            if (!ok) return Ok(Envelope.Fail("Failed to toggle theme category"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/themecategories/{id:long}")]
@@ -358,8 +358,8 @@ namespace AdminApi.Controllers.OfflineInventory.Activity
         {
             var ok = await _service.DeleteThemeCategory(id);
             // Same delete handling as every list: a fixed message and HTTP 200 either way.
-            if (!ok) return Ok((ApiResponse<object?>)Envelope.Fail("Failed to delete theme category"));
-            return Ok((ApiResponse<object?>)Envelope.Ok("Deleted"));
+            if (!ok) return Ok(Envelope.Fail("Failed to delete theme category"));
+            return Ok(Envelope.Ok("Deleted"));
         }
     }
 }

@@ -62,8 +62,8 @@ public class HotelCityRankingController : ControllerBase
         // error.
         var userId = _current.Current()?.UserId ?? 0;
         var success = await _service.Save(body, userId);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Save failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Saved"));
+        if (!success) return Ok(Envelope.Fail("Save failed"));
+        return Ok(Envelope.Ok("Saved"));
     }
 
     [HttpPost("{id:long}/reset")]
@@ -71,7 +71,7 @@ public class HotelCityRankingController : ControllerBase
     {
         var userId = _current.Current()?.UserId ?? 0;
         var success = await _service.Reset(id, userId);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Reset failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Reset"));
+        if (!success) return Ok(Envelope.Fail("Reset failed"));
+        return Ok(Envelope.Ok("Reset"));
     }
 }

@@ -63,7 +63,7 @@ public class HotelMastersController : ControllerBase
         var result = await _service.SaveFacility(body);
         // The failure body is an ApiResponse<object> with no SaveResultLong payload; Ok yields an
         // ActionResult, which converts to the declared return type.
-        if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+        if (!result.Success) return Ok(Envelope.Fail(result.Message));
         // Only Id is copied from the service result into the payload.
         return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
     }
@@ -78,8 +78,8 @@ public class HotelMastersController : ControllerBase
         // The reply reports only success or a fixed failure text, never the resulting active
         // state.
         var success = await _service.ToggleFacility(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle facility"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+        if (!success) return Ok(Envelope.Fail("Failed to toggle facility"));
+        return Ok(Envelope.Ok("Toggled"));
     }
 
     /// <summary>
@@ -90,8 +90,8 @@ public class HotelMastersController : ControllerBase
     {
         // Any false result from the service is reported with this one fixed message.
         var success = await _service.DeleteFacility(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete facility"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!success) return Ok(Envelope.Fail("Failed to delete facility"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 
     // ── Amenities ──────────────────────────────────────────────────────
@@ -109,7 +109,7 @@ public class HotelMastersController : ControllerBase
     {
         // The service result is handled exactly as in the facility save.
         var result = await _service.SaveAmenity(body);
-        if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+        if (!result.Success) return Ok(Envelope.Fail(result.Message));
         return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
     }
 
@@ -117,16 +117,16 @@ public class HotelMastersController : ControllerBase
     public async Task<ActionResult<ApiResponse<object>>> ToggleAmenity(int id)
     {
         var success = await _service.ToggleAmenity(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle amenity"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+        if (!success) return Ok(Envelope.Fail("Failed to toggle amenity"));
+        return Ok(Envelope.Ok("Toggled"));
     }
 
     [HttpDelete("api/hotelamenities/{id:int}")]
     public async Task<ActionResult<ApiResponse<object>>> DeleteAmenity(int id)
     {
         var success = await _service.DeleteAmenity(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete amenity"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!success) return Ok(Envelope.Fail("Failed to delete amenity"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 
     // ── Board types (meal plan types) ──────────────────────────────────
@@ -145,7 +145,7 @@ public class HotelMastersController : ControllerBase
     {
         // A failed save returns the service's own message rather than a fixed text.
         var result = await _service.SaveMealPlanType(body);
-        if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+        if (!result.Success) return Ok(Envelope.Fail(result.Message));
         return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
     }
 
@@ -154,16 +154,16 @@ public class HotelMastersController : ControllerBase
     {
         // Like the other toggles, the reply carries no state, only the outcome.
         var success = await _service.ToggleMealPlanType(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle board type"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+        if (!success) return Ok(Envelope.Fail("Failed to toggle board type"));
+        return Ok(Envelope.Ok("Toggled"));
     }
 
     [HttpDelete("api/hotelboardtypes/{id:int}")]
     public async Task<ActionResult<ApiResponse<object>>> DeleteBoardType(int id)
     {
         var success = await _service.DeleteMealPlanType(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete board type"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!success) return Ok(Envelope.Fail("Failed to delete board type"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 
     // ── Free flow tags ─────────────────────────────────────────────────
@@ -181,7 +181,7 @@ public class HotelMastersController : ControllerBase
     {
         // The tag save returns the service's Id and Message just as the other catalogue saves do.
         var result = await _service.SaveFreeFlowTag(body);
-        if (!result.Success) return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+        if (!result.Success) return Ok(Envelope.Fail(result.Message));
         return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
     }
 
@@ -189,8 +189,8 @@ public class HotelMastersController : ControllerBase
     public async Task<ActionResult<ApiResponse<object>>> ToggleTag(int id)
     {
         var success = await _service.ToggleFreeFlowTag(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle tag"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+        if (!success) return Ok(Envelope.Fail("Failed to toggle tag"));
+        return Ok(Envelope.Ok("Toggled"));
     }
 
     [HttpDelete("api/hotelfreeflowtags/{id:int}")]
@@ -198,7 +198,7 @@ public class HotelMastersController : ControllerBase
     {
         // A false result yields the fixed tag failure text; a true one yields "Deleted".
         var success = await _service.DeleteFreeFlowTag(id);
-        if (!success) return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete tag"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!success) return Ok(Envelope.Fail("Failed to delete tag"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 }

@@ -65,7 +65,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // flag, not the status code; the failure envelope is object-typed, so the declared
             // SaveResultLong type only describes the success reply.
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             // On success the service's Id and Message both go back to the caller, for example Id
             // 42 with the service's message becomes a SaveResultLong whose Id is 42.
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
@@ -82,8 +82,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // produce the same fixed failure text.
             var ok = await _service.ToggleRoom(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle room"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle room"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         /// <summary>
@@ -97,8 +97,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // confirmation text.
             var ok = await _service.DeleteRoom(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete room"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete room"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         [HttpPost("api/hotelimages/list")]
@@ -117,7 +117,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // envelope.
             var result = await _service.SaveImage(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -127,8 +127,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // Image toggling mirrors rooms; the text differs only in naming the image tab.
             var ok = await _service.ToggleImage(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle image"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle image"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hotelimages/{id:long}")]
@@ -137,8 +137,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // A false result becomes a failure envelope with HTTP 200, like every other delete.
             var ok = await _service.DeleteImage(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete image"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete image"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         [HttpPost("api/hotelseasons/list")]
@@ -157,7 +157,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // service's concern.
             var result = await _service.SaveSeason(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -168,8 +168,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // season is now active or inactive.
             var ok = await _service.ToggleSeason(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle season"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle season"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hotelseasons/{id:long}")]
@@ -177,8 +177,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.DeleteSeason(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete season"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete season"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         [HttpPost("api/hotelcancellations/list")]
@@ -197,7 +197,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // show why it failed.
             var result = await _service.SaveCancellation(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -206,8 +206,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.ToggleCancellation(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle cancellation"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle cancellation"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hotelcancellations/{id:long}")]
@@ -215,8 +215,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.DeleteCancellation(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete cancellation"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete cancellation"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         [HttpPost("api/hotelmealplans/list")]
@@ -233,7 +233,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // Success echoes the saved meal plan's Id back to the caller in a SaveResultLong.
             var result = await _service.SaveMealPlan(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -242,8 +242,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.ToggleMealPlan(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle meal plan"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle meal plan"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hotelmealplans/{id:long}")]
@@ -251,8 +251,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.DeleteMealPlan(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete meal plan"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete meal plan"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // either way.
             var result = await _service.SaveSalesStop(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -294,8 +294,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // success or failure.
             var ok = await _service.ToggleSalesStop(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle sales stop"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle sales stop"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hotelsalesstops/{id:long}")]
@@ -303,8 +303,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.DeleteSalesStop(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete sales stop"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete sales stop"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         [HttpPost("api/hotelpaxageranges/list")]
@@ -323,7 +323,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // the standard save contract.
             var result = await _service.SavePaxAgeRange(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -334,8 +334,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // confirmation used by every toggle.
             var ok = await _service.TogglePaxAgeRange(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle pax age range"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle pax age range"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hotelpaxageranges/{id:long}")]
@@ -343,8 +343,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
         {
             var ok = await _service.DeletePaxAgeRange(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete pax age range"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete pax age range"));
+            return Ok(Envelope.Ok("Deleted"));
         }
 
         [HttpPost("api/hoteloffers/list")]
@@ -361,7 +361,7 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // A failed offer save returns the service message in a failure envelope with HTTP 200.
             var result = await _service.SaveOffer(body);
             if (!result.Success)
-                return Ok((ApiResponse<object>)Envelope.Fail(result.Message));
+                return Ok(Envelope.Fail(result.Message));
             return Ok(Envelope.Ok(new SaveResultLong { Id = result.Id }, result.Message));
         }
 
@@ -371,8 +371,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // As with every toggle, only the boolean outcome reaches the client.
             var ok = await _service.ToggleOffer(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle offer"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Toggled"));
+                return Ok(Envelope.Fail("Failed to toggle offer"));
+            return Ok(Envelope.Ok("Toggled"));
         }
 
         [HttpDelete("api/hoteloffers/{id:long}")]
@@ -382,8 +382,8 @@ namespace AdminApi.Controllers.OfflineInventory.Hotel
             // envelope with a fixed message, true a fixed confirmation.
             var ok = await _service.DeleteOffer(id);
             if (!ok)
-                return Ok((ApiResponse<object>)Envelope.Fail("Failed to delete offer"));
-            return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+                return Ok(Envelope.Fail("Failed to delete offer"));
+            return Ok(Envelope.Ok("Deleted"));
         }
     }
 }

@@ -58,10 +58,10 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         public async Task<ActionResult<ApiResponse<SaveResultLong>>> SaveRoute([FromBody] TransferRouteDTO body)
         {
             var res = await _service.SaveRoute(body);
-            // A failed save is cast to ApiResponse<object> and still returned as 200. The
+            // A failed save is returned as an ApiResponse<object?>, still with 200. The
             // null-forgiving Message assumes the service always supplies a message whenever
             // Success is false.
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             // On success only the new or existing id is returned, wrapped in SaveResultLong,
             // together with any message from the service. The saved DTO is not echoed back.
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
@@ -73,7 +73,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             // The service's boolean alone picks the envelope. No failure detail is passed through,
             // so every failed toggle returns the same fixed text.
             var ok = await _service.ToggleRoute(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Toggled")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle route"));
+            return ok ? Ok(Envelope.Ok("Toggled")) : Ok(Envelope.Fail("Failed to toggle route"));
         }
 
         [HttpDelete("api/inventorytransfers/routes/{id:long}")]
@@ -82,7 +82,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             // Deletion follows the same boolean pattern as toggling, but it is bound to the HTTP
             // DELETE verb on the same id path.
             var ok = await _service.DeleteRoute(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete route"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete route"));
         }
 
         // ---- Prices ----
@@ -100,7 +100,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             // Price saves share the route save contract: failure returns the service message in a
             // failed envelope, and success returns only the id.
             var res = await _service.SavePrice(body);
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
         }
 
@@ -110,14 +110,14 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             var ok = await _service.TogglePrice(id);
             // The route, price, supplement, stop-sales, cancellation and waiting-charge groups
             // differ only in their entity name and message text.
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Toggled")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle price"));
+            return ok ? Ok(Envelope.Ok("Toggled")) : Ok(Envelope.Fail("Failed to toggle price"));
         }
 
         [HttpDelete("api/inventorytransfers/prices/{id:long}")]
         public async Task<ActionResult<ApiResponse<object>>> DeletePrice(long id)
         {
             var ok = await _service.DeletePrice(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete price"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete price"));
         }
 
         // ---- Supplements ----
@@ -135,7 +135,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             var res = await _service.SaveSupplement(body);
             // The null-forgiving Message relies on the service filling Message on every failed
             // supplement save.
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
         }
 
@@ -143,14 +143,14 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         public async Task<ActionResult<ApiResponse<object>>> ToggleSupplement(long id)
         {
             var ok = await _service.ToggleSupplement(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Toggled")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle supplement"));
+            return ok ? Ok(Envelope.Ok("Toggled")) : Ok(Envelope.Fail("Failed to toggle supplement"));
         }
 
         [HttpDelete("api/inventorytransfers/supplements/{id:long}")]
         public async Task<ActionResult<ApiResponse<object>>> DeleteSupplement(long id)
         {
             var ok = await _service.DeleteSupplement(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete supplement"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete supplement"));
         }
 
         // ---- StopSales ----
@@ -168,7 +168,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         {
             var res = await _service.SaveStopSales(body);
             // A failed stop-sales save still returns 200 with a failed envelope.
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
         }
 
@@ -176,14 +176,14 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         public async Task<ActionResult<ApiResponse<object>>> ToggleStopSales(long id)
         {
             var ok = await _service.ToggleStopSales(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Toggled")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle stop sales"));
+            return ok ? Ok(Envelope.Ok("Toggled")) : Ok(Envelope.Fail("Failed to toggle stop sales"));
         }
 
         [HttpDelete("api/inventorytransfers/stopsales/{id:long}")]
         public async Task<ActionResult<ApiResponse<object>>> DeleteStopSales(long id)
         {
             var ok = await _service.DeleteStopSales(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete stop sales"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete stop sales"));
         }
 
         // ---- Cancellation ----
@@ -201,7 +201,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         {
             var res = await _service.SaveCancellation(body);
             // Cancellation saves return the same id-only success payload as the other groups.
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
         }
 
@@ -209,14 +209,14 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         public async Task<ActionResult<ApiResponse<object>>> ToggleCancellation(long id)
         {
             var ok = await _service.ToggleCancellation(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Toggled")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle cancellation"));
+            return ok ? Ok(Envelope.Ok("Toggled")) : Ok(Envelope.Fail("Failed to toggle cancellation"));
         }
 
         [HttpDelete("api/inventorytransfers/cancellation/{id:long}")]
         public async Task<ActionResult<ApiResponse<object>>> DeleteCancellation(long id)
         {
             var ok = await _service.DeleteCancellation(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete cancellation"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete cancellation"));
         }
 
         // ---- Images ----
@@ -234,7 +234,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
         {
             // Image saves share the id-only SaveResultLong success contract.
             var res = await _service.SaveImage(body);
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
         }
 
@@ -244,7 +244,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             // Images can only be deleted, so removal is the only way to take an image out of the
             // list.
             var ok = await _service.DeleteImage(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete image"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete image"));
         }
 
         // ---- WaitingCharge ----
@@ -262,7 +262,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             var res = await _service.SaveWaitingCharge(body);
             // As elsewhere, a failed save is reported inside a 200 response carrying the service
             // message.
-            if (!res.Success) return Ok((ApiResponse<object>)Envelope.Fail(res.Message!));
+            if (!res.Success) return Ok(Envelope.Fail(res.Message!));
             return Ok(Envelope.Ok(new SaveResultLong { Id = res.Id }, res.Message));
         }
 
@@ -272,7 +272,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             // A failed toggle returns the fixed "Failed to toggle waiting charge" text, whatever
             // the cause.
             var ok = await _service.ToggleWaitingCharge(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Toggled")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to toggle waiting charge"));
+            return ok ? Ok(Envelope.Ok("Toggled")) : Ok(Envelope.Fail("Failed to toggle waiting charge"));
         }
 
         [HttpDelete("api/inventorytransfers/waitingcharges/{id:long}")]
@@ -281,7 +281,7 @@ namespace AdminApi.Controllers.OfflineInventory.Transfer
             // Delete returns a success envelope carrying "Deleted" only when the service reports
             // true, and otherwise a failed envelope, still with status 200.
             var ok = await _service.DeleteWaitingCharge(id);
-            return ok ? Ok((ApiResponse<object>)Envelope.Ok("Deleted")) : Ok((ApiResponse<object>)Envelope.Fail("Failed to delete waiting charge"));
+            return ok ? Ok(Envelope.Ok("Deleted")) : Ok(Envelope.Fail("Failed to delete waiting charge"));
         }
     }
 }

@@ -55,7 +55,7 @@ public class SupplierActivationController : ControllerBase
     {
         if (!ModelState.IsValid)
         {
-            return Ok((ApiResponse<object>)Envelope.Fail("Validation failed"));
+            return Ok(Envelope.Fail("Validation failed"));
         }
 
         // The rows are a deferred projection copying each HapId and its channel flags into service
@@ -75,9 +75,9 @@ public class SupplierActivationController : ControllerBase
         // failed.
         if (affected <= 0)
         {
-            return Ok((ApiResponse<object>)Envelope.Fail("Save failed"));
+            return Ok(Envelope.Fail("Save failed"));
         }
 
-        return Ok((ApiResponse<object>)Envelope.Ok("Saved"));
+        return Ok(Envelope.Ok("Saved"));
     }
 }

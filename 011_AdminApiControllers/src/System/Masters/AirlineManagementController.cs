@@ -53,8 +53,8 @@ public class AirlineManagementController : ControllerBase
         // Save returns its own message; when it is null, the fixed Save failed or Saved text is
         // used instead.
         var (ok, message) = await _service.Save(body, userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail(message ?? "Save failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok(message ?? "Saved"));
+        if (!ok) return Ok(Envelope.Fail(message ?? "Save failed"));
+        return Ok(Envelope.Ok(message ?? "Saved"));
     }
 
     [HttpPost("{code}/delete")]
@@ -62,7 +62,7 @@ public class AirlineManagementController : ControllerBase
     {
         var userId = _current.Current()?.UserId ?? 0;
         var ok = await _service.Delete(code, userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail("Delete failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!ok) return Ok(Envelope.Fail("Delete failed"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 }

@@ -52,8 +52,8 @@ public class AirportManagementController : ControllerBase
         var userName = _current.Current()?.UserName;
         var (ok, message) = await _service.Save(body, userId, userName);
 
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail(message ?? "Save failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok(message ?? "Saved"));
+        if (!ok) return Ok(Envelope.Fail(message ?? "Save failed"));
+        return Ok(Envelope.Ok(message ?? "Saved"));
     }
 
     [HttpPost("{id:long}/delete")]
@@ -61,8 +61,8 @@ public class AirportManagementController : ControllerBase
     {
         var userId = _current.Current()?.UserId ?? 0;
         var ok = await _service.Delete(id, userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail("Delete failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!ok) return Ok(Envelope.Fail("Delete failed"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 
     [HttpPost("updateelastic")]
@@ -72,7 +72,7 @@ public class AirportManagementController : ControllerBase
         // No request body is read; only the acting user's id is passed, and the service's boolean
         // alone picks the failure or success message.
         var ok = _service.UpdateElastic(userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail("Elastic update failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Elastic update queued"));
+        if (!ok) return Ok(Envelope.Fail("Elastic update failed"));
+        return Ok(Envelope.Ok("Elastic update queued"));
     }
 }

@@ -59,8 +59,8 @@ public class TrackingSettingsController : ControllerBase
         // acting user.
         var userId = _current.Current()?.UserId ?? 0;
         var ok = await _service.Save(body, userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail("Save failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Saved"));
+        if (!ok) return Ok(Envelope.Fail("Save failed"));
+        return Ok(Envelope.Ok("Saved"));
     }
 
     [HttpPost("{id:long}/disable")]
@@ -68,8 +68,8 @@ public class TrackingSettingsController : ControllerBase
     {
         var userId = _current.Current()?.UserId ?? 0;
         var ok = await _service.Disable(id, userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail("Disable failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Status toggled"));
+        if (!ok) return Ok(Envelope.Fail("Disable failed"));
+        return Ok(Envelope.Ok("Status toggled"));
     }
 
     [HttpPost("{id:long}/delete")]
@@ -77,7 +77,7 @@ public class TrackingSettingsController : ControllerBase
     {
         var userId = _current.Current()?.UserId ?? 0;
         var ok = await _service.Delete(id, userId);
-        if (!ok) return Ok((ApiResponse<object>)Envelope.Fail("Delete failed"));
-        return Ok((ApiResponse<object>)Envelope.Ok("Deleted"));
+        if (!ok) return Ok(Envelope.Fail("Delete failed"));
+        return Ok(Envelope.Ok("Deleted"));
     }
 }
