@@ -65,8 +65,7 @@ public class DashboardController : ControllerBase
         if (string.IsNullOrWhiteSpace(searchString))
             return Ok(Envelope.Ok<IReadOnlyList<Admin.DTO.BookingRetrieveDTO>>(Array.Empty<Admin.DTO.BookingRetrieveDTO>()));
         var result = await _repository.SearchBookings(searchString.Trim(), string.Join(",", _scopeFilter.GetAgencyFilter()));
-        IReadOnlyList<Admin.DTO.BookingRetrieveDTO> typed = result;
-        return Ok(Envelope.Ok(typed));
+        return Ok(Envelope.Ok<IReadOnlyList<Admin.DTO.BookingRetrieveDTO>>(result));
     }
 
     /// <summary>
@@ -89,7 +88,6 @@ public class DashboardController : ControllerBase
         var branch = _scopeFilter.GetBranchFilter();
         var result = await _repository.ListByTransactionType(branch > 0 ? branch : -1, -1, bookingType, status, days,
             string.Join(",", _scopeFilter.GetAgencyFilter()));
-        IReadOnlyList<Admin.DTO.BookingRetrieveDTO> typed = result;
-        return Ok(Envelope.Ok(typed));
+        return Ok(Envelope.Ok<IReadOnlyList<Admin.DTO.BookingRetrieveDTO>>(result));
     }
 }

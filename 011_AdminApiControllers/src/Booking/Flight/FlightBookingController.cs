@@ -217,8 +217,7 @@ public class FlightBookingController : ControllerBase
             return Ok(Envelope.Fail($"Booking {flightBookingId} not found", "404"));
         }
 
-        var resp = Envelope.Ok(detail);
-        return Ok(resp);
+        return Ok(Envelope.Ok(detail));
     }
 
     /// <summary>
@@ -228,9 +227,8 @@ public class FlightBookingController : ControllerBase
     [HttpPost("{flightBookingId:long}/actions/{actionName}")]
     public ActionResult<ApiResponse<object>> PostAction(long flightBookingId, string actionName)
     {
-        var resp = Envelope.Fail(
+        return Ok(Envelope.Fail(
             $"Action '{actionName}' is not yet implemented in the new admin. Use the legacy admin for this workflow.",
-            "NOT_PORTED");
-        return Ok(resp);
+            "NOT_PORTED"));
     }
 }

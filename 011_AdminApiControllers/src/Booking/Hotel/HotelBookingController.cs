@@ -75,8 +75,7 @@ public class HotelBookingController : ControllerBase
                 code: "404"));
         }
 
-        var response = Envelope.Ok(dto);
-        return Ok(response);
+        return Ok(Envelope.Ok(dto));
     }
 
     /// <summary>
@@ -92,9 +91,8 @@ public class HotelBookingController : ControllerBase
     {
         // Every action name, for any booking id, gets this same NOT_PORTED failure inside an HTTP
         // 200.
-        var response = Envelope.Fail(
+        return Ok(Envelope.Fail(
             $"Action '{actionName}' is not yet implemented in the new admin. Use the legacy admin for this workflow.",
-            code: "NOT_PORTED");
-        return Ok(response);
+            code: "NOT_PORTED"));
     }
 }

@@ -47,8 +47,7 @@ public class TransferMastersController : ControllerBase
         List<TransfersCityMasterDTO> cities = await _service.GetCities(body?.OnlyActive ?? false, body?.CountryCode, body?.CityCode, body?.CityName);
         // The List is handed over as IReadOnlyList, with null in the slot where the save actions
         // pass the service's message.
-        ApiResponse<IReadOnlyList<TransfersCityMasterDTO>> value = Envelope.Ok<IReadOnlyList<TransfersCityMasterDTO>>(cities, null);
-        return Ok(value);
+        return Ok(Envelope.Ok<IReadOnlyList<TransfersCityMasterDTO>>(cities, null));
     }
 
     [HttpPost("api/transferscities")]
@@ -64,11 +63,10 @@ public class TransferMastersController : ControllerBase
         }
         // On success only the Id from the service is returned, wrapped in SaveResultLong and sent
         // with the same Message; the rest of the saved DTO is not echoed back.
-        ApiResponse<SaveResultLong> value = Envelope.Ok<SaveResultLong>(new SaveResultLong
+        return Ok(Envelope.Ok<SaveResultLong>(new SaveResultLong
         {
             Id = result.Id
-        }, result.Message);
-        return Ok(value);
+        }, result.Message));
     }
 
     /// <summary>
@@ -109,8 +107,7 @@ public class TransferMastersController : ControllerBase
         // Vehicles and the three type kinds below share ListTransferMasterRequest, so OnlyActive
         // is their only filter, and a null body again lists every entry.
         List<TransfersVehicleMasterDTO> vehicles = await _service.GetVehicles(body?.OnlyActive ?? false);
-        ApiResponse<IReadOnlyList<TransfersVehicleMasterDTO>> value = Envelope.Ok<IReadOnlyList<TransfersVehicleMasterDTO>>(vehicles, null);
-        return Ok(value);
+        return Ok(Envelope.Ok<IReadOnlyList<TransfersVehicleMasterDTO>>(vehicles, null));
     }
 
     [HttpPost("api/transfersvehicles")]
@@ -123,11 +120,10 @@ public class TransferMastersController : ControllerBase
         {
             return Ok(Envelope.Fail(result.Message, "400", null));
         }
-        ApiResponse<SaveResultLong> value = Envelope.Ok<SaveResultLong>(new SaveResultLong
+        return Ok(Envelope.Ok<SaveResultLong>(new SaveResultLong
         {
             Id = result.Id
-        }, result.Message);
-        return Ok(value);
+        }, result.Message));
     }
 
     [HttpPost("api/transfersvehicles/{id:long}/toggleactive")]
@@ -161,8 +157,7 @@ public class TransferMastersController : ControllerBase
         // Same OnlyActive rule as vehicles: false or a missing body lists inactive vehicle types
         // too.
         List<TransfersVehicleTypeMasterDTO> vehicleTypes = await _service.GetVehicleTypes(body?.OnlyActive ?? false);
-        ApiResponse<IReadOnlyList<TransfersVehicleTypeMasterDTO>> value = Envelope.Ok<IReadOnlyList<TransfersVehicleTypeMasterDTO>>(vehicleTypes, null);
-        return Ok(value);
+        return Ok(Envelope.Ok<IReadOnlyList<TransfersVehicleTypeMasterDTO>>(vehicleTypes, null));
     }
 
     [HttpPost("api/transfersvehicletypes")]
@@ -175,11 +170,10 @@ public class TransferMastersController : ControllerBase
         {
             return Ok(Envelope.Fail(result.Message, "400", null));
         }
-        ApiResponse<SaveResultLong> value = Envelope.Ok<SaveResultLong>(new SaveResultLong
+        return Ok(Envelope.Ok<SaveResultLong>(new SaveResultLong
         {
             Id = result.Id
-        }, result.Message);
-        return Ok(value);
+        }, result.Message));
     }
 
     [HttpPost("api/transfersvehicletypes/{id:long}/toggleactive")]
@@ -214,8 +208,7 @@ public class TransferMastersController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<TransfersServiceTypeMasterDTO>>>> ListServiceTypes([FromBody] ListTransferMasterRequest body)
     {
         List<TransfersServiceTypeMasterDTO> serviceTypes = await _service.GetServiceTypes(body?.OnlyActive ?? false);
-        ApiResponse<IReadOnlyList<TransfersServiceTypeMasterDTO>> value = Envelope.Ok<IReadOnlyList<TransfersServiceTypeMasterDTO>>(serviceTypes, null);
-        return Ok(value);
+        return Ok(Envelope.Ok<IReadOnlyList<TransfersServiceTypeMasterDTO>>(serviceTypes, null));
     }
 
     [HttpPost("api/transfersservicetypes")]
@@ -228,11 +221,10 @@ public class TransferMastersController : ControllerBase
             // message.
             return Ok(Envelope.Fail(result.Message, "400", null));
         }
-        ApiResponse<SaveResultLong> value = Envelope.Ok<SaveResultLong>(new SaveResultLong
+        return Ok(Envelope.Ok<SaveResultLong>(new SaveResultLong
         {
             Id = result.Id
-        }, result.Message);
-        return Ok(value);
+        }, result.Message));
     }
 
     [HttpPost("api/transfersservicetypes/{id:long}/toggleactive")]
@@ -265,8 +257,7 @@ public class TransferMastersController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<TransfersProductTypeMasterDTO>>>> ListProductTypes([FromBody] ListTransferMasterRequest body)
     {
         List<TransfersProductTypeMasterDTO> productTypes = await _service.GetProductTypes(body?.OnlyActive ?? false);
-        ApiResponse<IReadOnlyList<TransfersProductTypeMasterDTO>> value = Envelope.Ok<IReadOnlyList<TransfersProductTypeMasterDTO>>(productTypes, null);
-        return Ok(value);
+        return Ok(Envelope.Ok<IReadOnlyList<TransfersProductTypeMasterDTO>>(productTypes, null));
     }
 
     [HttpPost("api/transfersproducttypes")]
@@ -278,11 +269,10 @@ public class TransferMastersController : ControllerBase
             return Ok(Envelope.Fail(result.Message, "400", null));
         }
         // The returned Id comes straight from the service result and is not checked here.
-        ApiResponse<SaveResultLong> value = Envelope.Ok<SaveResultLong>(new SaveResultLong
+        return Ok(Envelope.Ok<SaveResultLong>(new SaveResultLong
         {
             Id = result.Id
-        }, result.Message);
-        return Ok(value);
+        }, result.Message));
     }
 
     [HttpPost("api/transfersproducttypes/{id:long}/toggleactive")]

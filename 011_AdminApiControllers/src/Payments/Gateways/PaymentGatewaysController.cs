@@ -54,8 +54,7 @@ public class PaymentGatewaysController : ControllerBase
         if (!newState.HasValue)
             return Ok(Envelope.Fail($"Payment gateway {id} not found"));
         var result = new ToggleResult { IsEnabled = newState.Value };
-        var wrapped = Envelope.Ok(result);
-        return Ok(wrapped);
+        return Ok(Envelope.Ok(result));
     }
 
     /// <summary>
@@ -71,7 +70,6 @@ public class PaymentGatewaysController : ControllerBase
         if (!newState.HasValue)
             return Ok(Envelope.Fail($"Payment gateway {id} not found"));
         var result = new ToggleResult { IsEnabled = newState.Value };
-        var wrapped = Envelope.Ok(result);
-        return Ok(wrapped);
+        return Ok(Envelope.Ok(result));
     }
 }

@@ -37,8 +37,7 @@ namespace AdminApi.Controllers.Pricing.Fees
             // A missing body or missing filters become 0 for both ApiId and AgencyId before
             // reaching the service.
             var data = await _service.List(body?.ApiId ?? 0, body?.AgencyId ?? 0);
-            var resp = Envelope.Ok<IReadOnlyList<AfterSalesPaymentSettingsDTO>>(data);
-            return Ok(resp);
+            return Ok(Envelope.Ok<IReadOnlyList<AfterSalesPaymentSettingsDTO>>(data));
         }
 
         /// <summary>
@@ -49,8 +48,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         public async Task<ActionResult<ApiResponse<AfterSalesPaymentSettingsDTO>>> ById(long id)
         {
             var data = await _service.GetById(id);
-            var resp = Envelope.Ok(data);
-            return Ok(resp);
+            return Ok(Envelope.Ok(data));
         }
 
         [HttpPost("save")]

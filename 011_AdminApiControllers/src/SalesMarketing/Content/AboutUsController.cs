@@ -55,8 +55,7 @@ public class AboutUsController : ControllerBase
         if (!AllowedPageNames.Contains(pageName))
             pageName = DefaultPageName;
         var rows = await _service.GetByPageName(pageName);
-        var resp = Envelope.Ok<IReadOnlyList<CmsPageItemDTO>>(rows);
-        return Ok(resp);
+        return Ok(Envelope.Ok<IReadOnlyList<CmsPageItemDTO>>(rows));
     }
 
     /// <summary>Allowed page names for About Us module.</summary>
@@ -66,16 +65,14 @@ public class AboutUsController : ControllerBase
         // The returned order follows HashSet enumeration, which is not guaranteed to match the
         // order the names are declared in.
         var list = AllowedPageNames.ToList();
-        var resp = Envelope.Ok<IReadOnlyList<string>>(list);
-        return Ok(resp);
+        return Ok(Envelope.Ok<IReadOnlyList<string>>(list));
     }
 
     [HttpPost("{id:long}")]
     public async Task<ActionResult<ApiResponse<CmsPageItemDTO?>>> GetById(long id)
     {
         var row = await _service.GetById(id);
-        var resp = Envelope.Ok(row);
-        return Ok(resp);
+        return Ok(Envelope.Ok(row));
     }
 
     [HttpPost("save")]
@@ -96,16 +93,14 @@ public class AboutUsController : ControllerBase
         body.PageName = pageName;
 
         var result = await _service.Save(body);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
 
     [HttpPost("{id:long}/toggle")]
     public async Task<ActionResult<ApiResponse<CmsPageItemSaveResult>>> Toggle(long id)
     {
         var result = await _service.Toggle(id);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
 
     /// <summary>
@@ -115,7 +110,6 @@ public class AboutUsController : ControllerBase
     public async Task<ActionResult<ApiResponse<CmsPageItemSaveResult>>> Delete(long id)
     {
         var result = await _service.Delete(id);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
 }

@@ -29,8 +29,7 @@ public class AdminLoginImageController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<AdminLoginImageDTO>>>> ListImages()
     {
         var rows = await _service.GetImages();
-        var resp = Envelope.Ok<IReadOnlyList<AdminLoginImageDTO>>(rows);
-        return Ok(resp);
+        return Ok(Envelope.Ok<IReadOnlyList<AdminLoginImageDTO>>(rows));
     }
 
     /// <summary>
@@ -40,16 +39,14 @@ public class AdminLoginImageController : ControllerBase
     public async Task<ActionResult<ApiResponse<AdminLoginImageSaveResult>>> SaveImage([FromBody] AdminLoginImageSaveRequest body)
     {
         var result = await _service.SaveImage(body);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
 
     [HttpDelete("images/{id:long}")]
     public async Task<ActionResult<ApiResponse<AdminLoginImageSaveResult>>> DeleteImage(long id)
     {
         var result = await _service.DeleteImage(id);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
     #endregion
 
@@ -58,8 +55,7 @@ public class AdminLoginImageController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<AdminLoginDealDTO>>>> ListDeals()
     {
         var rows = await _service.GetDeals();
-        var resp = Envelope.Ok<IReadOnlyList<AdminLoginDealDTO>>(rows);
-        return Ok(resp);
+        return Ok(Envelope.Ok<IReadOnlyList<AdminLoginDealDTO>>(rows));
     }
 
     /// <summary>
@@ -69,8 +65,7 @@ public class AdminLoginImageController : ControllerBase
     public async Task<ActionResult<ApiResponse<AdminLoginDealSaveResult>>> SaveDeal([FromBody] AdminLoginDealSaveRequest body)
     {
         var result = await _service.SaveDeal(body);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
 
     /// <summary>
@@ -80,8 +75,7 @@ public class AdminLoginImageController : ControllerBase
     public async Task<ActionResult<ApiResponse<AdminLoginDealSaveResult>>> DeleteDeal(long id)
     {
         var result = await _service.DeleteDeal(id);
-        var resp = Envelope.Ok(result);
-        return Ok(resp);
+        return Ok(Envelope.Ok(result));
     }
     #endregion
 }

@@ -33,8 +33,7 @@ public class SMSManagementController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<SMSSettingItemDTO>>>> List()
     {
         var rows = await _service.List();
-        var resp = Envelope.Ok<IReadOnlyList<SMSSettingItemDTO>>(rows);
-        return Ok(resp);
+        return Ok(Envelope.Ok<IReadOnlyList<SMSSettingItemDTO>>(rows));
     }
 
     /// <summary>
@@ -45,8 +44,7 @@ public class SMSManagementController : ControllerBase
     public async Task<ActionResult<ApiResponse<SMSSettingItemDTO?>>> ById(int id)
     {
         var row = await _service.GetById(id);
-        var resp = Envelope.Ok(row);
-        return Ok(resp);
+        return Ok(Envelope.Ok(row));
     }
 
     [HttpPost("save")]

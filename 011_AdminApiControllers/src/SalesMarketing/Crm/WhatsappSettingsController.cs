@@ -32,8 +32,7 @@ public class WhatsappSettingsController : ControllerBase
     public async Task<ActionResult<ApiResponse<IReadOnlyList<WhatsappSettingsDTO>>>> List()
     {
         var rows = await _service.List();
-        var resp = Envelope.Ok<IReadOnlyList<WhatsappSettingsDTO>>(rows);
-        return Ok(resp);
+        return Ok(Envelope.Ok<IReadOnlyList<WhatsappSettingsDTO>>(rows));
     }
 
     /// <summary>
@@ -44,8 +43,7 @@ public class WhatsappSettingsController : ControllerBase
     public async Task<ActionResult<ApiResponse<WhatsappSettingsDTO?>>> ById(long id)
     {
         var row = await _service.GetById(id);
-        var resp = Envelope.Ok(row);
-        return Ok(resp);
+        return Ok(Envelope.Ok(row));
     }
 
     /// <summary>

@@ -94,8 +94,7 @@ namespace AdminApi.Controllers.SupplierApis.Suppliers
                 return Ok(Envelope.Fail(result.Message, "400"));
 
             var payload = new SaveResult { Id = result.HapId };
-            var resp = Envelope.Ok(payload, result.Message);
-            return Ok(resp);
+            return Ok(Envelope.Ok(payload, result.Message));
         }
 
         /// <summary>POST /api/suppliercredentials/{hapId}/toggleactive</summary>
