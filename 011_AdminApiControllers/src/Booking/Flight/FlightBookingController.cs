@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Security.Claims;
+using Admin.DataTypes.DataKinds;
 using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Models.Requests.FlightBooking;
@@ -160,7 +161,7 @@ public class FlightBookingController : ControllerBase
             TransactionId = detail.Header.TransactionId > 0
                 ? detail.Header.TransactionId
                 : flightBookingId,
-            TransactionTypeId = 1, // FixedConstants.TransactionType.Flight
+            TransactionTypeId = (int)TransactionType.Flight,
             TransactionTypeDetailId = body?.TransactionTypeDetailId ?? 0,
             Culture = string.IsNullOrWhiteSpace(body?.Culture) ? "en" : body!.Culture!,
             HidePrice = body?.HidePrice ?? false,
@@ -216,8 +217,7 @@ public class FlightBookingController : ControllerBase
             return Ok(Envelope.Fail($"Booking {flightBookingId} not found", "404"));
         }
 
-        var resp = Envelope.Ok(detail);
-        return Ok(resp);
+        return Ok(Envelope.Ok(detail));
     }
 
     /// <summary>
@@ -227,9 +227,8 @@ public class FlightBookingController : ControllerBase
     [HttpPost("{flightBookingId:long}/actions/{actionName}")]
     public ActionResult<ApiResponse<object>> PostAction(long flightBookingId, string actionName)
     {
-        var resp = Envelope.Fail(
+        return Ok(Envelope.Fail(
             $"Action '{actionName}' is not yet implemented in the new admin. Use the legacy admin for this workflow.",
-            "NOT_PORTED");
-        return Ok(resp);
+            "NOT_PORTED"));
     }
 }

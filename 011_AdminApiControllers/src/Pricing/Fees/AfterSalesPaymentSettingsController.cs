@@ -37,8 +37,7 @@ namespace AdminApi.Controllers.Pricing.Fees
             // A missing body or missing filters become 0 for both ApiId and AgencyId before
             // reaching the service.
             var data = await _service.List(body?.ApiId ?? 0, body?.AgencyId ?? 0);
-            var resp = Envelope.Ok<IReadOnlyList<AfterSalesPaymentSettingsDTO>>(data);
-            return Ok(resp);
+            return Ok(Envelope.Ok<IReadOnlyList<AfterSalesPaymentSettingsDTO>>(data));
         }
 
         /// <summary>
@@ -49,15 +48,14 @@ namespace AdminApi.Controllers.Pricing.Fees
         public async Task<ActionResult<ApiResponse<AfterSalesPaymentSettingsDTO>>> ById(long id)
         {
             var data = await _service.GetById(id);
-            var resp = Envelope.Ok(data);
-            return Ok(resp);
+            return Ok(Envelope.Ok(data));
         }
 
         [HttpPost("save")]
         public async Task<ActionResult<ApiResponse<object>>> Save([FromBody] AfterSalesPaymentSettingsSaveRequest body)
         {
             // With no current user, or a null UserId, the service receives 0 as the acting user.
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.Save(body, userId);
             if (!ok)
             {
@@ -70,7 +68,7 @@ namespace AdminApi.Controllers.Pricing.Fees
         [HttpPost("{id:long}/delete")]
         public async Task<ActionResult<ApiResponse<object>>> Delete(long id)
         {
-            var userId = (long)(_current.Current()?.UserId ?? 0);
+            var userId = _current.Current()?.UserId ?? 0;
             var ok = await _service.Delete(id, userId);
             if (!ok)
             {
