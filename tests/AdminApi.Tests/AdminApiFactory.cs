@@ -56,6 +56,17 @@ public class AdminApiFactory : WebApplicationFactory<Program>
         return client;
     }
 
+    /// <summary>The password hash that the stand-in stores for a user.</summary>
+    public string? StoredPassword(string user)
+    {
+        using var connection = new Microsoft.Data.Sqlite.SqliteConnection(Database.ConnectionString);
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "SELECT Password FROM UserDetails WHERE UserName = $user";
+        command.Parameters.AddWithValue("$user", user);
+        return command.ExecuteScalar() as string;
+    }
+
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);

@@ -26,6 +26,16 @@ public class AuthTests : IClassFixture<AdminApiFactory>
         Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsync("/api/auth/me", null)).StatusCode);
     }
 
+    [Fact]
+    public async Task A_legacy_hash_is_stored_salted_at_sign_in_and_still_signs_in()
+    {
+        await _factory.SignIn();
+        var stored = _factory.StoredPassword("admin");
+        Assert.StartsWith("PBKDF2$", stored);
+        await _factory.SignIn();
+        Assert.Equal(stored, _factory.StoredPassword("admin"));
+    }
+
     [Theory]
     [InlineData("admin", "wrong", "INCORRECT_PASSWORD")]
     [InlineData("nobody", "wrong", "INVALID_CREDENTIALS")]

@@ -125,6 +125,7 @@ public class PartnersAccessTests : IClassFixture<AdminApiFactory>
             password = "Dana@123", rePassword = "Dana@123"
         });
         Assert.Equal("User created", saved.GetProperty("message").GetString());
+        Assert.StartsWith("PBKDF2$", _factory.StoredPassword("dana@example.com"));
         var user = (await admin.Post("/api/users/list", new { agencyId = 10 })).Rows().Single(u => u.GetProperty("userName").GetString() == "dana@example.com");
         Assert.Equal("Agent desk", user.GetProperty("roleName").GetString());
         Assert.Equal("Sky Travels", user.GetProperty("agencyName").GetString());
@@ -375,6 +376,11 @@ public class PartnersOrganizationTests : IClassFixture<AdminApiFactory>
         (await admin.Post("/api/branches/save", Branch(1, "B", ""))).Fails("City code is required");
         (await admin.Post("/api/branches/save", Branch(1, "Kuwait City", "KWI"))).Fails("Branch name already exists or save failed");
         (await admin.Post("/api/branches/99/toggleactive")).Fails("Failed to toggle branch");
+        // A contact that fails to save is reported, not shown as success.
+        _factory.Database.RunScript("ALTER TABLE BranchContacts RENAME TO BranchContactsOff;");
+        var contactFailed = await admin.Post("/api/branches/save", new { companyId = 9, branchUnitId = 1, branchName = "Farwaniya", addressLine1 = "a", cityCode = "KWI", currencyCode = "KWD", contacts = new[] { new { branchContactName = "Ali" } } });
+        _factory.Database.RunScript("ALTER TABLE BranchContactsOff RENAME TO BranchContacts;");
+        contactFailed.Fails("Branch saved, but some of its contacts, bank entries, certificates or credit accounts failed");
         using var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1 }), "file", "run.exe" } };
         var upload = JsonDocument.Parse(await (await admin.PostAsync("/api/branches/1/uploadcertificate", form)).Content.ReadAsStringAsync()).RootElement;
         upload.Fails("Only PDF / image / Word documents are allowed");
@@ -413,6 +419,10 @@ public class PartnersStaffTests : IClassFixture<AdminApiFactory>
         Assert.Equal(2, (await admin.Post("/api/admin/staffmessages/list", new { otherUserName = "mia@example.com" })).Rows().Count);
 
         var id = inbox.GetProperty("messageId").GetInt32();
+        // Only its sender or recipient may delete a message, and only its recipient mark it read.
+        var leo = await NewUser(admin, "leo@example.com");
+        (await leo.Post($"/api/admin/staffmessages/{id}/read")).Result(false, "Nothing updated.");
+        (await leo.Delete($"/api/admin/staffmessages/{id}")).Result(false, "Nothing deleted.");
         (await mia.Post($"/api/admin/staffmessages/{id}/read")).Result(true, "Marked read.");
         Assert.True((await mia.Post("/api/admin/staffmessages/list", new { })).Rows().Single().GetProperty("readStatus").GetBoolean());
         (await mia.Delete($"/api/admin/staffmessages/{id}")).Result(true, "Deleted.");
@@ -492,5 +502,16 @@ public class PartnersStaffTests : IClassFixture<AdminApiFactory>
         (await admin.Post("/api/admin/corporateusers/0/toggle")).Result(false, "Invalid id.");
         // The seeded admin is not a corporate user.
         (await admin.Post("/api/admin/corporateusers/1/toggle")).Result(false, "User not found.");
+
+        // Saving a corporate and toggling a user take the user permissions.
+        _factory.Database.RunScript("""
+            INSERT OR IGNORE INTO GalvazoRole (Id, RoleName, Permissions) VALUES (60, 'Empty', '');
+            INSERT OR IGNORE INTO UserDetails (UserId, UserName, Password, Name, IATABranchId, CustomerType) VALUES
+              (61, 'plain', '09a458b9c2a43317a67c4088703393dc4522abadb055fd651c184cad5186e24a', 'Plain', 1, '1');
+            INSERT OR IGNORE INTO GalvazoUserRole (UserId, Roles) VALUES (61, '60');
+            """);
+        var plain = await _factory.SignIn("plain");
+        Assert.Equal(HttpStatusCode.Forbidden, (await plain.PostAsJsonAsync("/api/admin/corporateusers/corporates/save", new { corporateId = "X" })).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await plain.PostAsJsonAsync("/api/admin/corporateusers/1/toggle", new { })).StatusCode);
     }
 }

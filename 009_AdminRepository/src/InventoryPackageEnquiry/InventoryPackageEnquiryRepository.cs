@@ -101,7 +101,7 @@ public class InventoryPackageEnquiryRepository : IInventoryPackageEnquiryReposit
 
     // ── Save (INSERT or UPDATE) ──
     public async Task<long> Save(InventoryPackageEnquirySaveRequest req,
-        InventoryPackageEnquiryDTO existing,
+        InventoryPackageEnquiryDTO? existing,
         string enqUserId, int enqAgencyId)
     {
         try
@@ -109,8 +109,9 @@ public class InventoryPackageEnquiryRepository : IInventoryPackageEnquiryReposit
             using var c = _cf.Create();
             var p = new DynamicParameters();
             // Only the id, status, priority, remarks and follow-up date come from the request;
-            // every other column is copied from existing. A null existing therefore throws on the
-            // next line, and the catch turns that into a return of 0.
+            // every other column is copied from existing, or left empty when there is none (an
+            // insert).
+            existing ??= new InventoryPackageEnquiryDTO();
             p.Add("@PackageEnqId", req.PackageEnquiryId, System.Data.DbType.Int64);
             p.Add("@PackageId", existing.PackageId, System.Data.DbType.Int64);
             p.Add("@PackageName", existing.PackageName, System.Data.DbType.String);

@@ -127,13 +127,14 @@ namespace Admin.Services.Branches
 
                 // Each child row is upserted in its own try, so one failing contact, bank entry or
                 // certificate is logged and skipped while the rest are still written; the overall
-                // result stays successful even if some of them failed.
+                // result then reports the failure.
+                int failed = 0;
                 if (dto.Contacts != null)
                 {
                     foreach (var c in dto.Contacts)
                     {
                         try { await _branches.UpsertContact(id, c); }
-                        catch (Exception ex) { _logger.LogError(ex, "Save contact failed for branch {BranchId}", id); }
+                        catch (Exception ex) { failed++; _logger.LogError(ex, "Save contact failed for branch {BranchId}", id); }
                     }
                 }
                 if (dto.BankInformations != null)
@@ -141,7 +142,7 @@ namespace Admin.Services.Branches
                     foreach (var b in dto.BankInformations)
                     {
                         try { await _branches.UpsertBank(id, b); }
-                        catch (Exception ex) { _logger.LogError(ex, "Save bank info failed for branch {BranchId}", id); }
+                        catch (Exception ex) { failed++; _logger.LogError(ex, "Save bank info failed for branch {BranchId}", id); }
                     }
                 }
                 if (dto.CertificationDocuments != null)
@@ -149,7 +150,7 @@ namespace Admin.Services.Branches
                     foreach (var cert in dto.CertificationDocuments)
                     {
                         try { await _branches.UpsertCertificate(id, cert); }
-                        catch (Exception ex) { _logger.LogError(ex, "Save certificate failed for branch {BranchId}", id); }
+                        catch (Exception ex) { failed++; _logger.LogError(ex, "Save certificate failed for branch {BranchId}", id); }
                     }
                 }
                 // Credit accounts are written only when Credit is set, and the repository gets the
@@ -157,14 +158,15 @@ namespace Admin.Services.Branches
                 if (dto.Credit is not null)
                 {
                     try { await _branches.UpsertAgencyAccounts(id, dto, userName, ipAddress); }
-                    catch (Exception ex) { _logger.LogError(ex, "Save agency accounts failed for branch {BranchId}", id); }
+                    catch (Exception ex) { failed++; _logger.LogError(ex, "Save agency accounts failed for branch {BranchId}", id); }
                 }
 
                 return new BranchSaveResult
                 {
-                    Success = true,
+                    Success = failed == 0,
                     IATABranchId = id,
-                    Message = mode == 1 ? "Updated successfully" : "Saved successfully"
+                    Message = failed > 0 ? "Branch saved, but some of its contacts, bank entries, certificates or credit accounts failed"
+                        : mode == 1 ? "Updated successfully" : "Saved successfully"
                 };
             }
             catch (Exception ex)

@@ -1250,9 +1250,9 @@ namespace Admin.Services.FlightBookings
         // RefundAmountAsync — per-passenger distribution + wallet credit.
         //
         //   1. ActionTrigger audit (status 129).
-        //   2. One Refunded (59) row per distribution line with its amount.
-        //   3. Agency wallet credit when the payment mode is PaymentNotDone
+        //   2. Agency wallet credit when the payment mode is PaymentNotDone
         //      (0) or Wallet (76).
+        //   3. One Refunded (59) row per distribution line with its amount.
         //   4. Final flip to Refunded (59) when the distribution covers the
         //      booking total, PartialRefund (123) otherwise.
         // ======================================================
@@ -1343,36 +1343,7 @@ namespace Admin.Services.FlightBookings
                         "InsertActionTriggerAudit (refund-amount) failed — continuing");
                 }
 
-                // 4. Per-pax distribution loop — Refunded (59) row per line.
-                int distOk = 0;
-                foreach (var line in distribution)
-                {
-                    try
-                    {
-                        var saved = await _repository.UpdateTransactionAndCancellationStatus(new BookingStatusChange
-                        {
-                            TransactionId           = request.TransactionId,
-                            FlightBookingId         = request.FlightBookingId,
-                            TransactionTypeDetailId = request.TransactionTypeDetailId,
-                            AgencyId                = request.AgencyId,
-                            IATABranchId            = request.IATABranchId,
-                            ModifiedBy              = request.ModifiedBy,
-                            Remarks                 = $"RefundAmount pax {line.PassengerId}",
-                            RefundAmount            = line.Amount,
-                            Email                   = request.Email,
-                            TransactionStatus       = StatusRefunded,
-                        });
-                        if (saved > 0) distOk++;
-                    }
-                    catch (Exception DistEx)
-                    {
-                        _logger.LogWarning(DistEx,
-                            "RefundAmount per-pax row failed for PassengerId={PaxId} — continuing",
-                            line.PassengerId);
-                    }
-                }
-
-                // 5. Wallet credit — selected by payment mode.
+                // 4. Wallet credit — selected by payment mode.
                 var resolvedPaymentMode = request.RefundPaymentMode ?? context.PaymentMode;
                 bool walletPath = resolvedPaymentMode == PaymentModePaymentNotDone
                                || resolvedPaymentMode == PaymentModeWallet;
@@ -1409,6 +1380,36 @@ namespace Admin.Services.FlightBookings
                     }
 
                     walletReferenceId = walletResult.ReferenceId;
+                }
+
+                // 5. Per-pax distribution loop — Refunded (59) row per line, written only once the
+                //    wallet credit has gone through, so a failed credit leaves the booking retryable.
+                int distOk = 0;
+                foreach (var line in distribution)
+                {
+                    try
+                    {
+                        var saved = await _repository.UpdateTransactionAndCancellationStatus(new BookingStatusChange
+                        {
+                            TransactionId           = request.TransactionId,
+                            FlightBookingId         = request.FlightBookingId,
+                            TransactionTypeDetailId = request.TransactionTypeDetailId,
+                            AgencyId                = request.AgencyId,
+                            IATABranchId            = request.IATABranchId,
+                            ModifiedBy              = request.ModifiedBy,
+                            Remarks                 = $"RefundAmount pax {line.PassengerId}",
+                            RefundAmount            = line.Amount,
+                            Email                   = request.Email,
+                            TransactionStatus       = StatusRefunded,
+                        });
+                        if (saved > 0) distOk++;
+                    }
+                    catch (Exception DistEx)
+                    {
+                        _logger.LogWarning(DistEx,
+                            "RefundAmount per-pax row failed for PassengerId={PaxId} — continuing",
+                            line.PassengerId);
+                    }
                 }
 
                 // 6. Final status flip — Refunded (59) when the distribution

@@ -25,12 +25,12 @@ public interface IStaffMessagesService
     Task<StaffMessageSaveResult> Send(StaffMessageSaveRequest req, string fromUserName);
 
     /// <summary>
-    /// Deletes a message by id.
+    /// Deletes a message by id, when the user sent or received it.
     /// </summary>
-    Task<StaffMessageSaveResult> Delete(int messageId);
+    Task<StaffMessageSaveResult> Delete(int messageId, string userName);
 
     /// <summary>
-    /// Takes only the message id; no reader name is passed.
+    /// Marks a message read, when the user received it.
     /// </summary>
-    Task<StaffMessageSaveResult> MarkRead(int messageId);
+    Task<StaffMessageSaveResult> MarkRead(int messageId, string userName);
 }

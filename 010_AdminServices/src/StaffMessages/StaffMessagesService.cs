@@ -40,27 +40,29 @@ namespace Admin.Services.StaffMessages
                 : new StaffMessageSaveResult { Success = false, Message = "Send failed." };
         }
 
-        public async Task<StaffMessageSaveResult> Delete(int messageId)
+        public async Task<StaffMessageSaveResult> Delete(int messageId, string userName)
         {
             if (messageId <= 0)
             {
                 return new StaffMessageSaveResult { Success = false, Message = "Invalid id." };
             }
 
-            var affected = await repository.Delete(messageId);
+            var own = (await repository.List("Inbox", userName, null)).Concat(await repository.List("Sent", userName, null));
+            var affected = own.Any(m => m.MessageId == messageId) ? await repository.Delete(messageId) : 0;
             return affected > 0
                 ? new StaffMessageSaveResult { Success = true, Message = "Deleted." }
                 : new StaffMessageSaveResult { Success = false, Message = "Nothing deleted." };
         }
 
-        public async Task<StaffMessageSaveResult> MarkRead(int messageId)
+        public async Task<StaffMessageSaveResult> MarkRead(int messageId, string userName)
         {
             if (messageId <= 0)
             {
                 return new StaffMessageSaveResult { Success = false, Message = "Invalid id." };
             }
 
-            var affected = await repository.MarkRead(messageId);
+            var inbox = await repository.List("Inbox", userName, null);
+            var affected = inbox.Any(m => m.MessageId == messageId) ? await repository.MarkRead(messageId) : 0;
             return affected > 0
                 ? new StaffMessageSaveResult { Success = true, Message = "Marked read." }
                 : new StaffMessageSaveResult { Success = false, Message = "Nothing updated." };

@@ -141,7 +141,7 @@ namespace Admin.Services.Users
             // Hash password only when the caller provided one.
             if (!string.IsNullOrWhiteSpace(plainTextPassword))
             {
-                user.Password = PasswordHasher.Sha256(plainTextPassword.Trim());
+                user.Password = PasswordHasher.Hash(plainTextPassword.Trim());
                 user.IsEncrypt = false;
             }
             else

@@ -41,14 +41,14 @@ namespace AdminApi.Controllers.PartnersUsers.Staff
         [HttpDelete("{id:int}")]
         public async Task<ActionResult<ApiResponse<StaffMessageSaveResult>>> Delete(int id)
         {
-            var data = await _service.Delete(id);
+            var data = await _service.Delete(id, _current.Current()?.UserName ?? string.Empty);
             return Ok(Envelope.Ok(data));
         }
 
         [HttpPost("{id:int}/read")]
         public async Task<ActionResult<ApiResponse<StaffMessageSaveResult>>> MarkRead(int id)
         {
-            var data = await _service.MarkRead(id);
+            var data = await _service.MarkRead(id, _current.Current()?.UserName ?? string.Empty);
             return Ok(Envelope.Ok(data));
         }
     }

@@ -2,6 +2,7 @@ using Admin.DTO;
 using Admin.Models.Common;
 using Admin.Models.Requests.CorporateUsers;
 using Admin.Services.CorporateUsers;
+using AdminApi.Filters;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 
@@ -37,6 +38,7 @@ namespace AdminApi.Controllers.PartnersUsers.Users
         }
 
         [HttpPost("corporates/save")]
+        [RequirePermission(new[] { "Save User", "Edit User" })]
         public async Task<ActionResult<ApiResponse<CorporateSaveResult>>> SaveCorporate([FromBody] CorporateSaveRequest body)
         {
             var result = await _service.SaveCorporate(body);
@@ -44,6 +46,7 @@ namespace AdminApi.Controllers.PartnersUsers.Users
         }
 
         [HttpPost("{id:int}/toggle")]
+        [RequirePermission(new[] { "Disable User" })]
         public async Task<ActionResult<ApiResponse<CorporateSaveResult>>> ToggleUser(int id)
         {
             var result = await _service.ToggleUser(id);

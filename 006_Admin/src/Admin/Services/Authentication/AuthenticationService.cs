@@ -71,15 +71,19 @@ public class AuthenticationService : IAuthenticationService
 
         var userName = request.UserName.Trim();
         var password = request.Password.Trim();
-        var hashPassword = PasswordHasher.Sha256(password);
 
-        // Legacy MD5 hashes: if the stored hash doesn't match the submitted SHA256, check
-        // MD5 — on match, silently upgrade the stored hash to SHA256 and proceed.
+        // The stored hash is what CheckUserLogin compares. Legacy SHA256 and MD5 hashes: if the
+        // stored hash isn't a salted one of the password, check them — on match, silently upgrade
+        // the stored hash to a salted one and proceed.
         var credential = await _userCredentialRepository.GetUserCredentials(userName);
-        if (credential is not null && credential.IsActive && credential.HashPassword != hashPassword)
+        var salted = PasswordHasher.Verify(password, credential?.HashPassword);
+        var hashPassword = salted || PasswordHasher.Sha256(password) == credential?.HashPassword
+            ? credential!.HashPassword! : PasswordHasher.Hash(password);
+        if (credential is not null && credential.IsActive && !salted)
         {
-            if (PasswordHasher.Md5(password) == credential.HashPassword)
+            if (hashPassword == credential.HashPassword || PasswordHasher.Md5(password) == credential.HashPassword)
             {
+                hashPassword = PasswordHasher.Hash(password);
                 await _userCredentialRepository.UpdateUserPasswordByUserName(userName, hashPassword);
             }
             else
@@ -266,7 +270,7 @@ public class AuthenticationService : IAuthenticationService
             credential = new Admin.DTO.UserDTO { UserName = userName! };
         }
 
-        credential!.Password = PasswordHasher.Sha256(newPassword.Trim());
+        credential!.Password = PasswordHasher.Hash(newPassword.Trim());
         credential.IsEncrypt = true;
 
         var updateResult = await _userRepository.UpdateUserPassword(credential, 1);
